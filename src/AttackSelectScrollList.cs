@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 挑むリストのコンテンツ部
+/// </summary>
+public class AttackSelectScrollList : ScrollListBase<AttackSelectListData>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// コレクションバトルのコンボボックスリストマネージャー.
+/// </summary>
+public class CollectEnemyListManager : ListManagerBase<CollectEnemyListData, CollectEnemyScrollList>
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+using Donuts;
+
+/// <summary>
+/// ListManager controller for CommentLogNode.uGUI.
+/// </summary>
+public class CommentLogScrollList : ScrollListBase<CommentLogListData>
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+using Donuts;
+
+/// <summary>
+/// ListManager controller for FeverTimeResultNode.uGUI.
+/// </summary>
+public class FeverTimeResultScrollList : ScrollListBase<FeverTimeResultListData>
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// アイテムスクロールリスト
+/// </summary>
+public class ItemScrollList : ScrollListBase<PopupItemListData>
+{
+}

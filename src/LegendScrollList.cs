@@ -1,0 +1,6 @@
+/// <summary>
+/// レジェンドスクロールリスト
+/// </summary>
+public class LegendScrollList : ScrollListBase<LegendListData>
+{
+}

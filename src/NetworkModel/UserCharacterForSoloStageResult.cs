@@ -1,0 +1,29 @@
+using Donuts.Datas;
+using P31RestKit;
+
+namespace NetworkModel
+{
+    /// <summary>
+    /// ユーザーキャラクター
+    /// </summary>
+    public class UserCharacterForSoloStageResult
+    {
+        /// <summary>
+        /// キャラクターＩＤ
+        /// </summary>
+        [JsonField]
+        public long characterId { get; private set; }
+        
+        /// <summary>
+        /// 親密度
+        /// </summary>
+        [JsonField]
+        public long intimatePoint { get; private set; }
+        
+        /// <summary>
+        /// ファン数
+        /// </summary>
+        [JsonField]
+        public long fanNum { get; private set; }
+    }
+}

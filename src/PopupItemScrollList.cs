@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// アイテムポップアップスクロールリスト
+/// </summary>
+public class PopupItemScrollList : ScrollListBase<PopupItemListData>
+{
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// スカウトの種類
+/// </summary>
+[Generate(false)]
+public enum ScoutKind
+{
+    /// <summary> なし </summary>
+    None,
+    /// <summary> 通常 </summary>
+    Normal,
+    /// <summary> ミニイベント </summary>
+    Event = 3,
+    /// <summary> レジェンド </summary>
+    Legend = 4,
+}
