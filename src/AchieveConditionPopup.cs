@@ -8,9 +8,9 @@ public class AchieveConditionPopup : BasePopUp<AchieveConditionPopup>
 {
 	public void SetData(AchieveType type, NetworkModel.RankReward reward, bool isAchieved)
 	{
-		// Message IDs are assumed to run consecutively from AchieveCondition0 in AchieveType
+		// Message IDs are assumed to run consecutively from LiveStageCondition01 in AchieveType
 		// order.
-		var message = MessageManager.GetMessage((MessageID)((int)MessageID.AchieveCondition0 + (int)type), new object[] { reward.border });
+		var message = MessageManager.GetMessage((MessageID)((int)MessageID.LiveStageCondition01 + (int)type), new object[] { reward.border });
 		getChild<Text>("Condition").text = message;
 
 		// The Achieved image is never disabled here, so it depends on its prefab default.

@@ -137,11 +137,11 @@ public class AdvPlayer : MonoBehaviour
         // popup.
         BasePopUp<SimplePopup>.CreateInstance(popup =>
         {
-            MessageID message = MessageID.ConfirmSkip;
+            MessageID message = MessageID.ScenarioSkipConfirm;
 
             if (skipType == SkipType.HasRecollection)
             {
-                message = MessageID.ConfirmSkipWithRecollection;
+                message = MessageID.ScenarioSkipConfirmWithRecollection;
             }
 
             popup.AddTitle();

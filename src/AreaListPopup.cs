@@ -45,7 +45,7 @@ public class AreaListPopup : BasePopUp<AreaListPopup>
 
 		releaseShowBlock();
 
-		HideChildTween();
+		this.HideChildTween();
 	}
 
 	private void onVoiceStateChange()

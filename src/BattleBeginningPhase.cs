@@ -55,9 +55,9 @@ public class BattleBeginningPhase : BattlePhase
 		queue.EnqueueLoadTexture(enemyMaster.GetStandUpIllustFileName(), t => enemyLeaderImage = t);
 
 		// The message list is indexed by message type, so every leader card needs an entry at the
-		// BATTLE_BEGINNING position.
-		playerText.text = playerMaster.CardMessageMasterList[(int)CardMessageMaster.MessageType.BATTLE_BEGINNING].Message;
-		enemyText.text = enemyMaster.CardMessageMasterList[(int)CardMessageMaster.MessageType.BATTLE_BEGINNING].Message;
+		// Battle position.
+		playerText.text = playerMaster.CardMessageMasterList[(int)CardMessageIndex.Battle].Message;
+		enemyText.text = enemyMaster.CardMessageMasterList[(int)CardMessageIndex.Battle].Message;
 	}
 
 	public override void Play()

@@ -112,7 +112,7 @@ public class BattleResultManager : SubSceneBase {
 	}
 
 	void showWinOrLose() {
-		var sprite = didWin ? SpriteID.WinWord : SpriteID.LoseWord;
+		var sprite = didWin ? SpriteID.BattleResultWordWin : SpriteID.BattleResultWordLose;
 		var charaFileName = didWin ? CharacterWinImage : CharacterLoseImage;
 
 		AdvChara.Initialize(initTask);

@@ -13,80 +13,82 @@ public class CanvasButton : UnitButton
         None = 0,
 
         // 横110
-        Yes = (int)SpriteID.ButtonYes,
+        Yes = (int)SpriteID.ButtonLabelYes,
 
-        No = (int)SpriteID.ButtonNo,
-        Back = (int)SpriteID.ButtonBack,
-        OK = (int)SpriteID.ButtonOk,
+        No = (int)SpriteID.ButtonLabelNo,
+        Back = (int)SpriteID.ButtonLabelBack,
+        OK = (int)SpriteID.ButtonLabelOK,
 
         // 横150
-        Grouping = (int)SpriteID.ButtonGrouping,
+        Grouping = (int)SpriteID.ButtonLabelGrouping,
 
-        GroupLesson = (int)SpriteID.ButtonGroupLesson,
-        Sell = (int)SpriteID.ButtonSell,
+        GroupLesson = (int)SpriteID.ButtonLabelGroupLesson,
+        Sell = (int)SpriteID.ButtonLabelSell,
 
         // 横170
-        UnitChange = (int)SpriteID.ButtonUnitChange,
+        UnitChange = (int)SpriteID.ButtonLabelUnitChange,
 
-        Confirm = (int)SpriteID.ButtonConfirm,
-        Remove = (int)SpriteID.ButtonRemove,
-        Use = (int)SpriteID.ButtonUse,
-        PurchaseInShop = (int)SpriteID.ButtonPurchaseInShop,
+        Confirm = (int)SpriteID.ButtonLabelConfirm,
+        Remove = (int)SpriteID.ButtonLabelRemove,
+        Use = (int)SpriteID.ButtonLabelUse,
+        PurchaseInShop = (int)SpriteID.ButtonLabelPurchaseInShop,
 
-        Decide = (int)SpriteID.ButtonDecide,
-        TypeChange = (int)SpriteID.ButtonTypeChange,
+        Decide = (int)SpriteID.ButtonLabelDecide,
+        TypeChange = (int)SpriteID.ButtonLabelTypeChange,
 
         // 横190
-        Plus = (int)SpriteID.ButtonPlus,
+        Plus = (int)SpriteID.ButtonLabelPlus,
 
-        Minus = (int)SpriteID.ButtonMinus,
+        Minus = (int)SpriteID.ButtonLabelMinus,
 
         // 横210
-        AllocateAll = (int)SpriteID.ButtonAllocateAll,
+        AllocateAll = (int)SpriteID.ButtonLabelAllocateAll,
 
-        SelectQuantity = (int)SpriteID.ButtonSelect,
+        SelectQuantity = (int)SpriteID.ButtonLabelSelectQuantity,
 
         // 横230
-        Purchase = (int)SpriteID.ButtonPurchase,
+        Purchase = (int)SpriteID.ButtonLabelPurchase,
 
-        SeventhCoinBuy = (int)SpriteID.ButtonSeventhCoinBuy,
+        SeventhCoinBuy = (int)SpriteID.ButtonLabelSeventhCoinBuy,
 
         // 横250
-        Cancel = (int)SpriteID.ButtonCancel,
+        Cancel = (int)SpriteID.ButtonLabelCancel,
 
-        Send = (int)SpriteID.ButtonSend,
-        Modify = (int)SpriteID.ButtonModify,
-        Friend = (int)SpriteID.ButtonFriend,
-        Detail = (int)SpriteID.ButtonDetail,
-        Search = (int)SpriteID.ButtonSearch,
-        SkillDetail = (int)SpriteID.ButtonSkillDetail,
-        ChangeIdol = (int)SpriteID.ButtonChangeIdol,
-        EditComment = (int)SpriteID.ButtonEditComment,
-        FindOtherType = (int)SpriteID.ButtonFindOtherType,
-        Battle = (int)SpriteID.ButtonBattle,
-        CollectGuard = (int)SpriteID.ButtonCollectGuard,
+        Send = (int)SpriteID.ButtonLabelSend,
+        Modify = (int)SpriteID.ButtonLabelModify,
+        Friend = (int)SpriteID.ButtonLabelFriend,
+        Detail = (int)SpriteID.ButtonLabelDetail,
+        Search = (int)SpriteID.ButtonLabelSearch,
+        SkillDetail = (int)SpriteID.ButtonLabelSkillDetail,
+        ChangeIdol = (int)SpriteID.ButtonLabelChangeIdol,
+        EditComment = (int)SpriteID.ButtonLabelEditComment,
+        FindOtherType = (int)SpriteID.ButtonLabelFindOtherType,
+        Battle = (int)SpriteID.ButtonLabelBattle,
+        CollectGuard = (int)SpriteID.ButtonLabelCollectGuard,
 
         // 横270
-        On = (int)SpriteID.ButtonOn,
+        On = (int)SpriteID.ButtonLabelOn,
 
-        Off = (int)SpriteID.ButtonOff,
+        Off = (int)SpriteID.ButtonLabelOff,
 
         // 横290
-        PlayMovie = (int)SpriteID.ButtonPlayMovie,
+        PlayMovie = (int)SpriteID.ButtonLabelPlayMovie,
 
-        Change = (int)SpriteID.ButtonChange,
-        Slow = (int)SpriteID.ButtonSlow,
-        Normal = (int)SpriteID.ButtonNormal,
-        Fast = (int)SpriteID.ButtonFast,
+        Change = (int)SpriteID.ButtonLabelChange,
+        Slow = (int)SpriteID.ButtonLabelSlow,
+        Normal = (int)SpriteID.ButtonLabelNormal,
+        Fast = (int)SpriteID.ButtonLabelFast,
 
         // 若干垂れる系
-        AutoCalibration = (int)SpriteID.ButtonAutoCalibration,
+        AutoCalibration = (int)SpriteID.ButtonLabelAutoCalibration,
 
-        TestLive = (int)SpriteID.ButtonTestLive,
-        DeleteVoice = (int)SpriteID.ButtonDeleteVoice,
-        DownloadVoice = (int)SpriteID.ButtonDownloadVoice,
+        TestLive = (int)SpriteID.ButtonLabelTestLive,
+        DeleteVoice = (int)SpriteID.ButtonLabelDeleteVoice,
+        DownloadVoice = (int)SpriteID.ButtonLabelDownloadVoice,
 
-        Maintenance = (int)SpriteID.ButtonMaintenance,
+        Maintenance = (int)SpriteID.ButtonLabelMaintenance,
+        ListDownload = (int)SpriteID.ButtonLabelListDownload,
+        ListDownloadDone = (int)SpriteID.ButtonLabelListDownloadDone,
     }
 
     /// <summary>

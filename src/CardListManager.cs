@@ -119,9 +119,9 @@ public class CardListManager : ListManagerBase<CardListData, CardScrollList>
 
 	public ComboType LoadCombo(ComboCategory category)
 	{
-		// With nothing saved, order falls back to Card_Lv and any other category to
-		// Card_Collection.
-		ComboType defaultType = category == ComboCategory.Order ? ComboType.Card_Lv : ComboType.Card_Collection;
+		// With nothing saved, order falls back to LvDesc and any other category to
+		// All.
+		ComboType defaultType = category == ComboCategory.Order ? ComboType.LvDesc : ComboType.All;
 		return SaveManager.GetString(getSaveKey(category), defaultType.ToString()).ToEnum<ComboType>();
 	}
 

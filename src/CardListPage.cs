@@ -117,7 +117,7 @@ public class CardListPage : MonoBehaviour
 		{
 			ListManager.SetOrder(item.GetOrder());
 			ListManager.SaveCombo(item, ComboCategory.Order);
-			ListManager.Reload(needDisplay: true);
+			ListManager.Reload();
 		};
 
 		// フィルター機能.
@@ -127,7 +127,7 @@ public class CardListPage : MonoBehaviour
 		{
 			ListManager.SetFilter(item.GetFilter());
 			ListManager.SaveCombo(item, ComboCategory.NormalFilter);
-			ListManager.Reload(needDisplay: true);
+			ListManager.Reload();
 		};
 	}
 

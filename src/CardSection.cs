@@ -146,7 +146,7 @@ public class CardSection : MonoBehaviour {
 					platinumInEffect.AnimationFinished = _ => {
 						// Deactivation waits one frame, apparently so the finish callback
 						// completes first.
-						StartCoroutine(GameUtility.WaitFrame(() => platinumInEffect.gameObject.SetActive(false), frame:1));
+						StartCoroutine(GameUtility.WaitFrame(() => platinumInEffect.gameObject.SetActive(false), frames:1));
 						platinumLoopEffects.ForEach(effect => GameUtility.Replay(effect));
 					};
 				});

@@ -38,7 +38,7 @@ public class CollectEnemyNode : ListNodeBase<CollectEnemyListData, CollectEnemyL
 			// The callback runs before the sub scene load starts.
 			Data.Callback(DataId);
 			var param = new OtherPlayersInfoLoadParameter(Data.UserId);
-			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.OtherPlayersInfo, param, withFade:false, withLoading:false);
+			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.OtherPlayersInfo, param);
 		};
 	}
 

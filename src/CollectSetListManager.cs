@@ -16,15 +16,13 @@ public class CollectSetListManager : ListManagerBase<CollectSetListData, Collect
 		if (nodeData.CollectionSetId == 0)
 		{
 			var param = new UserBattleEnemySelectLoadParameter(0, null, 0);
-			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.UserBattleEnemySelect, param,
-				withFade: false, withLoading: false);
+			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.UserBattleEnemySelect, param);
 		}
 		// アイテム選択時.
 		else
 		{
 			var param = new UserBattleCollectItemLoadParameter(nodeData.CollectionSetId);
-			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.UserBattleCollectItemSelect, param,
-				withFade: false, withLoading: false);
+			SingletonMonoBehaviour<SceneManager>.Instance.LoadSubScene(SubScene.UserBattleCollectItemSelect, param);
 		}
 	}
 

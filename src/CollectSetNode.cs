@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Donuts;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager controller for UserCollectionSetListNode.uGUI.

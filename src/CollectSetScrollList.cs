@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 
 using Donuts;
 
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ScrollList controller for UserCollectionSetListNode.uGUI.

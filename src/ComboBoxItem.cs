@@ -4,8 +4,6 @@ using UnityEngine;
 using NetworkModel;
 using Donuts.Common;
 
-using Rarity = StringExtension.Rarity;
-using CardType = StringExtension.CardType;
 
 
 /// <summary>

@@ -9,7 +9,7 @@ public class ComboPopup : BasePopUp<ComboPopup> {
 		// The popup is shown only after the combo manager's queued setup tasks have run.
 		queue.Enqueue(() => {
 			ShowImmediately();
-			StartChildTween();
+			this.StartChildTween();
 		});
 		queue.Start();
 	}

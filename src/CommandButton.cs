@@ -274,7 +274,7 @@ public class CommandButton : UnitButton
 				// The player is not destroyed when it finishes, so the finish callback can still
 				// use it.
 				player.AutoDestroy = false;
-				player.Play(scenarioPhase: true, isFromResult: true, skipType: skipType);
+				player.Play(true, true, skipType);
 			}, null);
 		};
 	}

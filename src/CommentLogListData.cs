@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using Donuts;
 using Donuts.Master;
 
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// CommentLogListData.

@@ -112,7 +112,7 @@ public class CommentLogManager : CommonCommentLogManager
     /// </summary>
     protected override void onSelectChange(bool isSelected)
     {
-        var type = isSelected ? CommandButton.Type.CheckAllForce : CommandButton.Type.CheckAll;
+        var type = isSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll;
         checkAllButton.ChangeType(Title.FriendTop, type);
         checkAllButton.IsEnabled = listManager.DataCount != 0;
         messageButton.IsEnabled = isSelected;

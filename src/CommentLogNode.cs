@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 
 using Donuts;
 using Donuts.Master;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager controller for CommentLogNode.uGUI.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Donuts;
 using Donuts.Network;
-using NetworkModel = global::NetworkModel;
 
 /// <summary>
 /// Comment log screen with two tabs, greetings and messages; subclasses supply the delete buttons

@@ -48,23 +48,23 @@ public class FeverTimeResultListData : IListData
         // An icon type not listed here leaves ImagePath and IconName null.
         switch (type)
         {
-            case FeverIconType.BasicExpRate:
+            case FeverIconType.Exp:
                 ImagePath = "action_04.png";
                 IconName = "経験値";
                 break;
-            case FeverIconType.Gold:
+            case FeverIconType.Money:
                 ImagePath = "action_12.png";
                 IconName = "ゴールジュ";
                 break;
-            case FeverIconType.SP:
+            case FeverIconType.StaminaRecovery:
                 ImagePath = "action_06.png";
                 IconName = "SP";
                 break;
-            case FeverIconType.CP:
+            case FeverIconType.CharismaRecovery:
                 ImagePath = "action_05.png";
                 IconName = "CP";
                 break;
-            case FeverIconType.PowerOfAll:
+            case FeverIconType.FriendPoint:
                 ImagePath = "action_13.png";
                 IconName = "FP";
                 break;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using Donuts;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager for FeverTimeResultListData.

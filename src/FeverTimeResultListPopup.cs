@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class FeverTimeResultListPopup : BasePopUp<FeverTimeResultListPopup> {
 	protected override void initialize() {
 		// The close button is disabled, so this popup is dismissed by other means.
-		setCloseButton(isEnabled:false);
+		setCloseButton(false);
 		Show();
 		base.initialize();
 	}

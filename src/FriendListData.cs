@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using Donuts;
 using Donuts.Master;
 
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// Data of WholeListManager type FreindList.

@@ -166,7 +166,7 @@ public class FriendManager : SubSceneBase
 			{
 				friendListManager.OnSelectChange += (isSelected) =>
 				{
-					var selectType = isSelected ? CommandButton.Type.Check : CommandButton.Type.CheckAll;
+					var selectType = isSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll;
 					// permit, reject, requestDismissal and the request and notice check-all
 					// buttons are created only by setCommandButtons; in another player's view they
 					// stay null and must not be touched.

@@ -96,13 +96,13 @@ public abstract class GachaLikeSceneBase : SubSceneBase {
         if (disabledSuffix != null) {
             initTask.EnqueueLoadTexture(path.Insert(path.IndexOf("."), disabledSuffix), (tex) => {
                 var spriteStateDisabled = tex.ToSprite();
-                button.ChangeSpriteState(disabled: spriteStateDisabled);
+                button.ChangeSpriteState(disabledSprite: spriteStateDisabled);
             });
         }
 
         initTask.EnqueueLoadTexture(path.Insert(path.IndexOf("."), "_on"), (tex) => {
             var spriteStateDisabled = tex.ToSprite();
-            button.ChangeSpriteState(highlighted: spriteStateDisabled);
+            button.ChangeSpriteState(highlightedSprite: spriteStateDisabled);
 
             if (callback != null) {
                 callback(button);
@@ -121,13 +121,13 @@ public abstract class GachaLikeSceneBase : SubSceneBase {
         if (disabledSuffix != null) {
             loadSprite(path + disabledSuffix, (s) => {
                 var spriteStateDisabled = s;
-                button.ChangeSpriteState(disabled: spriteStateDisabled);
+                button.ChangeSpriteState(disabledSprite: spriteStateDisabled);
             });
         }
 
         loadSprite(path + "_on", (s) => {
             var spriteStateDisabled = s;
-            button.ChangeSpriteState(highlighted: spriteStateDisabled);
+            button.ChangeSpriteState(highlightedSprite: spriteStateDisabled);
 
             if (callback != null) {
                 callback(button);

@@ -117,7 +117,7 @@ public class GachaMenuNode : GachaLikeMenuNodeBase
 			{
 				//無料以外
 				message   += paymentType != PaymentType.EventTicket? 
-					"\n" + MessageManager.GetMessage((MessageID)((int)paymentType + (int)MessageID.GachaCost), point):
+					"\n" + MessageManager.GetMessage((MessageID)((int)paymentType - (int)PaymentType.Coin + (int)MessageID.GachaCostCoin), point):
 					"\n" + MessageManager.GetMessage(MessageID.GachaCostTargetTicket, ItemMaster.GetByPK(data.ticketItemId).ItemName, point);
 					
 				popup.AddTopInformation(message + warmingMsg);

@@ -152,7 +152,7 @@ public class GroupLessonPartnerSelectManager : GroupLessonBase
                     {
                         decide.IsEnabled = isSelected;
                         checkAll.ChangeType(Title.GroupLesson,
-                            isSelected ? CommandButton.Type.CheckRemove : CommandButton.Type.CheckAll);
+                            isSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll);
                     };
 
             },

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Donuts;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// Data of FriendCallNode.

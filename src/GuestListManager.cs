@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Donuts;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager for GuestListNode.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Donuts;
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager controller for FriendCallNode.uGUI.

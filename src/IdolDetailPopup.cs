@@ -12,13 +12,13 @@ public class IdolDetailPopup : BasePopUp<IdolDetailPopup> {
 	protected override void initialize() {
 		base.initialize();
 		Manager = main.GetComponent<IdolDetailPopupManager>();
-		setCloseButton(isEnabled:false);
+		setCloseButton(false);
 
 		if(SingletonBase<TutorialManager>.Instance.InTutorial) setUnderAdvOrder();
 	}
 
 	public void ShowImmediatelyWithSellButton() {
-		ShowImmediately(playSE:false);
+		ShowImmediately(false);
 		// Shifts the popup up to leave space for the sell button below it.
 		main.transform.Translate(new Vector3(0, SellButtonMarginY, 0));
 		Manager.ShowSellButton();

@@ -89,7 +89,7 @@ public abstract class IdolListSubSceneBase : SubSceneBase
 					move.IsEnabled = isSelected;
 					checkAll.ChangeType(
 						title,
-						isSelected ? CommandButton.Type.CancelSelectAll : CommandButton.Type.CheckAll
+						isSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll
 					);
 				};
 				cardList.ListManager.OnReloaded += () =>
@@ -169,7 +169,7 @@ public abstract class IdolListSubSceneBase : SubSceneBase
 					BasePopUp<SimplePopup>.CreateInstance(popup =>
 					{
 						popup.AddTopInformation(
-							MessageManager.GetMessage(ErrorMessage).ToRed(Donuts.RedType.ExceptLast),
+							MessageManager.GetMessage(ErrorMessage).ToRed(RedType.ExceptLast),
 							HelpID.None);
 			
 						popup.AddBelongingIdolOverArea(self.target.ToEnum<PopupBelongingIdolOver.Type>(), TargetIDs.Length);

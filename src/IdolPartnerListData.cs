@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// Data of the idol partner list.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Linq;
 
-using NetworkModel = Donuts.Network.ApiResponseModel;
 
 /// <summary>
 /// ListManager for IdolPartnerListData.
@@ -15,7 +14,7 @@ public class IdolPartnerListManager : ListManagerBase<IdolPartnerListData, IdolP
     /// The list is built as a queued step after the gauge sprite loads, and then the task moves to
     /// its next step.
     /// </summary>
-    public void MakeList(Donuts.TaskQueue task, NetworkModel.UserCard[] cards)
+    public void MakeList(TaskQueue task, NetworkModel.UserCard[] cards)
     {
         task.EnqueueLoadSprite(SpriteID.CardInfoExpGauge, (sprite) => { ExpSprite = sprite; });
         task.Enqueue(() =>

@@ -30,9 +30,9 @@ public class LevelUpAnimationManager : MonoBehaviour
 		fadeIn(0f, 0f);
 		fadeIn(FadeAlpha, FadeTime);
 
-		StartCoroutine(Donuts.GameUtility.WaitSeconds(() =>
+		StartCoroutine(GameUtility.WaitSeconds(() =>
 		{
-			Donuts.GameUtility.Replay(levelUpAnim);
+			GameUtility.Replay(levelUpAnim);
 
 			//レベルアップ音
 			SoundManager.Instance.PlaySE(SE.LevelUp);

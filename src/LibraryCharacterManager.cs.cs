@@ -42,10 +42,10 @@ public class LibraryCharacterManager : SubSceneBase
 		threeSize.text     = MessageManager.GetMessage(MessageID.LibraryThreeSize, master.Bust, master.Waist, master.Hips);
 		cup.text           = master.Cup;
 		// BloodType is 1-based from BloodTypeA, so 1 gives BloodTypeA; the enum order must follow.
-		bloodType.text     = MessageManager.GetMessage((MessageID)((int)MessageID.BloodTypeA + master.BloodType - 1));
+		bloodType.text     = MessageManager.GetMessage((MessageID)((int)MessageID.LibraryBloodTypeA + master.BloodType - 1));
 		
 		// Constellation is 1-based from Aries, so 1 gives Aries.
-		var constellationMessage  = MessageManager.GetMessage((MessageID)((int)MessageID.Aries + master.Constellation - 1));
+		var constellationMessage  = MessageManager.GetMessage((MessageID)((int)MessageID.LibraryConstellationAries + master.Constellation - 1));
 		birthday.text      = MessageManager.GetMessage(MessageID.LibraryBirthday, master.BirthMonth, master.Birthday, constellationMessage);
 
 		favorite.text      = master.Favorite;

@@ -114,7 +114,7 @@ public class ListManagerBase<T, U> : MonoBehaviour where T : IListData where U :
 	/// <param name="width">幅</param>
 	/// <param name="height">高さ</param>
     /// <param name="pickupId">プリアップ状態にするノードインデックス</param>
-	public void MakeList(List<T> data, Action callback, float x, float y, float width = -1, float height = -1, int pickupId = 0)
+	public void MakeList(List<T> data, Action callback = null, float x = 0, float y = 0, float width = -1, float height = -1, int pickupId = 0)
 	{
 		// ResourceManagerで読んでくるリソースの名前
 		string name = GetType().ToString().Replace("ListManager", "");

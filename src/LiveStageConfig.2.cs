@@ -16,7 +16,7 @@ public static class EvaluationExtension
 {
   public static bool IsConnected(this Evaluation self)
   {
-    // Depends on enum order: HighGreat and every value above it keep the combo.
-    return self >= Evaluation.HighGreat;
+    // Depends on enum order: Great and every value above it keep the combo.
+    return self >= Evaluation.Great;
   }
 }

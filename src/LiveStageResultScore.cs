@@ -44,7 +44,7 @@ public class LiveStageResultScore : LiveStageResultPart
 
 		var voiceType = CharacterVoiceType.LiveStageResult;
 		// Rank S or higher switches to the special voice and message.
-		if (data.ScoreManager.NowRank >= ScoreManager.Rank.S)
+		if (data.ScoreManager.NowRank >= ScoreRank.S)
 			voiceType = CharacterVoiceType.LiveStageResultS;
 		var voiceMaster = data.Leader.Master.GetCharacterVoiceMaster(voiceType);
 		message.text = voiceMaster.Message;

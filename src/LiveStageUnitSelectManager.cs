@@ -144,7 +144,7 @@ public class LiveStageUnitSelectManager : LiveStageSubSceneBase
 
 	public void OnGuestLongTap()
 	{
-		LiveSkillPopup.CreateInstance(guest.groupLeaderList, chart.Type);
+		LiveSkillPopup.CreateInstance(guest.groupLeaderList, chart.Type, false);
 	}
 
 	public void OnTapStart()

@@ -363,6 +363,8 @@ public enum MessageID
     CalibrationSuccess,
     CalibrationFailed,
     StartTestLive,
+    R70022,
+    C10502,
     
     /// <summary>
     /// None is the last member, so its value equals the count of real keys before it and moves

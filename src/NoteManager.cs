@@ -130,7 +130,7 @@ public class NoteManager : LiveStageJsonHead<NoteData>
   {
     time = Mathf.Abs( time );
     // From the widest window inward; the first window the time falls in sets the grade.
-    for(int i = evaluationTimes.Length - 1; i > (int)Evaluation.Cool; i--)
+    for(int i = evaluationTimes.Length - 1; i > (int)Evaluation.Miss; i--)
     {
       if(time < evaluationTimes[i])
       {

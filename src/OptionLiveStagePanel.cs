@@ -20,10 +20,10 @@ public class OptionLiveStagePanel : OptionPanel {
 		calibration.Initialize(task, SpriteID.OptionHeadCalibration, option.Calibration);
 		tapSe.Initialize(task, SpriteID.OptionHeadSE, option.SE);
 
-		autoCalibration.Initialize(task, SpriteID.OptionHeadAutoCalibration,
+		autoCalibration.Initialize(task, SpriteID.OptionHeadAutoCalibration, new System.Action<CanvasButton>[] {
 			createButton(CanvasButton.Type.AutoCalibration, LiveType.Calibration, MessageID.StartCalibration, HelpID.Calibration),
 			createButton(CanvasButton.Type.TestLive,        LiveType.Test,        MessageID.StartTestLive,   HelpID.None)
-		);
+		});
 	}
 
 	/// <summary>

@@ -19,12 +19,12 @@ public class OptionSoundPanel : OptionPanel {
 		bgm  .OnValueChange = v => SoundManager.Instance.SetBgmVolume(v);
 		se   .OnValueChange = v => SoundManager.Instance.SetSEVolume(v);
 
-		movie.Initialize(task, SpriteID.OptionHeadMovie,
+		movie.Initialize(task, SpriteID.OptionHeadMovie, new System.Action<CanvasButton>[] {
 			button => {
 				button.SetType(CanvasButton.Type.PlayMovie);
 				button.ButtonTapped += () => StartCoroutine(playMovie());
 			}
-		);
+		});
 	}
 
 	/// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Donuts;
 using Donuts.Network;
-using NetworkModel = global::NetworkModel;
 
 /// <summary>
 /// Comment log for another player, whose id comes from the scene load parameter.

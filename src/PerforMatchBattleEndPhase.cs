@@ -58,7 +58,7 @@ public class PerforMatchBattleEndPhase : PerforMatchBattlePhase
         endSs.gameObject.SetActive(true);
         endSs.AddFrameEvent((int)EventFrame.SEPlayFrame, () =>
         {
-            SoundManager.Instance.PlaySE(manager.TeamBattleFight.isVictory ? SE.LoadBattleVictory : SE.LoadBattleDefeat);
+            SoundManager.Instance.PlaySE(manager.TeamBattleFight.isVictory ? SE.BattleWin : SE.BattleLose);
         });
         GameUtility.Replay(endSs);
 

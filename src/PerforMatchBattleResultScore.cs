@@ -118,7 +118,7 @@ public class PerforMatchBattleResultScore : MonoBehaviour
         // The win or lose sound waits until the result mark finishes its show tween.
         resultMarkTween.OnShowFinish.AddListener(() =>
         {
-            var se = result == ResultType.Win ? SE.team_battle_win : SE.team_battle_lose;
+            var se = result == ResultType.Win ? SE.BattleWin : SE.BattleLose;
             SoundManager.Instance.PlaySE(se);
         });
 

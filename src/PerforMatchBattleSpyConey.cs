@@ -1,3 +1,4 @@
+using Donuts.Common;
 using System.Linq;
 using Donuts;
 using Donuts.Network;

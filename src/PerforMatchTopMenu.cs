@@ -83,7 +83,7 @@ public class PerforMatchTopMenu : MonoBehaviour
         foreach (var panel in panels)
         {
             if (!panel.isShow || panels[i].gameObject.name == panel.gameObject.name) continue;
-            panel.Hide(() => panels[i].Show(isAnimation:false), false);
+            panel.Hide(() => panels[i].Show(isImmidiately: true), false);
             break;
         }
     }
@@ -111,7 +111,7 @@ public class PerforMatchTopMenu : MonoBehaviour
     /// </summary>
     public void HideAllPanels()
     {
-        panels.ForEach(p => p.Hide(removeEffect:true));
+        panels.ForEach(p => p.Hide(isImmidiately: true));
         gameObject.SetActive(false);
     }
 }

@@ -55,7 +55,7 @@ public class Player : SingletonBase<Player>
     // マラソンレジェンドボスの受付中フラグ
     public bool LegendBossExistsFlg { get; private set; }
 
-    public Background[] Backgrounds { get; private set; }
+    public NetworkModel.Background[] Backgrounds { get; private set; }
 
     // 設定
     public Option Option { get; private set; }
@@ -193,7 +193,7 @@ public class Player : SingletonBase<Player>
     }
 
     #region SessionKeyのGet/Set
-    public void SetSession(SessionKey key, object value)
+    public void SetSession<T>(SessionKey key, T value)
     {
         session[key] = value;
     }
@@ -238,7 +238,7 @@ public class Player : SingletonBase<Player>
     /// <summary>
     /// 背景データを更新する
     /// </summary>
-    public void UpdateBackgrounds(Background[] backgrounds)
+    public void UpdateBackgrounds(NetworkModel.Background[] backgrounds)
     {
         Backgrounds = backgrounds;
     }

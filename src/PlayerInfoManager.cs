@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Donuts;
 using Donuts.Network;
-using NetworkModel = global::NetworkModel;
 using System.Linq;
 
 public class PlayerInfoManager : SubSceneBase {

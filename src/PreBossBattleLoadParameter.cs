@@ -35,6 +35,14 @@ public class PreBossBattleLoadParameter :ISceneLoadParameter{
 	/// </summary>
 	System.Func<IParamElement[]> paramGetter;
 
+	public Request<T> MakeRequest<T>(Action onError = null) where T : BaseResponse {
+		var req = ApiClient.Instance.MakeRequest<T>(paramGetter());
+		if (onError != null) {
+			req.OnError += _ => onError();
+		}
+		return req;
+	}
+
 	/// <summary>
 	/// スカウトのパラメータをセットする
 	/// </summary>

@@ -1,3 +1,4 @@
+using Donuts.Common;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -85,7 +85,7 @@ public class PreBossRaidInfo : MonoBehaviour
 			messageBarFrame.sprite = s;
 		});
         messageBar.SetWidth(MessageBarStandardSize, MessageBarWidSize);
-        messageBar.UpdateText(info.freeAttack ? MessageID.RaidBossAttackTheChampion : MessageID.RaidBossBattleIsStart);
+        messageBar.UpdateText(info.freeAttack ? MessageID.RaidMessageFree : MessageID.RaidMessageNormal);
         // The chain panel is set up only while chainLimitTime is positive.
         if (info.chainLimitTime > 0) chain.SetData(task, info);
 

@@ -142,7 +142,7 @@ public class PresentManager : SubSceneBase
                         presentList.OnAllSelectChange +=
                             isAllSelected =>
                             {
-                                var type = isAllSelected ? CommandButton.Type.CheckRemove : CommandButton.Type.CheckAll;
+                                var type = isAllSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll;
                                 checkAll.ChangeType(Title.Present, type);
                             };
 

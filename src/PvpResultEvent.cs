@@ -6,7 +6,7 @@ using Unity.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static NetworkModel;
+using NetworkModel;
 
 public class PvpResultEvent : MonoBehaviour
 {

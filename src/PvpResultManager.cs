@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using NetworkModel;
 
 
 public class PvpResultManager : SubSceneBase
@@ -70,7 +71,7 @@ public class PvpResultManager : SubSceneBase
         else
         {
             var scoreParam = new LiveStageResultLoadParameter(param.UnitMemberList, param.ScoreManager, data.Result);
-            SceneManager.Instance.LoadSubScene(SubScene.LiveStageResult, scoreParam, addToBackScene: false);
+            SceneManager.Instance.LoadSubScene(SubScene.LiveStageResult, scoreParam);
         }
         SoundManager.Instance.PlaySE(SE.ButtonTap);
     }

@@ -4,7 +4,7 @@ using System.Linq;
 using UIParts;
 using UnityEngine;
 using UnityEngine.UI;
-using static NetworkModel;
+using NetworkModel;
 
 
 public class PvpResultPanel : MonoBehaviour
@@ -77,7 +77,7 @@ public class PvpResultPanel : MonoBehaviour
             ranking.SetText(eventResult.eventRanking);
             if (matchResult != MatchResult.Draw)
             {
-                tweenForSE.OnShowFinish.AddListener(() => SoundManager.Instance.PlaySE(matchResult == MatchResult.Win ? SE.NX25_R_Result : SE.NX26_R_Result));
+                tweenForSE.OnShowFinish.AddListener(() => SoundManager.Instance.PlaySE(matchResult == MatchResult.Win ? SE.BattleWin : SE.BattleLose));
             }
         }
         else

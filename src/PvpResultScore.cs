@@ -1,7 +1,7 @@
 using Donuts;
 using UIParts;
 using UnityEngine;
-using static NetworkModel;
+using NetworkModel;
 
 public class PvpResultScore : MonoBehaviour
 {

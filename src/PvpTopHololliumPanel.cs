@@ -2,7 +2,7 @@ using Donuts;
 using UIParts;
 using UnityEngine;
 using UnityEngine.UI;
-using static NetworkModel;
+using NetworkModel;
 
 public class PvpTopHololliumPanel : PvpChargerBase
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using UIParts;
 using UnityEngine;
 using UnityEngine.UI;
-using static NetworkModel;
+using NetworkModel;
 public class PvpTopManager : SubSceneBase
 {
     private const float ShowDuration = 0.5f;

@@ -1,7 +1,7 @@
 using Donuts;
 using UnityEngine;
 using UnityEngine.UI;
-using static NetworkModel;
+using NetworkModel;
 
 public class PvpTopReward : MonoBehaviour
 {

@@ -113,6 +113,9 @@ public class PvpTopSongSelectManager : MonoBehaviour
 			yield return new WaitForSeconds(FlashTime);
 		}
 
+		// The unit select opens once the last frame has closed in on the selected jacket.
+		scopeTweens.Last().OnShowFinish.AddListener(() =>
+			SceneManager.Instance.LoadSubScene(SubScene.PvpUnitSelect, new PvpUnitSelectLoadParameter(res.timeLimit, res.unitList)));
 		Array.ForEach(scopeTweens, t =>
 		{
 			t.gameObject.SetActive(true);

@@ -179,7 +179,7 @@ public class RaidDetailManager : SubSceneBase
 
     private void createButtons()
     {
-        buttonGroupManager.AddButtonGroup(initTask, new[]
+        buttonGroupManager.AddButtonGroup(initTask, new System.Action<CommandButton>[]
         {
             // ボス戦
             (CommandButton button) =>

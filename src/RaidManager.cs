@@ -67,7 +67,7 @@ public class RaidManager : SubSceneBase
     private void createButton()
     {
         // イベント詳細のボタン
-        buttonGroupManager.AddButtonGroup(initTask, new[]
+        buttonGroupManager.AddButtonGroup(initTask, new System.Action<CommandButton>[]
         {
             // イベント詳細
             (CommandButton button) =>
@@ -87,7 +87,7 @@ public class RaidManager : SubSceneBase
         });
 
         // 挑戦中のボタン
-        buttonGroupManager.AddButtonGroup(initTask, new[]
+        buttonGroupManager.AddButtonGroup(initTask, new System.Action<CommandButton>[]
         {
             // ボス戦へ
             (CommandButton button) =>
@@ -118,7 +118,7 @@ public class RaidManager : SubSceneBase
             },
         });
         // 終了したものだけ
-        buttonGroupManager.AddButtonGroup(initTask, new[]
+        buttonGroupManager.AddButtonGroup(initTask, new System.Action<CommandButton>[]
         {
             // ランキング
             (CommandButton button) =>

@@ -77,7 +77,7 @@ public class ScenarioManager : SubSceneBase
 
     private void createButton()
     {
-        buttonGroupManager.AddButtonGroup(initTask, new[]
+        buttonGroupManager.AddButtonGroup(initTask, new System.Action<CommandButton>[]
         {
             (CommandButton button) =>
             {

@@ -11,6 +11,18 @@ public class SceneBase : MonoBehaviour
         Destroy(gameObject);
     }
 
+    protected Request<T> makeSceneRequest<T>(params IParamElement[] paramElements) where T : BaseResponse
+    {
+        return makeSceneRequest<T>(new DefaultParam(paramElements));
+    }
+
+    protected Request<T> makeSceneRequest<T>(IParam param) where T : BaseResponse
+    {
+        var req = ApiClient.Instance.MakeRequest<T>(param);
+        req.OnError += onErrorAPI<T>;
+        return req;
+    }
+
     private void onErrorAPI<T>(Error error) where T : BaseResponse
     {
         onLoadError();

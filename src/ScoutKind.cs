@@ -8,8 +8,10 @@ public enum ScoutKind
     None,
     /// <summary> 通常 </summary>
     Normal,
+    SingerScenario = 2,
     /// <summary> ミニイベント </summary>
     Event = 3,
     /// <summary> レジェンド </summary>
     Legend = 4,
+    Singer = 5,
 }

@@ -3,7 +3,7 @@
 /// </summary>
 public class ScoutLoadParameter : ISceneLoadParameter
 {
-	public ScoutLoadParameter(long scoutId, long scoutKind, long eventId, bool scenarioFlg)
+	public ScoutLoadParameter(long scoutId, long scoutKind, long eventId = 0, bool scenarioFlg = false)
 	{
 		this.ScoutId = scoutId;
 		this.ScoutKind = scoutKind;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
 using Donuts;
-using NetworkModel = global::NetworkModel;
 
 public class SelectBackgroundManager : MonoBehaviour
 {

@@ -104,7 +104,7 @@ public class SellManager : SubSceneBase
             cardList.OnSelectChange += isSelected =>
             {
                 sellButton.IsEnabled = isSelected;
-                checkAll.ChangeType(Title.Sell, isSelected ? CommandButton.Type.ResetSelect : CommandButton.Type.CheckAll);
+                checkAll.ChangeType(Title.Sell, isSelected ? CommandButton.Type.UncheckAll : CommandButton.Type.CheckAll);
             };
         }, null);
 
@@ -172,9 +172,9 @@ public class SellManager : SubSceneBase
             popup.AddTitle();
             // Message choice: platinum and over-limit together, then platinum only, then
             // over-limit only, otherwise the plain confirmation.
-            popup.AddTopInformation(StringExtension.ToRed(MessageManager.GetMessage(containsRare && isMax ? MessageID.SellConfirmPlatAndGoldMax :
-                                                                                    containsRare ? MessageID.SellConfirmPlat :
-                                                                                    isMax ? MessageID.SellConfirmOverGold : MessageID.SellConfirm), RedType.ExceptFirst), HelpID.None);
+            popup.AddTopInformation(StringExtension.ToRed(MessageManager.GetMessage(containsRare && isMax ? MessageID.SellConfirmWithRareAndMax :
+                                                                                    containsRare ? MessageID.SellConfirmWithRare :
+                                                                                    isMax ? MessageID.SellConfirmWithMax : MessageID.SellConfirm), RedType.ExceptFirst), HelpID.None);
 
             popup.AddMultiSellArea(selected.Count + "/" + ProduceLessonManager.MaxSelectNumber, sellG);
             popup.AddButton(CanvasButton.Type.Yes, sellConnection, CanvasButton.Type.No, null, false);

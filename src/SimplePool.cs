@@ -14,4 +14,17 @@ public class SimplePool<T> where T : Component
 	{
 		BaseObject = baseObject;
 	}
+
+	public T GetInstance()
+	{
+		var obj = objects.Find(o => !o.gameObject.activeSelf);
+		if (obj == null)
+		{
+			obj = Object.Instantiate(BaseObject);
+			obj.transform.SetParent(BaseObject.transform.parent, false);
+			objects.Add(obj);
+		}
+		obj.gameObject.SetActive(true);
+		return obj;
+	}
 }

@@ -295,7 +295,7 @@ public class SimplePopup : BasePopUp<SimplePopup>
     public void AddItemList(ItemEffectType effectType)
     {
         var masterList = MasterBase<ItemMaster>.FindAll(m =>
-            m.ItemCategory == (int)ItemCategory.PARAMETER_INCREASE
+            m.ItemCategory == (int)ItemCategory.Recovery
             && m.EffectType == (int)effectType);
 
         var dataList = new List<ItemMaster>();
@@ -462,7 +462,7 @@ public class SimplePopup : BasePopUp<SimplePopup>
 
         // Hours and minutes left until full recovery, and the minutes per recovery step, fill the
         // message in that order.
-        var effectType = (ItemEffectType)(isStamina ? ItemEffectType.FILLED_STAMINA : ItemEffectType.FILLED_CHARM);
+        var effectType = (ItemEffectType)(isStamina ? ItemEffectType.Stamina : ItemEffectType.Charisma);
         var restSpan = TimeSpan.FromSeconds(player.GetRestRecoveryTime(type));
         var hours = restSpan.Hours;
         var minutes = restSpan.Minutes;
@@ -473,7 +473,7 @@ public class SimplePopup : BasePopUp<SimplePopup>
         var messageId = isStamina ? MessageID.R70022 : MessageID.C10502;
         var message = MessageManager.GetMessage(messageId, time, hours, minutes);
 
-        var helpId = isStamina ? HelpID.Skill : HelpID.Special;
+        var helpId = isStamina ? HelpID.Stamina : HelpID.Charisma;
 
         CreateInstance(popup => {
             popup.AddTopInformation(message.ToRed(RedType.OnlyLast), helpId);

@@ -114,7 +114,7 @@ public class SongSelectManager : LiveStageSubSceneBase
 
 	public void ChangeCategory()
 	{
-		currentCategory = (currentCategory == ChartCategory.Normal) ? ChartCategory.Special : ChartCategory.Normal;
+		currentCategory = (currentCategory == ChartCategory.Normal) ? ChartCategory.Event : ChartCategory.Normal;
 		updateNodes();
 	}
 
@@ -140,7 +140,7 @@ public class SongSelectManager : LiveStageSubSceneBase
 		{
 			// The saved index is clamped to the new list, which may be shorter.
 			carousel.Initialize(nodes, Mathf.Clamp(pickupId, 0, nodes.Length - 1),
-						isPingPong: false, firstMove: Carousel.MoveDir.None);
+						isInfiniteScroll: false, autoMoveDir: Carousel.MoveDir.None);
 			if (isFadeIn)
 				nodes.ForEach(n => n.Fader.FadeIn());
 			task.Next();

@@ -210,7 +210,7 @@ public class SoundManager : MonoBehaviour
         se.volume = volume;
     }
 
-    public void SetVolume(Donuts.Option option)
+    public void SetVolume(Option option)
     {
         bgm.volume = option.Sound.BgmVolume;
         se.volume = option.Sound.SEVolume;

@@ -1272,5 +1272,15 @@ public enum SpriteID
 	/// renumbered along with every saved reference to it, or the new image takes a number after
 	/// None and loops bounded by None will miss it.
 	/// </summary>
-	None = 1117
+	None = 1117,
+	ButtonLabelDecide = 1118,
+	ButtonLabelDetail = 1119,
+	ButtonLabelFindOtherType = 1120,
+	ButtonLabelBattle = 1121,
+	SealWin = 1122,
+	SealLose = 1123,
+	UI_Talk_Download_87_Normal = 1124,
+	UI_Talk_Download_Gray_Normal = 1125,
+	ButtonLabelListDownload = 1126,
+	ButtonLabelListDownloadDone = 1127
 }

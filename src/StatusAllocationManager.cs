@@ -5,6 +5,7 @@ using System;
 using Donuts.Network;
 using System.Linq;
 using UnityEngine.UI;
+using UniRx;
 
 public class StatusAllocationManager : SubSceneBase
 {

@@ -22,7 +22,7 @@ public class StatusBar : MonoBehaviour
     /// Items fill the serialized slots in order. Calling this more times than there are slots, or
     /// more splitters than count minus one, goes past the array bounds.
     /// </summary>
-    public void AddItem(StatusItem.Type type, long value1, long value2 = 0L)
+    public void AddItem(StatusItem.Type type, long value1 = 0L, long value2 = 0L)
     {
         // アイテム数が1以上の場合、前にあるアイテムのsplitterを表示
         if (this.count > 0)

@@ -14,7 +14,7 @@ public class SubSceneBase : SceneBase {
     protected virtual bool isAnimationScene { get { return false; } }
     protected virtual BgmID bgm { get { return BgmID.MyPage; } }
     protected virtual string bgmByName { get { return null; } }
-    protected virtual Background background { get { return isOldDesign ? Background.Plain : Background.GachaGroup; } }
+    protected virtual Background background { get { return isOldDesign ? Background.SubScene : Background.WhiteOneStripeBlue; } }
     protected virtual string backgroundByFileName { get { return null; } }
     protected virtual bool hasTriangles { get { return !isAnimationScene; } }
     protected virtual Title title { get { return Title.None; } }

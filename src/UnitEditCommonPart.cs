@@ -63,6 +63,33 @@ public class UnitEditCommonPart : MonoBehaviour {
     }
 
     /// <summary>
+    /// Fills the unit with the strongest cards by total status, skipping a card that would take the
+    /// cost over the player's charisma unless cost over is allowed.
+    /// </summary>
+    public void OnTapAutoEdit() {
+        var cards = new List<NetworkModel.UserCard>(allCards);
+        cards.Sort(compareByTotalStatus);
+
+        var unit = new List<NetworkModel.UserCard>();
+        long cost = 0;
+        long maxCost = Player.Instance.UserStatus.maxCharisma;
+        foreach (var card in cards) {
+            if (unit.Count == info.MaxCardCount) {
+                break;
+            }
+            if (!allowCostOver && cost + card.Master.Cost > maxCost) {
+                continue;
+            }
+            cost += card.Master.Cost;
+            unit.Add(card);
+        }
+
+        info.SetCards(unit);
+        info.UpdateNumber();
+        IsChanged = true;
+    }
+
+    /// <summary>
     /// Orders by hp plus atk, highest first, e.g. 300+200 comes before 250+240.
     /// </summary>
     private static int compareByTotalStatus(NetworkModel.UserCard a, NetworkModel.UserCard b) {

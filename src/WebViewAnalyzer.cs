@@ -126,8 +126,8 @@ public class WebViewAnalyzer : MonoBehaviour
                 break;
             //コメントログ
             case WebViewSceneId.CommentLog:
-                var parameter = new CommentLogManager.CommentLoadParameter(CommonCommentLogManager.Type.Message);
-                manager.LoadSubScene(SubScene.CommentLog, parameter, false, false);
+                var commentParameter = new CommentLogManager.CommentLoadParameter(CommonCommentLogManager.Type.Message);
+                manager.LoadSubScene(SubScene.CommentLog, commentParameter, false, false);
                 break;
             //友達関連
             case WebViewSceneId.Friend:

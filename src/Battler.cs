@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Battler : MonoBehaviour
+{
+	public enum Type
+	{
+		Player,
+		Enemy,
+	}
+}

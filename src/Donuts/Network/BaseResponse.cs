@@ -1,0 +1,6 @@
+namespace Donuts.Network
+{
+	public abstract class BaseResponse
+	{
+	}
+}

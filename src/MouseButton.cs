@@ -1,0 +1,7 @@
+/// <summary>
+/// The button numbers Input.GetMouseButton takes.
+/// </summary>
+public enum MouseButton
+{
+    LeftMouse = 0,
+}

@@ -1,0 +1,66 @@
+// Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records the URL, frame, margins and visibility.
+using System;
+using UnityEngine;
+
+public class WebViewObject : MonoBehaviour
+{
+	Action<string> onJS;
+
+	public static string BasicAuthenticationUser { get; private set; }
+	public static string BasicAuthenticationPassword { get; private set; }
+
+	public string Url { get; private set; }
+	public bool Visible { get; private set; }
+	// x, y, width, height as last set by SetFrame.
+	public int[] Frame { get; private set; }
+	// left, top, right, bottom as last set by SetMargins.
+	public int[] Margins { get; private set; }
+	public float CloseButtonScale { get; private set; }
+
+	public static void iOSBasicAuthentication(string user, string password)
+	{
+		BasicAuthenticationUser = user;
+		BasicAuthenticationPassword = password;
+	}
+
+	public void Init(Action<string> cb)
+	{
+		onJS = cb;
+	}
+
+	// What the page sends ("key:value") reaches the Init callback through here, as with the plugin's native side.
+	public void CallFromJS(string message)
+	{
+		if (onJS != null) onJS(message);
+	}
+
+	public void LoadURL(string url)
+	{
+		Url = url;
+	}
+
+	public void SetVisibility(bool v)
+	{
+		Visible = v;
+	}
+
+	public bool GetVisibility()
+	{
+		return Visible;
+	}
+
+	public void SetFrame(int x, int y, int width, int height)
+	{
+		Frame = new[] { x, y, width, height };
+	}
+
+	public void SetMargins(int left, int top, int right, int bottom)
+	{
+		Margins = new[] { left, top, right, bottom };
+	}
+
+	public void UseCloseButton(float scale)
+	{
+		CloseButtonScale = scale;
+	}
+}

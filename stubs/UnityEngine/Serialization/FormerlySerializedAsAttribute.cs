@@ -1,0 +1,21 @@
+// Stand-in for Unity's FormerlySerializedAsAttribute (UnityEngine.Serialization): the old name of a serialized field; nothing reads it here.
+using System;
+
+namespace UnityEngine.Serialization
+{
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
+	public class FormerlySerializedAsAttribute : Attribute
+	{
+		private readonly string m_oldName;
+
+		public FormerlySerializedAsAttribute(string oldName)
+		{
+			m_oldName = oldName;
+		}
+
+		public string oldName
+		{
+			get { return m_oldName; }
+		}
+	}
+}
