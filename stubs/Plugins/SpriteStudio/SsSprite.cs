@@ -208,7 +208,13 @@ public class SsSprite : MonoBehaviour
 			_alpha = _fadeFrom + (_fadeTo - _fadeFrom) * t;
 			if (t >= 1f) _fadeElapsed = -1f;
 		}
-		if (!_playing || _animation == null) return;
+		if (!_playing) return;
+		if (_animation == null)
+		{
+			// No animation data ships: a sprite without one plays as an animation of no length, its events at once.
+			if (_playCount > 0 && fireEvents(0f, float.MaxValue, true)) finish();
+			return;
+		}
 
 		var from = _animFrame;
 		var to = from + dt * Speed * _animation.FPS;
