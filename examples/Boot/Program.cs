@@ -34,6 +34,7 @@ namespace BootHost
 		static readonly Dictionary<string, Action<Component>> wiring = new Dictionary<string, Action<Component>>
 		{
 			{ "Title", WireTitle },
+			{ "MyPage", WireMyPage },
 		};
 
 		public static int Main(string[] args)
@@ -45,14 +46,7 @@ namespace BootHost
 			Folder("UNITY_STREAMING_ASSETS_PATH", Path.Combine(root, "data", "StreamingAssets"), p => EngineLoop.StreamingAssetsPath = p);
 			Folder("UNITY_RESOURCES_PATH", Path.Combine(root, "data", "Resources"), p => EngineLoop.ResourcesPath = p);
 
-			var scenes = Enum.GetNames(typeof(Scene)).Where(n => n != "None")
-				.Concat(Enum.GetNames(typeof(SubScene)).Where(n => n != "MainScene"))
-				.Concat(new[] { "LiveStageMain" });
-			foreach (var scene in scenes)
-			{
-				Register(scene);
-			}
-
+			RegisterScenes();
 			BuildBoot();
 
 			string line;
@@ -77,8 +71,20 @@ namespace BootHost
 			return 0;
 		}
 
+		// Every scene name (Scene, SubScene and LiveStageMain) to the builder of its root and manager.
+		public static void RegisterScenes()
+		{
+			var scenes = Enum.GetNames(typeof(Scene)).Where(n => n != "None")
+				.Concat(Enum.GetNames(typeof(SubScene)).Where(n => n != "MainScene"))
+				.Concat(new[] { "LiveStageMain" });
+			foreach (var scene in scenes)
+			{
+				Register(scene);
+			}
+		}
+
 		// The repository's root: the folder holding Game.slnx, from the working folder or the program's.
-		static string FindRoot()
+		public static string FindRoot()
 		{
 			foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
 			{
@@ -135,18 +141,22 @@ namespace BootHost
 
 		// The first scene: under DontDestroyObjects the services that find themselves in it (the rest make
 		// themselves when first asked for), with the parts they read from the inspector; then the Boot manager.
-		static void BuildBoot()
+		public static void BuildBoot()
 		{
 			var keep = new GameObject("DontDestroyObjects");
 			Service<SoundManager>(keep, null);
 			Service<InputBlocker>(keep, null);
 			Service<TouchSwipeEffect>(keep, null);
 			Service<BackgroundManager>(keep, m => Part(m, "bgCanvas", typeof(RawImage)));
-			Service<Returner>(keep, m => { Part(m, "backButton", typeof(CanvasButton)); Part(m, "myPageButton", typeof(Button)); });
+			Service<Returner>(keep, m =>
+			{
+				var back = (Component)Part(m, "backButton", typeof(Button), typeof(CanvasButton));
+				Part(back, null, typeof(Image));
+				Part(m, "myPageButton", typeof(Button));
+			});
 			Service<TitleDisplayManager>(keep, m => Part(m, "titleSsa", typeof(SsSprite), typeof(MeshRenderer)));
 			Service<TutorialPointerManager>(keep, m => Part(m, "tween", typeof(RawImage)));
-			var blank = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-			Service<ResourceManager>(keep, m => Field(m, "dummySprite").SetValue(m, blank));
+			Service<ResourceManager>(keep, m => Field(m, "dummySprite").SetValue(m, Blank()));
 			BuildScene("Boot", typeof(Boot));
 		}
 
@@ -176,12 +186,40 @@ namespace BootHost
 			fill.OnComplete.AddListener(((TitleManager)manager).OnFadeComplete);
 		}
 
+		// MyPage: the coin count is a button; it and the gauges draw with their own digit sprites (blank:
+		// no art ships); the
+		// layout's scene buttons sit in a grid and its information panel has a child.
+		static void WireMyPage(Component manager)
+		{
+			var status = (Component)Part(manager, "status");
+			Digits((Component)Part(status, "coin", typeof(Button)));
+			foreach (var gauge in new[] { "staminaGauge", "charismaGauge" })
+			{
+				Digits((Component)Part((Component)Part(status, gauge), "Text"));
+			}
+			var layout = (Component)Part(manager, "layoutManager");
+			Part(layout, "sceneButton", typeof(GridLayoutGroup));
+			Part((Component)Part(layout, "informationTrans"), null);
+		}
+
+		// An ImageString's glyphs: the ten digits, and the slash and space its callers also draw.
+		static void Digits(Component imageString)
+		{
+			Field(imageString, "sprites").SetValue(imageString, Enumerable.Range(0, 10).Select(i => Blank()).ToArray());
+			Field(imageString, "customSprites").SetValue(imageString, "/ ".Select(c => new CharSpritePair { Key = c, Sprite = Blank() }).ToArray());
+		}
+
+		static Sprite Blank()
+		{
+			return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+		}
+
 		// A child object named after the owner's field, with the given components and the field's own,
-		// put in the field (before the owner wakes, so its placeholder is not made).
+		// put in the field (before the owner wakes, so its placeholder is not made); with no field, a plain child.
 		static object Part(Component owner, string field, params Type[] with)
 		{
-			var info = Field(owner, field);
-			var go = new GameObject(field);
+			var info = field == null ? null : Field(owner, field);
+			var go = new GameObject(field ?? "Child");
 			go.AddComponent(typeof(RectTransform));
 			go.transform.SetParent(owner.transform, false);
 			foreach (var type in with)
@@ -189,6 +227,10 @@ namespace BootHost
 				go.AddComponent(type);
 			}
 			object part = go;
+			if (info == null)
+			{
+				return part;
+			}
 			if (info.FieldType != typeof(GameObject))
 			{
 				part = go.GetComponent(info.FieldType) ?? go.AddComponent(info.FieldType);
@@ -202,7 +244,7 @@ namespace BootHost
 			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 		}
 
-		static void Tap(string name)
+		public static void Tap(string name)
 		{
 			var go = GameObject.Find(name);
 			if (go == null)
@@ -238,12 +280,10 @@ namespace BootHost
 			}
 		}
 
-		// Every active, enabled Text with its object's name. The stand-in has no public list of objects
-		// (Unity's FindObjectsOfType is not called by the game), so its own list is read.
+		// Every active, enabled Text with its object's name.
 		static void Screen()
 		{
-			var live = typeof(EngineLoop).GetMethod("LiveObjects", BindingFlags.Static | BindingFlags.NonPublic);
-			foreach (GameObject go in (GameObject[])live.Invoke(null, null))
+			foreach (var go in EngineLoop.LiveObjects())
 			{
 				foreach (var text in go.GetComponents<Text>())
 				{

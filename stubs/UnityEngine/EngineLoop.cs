@@ -177,7 +177,7 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
-		internal static GameObject[] LiveObjects()
+		public static GameObject[] LiveObjects()
 		{
 			return objects.FindAll(g => !g.destroyed).ToArray();
 		}

@@ -35,7 +35,7 @@ namespace Donuts.Datas
 			var instance = Activator.CreateInstance (t);
 			foreach (PropertyInfo prop in getProperties(t)) {
 				if ( jsonDic == null || ! jsonDic.Contains(prop.Name) ) continue;
-				prop.SetValue( instance, Parse( prop.PropertyType, jsonDic[ prop.Name ] ), null );
+				prop.DeclaringType.GetProperty( prop.Name ).SetValue( instance, Parse( prop.PropertyType, jsonDic[ prop.Name ] ), null );
 			}
 			return instance;
 		}
