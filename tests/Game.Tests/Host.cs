@@ -1,0 +1,148 @@
+// Runs the game for a test the way the start (examples/Boot) does: the engine stand-in's frame loop
+// stepped here, the server stand-in on a loopback port, the master database built from data/master.sql.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using Microsoft.Data.Sqlite;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Host
+{
+	public static readonly string Root = BootHost.Program.FindRoot();
+	static readonly string device = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
+	static readonly StringWriter log = new StringWriter();
+	static Process server;
+
+	static Host()
+	{
+		var assets = Path.Combine(device, "StreamingAssets");
+		Directory.CreateDirectory(assets);
+		foreach (var file in Directory.GetFiles(Path.Combine(Root, "data", "StreamingAssets")))
+		{
+			if (!file.EndsWith(".7th"))
+			{
+				File.Copy(file, Path.Combine(assets, Path.GetFileName(file)), true);
+			}
+		}
+		BuildMaster(Path.Combine(assets, "mst.7th"), File.ReadAllText(Path.Combine(Root, "data", "master.sql")));
+		Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", assets);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(device, "persistent"));
+		Environment.SetEnvironmentVariable("UNITY_EXTERNAL_STORAGE_PATH", Path.Combine(device, "external"));
+		Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", Path.Combine(Root, "data", "Resources"));
+		Console.SetOut(TextWriter.Synchronized(log));
+		BootHost.Program.RegisterScenes();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (server != null && !server.HasExited) server.Kill(); };
+	}
+
+	public static void BuildMaster(string path, string sql)
+	{
+		SqliteConnection.ClearAllPools();
+		File.Delete(path);
+		using (var db = new SqliteConnection("Data Source=" + path + ";Pooling=False"))
+		{
+			db.Open();
+			var cmd = db.CreateCommand();
+			cmd.CommandText = sql;
+			cmd.ExecuteNonQuery();
+		}
+	}
+
+	/// <summary>The server stand-in, started once for the run; the client reaches it as its proxy.</summary>
+	public static void StartServer()
+	{
+		if (server != null)
+		{
+			return;
+		}
+		var dll = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "GameServer.dll");
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" 0") { RedirectStandardOutput = true, UseShellExecute = false });
+		string line;
+		while ((line = server.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
+		{
+		}
+		var port = line.Substring(line.LastIndexOf(':') + 1).Trim();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		new Thread(() => { while (server.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+	}
+
+	/// <summary>The engine emptied, then the first scene built and run until the title shows.</summary>
+	public static void Boot()
+	{
+		StartServer();
+		EngineLoop.Reset();
+		BootHost.Program.RegisterScenes();
+		ClearLog();
+		BootHost.Program.BuildBoot();
+		Assert.True(RunUntil(() => Object.FindObjectOfType<TitleManager>() != null && GameObject.Find("startButton") != null), Log());
+	}
+
+	/// <summary>Boot, then the title's start button: My Page once logged in.</summary>
+	public static MyPageManager Login()
+	{
+		Boot();
+		RunFrames(30);
+		BootHost.Program.Tap("startButton");
+		Assert.True(RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && SceneManager.Instance.IsReady), Log());
+		RunFrames(10);
+		return Object.FindObjectOfType<MyPageManager>();
+	}
+
+	/// <summary>Steps frames at 30 a second until the condition holds, giving requests time between frames.</summary>
+	public static bool RunUntil(Func<bool> condition, float seconds = 20f)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (clock.Elapsed.TotalSeconds > seconds)
+			{
+				return false;
+			}
+			EngineLoop.Step(1f / 30f);
+			Thread.Sleep(1);
+		}
+		return true;
+	}
+
+	public static void RunFrames(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			EngineLoop.Step(1f / 30f);
+			Thread.Sleep(1);
+		}
+	}
+
+	/// <summary>Opens a sub scene the way the game does and runs until it has finished loading.</summary>
+	public static T Open<T>(SubScene scene, ISceneLoadParameter parameter = null) where T : Component
+	{
+		SceneManager.Instance.LoadSubScene(scene, parameter);
+		Assert.True(RunUntil(() => Object.FindObjectOfType<T>() != null && SceneManager.Instance.IsReady), Log());
+		RunFrames(10);
+		return Object.FindObjectOfType<T>();
+	}
+
+	public static string Log()
+	{
+		return log.ToString();
+	}
+
+	public static void ClearLog()
+	{
+		log.GetStringBuilder().Clear();
+	}
+
+	/// <summary>The exceptions the engine caught and logged since the log was cleared.</summary>
+	public static IEnumerable<string> Exceptions()
+	{
+		return Log().Split('\n').Where(l => l.StartsWith("Exception: "));
+	}
+}
