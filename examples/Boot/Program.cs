@@ -187,8 +187,7 @@ namespace BootHost
 		}
 
 		// MyPage: the coin count is a button; it and the gauges draw with their own digit sprites (blank:
-		// no art ships); the
-		// layout's scene buttons sit in a grid and its information panel has a child.
+		// no art ships); the layout's scene buttons sit in a grid and its information panel has a child.
 		static void WireMyPage(Component manager)
 		{
 			var status = (Component)Part(manager, "status");

@@ -474,10 +474,9 @@ namespace NetworkModel {
     [JsonField]
     public string userCode { get; private set; }
 
-    /// <summary>
-    /// These carry no JsonField, so the response never fills them.
-    /// </summary>
+    [JsonField]
     public long maxStamina { get; private set; }
+    [JsonField]
     public long maxCharisma { get; private set; }
     public long nextLvExp { get; private set; }
     public long nextRankExp { get; private set; }

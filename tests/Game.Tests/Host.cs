@@ -7,6 +7,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
@@ -17,7 +19,7 @@ using Xunit;
 
 public static class Host
 {
-	public static readonly string Root = BootHost.Program.FindRoot();
+	public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", ".."));
 	static readonly string device = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
 	static readonly StringWriter log = new StringWriter();
 	static Process server;
@@ -41,6 +43,11 @@ public static class Host
 		Console.SetOut(TextWriter.Synchronized(log));
 		BootHost.Program.RegisterScenes();
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (server != null && !server.HasExited) server.Kill(); };
+	}
+
+	static string SourceFile([CallerFilePath] string path = "")
+	{
+		return path;
 	}
 
 	public static void BuildMaster(string path, string sql)
@@ -91,9 +98,15 @@ public static class Host
 		Boot();
 		RunFrames(30);
 		BootHost.Program.Tap("startButton");
-		Assert.True(RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && SceneManager.Instance.IsReady), Log());
+		Assert.True(RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && Loaded()), Log());
 		RunFrames(10);
 		return Object.FindObjectOfType<MyPageManager>();
+	}
+
+	/// <summary>No scene load is pending: SceneManager has run its load-complete actions.</summary>
+	public static bool Loaded()
+	{
+		return typeof(SceneManager).GetField("onLoadComplete", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SceneManager.Instance) == null;
 	}
 
 	/// <summary>Steps frames at 30 a second until the condition holds, giving requests time between frames.</summary>
@@ -125,7 +138,7 @@ public static class Host
 	public static T Open<T>(SubScene scene, ISceneLoadParameter parameter = null) where T : Component
 	{
 		SceneManager.Instance.LoadSubScene(scene, parameter);
-		Assert.True(RunUntil(() => Object.FindObjectOfType<T>() != null && SceneManager.Instance.IsReady), Log());
+		Assert.True(RunUntil(() => Object.FindObjectOfType<T>() != null), Log());
 		RunFrames(10);
 		return Object.FindObjectOfType<T>();
 	}

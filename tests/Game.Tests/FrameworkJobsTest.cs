@@ -1,0 +1,571 @@
+// Tests for the framework jobs J9-J12 and J14-J20 (options, navigation, resources, downloads, sound, story player,
+// web pages, notifications, tracking, debug panel, tutorial), run through the game's own code on the stand-ins.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Donuts.Common;
+using Donuts.Network;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// A scene the test loads in place of a scene file: it records what it was loaded with and reports itself loaded.
+public class StackProbeScene : MonoBehaviour
+{
+	public static readonly List<string> Loaded = new List<string>();
+
+	void Start()
+	{
+		var p = SceneManager.Instance.LoadParameter as NamedParam;
+		Loaded.Add(gameObject.name + ":" + (p == null ? "-" : p.Name));
+		SceneManager.Instance.LoadComplete(gameObject);
+	}
+}
+
+// A scene whose data request the server refuses (an API it does not know).
+public class FailingProbeScene : SceneBase
+{
+	void Start()
+	{
+		var req = makeSceneRequest<ResTframeUnknown>();
+		req.OnError -= req.DefaultError;
+		StartCoroutine(req.Connect());
+	}
+}
+
+public class ResTframeUnknown : BaseResponse
+{
+	public static string ApiName = "tframe/unknown";
+}
+
+public class NamedParam : ISceneLoadParameter
+{
+	public string Name;
+	public NamedParam(string name) { Name = name; }
+}
+
+static class Frame
+{
+	public static void Probe<T>(string scene) where T : Component
+	{
+		EngineLoop.RegisterScene(scene, () => new GameObject(scene).AddComponent<T>());
+	}
+
+	public static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+	}
+
+	// Host.Login returns before My Page's own load has completed (SceneManager.IsReady is always true): wait for it,
+	// or its LoadComplete would tear down the scene a test loads next.
+	public static void Login()
+	{
+		Host.Login();
+		Assert.True(Host.RunUntil(() => Field<Action>(SceneManager.Instance, "onLoadComplete") == null, 10), Host.Log());
+	}
+
+	public static NetworkModel.Tutorial Tutorial(bool flg, long id)
+	{
+		return Donuts.Datas.Json.Parse<NetworkModel.Tutorial>("{\"tutorialFlg\":" + (flg ? "true" : "false") + ",\"tutorialId\":" + id + "}");
+	}
+
+	public static void EndTutorialState()
+	{
+		TutorialManager.Instance.UpdateState(Tutorial(false, 0));
+		var _ = TutorialManager.Instance.JustFinished;
+	}
+
+	// An uncompressed 24-bit BMP of w x h (the texture loader reads it like any image file).
+	public static byte[] Bmp(int w, int h)
+	{
+		int row = (w * 3 + 3) & ~3, size = 54 + row * h;
+		var b = new byte[size];
+		b[0] = (byte)'B'; b[1] = (byte)'M';
+		BitConverter.GetBytes(size).CopyTo(b, 2);
+		BitConverter.GetBytes(54).CopyTo(b, 10);
+		BitConverter.GetBytes(40).CopyTo(b, 14);
+		BitConverter.GetBytes(w).CopyTo(b, 18);
+		BitConverter.GetBytes(h).CopyTo(b, 22);
+		BitConverter.GetBytes((short)1).CopyTo(b, 26);
+		BitConverter.GetBytes((short)24).CopyTo(b, 28);
+		BitConverter.GetBytes(row * h).CopyTo(b, 34);
+		return b;
+	}
+}
+
+public class J09_OptionTest
+{
+	[Fact]
+	public void OptionsLoadWithDefaultsCloneApartAndSaveTheirFields()
+	{
+		Host.Login();
+		SaveManager.DeleteKey("option");
+		var loaded = Option.Load();
+		Assert.Equal((int)Option.TextSpeed.Fast, loaded.Game.TextSpeed);
+		Assert.True(SaveManager.HasKey("option"));
+
+		var param = new OptionLoadParameter();
+		Assert.Equal(SingletonBase<Player>.Instance.UserStatus.userName, param.Option.Game.UserName);
+		param.Option.Sound.BgmVolume = 0.9f;
+		param.Option.Notification.Stamina = false;
+		Assert.NotEqual(0.9f, SingletonBase<Player>.Instance.Option.Sound.BgmVolume);
+		Assert.True(SingletonBase<Player>.Instance.Option.Notification.Stamina);
+
+		param.Option.Save();
+		var again = Option.Load();
+		Assert.Equal(0.9f, again.Sound.BgmVolume);
+		Assert.False(again.Notification.Stamina);
+		SingletonBase<Player>.Instance.Option.Save();
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J10_SceneNavigationTest
+{
+	[Fact]
+	public void BackStackReturnsWithStoredParametersSkipsUnbackableScenesAndEndsAtMyPage()
+	{
+		Frame.Login();
+		foreach (var s in new[] { "Friend", "Present", "ScoutCaravan", "Item" })
+		{
+			Frame.Probe<StackProbeScene>(s);
+		}
+		StackProbeScene.Loaded.Clear();
+		var sm = SceneManager.Instance;
+		Action<SubScene, string> load = (scene, name) => { sm.LoadSubScene(scene, new NamedParam(name)); Host.RunFrames(3); };
+		load(SubScene.Friend, "f");
+		var friend = GameObject.Find("Friend");
+		load(SubScene.Present, "p");
+		Assert.True(friend == null);
+		load(SubScene.ScoutCaravan, "c");
+		load(SubScene.Item, "i");
+		sm.Back();
+		Host.RunFrames(3);
+		sm.Back(new NamedParam("given"));
+		Host.RunFrames(3);
+		Assert.Equal(new[] { "Friend:f", "Present:p", "ScoutCaravan:c", "Item:i", "Present:p", "Friend:given" }, StackProbeScene.Loaded);
+		sm.Back();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && GameObject.Find("Friend") == null));
+		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
+	public void CanBackRefusesTheScenesThatAreNeverPushed()
+	{
+		var refused = Enum.GetValues(typeof(SubScene)).Cast<SubScene>().Where(s => !s.CanBack());
+		Assert.Equal(new[] { SubScene.MainScene, SubScene.BattleResult, SubScene.ScoutCaravan, SubScene.SeventhAudition }, refused.OrderBy(s => (int)s));
+	}
+
+	[Fact]
+	public void AFailedLoadAbortsRestoresTheParameterAndDestroysTheHalfLoadedScene()
+	{
+		Frame.Login();
+		Frame.Probe<StackProbeScene>("Friend");
+		Frame.Probe<StackProbeScene>("Item");
+		Frame.Probe<FailingProbeScene>("Present");
+		StackProbeScene.Loaded.Clear();
+		var sm = SceneManager.Instance;
+		sm.LoadSubScene(SubScene.Friend, new NamedParam("f"));
+		Host.RunFrames(3);
+		bool aborted = false;
+		sm.OnAbortLoad += () => aborted = true;
+		sm.LoadSubScene(SubScene.Present, new NamedParam("p"));
+		Assert.True(Host.RunUntil(() => aborted, 10), Host.Log());
+		Host.RunFrames(2);
+		Assert.Equal("f", ((NamedParam)sm.LoadParameter).Name);
+		Assert.Null(Object.FindObjectOfType<FailingProbeScene>());
+		Assert.NotNull(GameObject.Find("Friend"));
+
+		// the aborted load left nothing behind: the next load pushes Friend, so Back returns there
+		sm.LoadSubScene(SubScene.Item, new NamedParam("i"));
+		Host.RunFrames(3);
+		sm.Back();
+		Host.RunFrames(3);
+		Assert.Equal(new[] { "Friend:f", "Item:i", "Friend:f" }, StackProbeScene.Loaded);
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J11_ResourceTest
+{
+	[Fact]
+	public void FilesComeFromTheDownloadFolderBeforeStreamingAssetsThroughTheCache()
+	{
+		Host.Boot();
+		var rm = ResourceManager.Instance;
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "tframe_res.txt"), "bundled");
+		File.Delete(rm.LocalFilePath + "tframe_res.txt");
+		var got = new List<string>();
+		rm.LoadText("tframe_res.txt", got.Add);
+		rm.LoadText("tframe_res.txt", got.Add);
+		Assert.True(Host.RunUntil(() => got.Count == 2, 5));
+		Assert.Equal(new[] { "bundled", "bundled" }, got);
+
+		File.WriteAllText(rm.LocalFilePath + "tframe_res.txt", "downloaded");
+		rm.LoadText("tframe_res.txt", got.Add);
+		Host.RunUntil(() => got.Count == 3, 5);
+		rm.ClearCache();
+		rm.LoadText("tframe_res.txt", got.Add);
+		Assert.True(Host.RunUntil(() => got.Count == 4, 5));
+		Assert.Equal(new[] { "bundled", "downloaded" }, got.Skip(2));
+
+		// a sprite part (x 0, y 0, 1 x 1 at half scale, top-left origin) cut from its 8 x 8 atlas
+		File.WriteAllBytes(rm.LocalFilePath + "bar.png", Frame.Bmp(8, 8));
+		Sprite sprite = null;
+		rm.LoadSprite(SpriteID.TabActive, s => sprite = s);
+		Assert.True(Host.RunUntil(() => sprite != null, 5));
+		Assert.Equal(new Rect(0, 6, 2, 2), sprite.rect);
+		File.Delete(rm.LocalFilePath + "bar.png");
+		File.Delete(rm.LocalFilePath + "tframe_res.txt");
+		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
+	public void RevisionIsKeptUnderTheTutorialKeyWhileInTheTutorial()
+	{
+		Host.Boot();
+		var rm = ResourceManager.Instance;
+		SaveManager.SetInt("rev", 0);
+		TutorialManager.Instance.UpdateState(Frame.Tutorial(true, 7));
+		rm.Revision = 5;
+		Assert.Equal(0, SaveManager.GetInt("rev", 0));
+		Assert.Equal(5, rm.Revision);
+		Frame.EndTutorialState();
+		Assert.Equal(0, rm.Revision);
+		rm.Revision = 6;
+		Assert.Equal(6, SaveManager.GetInt("rev", 0));
+		Assert.Equal(6, SaveManager.GetInt("tutorialrev", 0));
+		rm.Revision = 0;
+	}
+}
+
+public class J12_DownloadTest
+{
+	[Fact]
+	public void RevisionUpdateDeletesInsideTheFolderDownloadsFlatAndStoresTheRevision()
+	{
+		Frame.Login();
+		var rm = ResourceManager.Instance;
+		var dl = rm.LocalFilePath;
+		File.WriteAllText(dl + "tframe_old.txt", "old");
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "tframe_outside.txt"), "keep");
+		File.Delete(dl + "tframe_new.txt");
+		SaveManager.SetInt("downloadrev", 2);
+		SaveManager.SetInt("downloadprogress", 1);
+
+		SceneManager.Instance.LoadSubScene(SubScene.Download);
+		Assert.True(Host.RunUntil(() => rm.Revision == 3, 10), Host.Log());
+		Assert.False(File.Exists(dl + "tframe_old.txt"));
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "tframe_outside.txt")));
+		Assert.True(File.Exists(dl + "tframe_new.txt"));
+		Assert.False(File.Exists(dl + "tframe_skip.ogg"));
+		Assert.Equal(0, SaveManager.GetInt("downloadprogress", -1));
+		Assert.Equal(0, SaveManager.GetInt("downloadrev", -1));
+		Assert.Empty(Host.Exceptions());
+		rm.Revision = 0;
+		File.Delete(dl + "tframe_new.txt");
+	}
+
+	[Fact]
+	public void VoicePackIsFetchedFromTheServersPathUnderItsFileName()
+	{
+		Frame.Login();
+		var voice = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Legend, 1);
+		File.Delete(voice.GetLocalFileName());
+		Assert.False(voice.IsDownloaded());
+		SceneManager.Instance.LoadSubScene(SubScene.Download, new DownloadLoadParameter(voice));
+		Assert.True(Host.RunUntil(voice.IsDownloaded, 10), Host.Log());
+		// the server stand-in answers any file path with a text naming it
+		Assert.Contains("voice/voice_legend_001.acb", File.ReadAllText(voice.GetLocalFileName()));
+		Assert.Empty(Host.Exceptions());
+		File.Delete(voice.GetLocalFileName());
+	}
+
+	[Fact]
+	public void PathsOutsideTheDownloadFolderAreRejectedAndVoiceFilesAreNamedByLabel()
+	{
+		var inside = typeof(DownloadManager).GetMethod("isInsideFolder", BindingFlags.Static | BindingFlags.NonPublic);
+		Func<string, string, bool> check = (folder, path) => (bool)inside.Invoke(null, new object[] { folder, path });
+		var root = Path.Combine(Path.GetTempPath(), "tframe", "data") + "/";
+		Assert.True(check(root, root + "a/b.png"));
+		Assert.False(check(root, root + "../b.png"));
+		Assert.False(check(root, root + "a/../../data2/b.png"));
+		Assert.False(check(root.TrimEnd('/'), root.TrimEnd('/') + "2/b.png"));
+
+		Host.Boot();
+		Assert.Equal("voice_scout_001.acb", VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Scout, 0).GetFileName());
+		Assert.Equal("voice_legend_001.acb", VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Legend, 1).GetFileName());
+	}
+}
+
+public class J14_SoundTest
+{
+	[Fact]
+	public void BgmSeAndClockPlayThroughTheCueSources()
+	{
+		Host.Login();
+		var sound = SoundManager.Instance;
+		var bgm = sound.transform.Find("bgm").GetComponent<CriAtomSource>();
+		var se = sound.transform.Find("se").GetComponent<CriAtomSource>();
+		var tap = sound.transform.Find("tapSe").GetComponent<CriAtomSource>();
+		sound.PlayBGM(BgmID.Credit);
+		Assert.Equal("bgm_002", bgm.PlayingCue);
+		Assert.True(sound.IsPlaying);
+		EngineLoop.RunSeconds(1f);
+		sound.PlayBGM(BgmID.Credit);
+		Assert.True(bgm.time > 500, "asking for the playing track again does not restart it");
+		Assert.Equal((bgm.time - sound.Latency) / 1000f, sound.Time);
+
+		sound.PlaySE(SE.ButtonCancel);
+		Assert.Equal("se_002", se.PlayingCue);
+		SingletonBase<Player>.Instance.Option.LiveStage.SE = false;
+		sound.PlayTapSE("tframe_tap");
+		Assert.NotEqual("tframe_tap", tap.PlayingCue);
+		SingletonBase<Player>.Instance.Option.LiveStage.SE = true;
+		sound.PlayTapSE("tframe_tap");
+		Assert.Equal("tframe_tap", tap.PlayingCue);
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J15_ScenarioTest
+{
+	[Fact]
+	public void MissingScriptCreatesNoPlayerAndFirstViewIsFlaggedOnce()
+	{
+		Host.Login();
+		bool noText = false;
+		AdvPlayer.CreateInstance("tframe_none_01.txt", p => Assert.Fail("no player for a missing script"), () => noText = true);
+		Assert.True(Host.RunUntil(() => noText, 5));
+
+		SaveManager.DeleteKey("FirstViewFlag1013");
+		AdvPlayer.CheckFirstView(1013);
+		Assert.Equal(1, SaveManager.GetInt("FirstViewFlag1013"));
+		Host.RunFrames(5);
+		Assert.Contains("NotFound ServerData: first_1013.txt", Host.Log());
+		Host.ClearLog();
+		AdvPlayer.CheckFirstView(1013);
+		Host.RunFrames(5);
+		Assert.DoesNotContain("first_1013.txt", Host.Log());
+		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
+	public void AnalyzerSplitsPagesWithSpeakerTagsAndText()
+	{
+		Host.Login();
+		var name = SingletonBase<Player>.Instance.UserStatus.userName;
+		var script = "BG bg_01\nAC 2\nMika\n「Hello PLAYER,\nwelcome」\n\nBC 255,xx0,xx255,xx51\nA0 chara_01,i20,n30\n「Next」\nMU bgm_005\n「Last」";
+		var pages = new AdvScriptAnalyzer(script, null).Pages().ToList();
+		Assert.Equal(3, pages.Count);
+		Assert.Equal("bg_01", pages[0].Background);
+		Assert.Equal(new[] { 2 }, pages[0].Active);
+		Assert.Equal("Mika", pages[0].SpeakerName);
+		Assert.Equal("Hello " + name + ",\nwelcome\n", pages[0].Text);
+		Assert.Equal(new Color(0f, 1f, 0.2f, 1f), pages[1].BackColor);
+		Assert.Equal("chara_01", pages[1].Position[0]["fileName"]);
+		Assert.Equal("20", pages[1].Position[0]["fadeIn"]);
+		Assert.Equal("0", pages[1].Position[0]["position"]);
+		Assert.Equal("Next\n", pages[1].Text);
+		Assert.Equal("bgm_005", pages[2].Music);
+	}
+}
+
+public class J16_WebViewTest
+{
+	[Fact]
+	public void PageOpensAtItsUrlAndASceneLinkNavigatesWithItsArguments()
+	{
+		Frame.Login();
+		Host.ClearLog();
+		WebViewManager.Instance.Open(WebViewID.News);
+		var view = Object.FindObjectOfType<WebViewObject>();
+		Assert.StartsWith("http://api.app.example/webview/newsstatus?", view.Url);
+		Assert.True(view.Visible);
+		Assert.Equal(0f, Time.timeScale);
+
+		view.CallFromJS("sceneto:1013,42");
+		Assert.Equal(SubScene.OtherPlayersInfo, SceneManager.Instance.LoadingSubScene);
+		Assert.Equal(42, ((OtherPlayersInfoLoadParameter)SceneManager.Instance.LoadParameter).UserId);
+		Assert.False(view.Visible);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
+	public void AnalyzerMatchesIdsAndNamesToScenesAndReadsArguments()
+	{
+		Frame.Login();
+		var analyzer = new GameObject("tframe").AddComponent<WebViewAnalyzer>();
+		var sm = SceneManager.Instance;
+		analyzer.Analyze("sceneto", "Present");
+		Assert.Equal(SubScene.Present, sm.LoadingSubScene);
+		analyzer.Analyze("sceneto", "1060");
+		Assert.Equal(SubScene.SongSelect, sm.LoadingSubScene);
+		Assert.Equal(1, SaveManager.GetInt("SongSelectCategory"));
+		analyzer.Analyze("sceneto", "1060,0");
+		Assert.Equal(3, SaveManager.GetInt("SongSelectCategory"));
+		analyzer.Analyze("sceneto", "1055,0");
+		Assert.Equal(1, ((GachaLoadParameter)sm.LoadParameter).BannerIndex);
+		analyzer.Analyze("sceneto", "1007,1");
+		Assert.Equal(FriendListType.RequestSituation, ((FriendLoadParameter)sm.LoadParameter).ListType);
+		analyzer.Analyze("sceneto", "1007,2");
+		Assert.Equal(FriendListType.Notice, ((FriendLoadParameter)sm.LoadParameter).ListType);
+		analyzer.Analyze("sceneto", "1031");
+		Assert.Equal(SubScene.Map, sm.LoadingSubScene);
+		analyzer.Analyze("sceneto", "1021");
+		Assert.Equal(SubScene.GroupLesson, sm.LoadingSubScene);
+		analyzer.Analyze("sceneto", "9999");
+		Assert.Equal(SubScene.GroupLesson, sm.LoadingSubScene);
+		analyzer.Analyze("webto", "//example.com/page");
+		Assert.Contains("OpenURL http://example.com/page", EngineLoop.Records);
+		sm.AbortLoadScene();
+	}
+}
+
+public class J17_NotificationTest
+{
+	[Fact]
+	public void PauseSchedulesAnAlertPerGaugeNotFullAndEnableCancels()
+	{
+		Host.Login();
+		var player = SingletonBase<Player>.Instance;
+		player.UserStatus.UpdateFromUseStaminaItem(Donuts.Datas.Json.Parse<NetworkModel.UserStatusForUseItem>(
+			"{\"stamina\":5,\"charisma\":0,\"staminaRecoveryTime\":" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ",\"charismaRecoveryTime\":0}"));
+		Assert.True(player.GetRestRecoveryTime(GaugeManager.Type.Stamina) > 0);
+		Assert.Equal(0, player.GetRestRecoveryTime(GaugeManager.Type.Charisma));
+		// off Android the notification manager says what it was asked instead of calling the plugin
+		EngineLoop.Platform = RuntimePlatform.LinuxPlayer;
+		Host.ClearLog();
+		new GameObject("tframeNotifier").AddComponent<LocalNotificationSetter>();
+		Func<string, int> count = what => Host.Log().Split('\n').Count(l => l.Contains("Cannot " + what + " localnotification"));
+		Assert.Equal(1, count("cancel"));
+		EngineLoop.ApplicationPause(true);
+		Assert.Equal(1, count("register"));
+		player.Option.Notification.Stamina = false;
+		EngineLoop.ApplicationPause(true);
+		Assert.Equal(1, count("register"));
+		EngineLoop.ApplicationPause(false);
+		Assert.Equal(2, count("cancel"));
+		player.Option.Notification.Stamina = true;
+		EngineLoop.Platform = RuntimePlatform.Android;
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J18_TrackingTest
+{
+	[Fact]
+	public void EventsAreSentOnceAndNotWhileInReview()
+	{
+		Host.Login();
+		Partytrack.Calls.Clear();
+		MATSDK.MATBinding.Calls.Clear();
+		EventTracker.InReview = true;
+		EventTracker.Launch();
+		PartyTrackEventSender.SendEvent(PartyTrackEventSender.TrackingEvent.TutorialClear);
+		Assert.Empty(Partytrack.Calls);
+		Assert.Empty(MATSDK.MATBinding.Calls);
+
+		EventTracker.InReview = false;
+		EventTracker.Launch();
+		EventTracker.Purchase("coin_100", 1, "JPY", 120);
+		PartyTrackEventSender.SendEvent("TutorialClear");
+		PartyTrackEventSender.SendEvent("NoSuchEvent");
+		SaveManager.DeleteKey("TrackedFirstDownload");
+		SaveManager.SetInt("rev", 1);
+		ResourceManager.Instance.TrackFirstDownload();
+		ResourceManager.Instance.TrackFirstDownload();
+		SaveManager.SetInt("rev", 0);
+		Assert.Equal(new[] { "start", "sendPayment coin_100 1 JPY 120", "sendEvent 44913", "sendEvent 44914" },
+			Partytrack.Calls.Select(c => c[0] == "start" ? "start" : string.Join(" ", c)));
+		Assert.Contains(MATSDK.MATBinding.Calls, c => c[0] == "MeasureSession");
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J19_DebugPanelTest
+{
+	[Fact]
+	public void PanelTogglesAutoPlaySetsLatencyAndRevisionAndClearsFirstViewFlags()
+	{
+		Host.Login();
+		var debug = new GameObject("tframeDebugger").AddComponent<DebuggerObject>();
+		Host.RunFrames(2);
+		Assert.True(EngineLoop.Tap(debug.transform.Find("autoPlayToggle").gameObject));
+		Assert.True(Debugger.AutoPlay);
+		EngineLoop.EnterText(debug.transform.Find("latency").gameObject, "40");
+		Assert.Equal(40u, SoundManager.Instance.Latency);
+		debug.transform.Find("inputRevText").GetComponent<Text>().text = "7";
+		debug.ChangeRevision();
+		Assert.Equal(7, ResourceManager.Instance.Revision);
+		SaveManager.SetInt("FirstViewFlag1007", 1);
+		SaveManager.SetInt("FirstViewFlag2022", 1);
+		debug.ResetFirstView();
+		Assert.False(SaveManager.HasKey("FirstViewFlag1007"));
+		Assert.True(SaveManager.HasKey("FirstViewFlag2022"));
+		EngineLoop.RunSeconds(1.1f);
+		Assert.Contains("Revision: 7", debug.transform.Find("debugPanel").GetComponent<Text>().text);
+
+		EngineLoop.Tap(debug.transform.Find("autoPlayToggle").gameObject);
+		Assert.False(Debugger.AutoPlay);
+		ResourceManager.Instance.Revision = 0;
+		SaveManager.DeleteKey("FirstViewFlag2022");
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J20_TutorialTest
+{
+	[Fact]
+	public void EachStepResumesInItsSceneAndJustFinishedReadsTrueOnce()
+	{
+		Frame.Login();
+		var tm = TutorialManager.Instance;
+		var sm = SceneManager.Instance;
+		try
+		{
+			// a step without a script of its own plays tutorial_<step>_<scenario>.txt
+			Host.ClearLog();
+			tm.PlayADV(TutorialKind.ScoutActionIcon, 9);
+			Host.RunFrames(5);
+			Assert.Contains("NotFound ServerData: tutorial_012_09.txt", Host.Log());
+
+			// no frames run from here: the scenes asked for are only checked, not built
+			tm.UpdateState(Frame.Tutorial(true, 7));
+			Assert.True(tm.InTutorial);
+			Assert.Equal(TutorialKind.ScoutStart, tm.kind);
+			tm.StartTutorial();
+			var spot = (ScoutLoadParameter)sm.LoadParameter;
+			Assert.Equal(SubScene.MainScene, sm.LoadingSubScene);
+			Assert.Equal(1000, spot.ScoutId);
+
+			tm.UpdateState(Frame.Tutorial(true, (long)TutorialKind.StatusAllocation));
+			tm.StartTutorial();
+			Assert.Equal(10001, ((ScoutLoadParameter)sm.LoadParameter).ScoutId);
+			tm.UpdateState(Frame.Tutorial(true, (long)TutorialKind.LiveGuestSelect));
+			tm.StartTutorial();
+			Assert.Equal(SubScene.SongSelect, sm.LoadingSubScene);
+			tm.UpdateState(Frame.Tutorial(true, (long)TutorialKind.LiveResult));
+			tm.StartTutorial();
+			Assert.Equal(SubScene.Gacha, sm.LoadingSubScene);
+			sm.AbortLoadScene();
+
+			Assert.False(tm.JustFinished);
+			tm.UpdateState(Frame.Tutorial(false, 0));
+			Assert.False(tm.InTutorial);
+			Assert.True(tm.JustFinished);
+			Assert.False(tm.JustFinished);
+			tm.UpdateState(Frame.Tutorial(false, 0));
+			Assert.False(tm.JustFinished);
+			Assert.Empty(Host.Exceptions());
+		}
+		finally
+		{
+			Frame.EndTutorialState();
+		}
+	}
+}

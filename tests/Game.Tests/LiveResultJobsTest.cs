@@ -1,0 +1,177 @@
+// Jobs J33-J35: the live result, calibration and test live, and the PvP live, run through the game's own
+// scenes, requests and the live stage (LiveStageScene). Result screens have no prefab: their parts are bare.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Donuts.Network;
+using NetworkModel;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class J33_LiveResultTest
+{
+	static T Bare<T>(Component owner, string field) where T : Component
+	{
+		var go = new GameObject(field);
+		go.transform.SetParent(new GameObject(field + "Panel").transform, false);
+		var part = go.AddComponent<T>();
+		Jobs.Set(owner, field, part);
+		return part;
+	}
+
+	// The chart, unit and guest come as the song, guest and unit select screens store them from live/main,
+	// live/guest and live/unit; the result from live/result.
+	[Fact]
+	public void AppliesRewardsToPlayerThenPhasesLeadToSongSelect()
+	{
+		Frame.Login();
+		Jobs.Player.SetSession(SessionKey.LiveStageChart, Jobs.Send<ResLiveStageMain>().chartList[0]);
+		var guest = Jobs.Send<ResLiveStageGuest>().guestList[0];
+		Jobs.Player.SetSession(SessionKey.LiveStageGuest, guest);
+		var liveUnit = Jobs.Send<ResLiveStageUnit>().unitList[0];
+		Jobs.Player.SetSession(SessionKey.LiveStageUnit, Jobs.Player.UserUnitList.First(u => u.userUnitId == liveUnit.userUnitId));
+		var start = Jobs.Send<ResLiveStageStart>();
+		var res = Jobs.Send<ResLiveStageResult>();
+		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+
+		var manager = Jobs.Load<LiveStageResultManager>(SubScene.LiveStageResult, new LiveStageResultLoadParameter(start.unitMemberList, null, res));
+
+		// rewards: status, the card's new ATK/HP/intimacy, the new card
+		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		var card = Jobs.Card(1);
+		Assert.Equal((120L, 130L, 7L), (card.atk, card.hp, card.intimatePoint));
+		Assert.Equal(3, Jobs.Card(6).cardId);
+		Assert.Same(start.unitMemberList.First(m => m.userCardId == 1), res.cardRewardList[0].Icon);
+
+		// phases Score -> Reward -> Intimate, then a friend guest goes back to song select
+		var parts = new LiveStageResultPart[] { Bare<LiveStageResultCommon>(manager, "common"), Bare<LiveStageResultScore>(manager, "score"),
+			Bare<LiveStageResultReward>(manager, "reward"), Bare<LiveStageResultIntimate>(manager, "intimate") };
+		var blink = Bare<AdditiveBlinkerBase>(manager, "tapToNext");
+		Jobs.Set(blink, "baseImage", blink.gameObject.AddComponent<Image>());
+		parts.ToList().ForEach(p => p.Show());
+		Assert.True(guest.IsFriend);
+		manager.OnTapNext();
+		Assert.Equal(LiveStageResultManager.Phase.Reward, Jobs.Get(manager, "phase"));
+		manager.OnTapNext();
+		Assert.Equal(LiveStageResultManager.Phase.Intimate, Jobs.Get(manager, "phase"));
+		Host.ClearLog();
+		manager.OnTapNext();
+		Assert.True(Jobs.Loaded(SubScene.SongSelect), Host.Log());
+		Assert.Equal(LiveStageResultManager.Phase.End, Jobs.Get(manager, "phase"));
+	}
+}
+
+public class J34_CalibrationTest
+{
+	// The Option screen's live-stage tab: its OK starts the calibration live with the widget's value; the test
+	// music m098 has five left notes at 2-6 s and every window is the calibrate length (0.25 s).
+	static (OptionLoadParameter, List<float>) Calibrate(int value, params float[] hits)
+	{
+		Frame.Login();
+		LiveStageScene.Register(7000);
+		var option = new OptionLoadParameter();
+		var optionManager = Jobs.Load<OptionManager>(SubScene.Option, option);   // its tabs are not here
+		var panel = new GameObject("liveStagePanel").AddComponent<OptionLiveStagePanel>();
+		Jobs.Set(optionManager, "groups", new OptionPanel[] { panel });
+		Jobs.Set(panel, "option", option.Option.LiveStage);
+		var widget = new GameObject("calibration").AddComponent<OptionItemCalibration>();
+		Jobs.Set(widget, "v", value);
+		Jobs.Set(panel, "calibration", widget);
+		var volume = new GameObject("volume").AddComponent<OptionItemVolume>();
+		Jobs.Set(volume, "slider", new GameObject("slider").AddComponent<Slider>());
+		Jobs.Set(panel, "volume", volume);
+		var se = new GameObject("se").AddComponent<OptionItemOnOff>();
+		foreach (var b in new[] { "buttonOn", "buttonOff" })
+		{
+			var go = new GameObject(b);
+			go.AddComponent<Button>();
+			Jobs.Set(se, b, go.AddComponent<CanvasButton>());
+		}
+		Jobs.Set(panel, "tapSe", se);
+		Jobs.Set(panel, "manager", optionManager);
+		var button = new GameObject("autoCalibration").AddComponent<CanvasButton>();
+		var setup = (Action<CanvasButton>)Jobs.Call(panel, "createButton", CanvasButton.Type.AutoCalibration, LiveType.Calibration, MessageID.StartCalibration, HelpID.Calibration);
+		setup(button);
+		button.OnClick();
+		Host.RunFrames(5);
+		Object.FindObjectOfType<SimplePopup>().GetComponentsInChildren<CanvasButton>().First(b => b.gameObject.activeInHierarchy).OnClick();
+
+		LiveStageScene.WaitStart();
+		Assert.Equal((LiveType.Calibration, value * 0.01f), (LiveStageScene.Manager.Type, LiveStageScene.Manager.Calibration));
+		Assert.Same(option, SceneManager.Instance.BackParameter);
+		Assert.Equal(value, option.Option.LiveStage.Calibration);
+		foreach (var hit in hits)
+			LiveStageScene.TapAt(hit, 0.1f, false);   // any tap counts as left
+		var gaps = (List<float>)Jobs.Get(LiveStageScene.Manager, "gapList");
+		// back to the Option screen (whose tabs are not here), with its parameter
+		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter == option && Object.FindObjectOfType<OptionManager>() != null, 30), Host.Log());
+		return (option, gaps);
+	}
+
+	[Fact]
+	public void CalibrationMeasuresTapGapAndReturnsItToOption()
+	{
+		var (option, gaps) = Calibrate(5, 2f, 3f, 4f, 5f);
+		// each gap is hit - now + 5 steps of 0.01 s; the mean in steps is subtracted from the setting
+		Assert.Equal(4, gaps.Count);
+		Assert.All(gaps, g => Assert.InRange(g, 0.1f, 0.25f));
+		Assert.Equal(MessageID.CalibrationSuccess, option.Result);
+		Assert.Equal(5 - (int)(gaps.Average() / 0.01f), option.Option.LiveStage.Calibration);
+		Assert.Equal(TabLocation.Third, option.TabLocation);
+	}
+
+	[Fact]
+	public void CalibrationWithFewerThanFourHitsFails()
+	{
+		var (option, gaps) = Calibrate(5, 2f, 3f, 4f);
+		Assert.Equal(3, gaps.Count);
+		Assert.Equal(MessageID.CalibrationFailed, option.Result);
+		Assert.Equal(5, option.Option.LiveStage.Calibration);
+	}
+}
+
+public class J35_PvpLiveTest
+{
+	// The versus screen's livepvp/start reply starts a PvP live; at its end the result goes to PvpResult, whose
+	// waiting part sends livepvp/result with the session id kept from livepvp/preparation.
+	[Fact]
+	public void PvpLiveEndsInPvpResultSendingScoreWithSessionId()
+	{
+		Frame.Login();
+		var preparation = Jobs.Send<ResPvpLivePreparation>();
+		Jobs.Player.SetSession(SessionKey.PvpSessionId, preparation.SessionId);
+		Jobs.Player.SetSession(SessionKey.PvpRival, preparation.rivalPvpEventStatus);
+		var start = Jobs.Send<ResPvpLiveStart>();
+		LiveStageScene.Register(7000);
+		SceneManager.Instance.LoadScene(Scene.LiveStage, new LiveStageLoadParameter(start, LiveType.Pvp));
+		LiveStageScene.WaitStart();
+		var score = LiveStageScene.Part<ScoreManager>("scoreManager");
+		LiveStageScene.TapAt(2f, 0f, true);
+		Assert.Empty(Host.Exceptions());
+
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PvpResultManager>() != null, 30), Host.Log());
+		var param = (PvpResultLoadParameter)SceneManager.Instance.LoadParameter;
+		Assert.Same(score, param.ScoreManager);
+		var sent = param.ParamCreator().ToList().ToDictionary(e => e.Key, e => e.Param());
+		Assert.Equal("SessionId=" + preparation.SessionId, sent["SessionId"]);
+		Assert.Equal("score=" + score.NowScore, sent["score"]);
+
+		// the waiting part (no prefab here: built bare) connects until the server says success
+		var manager = Object.FindObjectOfType<PvpResultManager>();
+		var waiting = new GameObject("waiting").AddComponent<PvpWaitingManager>();
+		Jobs.Set(waiting, "background", new GameObject("bg").AddComponent<Image>());
+		Jobs.Set(waiting, "waitingImage", new GameObject("wait").transform);
+		var timer = new GameObject("timer").AddComponent<PvpTimer>();
+		Jobs.Set(timer, "timerString", new GameObject("digits").AddComponent<ImageString>());
+		Jobs.Set(waiting, "timer", timer);
+		Jobs.Set(manager, "waitingManager", waiting);
+		Host.ClearLog();
+		Jobs.Call(manager, "Start");   // its start again, now with the part
+		Assert.True(Host.RunUntil(() => Jobs.Get(manager, "data") != null), Host.Log());
+		var data = (PvpResultManager.Data)Jobs.Get(manager, "data");
+		Assert.Same(start.unitMemberList[0], data.Leader);
+		Assert.Equal(preparation.rivalPvpEventStatus.rivalType, data.RivalInfo.rivalType);
+	}
+}

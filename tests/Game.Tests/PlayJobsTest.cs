@@ -1,0 +1,679 @@
+// Tests for jobs J21-J31 (title to live start): each runs the job's scene through SceneManager against the
+// server stand-in; parts a scene file would hold (set in the inspector) are built here before the manager wakes.
+using System;
+using System.Linq;
+using System.Reflection;
+using Donuts.Common;
+using Donuts.Network;
+using NetworkModel;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+static class Play
+{
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+	public static Player Player { get { return SingletonBase<Player>.Instance; } }
+
+	// A scene built as its file would be: the root, its manager, then the given wiring, then woken.
+	public static void Scene<T>(string scene, Action<T> wire, Action<T> woken = null) where T : Component
+	{
+		EngineLoop.RegisterScene(scene, () =>
+		{
+			var go = new GameObject(scene);
+			go.SetActive(false);
+			var manager = go.AddComponent<T>();
+			wire(manager);
+			go.SetActive(true);
+			Digits(go);
+			if (woken != null) woken(manager);
+		});
+	}
+
+	// The scene's digit strings with their glyphs (blank: no art ships), as the inspector sets them.
+	public static void Digits(GameObject root)
+	{
+		foreach (var digits in root.GetComponentsInChildren<ImageString>(true))
+		{
+			Set(digits, "sprites", Blanks(10));
+			Set(digits, "customSprites", "/ :+-%.".Select(c => new CharSpritePair { Key = c, Sprite = Blanks(1)[0] }).ToArray());
+			Call(digits, "Awake");
+		}
+	}
+
+	static FieldInfo field(Type t, string name)
+	{
+		for (; t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+			if (f != null) return f;
+		}
+		throw new ArgumentException(name);
+	}
+
+	public static object Get(object o, string name) { return field(o.GetType(), name).GetValue(o); }
+
+	public static void Set(object o, string name, object value) { field(o.GetType(), name).SetValue(o, value); }
+
+	public static object Call(object o, string name, params object[] args)
+	{
+		return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+	}
+
+	// A child part of the given type put in the owner's field.
+	public static T Part<T>(Component owner, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.AddComponent<RectTransform>();
+		go.transform.SetParent(owner.transform, false);
+		var part = go.GetComponent<T>() ?? go.AddComponent<T>();
+		if (name != null) Set(owner, name, part);
+		return part;
+	}
+
+	public static T[] Parts<T>(Component owner, string name, int count) where T : Component
+	{
+		var parts = Enumerable.Range(0, count).Select(i => Part<T>(owner, null)).ToArray();
+		Set(owner, name, parts);
+		return parts;
+	}
+
+	// What the scene file gives a part that wakes late: a child for each empty part field, and lists and
+	// arrays of parts with the given length.
+	public static void Fill(Component owner, int count)
+	{
+		for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (var f in t.GetFields(Any | BindingFlags.DeclaredOnly).Where(f => f.IsDefined(typeof(SerializeField), false) && f.GetValue(owner) == null))
+			{
+				var ft = f.FieldType;
+				var item = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
+				if (!typeof(Component).IsAssignableFrom(item) || item.IsAbstract) continue;
+				Func<Component> part = () =>
+				{
+					var go = new GameObject(f.Name);
+					go.AddComponent<RectTransform>();
+					go.transform.SetParent(owner.transform, false);
+					return go.GetComponent(item) ?? go.AddComponent(item);
+				};
+				if (ft == item) f.SetValue(owner, part());
+				else
+				{
+					var array = Array.CreateInstance(item, count);
+					for (int i = 0; i < count; i++) array.SetValue(part(), i);
+					f.SetValue(owner, ft.IsArray ? array : Activator.CreateInstance(ft, array));
+				}
+			}
+		}
+	}
+
+	// A list prefab (List/NAME): the list root with its scroll list on a child, whose node base carries the node.
+	public static void List<U, N>(string name) where U : Component where N : Component
+	{
+		var list = new GameObject(name);
+		list.AddComponent<RectTransform>();
+		list.AddComponent<ListScrollRect>();
+		var content = new GameObject("Content");
+		content.AddComponent<RectTransform>();
+		content.transform.SetParent(list.transform, false);
+		var scroll = content.AddComponent<U>();
+		var node = new GameObject("Node");
+		node.transform.SetParent(list.transform, false);
+		node.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+		node.AddComponent<N>();
+		Set(scroll, "nodeBase", node.GetComponent<RectTransform>());
+		EngineLoop.RegisterAsset("Prefabs/List/" + name, list);
+	}
+
+	public static Sprite[] Blanks(int count)
+	{
+		return Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).ToArray();
+	}
+
+	public static T Load<T>(Scene scene, ISceneLoadParameter parameter = null) where T : Component
+	{
+		SceneManager.Instance.LoadScene(scene, parameter);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Host.RunFrames(10);
+		return Object.FindObjectOfType<T>();
+	}
+
+	// No exception caught by the engine; on failure the exceptions with their stacks.
+	public static void Clean()
+	{
+		var lines = Host.Log().Split('\n');
+		var shown = lines.Select((l, i) => l.StartsWith("Exception: ") ? string.Join("\n", lines.Skip(i).Take(8)) : null).Where(l => l != null);
+		Assert.True(!shown.Any(), string.Join("\n", shown.Take(4)));
+	}
+
+	// Runs SQL on the device's copy of the master database (the test's own rows; the caller takes them out
+	// again) and drops the cached tables.
+	public static void Master(string sql)
+	{
+		var path = System.IO.Path.Combine(Application.persistentDataPath, "mst.7th");
+		using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Pooling=False"))
+		{
+			db.Open();
+			var cmd = db.CreateCommand();
+			cmd.CommandText = sql;
+			cmd.ExecuteNonQuery();
+		}
+		MasterConnector.ClearCache();
+	}
+
+	public static bool Sent(string api) { return Host.Log().Contains("api.app.example/" + api + "?"); }
+
+	// The query of the last request to that api.
+	public static string Query(string api)
+	{
+		var line = Host.Log().Split('\n').Last(l => l.Contains("api.app.example/" + api + "?"));
+		return line.Substring(line.IndexOf('?'));
+	}
+}
+
+public class J21_TitleTest
+{
+	[Fact]
+	public void NewDataWipesSaveAndInheritKeepsItBothLogIn()
+	{
+		Host.Login();
+		SaveManager.SetInt("city1", 1);
+		Host.Boot();
+		Host.RunFrames(30);
+		Host.ClearLog();
+		// the title's two confirmations end in connectNew (the popups need the prefab's parts)
+		Play.Call(Object.FindObjectOfType<TitleManager>(), "connectNew");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
+		Assert.True(Play.Sent("setup/first") && Play.Sent("setup/comp") && Play.Sent("login"));
+		Assert.Contains("tpid=1001", Play.Query("setup/comp"));
+		Assert.Equal(0, SaveManager.GetInt("city1", 0));
+		Assert.Equal(1001, ApiClient.Instance.UserId);
+
+		SaveManager.SetInt("city1", 1);
+		Host.Boot();
+		Host.RunFrames(30);
+		Host.ClearLog();
+		Play.Call(Object.FindObjectOfType<TitleManager>(), "connectInherit", "ABCD1234", "secret");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
+		Assert.Contains("id=ABCD1234", Play.Query("inheriting/first"));
+		Assert.Contains("requestId=1", Play.Query("inheriting/comp"));
+		Assert.True(Play.Sent("login"));
+		Assert.Equal(1, SaveManager.GetInt("city1", 0));
+		Assert.True(Play.Player.IsLoggedIn);
+		Play.Clean();
+	}
+}
+
+public class J22_TutorialSetupTest
+{
+	[Fact]
+	public void RecommendedTypeThenNameAndTypeAreSentAndKept()
+	{
+		Host.Login();
+		Play.Scene<TutorialSceneManager>("Tutorial", m =>
+		{
+			var select = Play.Part<SelectTypeManager>(m, "selectTypeManager");
+			var holders = Array.CreateInstance(select.GetType().GetNestedType("TypeSpriteHolder"), 6);
+			for (int i = 0; i < 6; i++) holders.SetValue(Activator.CreateInstance(holders.GetType().GetElementType()), i);
+			Play.Set(select, "typeSprites", holders);
+			var window = Play.Part<SelectTypeWindow>(select, "selectTypeWindow");
+			foreach (var unit in Play.Parts<TutorialTypeUnit>(window, "typeUnits", 6)) unit.gameObject.AddComponent<Button>();
+		});
+		var scene = Play.Load<TutorialSceneManager>(Scene.Tutorial);
+		var select = (SelectTypeManager)Play.Get(scene, "selectTypeManager");
+		Assert.True(Play.Sent("tutorial/recommend"), Host.Log());
+		Assert.Equal((CardType)1, ((UniRx.ReactiveProperty<CardType>)Play.Get(select, "currentType")).Value);
+
+		var input = (InputNameManager)Play.Get(scene, "inputNameManager");
+		input.OnCompleteResisterName = () => { };
+		Play.Call(input, "resisterName", "Tester");
+		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userName == "Tester"), Host.Log());
+		Assert.Contains("userName=Tester", Play.Query("tutorial/name"));
+
+		// out of tutorial mode (the server stand-in makes accounts outside it) the story after the type, and the
+		// map load it ends in, do not play
+		Play.Call(select, "registerType", (CardType)3);
+		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userTypeId == 3), Host.Log());
+		Assert.Contains("userTypeId=3", Play.Query("tutorial/type"));
+		Play.Clean();
+	}
+}
+
+public class J23_MyPageTest
+{
+	[Fact]
+	public void StatusAndBackgroundsKeptCutInBeforeNewsAndButtonsLoadScenes()
+	{
+		var page = Host.Login();
+		Assert.True(Play.Sent("mypage"), Host.Log());
+		Assert.Equal(20, Play.Player.UserStatus.maxStamina);
+		Assert.Equal(new long[] { 1 }, Play.Player.Backgrounds.Select(b => b.id));
+		// the reply's login cut-in story (legend_001_01.txt, not in data/) comes first: news and bonus wait for its end
+		Assert.Contains("legend_001_01.txt", Host.Log());
+		Assert.False(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
+		// a saved background no longer owned falls back to the first owned one
+		SaveManager.SetInt("BackgroundID", 7);
+		Assert.Equal("Name", page.GetType().GetProperty("backgroundByFileName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page));
+		Play.Clean();
+
+		BootHost.Program.Tap("battleStage");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+	}
+}
+
+public class J24_MapTest
+{
+	// The map's city prefab with one label per city type, named after it.
+	static void wire(MapManager map)
+	{
+		var city = Play.Part<UnitCity>(map, "cityBase");
+		var labels = Play.Parts<SsSprite>(city, "labelAnimations", 6);
+		for (int i = 0; i < 6; i++) labels[i].name = ((CityType)i).ToString();
+	}
+
+	static string[] labels()
+	{
+		return EngineLoop.LiveObjects().Select(g => g.GetComponent<UnitCity>()).Where(c => c != null && c.CityID != 0)
+			.Select(c => c.GetComponentsInChildren<SsSprite>(true).Select(s => s.name).FirstOrDefault(n => n.EndsWith("(Clone)"))).ToArray();
+	}
+
+	[Fact]
+	public void RegionWrapsAndCitiesAreClassified()
+	{
+		Host.Login();
+		Play.Scene<MapManager>("Map", wire);
+		BootHost.Program.Tap("scout");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Host.RunFrames(10);
+		var map = Object.FindObjectOfType<MapManager>();
+		Assert.True(Play.Sent("scout/select"));
+		// My Page asks for region -1: with one region it wraps to 0, whose city shows as the next one
+		Assert.Equal(0, ((MapLoadParameter)Play.Get(map, "param")).Region);
+		Assert.Equal(new[] { "Next(Clone)" }, labels());
+		Play.Clean();
+
+		City make(long kind, long ratio, bool clear, long progress)
+		{
+			return Donuts.Datas.Json.Parse<City>("{\"cityId\":1,\"scoutKind\":" + kind + ",\"scoutRatio\":" + ratio + ",\"clearFlg\":" + (clear ? "true" : "false")
+				+ ",\"limitTime\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400) + ",\"areaList\":[{\"areaId\":1,\"progress\":" + progress + ",\"scoutList\":[]}]}");
+		}
+		foreach (var c in EngineLoop.LiveObjects().Select(g => g.GetComponent<UnitCity>()).Where(c => c != null && c.CityID != 0).ToArray()) Object.Destroy(c.gameObject);
+		Host.RunFrames(1);
+		SaveManager.DeleteKey("city1");
+		var cities = new[] { make(3, 100, true, 0), make(1, 100, true, 1), make(1, 50, true, 1), make(1, 0, false, 0), make(1, 0, false, 0) };
+		Assert.True((bool)Play.Call(map, "showCities", new object[] { cities }));
+		((TaskQueue)Play.Get(map, "initTask")).Start();
+		Host.RunFrames(10);
+		Assert.Equal(new[] { "Clear(Clone)", "ClearStar(Clone)", "New(Clone)", "NewWithAnime(Clone)", "SpecialEvent(Clone)" }, labels().OrderBy(n => n));
+		Assert.Equal(1, SaveManager.GetInt("city1", 0));
+	}
+}
+
+public class J25_ScoutTest
+{
+	// The scout scene: its presentation manager sits beside ScoutManager, fever icons go under FilterCanvas.
+	static ScoutManager open()
+	{
+		Host.Login();
+		var icon = new GameObject("ActionIcon");
+		icon.AddComponent<RectTransform>();
+		icon.AddComponent<Image>();
+		icon.AddComponent<Rigidbody2D>();
+		icon.AddComponent<ActionIcon>();
+		EngineLoop.RegisterAsset("Prefabs/Scout/ActionIcon", icon);
+		Play.Scene<ScoutManager>("Scout", m =>
+		{
+			var anim = m.gameObject.AddComponent<ScoutAnimationOrderManager>();
+			Play.Part<ScoutWalkerManager>(m, "scoutWalker").name = "WalkerManager";
+			var spot = Play.Part<ScoutSpotStatus>(m, "spotStatus");
+			Play.Parts<RawImage>(spot, "dropImage", 3);
+			Play.Parts<Image>(spot, "dropFrames", 3);
+			var fever = Play.Part<FeverTimeManager>(m, "feverTime");
+			Play.Set(fever, "animManager", anim);
+			Play.Set(fever, "scoutSpotStatus", spot);
+			Play.Parts<RawImage>(fever, "slots", 3);
+			new GameObject("FilterCanvas").transform.SetParent(m.transform, false);
+		}, m => { foreach (var gauge in m.GetComponentsInChildren<ProgressGauge>(true)) if (gauge.ParamText != null) gauge.ParamText.text = "0"; });
+		return Play.Load<ScoutManager>(Scene.Scout, new ScoutLoadParameter(1, 1));
+	}
+
+	[Fact]
+	public void SpotLoadsIsRememberedAndCheckAndFeverTotalsAreSent()
+	{
+		var scout = open();
+		Assert.Contains("scoutId=1", Play.Query("scout/main"));
+		Assert.Equal(1, Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLast).ScoutId);
+
+		Play.Call(Play.Get(scout, "scoutScreen"), "updateCorrespond");
+		Assert.True(Host.RunUntil(() => Play.Sent("scout/check")), Host.Log());
+		Host.RunFrames(30);
+
+		Play.Clean();
+
+		// the action icon taken: the server fills the three slots and answers a fever; the fever's icon table
+		// comes next, then each tapped icon adds its value to what the result sends
+		scout.GetComponent<ScoutAnimationOrderManager>().GetActionIcon(Vector3.zero);
+		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/start")), Host.Log());
+		Assert.Contains("slotNo=0&", Play.Query("scout/icon"));
+		Func<ActionIcon[]> icons = () => EngineLoop.LiveObjects().Select(g => g.GetComponent<ActionIcon>()).Where(a => a != null && a.name.EndsWith("(Clone)")).ToArray();
+		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
+		icons()[0].OnClick();
+		Host.RunFrames(5);
+		icons()[0].OnClick();
+		Host.RunFrames(5);
+		Play.Call(Play.Get(scout, "feverTime"), "FinishFeverTime");
+		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/result")), Host.Log());
+		Assert.Contains("exp=2&", Play.Query("scout/fever/result"));
+		Assert.Contains("money=0&", Play.Query("scout/fever/result"));
+		Play.Clean();
+	}
+}
+
+public class J26_PreBossTest
+{
+	// The preparation screen's unit frame (a button over an image) and the command button prefab.
+	internal static void Wire()
+	{
+		var button = new GameObject("CommandButton");
+		button.AddComponent<RectTransform>();
+		button.AddComponent<CommandButton>();
+		var back = new GameObject("Background");
+		back.AddComponent<Image>();
+		back.transform.SetParent(button.transform, false);
+		EngineLoop.RegisterAsset("Prefabs/Button/CommandButton", button);
+		Play.Scene<PreBossManager>("PreBossBattle", m =>
+		{
+			var frame = Play.Part<UnitChangeFrame>(m, "unitChangeFrame");
+			frame.gameObject.AddComponent<Image>();
+			Play.Parts<RawImage>(frame, "unitImages", 5);
+			var change = Play.Part<CanvasButton>(frame, "button");
+			Play.Part<Image>(change, null);
+		});
+	}
+
+	[Fact]
+	public void ScoutBossPreparesAndStartsTheBattle()
+	{
+		Host.Login();
+		Wire();
+		var param = new PreBossBattleLoadParameter();
+		param.SetScoutBossParam(1, 1);
+		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Assert.Contains("scoutId=1&scoutKind=1", Play.Query("scout/boss/preparation"));
+		Play.Clean();
+
+		pre.OnTapBattle<ResScoutBossBattleResult>();
+		Assert.True(Host.RunUntil(() => Play.Sent("scout/boss/result") && SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
+		var battle = (BattleLoadParameter)SceneManager.Instance.LoadParameter;
+		Assert.Equal(BattleManager.Type.Scenario, battle.type);
+		Assert.NotNull(battle.response.Battle);
+	}
+
+	[Fact]
+	public void LegendWinKeepsNoStoryAndRaidKeepsTheBossAndItemUse()
+	{
+		Host.Login();
+		Wire();
+		var legend = new PreBossBattleLoadParameter();
+		legend.SetLegendBossParam(1);
+		Host.Open<PreBossManager>(SubScene.PreBossBattle, legend);
+		Assert.Contains("legendId=1", Play.Query("legend/battle/preparation"));
+		Play.Clean();
+		// a won legend (the stand-in answers win 1) stores no after-battle story
+		Assert.Null(Play.Player.GetSession<string>(SessionKey.LegendBossScenarioFileName));
+
+		var raid = new PreBossBattleLoadParameter();
+		raid.SetRaidBossParam(1);
+		raid.UseItem = true;
+		SceneManager.Instance.LoadSubScene(SubScene.PreBossBattle, raid, false, true);
+		Assert.True(Host.RunUntil(() => Play.Sent("raid/battle/preparation") && SceneManager.Instance.IsReady), Host.Log());
+		Host.RunFrames(10);
+		Assert.Contains("raidBattleId=1&raidBattleItemUse=1", Play.Query("raid/battle/preparation"));
+		Assert.Equal(1, Play.Player.GetSession<long>(SessionKey.RaidBossLastBattled));
+	}
+}
+
+public class J27_BattleTest
+{
+	// The battle scene: its phases in play order, each on its own inactive child.
+	internal static void Wire()
+	{
+		Play.Scene<BattleManager>("Battle", m =>
+		{
+			var phases = new BattlePhase[]
+			{
+				Play.Part<BattleBeginningPhase>(m, null), Play.Part<BattleVsPhase>(m, null), Play.Part<BattleCountdownPhase>(m, null),
+				Play.Part<BattleTurnPhase>(m, null), Play.Part<BattleComboPhase>(m, null), Play.Part<CollectItemPhase>(m, null), Play.Part<BattleEndPhase>(m, null),
+			};
+			var player = Play.Part<Battler>(m, null);
+			var enemy = Play.Part<Battler>(m, null);
+			Play.Set(enemy, "type", Battler.Type.Enemy);
+			foreach (var battler in new[] { player, enemy }) Play.Fill(battler, 5);
+			foreach (var phase in phases)
+			{
+				Play.Set(phase, "manager", m);
+				Play.Set(phase, "battlePlayer", player);
+				Play.Set(phase, "battleEnemy", enemy);
+				Play.Fill(phase, 2);
+				phase.gameObject.SetActive(false);
+			}
+			Play.Set(m, "battlePhaseList", phases.ToList());
+		});
+	}
+
+	// The opening lines (CardMessageIndex.Battle = 6) are not in data/master.sql: this test adds them.
+	const string Lines = "INSERT INTO m_card_message VALUES (1, 6, 'Battle 1', 0, 0, 0), (2, 6, 'Battle 2', 0, 0, 0), (3, 6, 'Battle 3', 0, 0, 0), (4, 6, 'Battle 4', 0, 0, 0), (5, 6, 'Battle 5', 0, 0, 0);";
+	const string NoLines = "DELETE FROM m_card_message WHERE message_type = 6;";
+
+	[Fact]
+	public void ServerResultPlaysThroughEveryPhaseToTheResult()
+	{
+		Host.Login();
+		Play.Master(Lines);
+		try { play(); } finally { Play.Master(NoLines); }
+	}
+
+	static void play()
+	{
+		J26_PreBossTest.Wire();
+		Wire();
+		var param = new PreBossBattleLoadParameter();
+		param.SetScoutBossParam(1, 1);
+		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Host.ClearLog();
+		pre.OnTapBattle<ResScoutBossBattleResult>();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
+		var battle = Object.FindObjectOfType<BattleManager>();
+		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
+		Assert.True(Host.RunUntil(() => Play.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Play.Get(battle, "currentPhase"));
+		Host.RunFrames(5);
+		EngineLoop.MouseButtonDown(Vector2.zero);
+		Host.RunFrames(1);
+		EngineLoop.MouseButtonUp(Vector2.zero);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.Same(battle.Param, SceneManager.Instance.LoadParameter);
+		Play.Clean();
+	}
+}
+
+public class J28_BattleResultTest
+{
+	static T fetch<T>(params IParamElement[] parameters) where T : BaseResponse
+	{
+		T res = null;
+		var req = ApiClient.Instance.MakeRequest<T>(parameters);
+		req.OnSuccess += r => res = r;
+		ResourceManager.Instance.StartCoroutine(req.Connect());
+		Assert.True(Host.RunUntil(() => res != null), Host.Log());
+		return res;
+	}
+
+	// The result screen for that battle: its command buttons and whether My Page is offered.
+	static (int buttons, bool myPage) show(IResBattleResult res, BattleManager.Type type)
+	{
+		SceneManager.Instance.LoadSubScene(SubScene.BattleResult, new BattleLoadParameter(res, type), false, true);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Host.RunFrames(10);
+		Play.Clean();
+		var result = Object.FindObjectOfType<BattleResultManager>();
+		var group = (Component)Play.Get(result, "buttonGroupManager");
+		return (group.GetComponentsInChildren<CommandButton>(true).Length, (bool)Play.Get(result, "hasMyPageButton"));
+	}
+
+	[Fact]
+	public void ButtonsFollowTheBattleTypeAndOutcome()
+	{
+		Host.Login();
+		J26_PreBossTest.Wire();
+		Play.List<RewardItemScrollList, RewardItemNode>("RewardItem");
+		// data/ has no characterFacePosition.txt (face offsets of story characters): the two this screen shows
+		typeof(AdvChara).GetField("facePosition", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null,
+			new System.Collections.Generic.Dictionary<string, Vector2> { { "adv_chara_002_05", Vector2.zero }, { "adv_chara_002_03", Vector2.zero } });
+		// won scout boss: only the story on to the map, no My Page
+		Assert.Equal((1, false), show(fetch<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1)), BattleManager.Type.Scenario));
+		// won stage battle: greeting, friend request, battle again, stage
+		Assert.Equal((4, true), show(fetch<ResUserBattleResult>(), BattleManager.Type.User));
+		// won raid as a helper: present box and event stage
+		Assert.Equal((2, true), show(fetch<ResRaidBattleResult>(new StringParam<long>("raidBattleId", 1)), BattleManager.Type.Raid));
+		// won legend with its story still waiting: the story only, no My Page, and the story is taken from the session
+		Play.Player.SetSession(SessionKey.LegendBossScenarioFileName, "legend_001_03.txt");
+		Assert.Equal((1, false), show(fetch<ResLegendBattleResult>(new StringParam<long>("legendId", 1)), BattleManager.Type.Legend));
+		Assert.Null(Play.Player.GetSession<string>(SessionKey.LegendBossScenarioFileName));
+	}
+}
+
+public class J29_RaidTest
+{
+	[Fact]
+	public void RaidTopKeepsOrDropsTheRaidSpotAndDetailShowsTheBoss()
+	{
+		Host.Login();
+		J26_PreBossTest.Wire();
+		Play.Scene<RaidManager>("Raid", m =>
+		{
+			var info = Play.Part<RaidInfoPanel>(m, "infoPanel");
+			Play.Part<RawImage>(info, "banner").gameObject.AddComponent<Button>();
+		});
+		var spot = new ScoutLoadParameter(1, 3);
+		Play.Player.SetSession(SessionKey.ScoutCheckLastRaid, spot);
+		Host.Open<RaidManager>(SubScene.Raid, new RaidLoadParameter(TabLocation.First, false));
+		Assert.True(Play.Sent("raid/main"));
+		Assert.Same(spot, Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLastRaid));
+		SceneManager.Instance.LoadSubScene(SubScene.Raid, new RaidLoadParameter(TabLocation.First), false, true);
+		Assert.True(Host.RunUntil(() => Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLastRaid) == null), Host.Log());
+
+		var detail = Host.Open<RaidDetailManager>(SubScene.RaidDetail, new RaidDetailLoadParameter(1));
+		Assert.Contains("raidBattleId=1", Play.Query("raid/battle/detail"));
+		Assert.Equal("100/100", ((Text)Play.Get(detail, "hp")).text);
+	}
+}
+
+public class J30_UserBattleTest
+{
+	[Fact]
+	public void StageOpponentsForTheItemFightAndHistory()
+	{
+		Host.Login();
+		J26_PreBossTest.Wire();
+		Host.Open<BattleStageManager>(SubScene.BattleStage);
+		Assert.True(Play.Sent("stage/main"));
+
+		var select = Host.Open<UserBattleEnemySelectManager>(SubScene.UserBattleEnemySelect, new UserBattleEnemySelectLoadParameter(1));
+		Assert.Contains("collectionItemId=1", Play.Query("stage/battle/select"));
+		Assert.Equal(1, Play.Player.GetSession<long>(SessionKey.UserBattleCollectItemId));
+
+		// the fight button's request: the server's battle is played as a user battle
+		var gauges = new GameObject("UserStatusGauges");
+		gauges.AddComponent<StatusGauges>();
+		var fight = new GameObject("Fight").AddComponent<CommandButton>();
+		Play.Part<Image>(fight, null);
+		fight.BeforeAnimation += fight.PlayAnimationCallback;
+		fight.gameObject.SetActive(true);
+		Play.Call(fight, "userBattleConnection", 2001L, 1L);
+		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
+		Assert.Contains("enemyId=2001", Play.Query("stage/battle/result"));
+		Assert.Equal(BattleManager.Type.User, ((BattleLoadParameter)SceneManager.Instance.LoadParameter).type);
+
+		SceneManager.Instance.LoadScene(Scene.MyPage);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Host.Open<BattleLogManager>(SubScene.BattleLog);
+		Assert.True(Play.Sent("stage/battle/history"));
+	}
+}
+
+public class J31_LiveSelectTest
+{
+	// The title bar's song type and difficulty art every live selection screen shows.
+	static void titleArt(LiveStageSubSceneBase m)
+	{
+		Play.Set(m, "songTypeSprites", Play.Blanks(6));
+		Play.Set(m, "songDifficultySprites", Play.Blanks(6));
+	}
+
+	[Fact]
+	public void ChartGuestAndUnitAreKeptThenTheLiveStarts()
+	{
+		Host.Login();
+		Play.Scene<SongSelectManager>("SongSelect", m =>
+		{
+			titleArt(m);
+			Play.Parts<DifficultyButton>(m, "difficultyButtons", 3);
+			Play.Set(m, "categorySprites", Play.Blanks(2));
+			Play.Set(m, "categoryOnSprites", Play.Blanks(2));
+			// the chart node: an icon and a rank sprite row per achievement type
+			var node = Play.Part<ChartNode>(m, "nodeBase");
+			Play.Parts<Image>(node, "icons", 3);
+			var rankType = typeof(ChartNode).GetNestedType("RankIcon", BindingFlags.NonPublic);
+			var ranks = Array.CreateInstance(rankType, 4);
+			for (int i = 0; i < 4; i++)
+			{
+				var row = Activator.CreateInstance(rankType);
+				rankType.GetField("Rank").SetValue(row, Play.Blanks(8));
+				ranks.SetValue(row, i);
+			}
+			Play.Set(node, "iconSprites", ranks);
+			var info = Play.Part<SongSelectInfo>(m, "info");
+			Play.Set(info, "typeSprites", Play.Blanks(6));
+			Play.Parts<Image>(info, "stars", 5);
+		});
+		Play.Scene<GuestSelectManager>("GuestSelect", titleArt);
+		Play.Scene<LiveStageUnitSelectManager>("LiveStageUnitSelect", m =>
+		{
+			titleArt(m);
+			Play.Set(m, "unitSprites", Play.Blanks(10));
+			// a unit node: one icon per member place (nine), each with its type frames
+			foreach (var icon in Play.Parts<LiveStageIcon>(Play.Part<UnitNode>(m, "nodeBase"), "icons", 9))
+			{
+				Play.Set(icon, "frameSprites", Play.Blanks(12));
+				Play.Set(icon, "frameOnSprites", Play.Blanks(12));
+			}
+		});
+		Play.List<GuestScrollList, GuestListNode>("Guest");
+
+		var songs = Host.Open<SongSelectManager>(SubScene.SongSelect);
+		Play.Clean();
+		var chart = ((ResLiveStageMain)Play.Get(songs, "data")).chartList[0];
+		Play.Call(songs, "decide", chart);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<GuestSelectManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.Same(chart, Play.Player.GetSession<Chart>(SessionKey.LiveStageChart));
+		Assert.True(Play.Sent("live/guest"));
+
+		Play.Clean();
+		var guests = Object.FindObjectOfType<GuestListManager>();
+		Assert.True(Host.RunUntil(() => Play.Get(guests, "listDatas") != null, 5), Host.Log());
+		var guest = ((System.Collections.Generic.List<GuestListData>)Play.Get(guests, "listDatas"))[0].Data;
+		guests.Decide(guest, new GameObject("Chosen"));
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageUnitSelectManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.Same(guest, Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest));
+		foreach (var sent in new[] { "musicId=1&", "difficulty=1&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
+
+		var units = Object.FindObjectOfType<LiveStageUnitSelectManager>();
+		Assert.True(Host.RunUntil(() => Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit) != null, 5), Host.Log());
+		units.OnTapStart();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageLoader>() != null), Host.Log());
+		Assert.Contains("unitId=" + Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit).userUnitId, Play.Query("live/start"));
+		Assert.IsType<LiveStageLoadParameter>(SceneManager.Instance.LoadParameter);
+	}
+}

@@ -1,0 +1,113 @@
+// Jobs J46-J49: shop, coin purchase, gacha and present box, run through the game's own request and Player code.
+using System.Collections.Generic;
+using System.Linq;
+using Donuts.Network;
+using NetworkModel;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class J46_ShopTest
+{
+	[Fact]
+	public void ShopLoadsItsListAndBuyingTakesCoinsAndItems()
+	{
+		Host.Login();
+		Jobs.Load<ShopManager>(SubScene.Shop);
+		// the purchase is sent from the confirm popup's Yes button (no popup prefab here): its request
+		var res = Jobs.Send<ResShopResult>(new StringParam<long>("saleItemId", ShopItemDetailMaster.Find(m => m.ShopItemId == 1).ShopItemDetailId));
+		Assert.Equal(100, res.userStatus.coin);
+		Assert.Equal(1, res.userItemList[0].itemId);
+	}
+}
+
+public class J47_CoinPurchaseTest
+{
+	[Fact]
+	public void UnpaidPurchaseChangesNothingAndApprovedOneIsCheckedConsumedAndCounted()
+	{
+		Host.Login();
+		var manager = Jobs.Load<CoinPurchaseManager>(SubScene.CoinPurchase);
+		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+
+		manager.StartPurchase("coin_100");
+		Host.RunFrames(20);
+		Assert.Equal(1, Jobs.Player.UserStatus.coin);
+		Assert.Empty(PurchaseManager.Instance.ConsumedProducts);
+		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
+
+		PurchaseManager.Instance.ApproveNextPurchase("receipt-1", "signature-1");
+		manager.StartPurchase("coin_100");
+		Assert.True(Host.RunUntil(() => PurchaseManager.Instance.ConsumedProducts.Count > 0), Host.Log());
+		Assert.Equal("coin_100", PurchaseManager.Instance.ConsumedProducts.Last());
+		Assert.Equal(100, Jobs.Player.UserStatus.coin);
+		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
+		PurchaseManager.Instance.ConsumedProducts.Clear();
+	}
+
+	[Fact]
+	public void ReceiptLeftFromACutCheckIsSentAtTheNextCheck()
+	{
+		Host.Login();
+		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+		SaveManager.SetString("PurchaseReceipt", "receipt-2");
+		SaveManager.SetString("PurchaseSignature", "signature-2");
+		bool updated = false, finished = false;
+
+		PurchaseCheckManager.Instance.CheckTransacation(() => finished = true, () => updated = true);
+
+		Assert.True(Host.RunUntil(() => finished), Host.Log());
+		Assert.True(updated);
+		Assert.Equal(100, Jobs.Player.UserStatus.coin);
+		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
+
+		finished = updated = false;
+		PurchaseCheckManager.Instance.CheckTransacation(() => finished = true, () => updated = true);
+		Assert.True(finished);
+		Assert.False(updated);
+	}
+}
+
+public class J48_GachaTest
+{
+	[Fact]
+	public void DrawTakesStatusAddsCardsAndItemsAndGoesToResult()
+	{
+		Host.Login();
+		Jobs.Load<GachaManager>(SubScene.Gacha);
+		var node = new GameObject("menu").AddComponent<GachaMenuNode>();
+		var detail = new GachaDetail();
+		Jobs.Set(detail, "gachaId", 1L);
+		Jobs.Set(detail, "continueNum", 1L);
+		Jobs.Set(detail, "paymentType", (long)PaymentType.Coin);
+		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+		Jobs.Player.RemoveCards(new long[] { 1 });
+
+		Jobs.Call(node, "startGacha", detail);
+
+		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadingSubScene == SubScene.EventResult), Host.Log());
+		Assert.Equal(100, Jobs.Player.UserStatus.coin);
+		Assert.NotNull(Jobs.Card(1));
+		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
+	}
+}
+
+public class J49_PresentTest
+{
+	[Fact]
+	public void ClaimAppliesStatusCardsAndItemsThenReloadsTheBox()
+	{
+		Host.Login();
+		var manager = Jobs.Load<PresentManager>(SubScene.Present);
+		var box = Jobs.Send<ResPresentBox>();
+		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Jobs.Player.RemoveCards(new long[] { 1 });
+		Host.ClearLog();
+
+		Jobs.Call(manager, "recievePresent", box.userPresentList.Select(p => new PresentListData(p)).ToList());
+
+		Assert.True(Host.RunUntil(() => Jobs.Card(1) != null), Host.Log());
+		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
+	}
+}
