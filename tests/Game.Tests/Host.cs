@@ -139,6 +139,8 @@ public static class Host
 	{
 		SceneManager.Instance.LoadSubScene(scene, parameter);
 		Assert.True(RunUntil(() => Object.FindObjectOfType<T>() != null), Log());
+		// A screen whose prefab parts are missing never finishes loading: it is left as far as it got.
+		RunUntil(Loaded, 3f);
 		RunFrames(10);
 		return Object.FindObjectOfType<T>();
 	}

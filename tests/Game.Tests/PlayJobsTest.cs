@@ -135,7 +135,7 @@ static class Play
 	public static T Load<T>(Scene scene, ISceneLoadParameter parameter = null) where T : Component
 	{
 		SceneManager.Instance.LoadScene(scene, parameter);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(10);
 		return Object.FindObjectOfType<T>();
 	}
@@ -146,21 +146,6 @@ static class Play
 		var lines = Host.Log().Split('\n');
 		var shown = lines.Select((l, i) => l.StartsWith("Exception: ") ? string.Join("\n", lines.Skip(i).Take(8)) : null).Where(l => l != null);
 		Assert.True(!shown.Any(), string.Join("\n", shown.Take(4)));
-	}
-
-	// Runs SQL on the device's copy of the master database (the test's own rows; the caller takes them out
-	// again) and drops the cached tables.
-	public static void Master(string sql)
-	{
-		var path = System.IO.Path.Combine(Application.persistentDataPath, "mst.7th");
-		using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + path + ";Pooling=False"))
-		{
-			db.Open();
-			var cmd = db.CreateCommand();
-			cmd.CommandText = sql;
-			cmd.ExecuteNonQuery();
-		}
-		MasterConnector.ClearCache();
 	}
 
 	public static bool Sent(string api) { return Host.Log().Contains("api.app.example/" + api + "?"); }
@@ -259,7 +244,7 @@ public class J23_MyPageTest
 		Play.Clean();
 
 		BootHost.Program.Tap("battleStage");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null && Host.Loaded()), Host.Log());
 	}
 }
 
@@ -285,7 +270,7 @@ public class J24_MapTest
 		Host.Login();
 		Play.Scene<MapManager>("Map", wire);
 		BootHost.Program.Tap("scout");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(10);
 		var map = Object.FindObjectOfType<MapManager>();
 		Assert.True(Play.Sent("scout/select"));
@@ -428,7 +413,7 @@ public class J26_PreBossTest
 		raid.SetRaidBossParam(1);
 		raid.UseItem = true;
 		SceneManager.Instance.LoadSubScene(SubScene.PreBossBattle, raid, false, true);
-		Assert.True(Host.RunUntil(() => Play.Sent("raid/battle/preparation") && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Play.Sent("raid/battle/preparation")), Host.Log());
 		Host.RunFrames(10);
 		Assert.Contains("raidBattleId=1&raidBattleItemUse=1", Play.Query("raid/battle/preparation"));
 		Assert.Equal(1, Play.Player.GetSession<long>(SessionKey.RaidBossLastBattled));
@@ -463,20 +448,10 @@ public class J27_BattleTest
 		});
 	}
 
-	// The opening lines (CardMessageIndex.Battle = 6) are not in data/master.sql: this test adds them.
-	const string Lines = "INSERT INTO m_card_message VALUES (1, 6, 'Battle 1', 0, 0, 0), (2, 6, 'Battle 2', 0, 0, 0), (3, 6, 'Battle 3', 0, 0, 0), (4, 6, 'Battle 4', 0, 0, 0), (5, 6, 'Battle 5', 0, 0, 0);";
-	const string NoLines = "DELETE FROM m_card_message WHERE message_type = 6;";
-
 	[Fact]
 	public void ServerResultPlaysThroughEveryPhaseToTheResult()
 	{
 		Host.Login();
-		Play.Master(Lines);
-		try { play(); } finally { Play.Master(NoLines); }
-	}
-
-	static void play()
-	{
 		J26_PreBossTest.Wire();
 		Wire();
 		var param = new PreBossBattleLoadParameter();
@@ -492,7 +467,7 @@ public class J27_BattleTest
 		EngineLoop.MouseButtonDown(Vector2.zero);
 		Host.RunFrames(1);
 		EngineLoop.MouseButtonUp(Vector2.zero);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Assert.Same(battle.Param, SceneManager.Instance.LoadParameter);
 		Play.Clean();
 	}
@@ -514,7 +489,7 @@ public class J28_BattleResultTest
 	static (int buttons, bool myPage) show(IResBattleResult res, BattleManager.Type type)
 	{
 		SceneManager.Instance.LoadSubScene(SubScene.BattleResult, new BattleLoadParameter(res, type), false, true);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Host.RunFrames(10);
 		Play.Clean();
 		var result = Object.FindObjectOfType<BattleResultManager>();
@@ -528,9 +503,6 @@ public class J28_BattleResultTest
 		Host.Login();
 		J26_PreBossTest.Wire();
 		Play.List<RewardItemScrollList, RewardItemNode>("RewardItem");
-		// data/ has no characterFacePosition.txt (face offsets of story characters): the two this screen shows
-		typeof(AdvChara).GetField("facePosition", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null,
-			new System.Collections.Generic.Dictionary<string, Vector2> { { "adv_chara_002_05", Vector2.zero }, { "adv_chara_002_03", Vector2.zero } });
 		// won scout boss: only the story on to the map, no My Page
 		Assert.Equal((1, false), show(fetch<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1)), BattleManager.Type.Scenario));
 		// won stage battle: greeting, friend request, battle again, stage
@@ -597,7 +569,7 @@ public class J30_UserBattleTest
 		Assert.Equal(BattleManager.Type.User, ((BattleLoadParameter)SceneManager.Instance.LoadParameter).type);
 
 		SceneManager.Instance.LoadScene(Scene.MyPage);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && Host.Loaded()), Host.Log());
 		Host.Open<BattleLogManager>(SubScene.BattleLog);
 		Assert.True(Play.Sent("stage/battle/history"));
 	}
@@ -656,7 +628,7 @@ public class J31_LiveSelectTest
 		Play.Clean();
 		var chart = ((ResLiveStageMain)Play.Get(songs, "data")).chartList[0];
 		Play.Call(songs, "decide", chart);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<GuestSelectManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<GuestSelectManager>() != null && Host.Loaded()), Host.Log());
 		Assert.Same(chart, Play.Player.GetSession<Chart>(SessionKey.LiveStageChart));
 		Assert.True(Play.Sent("live/guest"));
 
@@ -665,7 +637,7 @@ public class J31_LiveSelectTest
 		Assert.True(Host.RunUntil(() => Play.Get(guests, "listDatas") != null, 5), Host.Log());
 		var guest = ((System.Collections.Generic.List<GuestListData>)Play.Get(guests, "listDatas"))[0].Data;
 		guests.Decide(guest, new GameObject("Chosen"));
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageUnitSelectManager>() != null && SceneManager.Instance.IsReady), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageUnitSelectManager>() != null && Host.Loaded()), Host.Log());
 		Assert.Same(guest, Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest));
 		foreach (var sent in new[] { "musicId=1&", "difficulty=1&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
 
