@@ -11,8 +11,6 @@ using Object = UnityEngine.Object;
 
 static class Jobs
 {
-	const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
 	public static Player Player { get { return Donuts.Common.SingletonBase<Player>.Instance; } }
 
 	/// <summary>Loads a sub scene as the game does and runs until its manager has started (its prefab parts may fail).</summary>
@@ -22,33 +20,6 @@ static class Jobs
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null), Host.Log());
 		Host.RunFrames(20);
 		return Object.FindObjectOfType<T>();
-	}
-
-	public static object Call(object target, string method, params object[] args)
-	{
-		return target.GetType().GetMethod(method, All).Invoke(target, args);
-	}
-
-	public static void Set(object target, string member, object value)
-	{
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(member, All);
-			if (f != null) { f.SetValue(target, value); return; }
-			var p = t.GetProperty(member, All);
-			if (p != null) { p.SetValue(target, value); return; }
-		}
-		throw new MissingMemberException(member);
-	}
-
-	public static object Get(object target, string member)
-	{
-		for (var t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(member, All);
-			if (f != null) return f.GetValue(target);
-		}
-		throw new MissingMemberException(member);
 	}
 
 	/// <summary>A request made and sent through ApiClient to the server stand-in, as the screens send it.</summary>
@@ -82,9 +53,9 @@ public class J39_GroupLessonTest
 		Jobs.Player.SetSession(SessionKey.GroupLessonBase, 1L);
 		var partners = new[] { Jobs.Card(2), Jobs.Card(3) };
 		var manager = Jobs.Load<GroupLessonManager>(SubScene.GroupLesson, new GroupLessonLoadParameter(partners));
-		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Host.Set(Jobs.Player.UserStatus, "money", 1L);
 
-		Jobs.Call(manager, "showResult", new object[] { partners });
+		Host.Call(manager, "showResult", new object[] { partners });
 
 		Assert.True(Jobs.Loaded(SubScene.GroupLessonResult), Host.Log());
 		Assert.Null(Jobs.Card(2));
@@ -98,8 +69,8 @@ public class J39_GroupLessonTest
 	{
 		Host.Login();
 		var manager = Jobs.Load<GroupLessonManager>(SubScene.GroupLesson);
-		UserCard Level(long level) { var c = new UserCard(); Jobs.Set(c, "level", level); return c; }
-		int Cost(UserCard b, params UserCard[] p) => (int)Jobs.Call(manager, "calculateCost", b, p);
+		UserCard Level(long level) { var c = new UserCard(); Host.Set(c, "level", level); return c; }
+		int Cost(UserCard b, params UserCard[] p) => (int)Host.Call(manager, "calculateCost", b, p);
 
 		Assert.Equal(3700, Cost(Level(10), Level(5), Level(7), Level(9)));
 		Assert.Equal(1100, Cost(Level(10), Level(1)));
@@ -117,9 +88,9 @@ public class J40_SpecialLessonTest
 		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 1L);
 		Jobs.Player.SetSession(SessionKey.SpecialLessonPartner, 4L);
 		var manager = Jobs.Load<SpecialLessonManager>(SubScene.SpecialLesson);
-		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Host.Set(Jobs.Player.UserStatus, "money", 1L);
 
-		Jobs.Call(manager, "startLessonConnection");
+		Host.Call(manager, "startLessonConnection");
 
 		Assert.True(Jobs.Loaded(SubScene.SpecialLessonResult), Host.Log());
 		Assert.Null(Jobs.Card(4));
@@ -137,14 +108,14 @@ public class J41_ItemProduceTest
 		Jobs.Load<ItemProduceCardSelectManager>(SubScene.ItemProduceCardSelect);
 		var card = Jobs.Card(1);
 		var slot = new GameObject("item").AddComponent<ItemProduceItems>();
-		Jobs.Set(slot, "card", card);
-		Jobs.Set(slot, "itemMaster", ItemMaster.Find(m => m.ItemId == 4));
+		Host.Set(slot, "card", card);
+		Host.Set(slot, "itemMaster", ItemMaster.Find(m => m.ItemId == 4));
 		var potential = card.Potential.potentialList.First(p => p.cardTypeId == 1);
-		Jobs.Set(slot, "potential", potential);
-		Jobs.Set(slot, "selectedItemNum", 1L);
-		Jobs.Set(potential, "potential", 0L);
+		Host.Set(slot, "potential", potential);
+		Host.Set(slot, "selectedItemNum", 1L);
+		Host.Set(potential, "potential", 0L);
 
-		Jobs.Call(slot, "connectitemProduceResult");
+		Host.Call(slot, "connectitemProduceResult");
 
 		Assert.True(Jobs.Loaded(SubScene.ItemProduceResult), Host.Log());
 		Assert.Equal(1, Jobs.Player.GetUserCardPotentialByGroup(1).potentialList.First(p => p.cardTypeId == 1).potential);
@@ -159,7 +130,7 @@ public class J42_SellCardsTest
 	public void SellRemovesCardsAndTakesServerStatus()
 	{
 		Host.Login();
-		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Host.Set(Jobs.Player.UserStatus, "money", 1L);
 		ResSellResult result = null;
 
 		CommonConnection.Instance.SellCards(r => result = r, 2, 3);
@@ -177,13 +148,13 @@ public class J42_SellCardsTest
 	{
 		Host.Login();
 		var card = Jobs.Card(1);
-		Jobs.Set(card, "level", 10L);
+		Host.Set(card, "level", 10L);
 		// the login's sell table has one parameter of the two the formula needs: the price is 0
 		Assert.Single(Jobs.Player.UserCardSell.paramList);
 		Assert.Equal(0, card.GetPrice());
 		// without a server table: the rarity's base price scaled by level
 		var sell = Jobs.Player.UserCardSell;
-		Jobs.Set(Jobs.Player, "UserCardSell", null);
+		Host.Set(Jobs.Player, "UserCardSell", null);
 		try
 		{
 			var rate = card.Master.RarityMaster.RaritySalePriceBase[card.Master.RarityId];
@@ -191,7 +162,7 @@ public class J42_SellCardsTest
 		}
 		finally
 		{
-			Jobs.Set(Jobs.Player, "UserCardSell", sell);
+			Host.Set(Jobs.Player, "UserCardSell", sell);
 		}
 	}
 }
@@ -223,17 +194,17 @@ public class J44_CardDetailTest
 		card.Locked = false;
 		Assert.False(card.Locked);
 
-		Jobs.Set(card, "level", card.Master.MaxLevel);
+		Host.Set(card, "level", card.Master.MaxLevel);
 		Assert.Equal(1f, card.GetExpProgress());
-		Jobs.Set(card, "level", 1L);
+		Host.Set(card, "level", 1L);
 		var next = CardLevelMaster.GetByPK(2, card.Master.RarityId);
-		Jobs.Set(card, "exp", next.AccumulateExp - next.NecessaryExp);
+		Host.Set(card, "exp", next.AccumulateExp - next.NecessaryExp);
 		Assert.Equal(0f, card.GetExpProgress());
 
 		card.ClearCache();
-		Jobs.Set(card.CurrentPotential, "potential", card.Master.SkillPotential - 1);
+		Host.Set(card.CurrentPotential, "potential", card.Master.SkillPotential - 1);
 		Assert.True(card.IsLeaderSkillLocked());
-		Jobs.Set(card.CurrentPotential, "potential", card.Master.SkillPotential);
+		Host.Set(card.CurrentPotential, "potential", card.Master.SkillPotential);
 		Assert.False(card.IsLeaderSkillLocked());
 	}
 }
@@ -248,12 +219,12 @@ public class J45_ItemsTest
 		var master = ItemMaster.Find(m => m.ItemId == 1);
 		var popup = new GameObject("use").AddComponent<ItemUseConfirmPopup>();
 		var data = new PopupItemListData(master);
-		Jobs.Set(popup, "data", data);
-		Jobs.Set(popup, "isStamina", true);
-		Jobs.Set(Jobs.Player.UserStatus, "stamina", 0L);
+		Host.Set(popup, "data", data);
+		Host.Set(popup, "isStamina", true);
+		Host.Set(Jobs.Player.UserStatus, "stamina", 0L);
 
 		var res = Jobs.Send<ResUseItem>(new StringParam<long>("itemId", master.ItemId));
-		Jobs.Call(popup, "useItemCorrespond", res);
+		Host.Call(popup, "useItemCorrespond", res);
 
 		Assert.Equal(20, Jobs.Player.UserStatus.stamina);
 		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);

@@ -59,14 +59,6 @@ static class Frame
 		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 	}
 
-	// Host.Login returns before My Page's own load has completed (SceneManager.IsReady is always true): wait for it,
-	// or its LoadComplete would tear down the scene a test loads next.
-	public static void Login()
-	{
-		Host.Login();
-		Assert.True(Host.RunUntil(() => Field<Action>(SceneManager.Instance, "onLoadComplete") == null, 10), Host.Log());
-	}
-
 	public static NetworkModel.Tutorial Tutorial(bool flg, long id)
 	{
 		return Donuts.Datas.Json.Parse<NetworkModel.Tutorial>("{\"tutorialFlg\":" + (flg ? "true" : "false") + ",\"tutorialId\":" + id + "}");
@@ -128,7 +120,7 @@ public class J10_SceneNavigationTest
 	[Fact]
 	public void BackStackReturnsWithStoredParametersSkipsUnbackableScenesAndEndsAtMyPage()
 	{
-		Frame.Login();
+		Host.Login();
 		foreach (var s in new[] { "Friend", "Present", "ScoutCaravan", "Item" })
 		{
 			Frame.Probe<StackProbeScene>(s);
@@ -162,7 +154,7 @@ public class J10_SceneNavigationTest
 	[Fact]
 	public void AFailedLoadAbortsRestoresTheParameterAndDestroysTheHalfLoadedScene()
 	{
-		Frame.Login();
+		Host.Login();
 		Frame.Probe<StackProbeScene>("Friend");
 		Frame.Probe<StackProbeScene>("Item");
 		Frame.Probe<FailingProbeScene>("Present");
@@ -247,7 +239,7 @@ public class J12_DownloadTest
 	[Fact]
 	public void RevisionUpdateDeletesInsideTheFolderDownloadsFlatAndStoresTheRevision()
 	{
-		Frame.Login();
+		Host.Login();
 		var rm = ResourceManager.Instance;
 		var dl = rm.LocalFilePath;
 		File.WriteAllText(dl + "tframe_old.txt", "old");
@@ -272,7 +264,7 @@ public class J12_DownloadTest
 	[Fact]
 	public void VoicePackIsFetchedFromTheServersPathUnderItsFileName()
 	{
-		Frame.Login();
+		Host.Login();
 		var voice = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Legend, 1);
 		File.Delete(voice.GetLocalFileName());
 		Assert.False(voice.IsDownloaded());
@@ -379,7 +371,7 @@ public class J16_WebViewTest
 	[Fact]
 	public void PageOpensAtItsUrlAndASceneLinkNavigatesWithItsArguments()
 	{
-		Frame.Login();
+		Host.Login();
 		Host.ClearLog();
 		WebViewManager.Instance.Open(WebViewID.News);
 		var view = Object.FindObjectOfType<WebViewObject>();
@@ -398,7 +390,7 @@ public class J16_WebViewTest
 	[Fact]
 	public void AnalyzerMatchesIdsAndNamesToScenesAndReadsArguments()
 	{
-		Frame.Login();
+		Host.Login();
 		var analyzer = new GameObject("tframe").AddComponent<WebViewAnalyzer>();
 		var sm = SceneManager.Instance;
 		analyzer.Analyze("sceneto", "Present");
@@ -523,7 +515,7 @@ public class J20_TutorialTest
 	[Fact]
 	public void EachStepResumesInItsSceneAndJustFinishedReadsTrueOnce()
 	{
-		Frame.Login();
+		Host.Login();
 		var tm = TutorialManager.Instance;
 		var sm = SceneManager.Instance;
 		try

@@ -145,6 +145,37 @@ public static class Host
 		return Object.FindObjectOfType<T>();
 	}
 
+	const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+	/// <summary>A field of the object or its base types: the inspector's and the code's private state.</summary>
+	public static object Get(object target, string member)
+	{
+		for (var t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(member, All | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new MissingMemberException(member);
+	}
+
+	public static void Set(object target, string member, object value)
+	{
+		for (var t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(member, All | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+			var p = t.GetProperty(member, All | BindingFlags.DeclaredOnly);
+			if (p != null) { p.SetValue(target, value); return; }
+		}
+		throw new MissingMemberException(member);
+	}
+
+	/// <summary>A method of the object by name and argument count, private ones included.</summary>
+	public static object Call(object target, string method, params object[] args)
+	{
+		return target.GetType().GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+	}
+
 	public static string Log()
 	{
 		return log.ToString();

@@ -17,7 +17,7 @@ public class J33_LiveResultTest
 		var go = new GameObject(field);
 		go.transform.SetParent(new GameObject(field + "Panel").transform, false);
 		var part = go.AddComponent<T>();
-		Jobs.Set(owner, field, part);
+		Host.Set(owner, field, part);
 		return part;
 	}
 
@@ -26,7 +26,7 @@ public class J33_LiveResultTest
 	[Fact]
 	public void AppliesRewardsToPlayerThenPhasesLeadToSongSelect()
 	{
-		Frame.Login();
+		Host.Login();
 		Jobs.Player.SetSession(SessionKey.LiveStageChart, Jobs.Send<ResLiveStageMain>().chartList[0]);
 		var guest = Jobs.Send<ResLiveStageGuest>().guestList[0];
 		Jobs.Player.SetSession(SessionKey.LiveStageGuest, guest);
@@ -34,7 +34,7 @@ public class J33_LiveResultTest
 		Jobs.Player.SetSession(SessionKey.LiveStageUnit, Jobs.Player.UserUnitList.First(u => u.userUnitId == liveUnit.userUnitId));
 		var start = Jobs.Send<ResLiveStageStart>();
 		var res = Jobs.Send<ResLiveStageResult>();
-		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Host.Set(Jobs.Player.UserStatus, "money", 1L);
 
 		var manager = Jobs.Load<LiveStageResultManager>(SubScene.LiveStageResult, new LiveStageResultLoadParameter(start.unitMemberList, null, res));
 
@@ -49,17 +49,17 @@ public class J33_LiveResultTest
 		var parts = new LiveStageResultPart[] { Bare<LiveStageResultCommon>(manager, "common"), Bare<LiveStageResultScore>(manager, "score"),
 			Bare<LiveStageResultReward>(manager, "reward"), Bare<LiveStageResultIntimate>(manager, "intimate") };
 		var blink = Bare<AdditiveBlinkerBase>(manager, "tapToNext");
-		Jobs.Set(blink, "baseImage", blink.gameObject.AddComponent<Image>());
+		Host.Set(blink, "baseImage", blink.gameObject.AddComponent<Image>());
 		parts.ToList().ForEach(p => p.Show());
 		Assert.True(guest.IsFriend);
 		manager.OnTapNext();
-		Assert.Equal(LiveStageResultManager.Phase.Reward, Jobs.Get(manager, "phase"));
+		Assert.Equal(LiveStageResultManager.Phase.Reward, Host.Get(manager, "phase"));
 		manager.OnTapNext();
-		Assert.Equal(LiveStageResultManager.Phase.Intimate, Jobs.Get(manager, "phase"));
+		Assert.Equal(LiveStageResultManager.Phase.Intimate, Host.Get(manager, "phase"));
 		Host.ClearLog();
 		manager.OnTapNext();
 		Assert.True(Jobs.Loaded(SubScene.SongSelect), Host.Log());
-		Assert.Equal(LiveStageResultManager.Phase.End, Jobs.Get(manager, "phase"));
+		Assert.Equal(LiveStageResultManager.Phase.End, Host.Get(manager, "phase"));
 	}
 }
 
@@ -69,30 +69,30 @@ public class J34_CalibrationTest
 	// music m098 has five left notes at 2-6 s and every window is the calibrate length (0.25 s).
 	static (OptionLoadParameter, List<float>) Calibrate(int value, params float[] hits)
 	{
-		Frame.Login();
+		Host.Login();
 		LiveStageScene.Register(7000);
 		var option = new OptionLoadParameter();
 		var optionManager = Jobs.Load<OptionManager>(SubScene.Option, option);   // its tabs are not here
 		var panel = new GameObject("liveStagePanel").AddComponent<OptionLiveStagePanel>();
-		Jobs.Set(optionManager, "groups", new OptionPanel[] { panel });
-		Jobs.Set(panel, "option", option.Option.LiveStage);
+		Host.Set(optionManager, "groups", new OptionPanel[] { panel });
+		Host.Set(panel, "option", option.Option.LiveStage);
 		var widget = new GameObject("calibration").AddComponent<OptionItemCalibration>();
-		Jobs.Set(widget, "v", value);
-		Jobs.Set(panel, "calibration", widget);
+		Host.Set(widget, "v", value);
+		Host.Set(panel, "calibration", widget);
 		var volume = new GameObject("volume").AddComponent<OptionItemVolume>();
-		Jobs.Set(volume, "slider", new GameObject("slider").AddComponent<Slider>());
-		Jobs.Set(panel, "volume", volume);
+		Host.Set(volume, "slider", new GameObject("slider").AddComponent<Slider>());
+		Host.Set(panel, "volume", volume);
 		var se = new GameObject("se").AddComponent<OptionItemOnOff>();
 		foreach (var b in new[] { "buttonOn", "buttonOff" })
 		{
 			var go = new GameObject(b);
 			go.AddComponent<Button>();
-			Jobs.Set(se, b, go.AddComponent<CanvasButton>());
+			Host.Set(se, b, go.AddComponent<CanvasButton>());
 		}
-		Jobs.Set(panel, "tapSe", se);
-		Jobs.Set(panel, "manager", optionManager);
+		Host.Set(panel, "tapSe", se);
+		Host.Set(panel, "manager", optionManager);
 		var button = new GameObject("autoCalibration").AddComponent<CanvasButton>();
-		var setup = (Action<CanvasButton>)Jobs.Call(panel, "createButton", CanvasButton.Type.AutoCalibration, LiveType.Calibration, MessageID.StartCalibration, HelpID.Calibration);
+		var setup = (Action<CanvasButton>)Host.Call(panel, "createButton", CanvasButton.Type.AutoCalibration, LiveType.Calibration, MessageID.StartCalibration, HelpID.Calibration);
 		setup(button);
 		button.OnClick();
 		Host.RunFrames(5);
@@ -104,7 +104,7 @@ public class J34_CalibrationTest
 		Assert.Equal(value, option.Option.LiveStage.Calibration);
 		foreach (var hit in hits)
 			LiveStageScene.TapAt(hit, 0.1f, false);   // any tap counts as left
-		var gaps = (List<float>)Jobs.Get(LiveStageScene.Manager, "gapList");
+		var gaps = (List<float>)Host.Get(LiveStageScene.Manager, "gapList");
 		// back to the Option screen (whose tabs are not here), with its parameter
 		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter == option && Object.FindObjectOfType<OptionManager>() != null, 30), Host.Log());
 		return (option, gaps);
@@ -139,7 +139,7 @@ public class J35_PvpLiveTest
 	[Fact]
 	public void PvpLiveEndsInPvpResultSendingScoreWithSessionId()
 	{
-		Frame.Login();
+		Host.Login();
 		var preparation = Jobs.Send<ResPvpLivePreparation>();
 		Jobs.Player.SetSession(SessionKey.PvpSessionId, preparation.SessionId);
 		Jobs.Player.SetSession(SessionKey.PvpRival, preparation.rivalPvpEventStatus);
@@ -161,16 +161,16 @@ public class J35_PvpLiveTest
 		// the waiting part (no prefab here: built bare) connects until the server says success
 		var manager = Object.FindObjectOfType<PvpResultManager>();
 		var waiting = new GameObject("waiting").AddComponent<PvpWaitingManager>();
-		Jobs.Set(waiting, "background", new GameObject("bg").AddComponent<Image>());
-		Jobs.Set(waiting, "waitingImage", new GameObject("wait").transform);
+		Host.Set(waiting, "background", new GameObject("bg").AddComponent<Image>());
+		Host.Set(waiting, "waitingImage", new GameObject("wait").transform);
 		var timer = new GameObject("timer").AddComponent<PvpTimer>();
-		Jobs.Set(timer, "timerString", new GameObject("digits").AddComponent<ImageString>());
-		Jobs.Set(waiting, "timer", timer);
-		Jobs.Set(manager, "waitingManager", waiting);
+		Host.Set(timer, "timerString", new GameObject("digits").AddComponent<ImageString>());
+		Host.Set(waiting, "timer", timer);
+		Host.Set(manager, "waitingManager", waiting);
 		Host.ClearLog();
-		Jobs.Call(manager, "Start");   // its start again, now with the part
-		Assert.True(Host.RunUntil(() => Jobs.Get(manager, "data") != null), Host.Log());
-		var data = (PvpResultManager.Data)Jobs.Get(manager, "data");
+		Host.Call(manager, "Start");   // its start again, now with the part
+		Assert.True(Host.RunUntil(() => Host.Get(manager, "data") != null), Host.Log());
+		var data = (PvpResultManager.Data)Host.Get(manager, "data");
 		Assert.Same(start.unitMemberList[0], data.Leader);
 		Assert.Equal(preparation.rivalPvpEventStatus.rivalType, data.RivalInfo.rivalType);
 	}

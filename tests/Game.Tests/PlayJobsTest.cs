@@ -37,29 +37,10 @@ static class Play
 	{
 		foreach (var digits in root.GetComponentsInChildren<ImageString>(true))
 		{
-			Set(digits, "sprites", Blanks(10));
-			Set(digits, "customSprites", "/ :+-%.".Select(c => new CharSpritePair { Key = c, Sprite = Blanks(1)[0] }).ToArray());
-			Call(digits, "Awake");
+			Host.Set(digits, "sprites", Blanks(10));
+			Host.Set(digits, "customSprites", "/ :+-%.".Select(c => new CharSpritePair { Key = c, Sprite = Blanks(1)[0] }).ToArray());
+			Host.Call(digits, "Awake");
 		}
-	}
-
-	static FieldInfo field(Type t, string name)
-	{
-		for (; t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
-			if (f != null) return f;
-		}
-		throw new ArgumentException(name);
-	}
-
-	public static object Get(object o, string name) { return field(o.GetType(), name).GetValue(o); }
-
-	public static void Set(object o, string name, object value) { field(o.GetType(), name).SetValue(o, value); }
-
-	public static object Call(object o, string name, params object[] args)
-	{
-		return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
 	}
 
 	// A child part of the given type put in the owner's field.
@@ -69,14 +50,14 @@ static class Play
 		go.AddComponent<RectTransform>();
 		go.transform.SetParent(owner.transform, false);
 		var part = go.GetComponent<T>() ?? go.AddComponent<T>();
-		if (name != null) Set(owner, name, part);
+		if (name != null) Host.Set(owner, name, part);
 		return part;
 	}
 
 	public static T[] Parts<T>(Component owner, string name, int count) where T : Component
 	{
 		var parts = Enumerable.Range(0, count).Select(i => Part<T>(owner, null)).ToArray();
-		Set(owner, name, parts);
+		Host.Set(owner, name, parts);
 		return parts;
 	}
 
@@ -123,7 +104,7 @@ static class Play
 		node.transform.SetParent(list.transform, false);
 		node.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
 		node.AddComponent<N>();
-		Set(scroll, "nodeBase", node.GetComponent<RectTransform>());
+		Host.Set(scroll, "nodeBase", node.GetComponent<RectTransform>());
 		EngineLoop.RegisterAsset("Prefabs/List/" + name, list);
 	}
 
@@ -169,7 +150,7 @@ public class J21_TitleTest
 		Host.RunFrames(30);
 		Host.ClearLog();
 		// the title's two confirmations end in connectNew (the popups need the prefab's parts)
-		Play.Call(Object.FindObjectOfType<TitleManager>(), "connectNew");
+		Host.Call(Object.FindObjectOfType<TitleManager>(), "connectNew");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
 		Assert.True(Play.Sent("setup/first") && Play.Sent("setup/comp") && Play.Sent("login"));
 		Assert.Contains("tpid=1001", Play.Query("setup/comp"));
@@ -180,7 +161,7 @@ public class J21_TitleTest
 		Host.Boot();
 		Host.RunFrames(30);
 		Host.ClearLog();
-		Play.Call(Object.FindObjectOfType<TitleManager>(), "connectInherit", "ABCD1234", "secret");
+		Host.Call(Object.FindObjectOfType<TitleManager>(), "connectInherit", "ABCD1234", "secret");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
 		Assert.Contains("id=ABCD1234", Play.Query("inheriting/first"));
 		Assert.Contains("requestId=1", Play.Query("inheriting/comp"));
@@ -202,24 +183,24 @@ public class J22_TutorialSetupTest
 			var select = Play.Part<SelectTypeManager>(m, "selectTypeManager");
 			var holders = Array.CreateInstance(select.GetType().GetNestedType("TypeSpriteHolder"), 6);
 			for (int i = 0; i < 6; i++) holders.SetValue(Activator.CreateInstance(holders.GetType().GetElementType()), i);
-			Play.Set(select, "typeSprites", holders);
+			Host.Set(select, "typeSprites", holders);
 			var window = Play.Part<SelectTypeWindow>(select, "selectTypeWindow");
 			foreach (var unit in Play.Parts<TutorialTypeUnit>(window, "typeUnits", 6)) unit.gameObject.AddComponent<Button>();
 		});
 		var scene = Play.Load<TutorialSceneManager>(Scene.Tutorial);
-		var select = (SelectTypeManager)Play.Get(scene, "selectTypeManager");
+		var select = (SelectTypeManager)Host.Get(scene, "selectTypeManager");
 		Assert.True(Play.Sent("tutorial/recommend"), Host.Log());
-		Assert.Equal((CardType)1, ((UniRx.ReactiveProperty<CardType>)Play.Get(select, "currentType")).Value);
+		Assert.Equal((CardType)1, ((UniRx.ReactiveProperty<CardType>)Host.Get(select, "currentType")).Value);
 
-		var input = (InputNameManager)Play.Get(scene, "inputNameManager");
+		var input = (InputNameManager)Host.Get(scene, "inputNameManager");
 		input.OnCompleteResisterName = () => { };
-		Play.Call(input, "resisterName", "Tester");
+		Host.Call(input, "resisterName", "Tester");
 		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userName == "Tester"), Host.Log());
 		Assert.Contains("userName=Tester", Play.Query("tutorial/name"));
 
 		// out of tutorial mode (the server stand-in makes accounts outside it) the story after the type, and the
 		// map load it ends in, do not play
-		Play.Call(select, "registerType", (CardType)3);
+		Host.Call(select, "registerType", (CardType)3);
 		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userTypeId == 3), Host.Log());
 		Assert.Contains("userTypeId=3", Play.Query("tutorial/type"));
 		Play.Clean();
@@ -275,7 +256,7 @@ public class J24_MapTest
 		var map = Object.FindObjectOfType<MapManager>();
 		Assert.True(Play.Sent("scout/select"));
 		// My Page asks for region -1: with one region it wraps to 0, whose city shows as the next one
-		Assert.Equal(0, ((MapLoadParameter)Play.Get(map, "param")).Region);
+		Assert.Equal(0, ((MapLoadParameter)Host.Get(map, "param")).Region);
 		Assert.Equal(new[] { "Next(Clone)" }, labels());
 		Play.Clean();
 
@@ -288,8 +269,8 @@ public class J24_MapTest
 		Host.RunFrames(1);
 		SaveManager.DeleteKey("city1");
 		var cities = new[] { make(3, 100, true, 0), make(1, 100, true, 1), make(1, 50, true, 1), make(1, 0, false, 0), make(1, 0, false, 0) };
-		Assert.True((bool)Play.Call(map, "showCities", new object[] { cities }));
-		((TaskQueue)Play.Get(map, "initTask")).Start();
+		Assert.True((bool)Host.Call(map, "showCities", new object[] { cities }));
+		((TaskQueue)Host.Get(map, "initTask")).Start();
 		Host.RunFrames(10);
 		Assert.Equal(new[] { "Clear(Clone)", "ClearStar(Clone)", "New(Clone)", "NewWithAnime(Clone)", "SpecialEvent(Clone)" }, labels().OrderBy(n => n));
 		Assert.Equal(1, SaveManager.GetInt("city1", 0));
@@ -316,8 +297,8 @@ public class J25_ScoutTest
 			Play.Parts<RawImage>(spot, "dropImage", 3);
 			Play.Parts<Image>(spot, "dropFrames", 3);
 			var fever = Play.Part<FeverTimeManager>(m, "feverTime");
-			Play.Set(fever, "animManager", anim);
-			Play.Set(fever, "scoutSpotStatus", spot);
+			Host.Set(fever, "animManager", anim);
+			Host.Set(fever, "scoutSpotStatus", spot);
 			Play.Parts<RawImage>(fever, "slots", 3);
 			new GameObject("FilterCanvas").transform.SetParent(m.transform, false);
 		}, m => { foreach (var gauge in m.GetComponentsInChildren<ProgressGauge>(true)) if (gauge.ParamText != null) gauge.ParamText.text = "0"; });
@@ -331,7 +312,7 @@ public class J25_ScoutTest
 		Assert.Contains("scoutId=1", Play.Query("scout/main"));
 		Assert.Equal(1, Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLast).ScoutId);
 
-		Play.Call(Play.Get(scout, "scoutScreen"), "updateCorrespond");
+		Host.Call(Host.Get(scout, "scoutScreen"), "updateCorrespond");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/check")), Host.Log());
 		Host.RunFrames(30);
 
@@ -348,7 +329,7 @@ public class J25_ScoutTest
 		Host.RunFrames(5);
 		icons()[0].OnClick();
 		Host.RunFrames(5);
-		Play.Call(Play.Get(scout, "feverTime"), "FinishFeverTime");
+		Host.Call(Host.Get(scout, "feverTime"), "FinishFeverTime");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/result")), Host.Log());
 		Assert.Contains("exp=2&", Play.Query("scout/fever/result"));
 		Assert.Contains("money=0&", Play.Query("scout/fever/result"));
@@ -434,17 +415,17 @@ public class J27_BattleTest
 			};
 			var player = Play.Part<Battler>(m, null);
 			var enemy = Play.Part<Battler>(m, null);
-			Play.Set(enemy, "type", Battler.Type.Enemy);
+			Host.Set(enemy, "type", Battler.Type.Enemy);
 			foreach (var battler in new[] { player, enemy }) Play.Fill(battler, 5);
 			foreach (var phase in phases)
 			{
-				Play.Set(phase, "manager", m);
-				Play.Set(phase, "battlePlayer", player);
-				Play.Set(phase, "battleEnemy", enemy);
+				Host.Set(phase, "manager", m);
+				Host.Set(phase, "battlePlayer", player);
+				Host.Set(phase, "battleEnemy", enemy);
 				Play.Fill(phase, 2);
 				phase.gameObject.SetActive(false);
 			}
-			Play.Set(m, "battlePhaseList", phases.ToList());
+			Host.Set(m, "battlePhaseList", phases.ToList());
 		});
 	}
 
@@ -462,7 +443,7 @@ public class J27_BattleTest
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		var battle = Object.FindObjectOfType<BattleManager>();
 		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
-		Assert.True(Host.RunUntil(() => Play.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Play.Get(battle, "currentPhase"));
+		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Host.Get(battle, "currentPhase"));
 		Host.RunFrames(5);
 		EngineLoop.MouseButtonDown(Vector2.zero);
 		Host.RunFrames(1);
@@ -493,8 +474,8 @@ public class J28_BattleResultTest
 		Host.RunFrames(10);
 		Play.Clean();
 		var result = Object.FindObjectOfType<BattleResultManager>();
-		var group = (Component)Play.Get(result, "buttonGroupManager");
-		return (group.GetComponentsInChildren<CommandButton>(true).Length, (bool)Play.Get(result, "hasMyPageButton"));
+		var group = (Component)Host.Get(result, "buttonGroupManager");
+		return (group.GetComponentsInChildren<CommandButton>(true).Length, (bool)Host.Get(result, "hasMyPageButton"));
 	}
 
 	[Fact]
@@ -538,7 +519,7 @@ public class J29_RaidTest
 
 		var detail = Host.Open<RaidDetailManager>(SubScene.RaidDetail, new RaidDetailLoadParameter(1));
 		Assert.Contains("raidBattleId=1", Play.Query("raid/battle/detail"));
-		Assert.Equal("100/100", ((Text)Play.Get(detail, "hp")).text);
+		Assert.Equal("100/100", ((Text)Host.Get(detail, "hp")).text);
 	}
 }
 
@@ -563,7 +544,7 @@ public class J30_UserBattleTest
 		Play.Part<Image>(fight, null);
 		fight.BeforeAnimation += fight.PlayAnimationCallback;
 		fight.gameObject.SetActive(true);
-		Play.Call(fight, "userBattleConnection", 2001L, 1L);
+		Host.Call(fight, "userBattleConnection", 2001L, 1L);
 		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
 		Assert.Contains("enemyId=2001", Play.Query("stage/battle/result"));
 		Assert.Equal(BattleManager.Type.User, ((BattleLoadParameter)SceneManager.Instance.LoadParameter).type);
@@ -580,8 +561,8 @@ public class J31_LiveSelectTest
 	// The title bar's song type and difficulty art every live selection screen shows.
 	static void titleArt(LiveStageSubSceneBase m)
 	{
-		Play.Set(m, "songTypeSprites", Play.Blanks(6));
-		Play.Set(m, "songDifficultySprites", Play.Blanks(6));
+		Host.Set(m, "songTypeSprites", Play.Blanks(6));
+		Host.Set(m, "songDifficultySprites", Play.Blanks(6));
 	}
 
 	[Fact]
@@ -592,8 +573,8 @@ public class J31_LiveSelectTest
 		{
 			titleArt(m);
 			Play.Parts<DifficultyButton>(m, "difficultyButtons", 3);
-			Play.Set(m, "categorySprites", Play.Blanks(2));
-			Play.Set(m, "categoryOnSprites", Play.Blanks(2));
+			Host.Set(m, "categorySprites", Play.Blanks(2));
+			Host.Set(m, "categoryOnSprites", Play.Blanks(2));
 			// the chart node: an icon and a rank sprite row per achievement type
 			var node = Play.Part<ChartNode>(m, "nodeBase");
 			Play.Parts<Image>(node, "icons", 3);
@@ -605,37 +586,37 @@ public class J31_LiveSelectTest
 				rankType.GetField("Rank").SetValue(row, Play.Blanks(8));
 				ranks.SetValue(row, i);
 			}
-			Play.Set(node, "iconSprites", ranks);
+			Host.Set(node, "iconSprites", ranks);
 			var info = Play.Part<SongSelectInfo>(m, "info");
-			Play.Set(info, "typeSprites", Play.Blanks(6));
+			Host.Set(info, "typeSprites", Play.Blanks(6));
 			Play.Parts<Image>(info, "stars", 5);
 		});
 		Play.Scene<GuestSelectManager>("GuestSelect", titleArt);
 		Play.Scene<LiveStageUnitSelectManager>("LiveStageUnitSelect", m =>
 		{
 			titleArt(m);
-			Play.Set(m, "unitSprites", Play.Blanks(10));
+			Host.Set(m, "unitSprites", Play.Blanks(10));
 			// a unit node: one icon per member place (nine), each with its type frames
 			foreach (var icon in Play.Parts<LiveStageIcon>(Play.Part<UnitNode>(m, "nodeBase"), "icons", 9))
 			{
-				Play.Set(icon, "frameSprites", Play.Blanks(12));
-				Play.Set(icon, "frameOnSprites", Play.Blanks(12));
+				Host.Set(icon, "frameSprites", Play.Blanks(12));
+				Host.Set(icon, "frameOnSprites", Play.Blanks(12));
 			}
 		});
 		Play.List<GuestScrollList, GuestListNode>("Guest");
 
 		var songs = Host.Open<SongSelectManager>(SubScene.SongSelect);
 		Play.Clean();
-		var chart = ((ResLiveStageMain)Play.Get(songs, "data")).chartList[0];
-		Play.Call(songs, "decide", chart);
+		var chart = ((ResLiveStageMain)Host.Get(songs, "data")).chartList[0];
+		Host.Call(songs, "decide", chart);
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<GuestSelectManager>() != null && Host.Loaded()), Host.Log());
 		Assert.Same(chart, Play.Player.GetSession<Chart>(SessionKey.LiveStageChart));
 		Assert.True(Play.Sent("live/guest"));
 
 		Play.Clean();
 		var guests = Object.FindObjectOfType<GuestListManager>();
-		Assert.True(Host.RunUntil(() => Play.Get(guests, "listDatas") != null, 5), Host.Log());
-		var guest = ((System.Collections.Generic.List<GuestListData>)Play.Get(guests, "listDatas"))[0].Data;
+		Assert.True(Host.RunUntil(() => Host.Get(guests, "listDatas") != null, 5), Host.Log());
+		var guest = ((System.Collections.Generic.List<GuestListData>)Host.Get(guests, "listDatas"))[0].Data;
 		guests.Decide(guest, new GameObject("Chosen"));
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageUnitSelectManager>() != null && Host.Loaded()), Host.Log());
 		Assert.Same(guest, Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest));

@@ -28,7 +28,7 @@ public class J47_CoinPurchaseTest
 	{
 		Host.Login();
 		var manager = Jobs.Load<CoinPurchaseManager>(SubScene.CoinPurchase);
-		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
 
 		manager.StartPurchase("coin_100");
 		Host.RunFrames(20);
@@ -49,7 +49,7 @@ public class J47_CoinPurchaseTest
 	public void ReceiptLeftFromACutCheckIsSentAtTheNextCheck()
 	{
 		Host.Login();
-		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
 		SaveManager.SetString("PurchaseReceipt", "receipt-2");
 		SaveManager.SetString("PurchaseSignature", "signature-2");
 		bool updated = false, finished = false;
@@ -77,13 +77,13 @@ public class J48_GachaTest
 		Jobs.Load<GachaManager>(SubScene.Gacha);
 		var node = new GameObject("menu").AddComponent<GachaMenuNode>();
 		var detail = new GachaDetail();
-		Jobs.Set(detail, "gachaId", 1L);
-		Jobs.Set(detail, "continueNum", 1L);
-		Jobs.Set(detail, "paymentType", (long)PaymentType.Coin);
-		Jobs.Set(Jobs.Player.UserStatus, "coin", 1L);
+		Host.Set(detail, "gachaId", 1L);
+		Host.Set(detail, "continueNum", 1L);
+		Host.Set(detail, "paymentType", (long)PaymentType.Coin);
+		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
 		Jobs.Player.RemoveCards(new long[] { 1 });
 
-		Jobs.Call(node, "startGacha", detail);
+		Host.Call(node, "startGacha", detail);
 
 		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadingSubScene == SubScene.EventResult), Host.Log());
 		Assert.Equal(100, Jobs.Player.UserStatus.coin);
@@ -100,11 +100,11 @@ public class J49_PresentTest
 		Host.Login();
 		var manager = Jobs.Load<PresentManager>(SubScene.Present);
 		var box = Jobs.Send<ResPresentBox>();
-		Jobs.Set(Jobs.Player.UserStatus, "money", 1L);
+		Host.Set(Jobs.Player.UserStatus, "money", 1L);
 		Jobs.Player.RemoveCards(new long[] { 1 });
 		Host.ClearLog();
 
-		Jobs.Call(manager, "recievePresent", box.userPresentList.Select(p => new PresentListData(p)).ToList());
+		Host.Call(manager, "recievePresent", box.userPresentList.Select(p => new PresentListData(p)).ToList());
 
 		Assert.True(Host.RunUntil(() => Jobs.Card(1) != null), Host.Log());
 		Assert.Equal(10000, Jobs.Player.UserStatus.money);

@@ -14,9 +14,9 @@ public class J50_FriendsTest
 		Host.Login();
 		var manager = Jobs.Load<FriendSearchManager>(SubScene.FriendSearch);
 
-		Jobs.Call(manager, "search", "AB12CD34");
+		Host.Call(manager, "search", "AB12CD34");
 
-		Assert.True(Host.RunUntil(() => (string)Jobs.Get(manager, "searchedCode") == "AB12CD34"), Host.Log());
+		Assert.True(Host.RunUntil(() => (string)Host.Get(manager, "searchedCode") == "AB12CD34"), Host.Log());
 		var list = Jobs.Send<ResFriend>();
 		Assert.Equal(2001, list.friendList[0].userId);
 	}
@@ -44,12 +44,12 @@ public class J52_StatPointsTest
 	{
 		Host.Login();
 		var manager = Jobs.Load<StatusAllocationManager>(SubScene.StatusAllocation);
-		var model = (StatusModel)Jobs.Get(manager, "model");
+		var model = (StatusModel)Host.Get(manager, "model");
 		Assert.Equal(1, model.Point.Value);
 		model.IncrementStamina();
-		Jobs.Set(Jobs.Player.UserStatus, "maxStamina", 1L);
+		Host.Set(Jobs.Player.UserStatus, "maxStamina", 1L);
 
-		Jobs.Call(manager, "statusAllocationConnect");
+		Host.Call(manager, "statusAllocationConnect");
 
 		Assert.True(Host.RunUntil(() => Jobs.Player.UserStatus.maxStamina == 20), Host.Log());
 	}
@@ -58,7 +58,7 @@ public class J52_StatPointsTest
 	public void PointsMoveBetweenPoolAndStatsWithinTheCap()
 	{
 		Host.Login();
-		Jobs.Set(Jobs.Player.UserStatus, "stamina", 995L);
+		Host.Set(Jobs.Player.UserStatus, "stamina", 995L);
 		var model = new StatusModel(10);
 		model.IncrementStamina();
 		Assert.Equal(9, model.Point.Value);

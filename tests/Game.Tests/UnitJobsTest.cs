@@ -38,14 +38,14 @@ public class J36_TeamBattleTest
 	[Fact]
 	public void EntryKeepsEventDataTeamSelectGoesBackBattleKeepsRival()
 	{
-		Frame.Login();
+		Host.Login();
 		Jobs.Load<PerforMatchEntryManager>(SubScene.PerforMatchEntry);   // its panels are not here
 		var main = Jobs.Player.GetSession<ResTeamBattleMain>(SessionKey.PerforMatchCommonData);
 		Assert.Equal(1, main.eventStatus);
 		Assert.Equal(1, main.teamBattleUserStatus.team);
 
 		var select = Jobs.Load<PerforMatchTeamSelectManager>(SubScene.PerforMatchTeamSelect);
-		Jobs.Call(select, "connectTeamSelect", 2L);
+		Host.Call(select, "connectTeamSelect", 2L);
 		Assert.True(Jobs.Loaded(SubScene.PerforMatchEntry), Host.Log());
 
 		Jobs.Load<PerforMatchBattleManager>(SubScene.PerforMatchBattle, new PerforMatchPreBattleLoadParameters(2001));
@@ -62,14 +62,14 @@ public class J37_UnitTest
 		var root = new GameObject("info");
 		root.SetActive(false);
 		var info = root.AddComponent<UnitEditInfo>();
-		foreach (var f in new[] { "hp", "atk", "cp" }) Jobs.Set(info, f, Parts.Add<Text>(f, root.transform));
-		Jobs.Set(info, "groups", Enumerable.Range(0, 3).Select(g =>
+		foreach (var f in new[] { "hp", "atk", "cp" }) Host.Set(info, f, Parts.Add<Text>(f, root.transform));
+		Host.Set(info, "groups", Enumerable.Range(0, 3).Select(g =>
 		{
 			var group = Parts.Add<UnitEditGroup>("group" + g, root.transform);
 			group.Cards = Enumerable.Range(0, 3).Select(i =>
 			{
 				var card = Parts.Add<UnitEditGroupCard>("card" + i, group.transform);
-				Jobs.Set(card, "myImage", card.gameObject.AddComponent<RawImage>());
+				Host.Set(card, "myImage", card.gameObject.AddComponent<RawImage>());
 				return (UnitEditCardBase)card;
 			}).ToArray();
 			return group;
@@ -81,48 +81,48 @@ public class J37_UnitTest
 	[Fact]
 	public void MainUnitChangeThenEditAutoFillsWithinCostAndSaves()
 	{
-		Frame.Login();
+		Host.Login();
 		var units = Jobs.Player.UserUnitList;
 		// the change list sends unit/main; the unit becomes main and first
 		var list = Parts.Add<UnitSelectListManager>("list");
-		Jobs.Set(list, "ListType", UnitSelectListManager.Type.Change);
+		Host.Set(list, "ListType", UnitSelectListManager.Type.Change);
 		var decided = false;
-		Jobs.Set(list, "onDecide", (Action)(() => decided = true));
+		Host.Set(list, "onDecide", (Action)(() => decided = true));
 		list.OnTap(units[1]);
 		Assert.True(Host.RunUntil(() => decided), Host.Log());
 		Assert.Equal(new long[] { 2, 1 }, Jobs.Player.UserUnitList.Select(u => u.userUnitId));
 		Assert.Equal(new[] { true, false }, Jobs.Player.UserUnitList.Select(u => u.mainUnitFlg));
 
 		// the select list opens the edit screen with the tapped unit (its card list and buttons are not here)
-		Jobs.Set(list, "ListType", UnitSelectListManager.Type.Select);
+		Host.Set(list, "ListType", UnitSelectListManager.Type.Select);
 		list.OnTap(units[0]);
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UnitEditManager>() != null), Host.Log());
 		var manager = Object.FindObjectOfType<UnitEditManager>();
 		Host.RunFrames(10);
-		Assert.Same(units[0], Jobs.Get(manager, "unit"));
+		Assert.Same(units[0], Host.Get(manager, "unit"));
 
 		// unit 1: cards 1-5 at cost 5 = 25 over charisma 20; auto edit takes the strongest cards within it
 		var info = Info();
 		info.Initialize(units[0]);
 		info.UpdateNumber();
 		Assert.Equal((650L, 550L), (info.TotalHP, info.TotalAtk));
-		Assert.Equal("<color=red>25</color>/20", ((Text)Jobs.Get(info, "cp")).text);
+		Assert.Equal("<color=red>25</color>/20", ((Text)Host.Get(info, "cp")).text);
 		Assert.Equal(MessageID.UnitEditErrorCostOver, info.CheckError());
 		var common = Parts.Add<UnitEditCommonPart>("common");
-		Jobs.Set(common, "info", info);
-		Jobs.Set(common, "allCards", Jobs.Player.UserCardList.ToList());
+		Host.Set(common, "info", info);
+		Host.Set(common, "allCards", Jobs.Player.UserCardList.ToList());
 		common.OnTapAutoEdit();
 		Assert.Equal(new long[] { 0, 5, 4, 3, 2, 0, 0, 0, 0, 0 }, info.GetCardIds());
-		Assert.Equal("20/20", ((Text)Jobs.Get(info, "cp")).text);
+		Assert.Equal("20/20", ((Text)Host.Get(info, "cp")).text);
 		Assert.Equal(MessageID.None, info.CheckError());
 
 		// decide sends unit/edit; the reply replaces the unit and drops lesson picks that use its cards
 		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 3L);
 		Jobs.Player.SetSession(SessionKey.SpecialLessonPartner, 1L);
-		Jobs.Set(manager, "info", info);
-		Jobs.Set(manager, "decideButton", Parts.Add<CommandButton>("decide"));
+		Host.Set(manager, "info", info);
+		Host.Set(manager, "decideButton", Parts.Add<CommandButton>("decide"));
 		Host.ClearLog();
-		Jobs.Call(manager, "onTapDecide");
+		Host.Call(manager, "onTapDecide");
 		Assert.True(Host.RunUntil(() => !Jobs.Player.UserUnitList.Contains(units[0])), Host.Log());
 		var saved = Jobs.Player.UserUnitList.First(u => u.userUnitId == 1);
 		Assert.Equal(new long[] { 5, 4, 3, 2 }, saved.ActiveList.Select(c => c.userCardId));
@@ -135,7 +135,7 @@ public class J37_UnitTest
 	[Fact]
 	public void UnitChecksAndTotals()
 	{
-		Frame.Login();
+		Host.Login();
 		var info = Info();
 		var cards = Jobs.Player.UserCardList;
 		info.SetCards(new UserCard[] { null }.Concat(cards).ToList());   // also over cost: the leader check comes first
@@ -166,37 +166,37 @@ public class J38_LessonHubTest
 	// templates; plus the message and status bar prefabs.
 	static void Register()
 	{
-		Parts.Prefab<MessageBar>("Bars/MessageBar", m => Jobs.Set(m, "messageText", Parts.Add<Text>("text", m.transform)));
+		Parts.Prefab<MessageBar>("Bars/MessageBar", m => Host.Set(m, "messageText", Parts.Add<Text>("text", m.transform)));
 		Parts.Prefab<StatusBar>("Bars/StatusBar", s =>
 		{
-			Jobs.Set(s, "items", Enumerable.Range(0, 2).Select(i =>
+			Host.Set(s, "items", Enumerable.Range(0, 2).Select(i =>
 			{
 				var item = Parts.Add<StatusItem>("item" + i, s.transform);
-				Jobs.Set(item, "label", Parts.Add<Text>("label", item.transform));
-				Jobs.Set(item, "value", Parts.Add<Text>("value", item.transform));
-				Jobs.Set(item, "layout", item.gameObject.AddComponent<LayoutElement>());
+				Host.Set(item, "label", Parts.Add<Text>("label", item.transform));
+				Host.Set(item, "value", Parts.Add<Text>("value", item.transform));
+				Host.Set(item, "layout", item.gameObject.AddComponent<LayoutElement>());
 				return item;
 			}).ToArray());
-			Jobs.Set(s, "splitters", new[] { new GameObject("splitter") });
+			Host.Set(s, "splitters", new[] { new GameObject("splitter") });
 		});
 		EngineLoop.RegisterScene("ProduceLesson", () =>
 		{
 			var root = new GameObject("ProduceLesson");
 			root.SetActive(false);
 			var manager = root.AddComponent<ProduceLessonManager>();
-			Jobs.Set(manager, "subSceneCanvas", Parts.Add<Canvas>("canvas", root.transform));
+			Host.Set(manager, "subSceneCanvas", Parts.Add<Canvas>("canvas", root.transform));
 			var banners = Parts.Add<BannerCarousel>("banners", root.transform);
-			Jobs.Set(banners, "carousel", Parts.Add<Carousel>("carousel", banners.transform));
+			Host.Set(banners, "carousel", Parts.Add<Carousel>("carousel", banners.transform));
 			var node = Parts.Add<BannerNode>("node", banners.transform);
 			node.Button = node.gameObject.AddComponent<Button>();
-			Jobs.Set(node, "image", Parts.Add<RawImage>("image", node.transform));
-			Jobs.Set(node, "pickupImage", Parts.Add<Image>("pickup", node.transform));
+			Host.Set(node, "image", Parts.Add<RawImage>("image", node.transform));
+			Host.Set(node, "pickupImage", Parts.Add<Image>("pickup", node.transform));
 			node.gameObject.SetActive(false);
-			Jobs.Set(banners, "nodeBase", node);
-			Jobs.Set(banners, "dotBase", Parts.Add<Image>("dot", Parts.Add<RectTransform>("dots", banners.transform)));
-			Jobs.Set(banners, "leftArrow", new GameObject("left"));
-			Jobs.Set(banners, "rightArrow", new GameObject("right"));
-			Jobs.Set(manager, "carousel", banners);
+			Host.Set(banners, "nodeBase", node);
+			Host.Set(banners, "dotBase", Parts.Add<Image>("dot", Parts.Add<RectTransform>("dots", banners.transform)));
+			Host.Set(banners, "leftArrow", new GameObject("left"));
+			Host.Set(banners, "rightArrow", new GameObject("right"));
+			Host.Set(manager, "carousel", banners);
 			root.SetActive(true);
 		});
 	}
@@ -204,11 +204,11 @@ public class J38_LessonHubTest
 	[Fact]
 	public void HubReopensRememberedBannerAndItsTapOpensTheLesson()
 	{
-		Frame.Login();
+		Host.Login();
 		Register();
 		Jobs.Player.SetSession(SessionKey.ProduceLesson, 2);
 		var manager = Host.Open<ProduceLessonManager>(SubScene.ProduceLesson);
-		var carousel = (Carousel)Jobs.Get(Jobs.Get(manager, "carousel"), "carousel");
+		var carousel = (Carousel)Host.Get(Host.Get(manager, "carousel"), "carousel");
 		Assert.Equal(2, carousel.PickupIndex);
 		Assert.Equal(MessageManager.GetMessage((MessageID)214), manager.GetComponentInChildren<MessageBar>().GetComponentInChildren<Text>().text);
 		Assert.Equal(2, Jobs.Player.GetSession(SessionKey.ProduceLesson, 0));
