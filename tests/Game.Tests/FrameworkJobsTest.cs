@@ -363,6 +363,12 @@ public class J15_ScenarioTest
 		Assert.Equal("0", pages[1].Position[0]["position"]);
 		Assert.Equal("Next\n", pages[1].Text);
 		Assert.Equal("bgm_005", pages[2].Music);
+
+		// a shipped story script comes through the resource loader as the player reads it
+		string shipped = null;
+		ResourceManager.Instance.LoadText("tutorial_002_01.txt", text => shipped = text);
+		Assert.True(Host.RunUntil(() => shipped != null, 5));
+		Assert.Equal(new[] { "Line 1\n", "Line 2\n" }, new AdvScriptAnalyzer(shipped, null).Pages().Select(p => p.Text));
 	}
 }
 

@@ -134,6 +134,28 @@ public class J34_CalibrationTest
 
 public class J35_PvpLiveTest
 {
+	[Fact]
+	public void SongDrawEndsInUnitSelectWithTheTimeLimitAndUnits()
+	{
+		Host.Login();
+		var res = Jobs.Send<ResPvpLiveChartUnit>();
+		var go = new GameObject("songSelect");
+		go.SetActive(false);
+		var songs = go.AddComponent<PvpTopSongSelectManager>();
+		Host.Set(songs, "scopeTweens", new[] { new GameObject("scope").AddComponent<FrameTween>() });
+		Host.Set(songs, "selectedLevelSprites", new Sprite[5]);
+		go.SetActive(true);
+		bool ready = false;
+		songs.SetDatas(res, () => ready = true);
+		Assert.True(Host.RunUntil(() => ready, 5), Host.Log());
+		songs.Show();
+		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is PvpUnitSelectLoadParameter, 10), Host.Log());
+		var param = (PvpUnitSelectLoadParameter)SceneManager.Instance.LoadParameter;
+		Assert.Equal(SubScene.PvpUnitSelect, SceneManager.Instance.LoadingSubScene);
+		Assert.Equal(res.timeLimit, param.TimeLimit);
+		Assert.Same(res.unitList, param.UnitList);
+	}
+
 	// The versus screen's livepvp/start reply starts a PvP live; at its end the result goes to PvpResult, whose
 	// waiting part sends livepvp/result with the session id kept from livepvp/preparation.
 	[Fact]
