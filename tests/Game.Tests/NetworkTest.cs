@@ -83,11 +83,19 @@ public class J03_RequestTest
 	{
 		Host.Login();
 		Host.ClearLog();
+		// a device older than the server's revision updates its resources after the success handlers
+		ResourceManager.Instance.Revision = -1;
 		TutorialManager.Instance.UpdateState(Donuts.Datas.Json.Parse<Tutorial>("{\"tutorialFlg\":true,\"tutorialId\":3}"));
 		ResMenu menu = null;
+		var loadingAtSuccess = SubScene.Download;
 		var req = ApiClient.Instance.MakeRequest<ResMenu>(new StringParam<string>("note", "a b&c", true), new ListParam<long>("ids", 1, 2));
-		req.OnSuccess += res => menu = res;
+		var indicator = (GameObject)typeof(ConnectingManager).GetField("connectSsa", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ConnectingManager.Instance);
+		var indicatorAtSuccess = true;
+		req.OnSuccess += res => { menu = res; loadingAtSuccess = SceneManager.Instance.LoadingSubScene; indicatorAtSuccess = indicator.activeSelf; };
 		CoreConf.Run(req, () => menu != null);
+		Assert.NotEqual(SubScene.Download, loadingAtSuccess);
+		Assert.Equal(SubScene.Download, SceneManager.Instance.LoadingSubScene);
+		ResourceManager.Instance.Revision = 0;
 
 		string query;
 		Assert.True(CoreConf.SignedWith("menu", CoreConf.FullKey, out query));
@@ -100,8 +108,7 @@ public class J03_RequestTest
 		Assert.False(menu.friendRequest);
 		Assert.False(TutorialManager.Instance.InTutorial);
 		Assert.True(TutorialManager.Instance.JustFinished);
-		var indicator = (GameObject)typeof(ConnectingManager).GetField("connectSsa", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ConnectingManager.Instance);
-		Assert.False(indicator.activeSelf);
+		Assert.False(indicatorAtSuccess);
 		Assert.Empty(Host.Exceptions());
 	}
 
