@@ -326,6 +326,44 @@ public class J14_SoundTest
 public class J15_ScenarioTest
 {
 	[Fact]
+	public void ShippedScriptPlaysPageByPageToItsEnd()
+	{
+		Host.Login();
+		LiveStageScene.Popups();
+		// the story log popup: its close button and a scroll view with a vertical bar
+		Parts.Prefab<RectTransform>("Popup/AdvLogList", root =>
+		{
+			Parts.Add<Button>("CloseButton", root);
+			var scroll = Parts.Add<ScrollRect>("Scroll", root);
+			scroll.verticalScrollbar = Parts.Add<Scrollbar>("Bar", scroll.transform);
+			Host.Set(scroll.gameObject.AddComponent<AdvLogScrollView>(), "scrollRect", scroll);
+		});
+		// the player's prefab: its control buttons (skip, fast forward, auto, log) are the parts Awake wires
+		Parts.Prefab<AdvPlayer>("Adv/AdvPlayer", p =>
+		{
+			var control = Parts.Add<AdvControlButtonManager>("buttonControl", p.transform);
+			Host.Set(control, "buttons", Enumerable.Range(0, 4).Select(i => Parts.Add<Button>("button" + i, control.transform)).ToList());
+			Host.Set(p, "buttonControl", control);
+		});
+		AdvPlayer player = null;
+		bool finished = false;
+		AdvPlayer.CreateInstance("tutorial_002_01.txt", p => { player = p; p.Finish += () => finished = true; p.Play(); });
+		// the first page plays once the log popup is made; taps go on from there, one a frame
+		Assert.True(Host.RunUntil(() => player != null && Host.Get(player, "logListPopup") != null, 5), Host.Log());
+		var screen = (Button)Host.Get(player, "screenButton");
+		var texts = new List<string>();
+		Assert.True(Host.RunUntil(() =>
+		{
+			var text = ((AdvPerformer)Host.Get(player, "performer")).GetComponentsInChildren<Text>(true).Select(x => x.text).FirstOrDefault(x => x.StartsWith("Line"));
+			if (text != null && !texts.Contains(text)) texts.Add(text);
+			screen.onClick.Invoke();
+			return finished;
+		}, 10), Host.Log());
+		Assert.Equal(new[] { "Line 1", "Line 2" }, texts.Select(x => x.Trim()));
+		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
 	public void MissingScriptCreatesNoPlayerAndFirstViewIsFlaggedOnce()
 	{
 		Host.Login();

@@ -20,6 +20,12 @@ static class LiveStageScene
 		CriAtom.CueSheetCues["m098"] = new Dictionary<string, long> { { "m098", songMs } };
 		EngineLoop.RegisterScene("LiveStageMain", Build);
 		// the OK popup the stage shows when the background bundle is missing (none ship)
+		Popups();
+	}
+
+	/// <summary>The popup prefabs a one- or two-button SimplePopup is built from.</summary>
+	public static void Popups()
+	{
 		Prefab("Popup/Base", ("Background", new[] { typeof(Image), typeof(Button) }));
 		Prefab("Popup/Simple", ("CloseArea", new[] { typeof(Button) }), ("CloseButton", new[] { typeof(Button) }));
 		Prefab("Popup/Parts/TopInfoPanel", ("Text", new[] { typeof(Text) }), ("HintButton", new[] { typeof(Button) }));
