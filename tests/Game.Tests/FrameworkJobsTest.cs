@@ -323,6 +323,32 @@ public class J14_SoundTest
 	}
 }
 
+public class TouchEffectTest
+{
+	// Each press takes an effect from the pool; once all ten are out the pool hands back its inactive dummy.
+	[Fact]
+	public void PressesTakePooledEffectsUpToTheLimitThenTheDummy()
+	{
+		Host.Boot();
+		TouchSwipeEffect.Instance.Show();
+		var pool = TouchSwipeEffect.Instance.GetComponentInChildren<Pool>(true);
+		for (int i = 0; i < 11; i++)
+		{
+			EngineLoop.MouseButtonDown(new Vector2(100, 100));
+			Host.RunFrames(2);
+			EngineLoop.MouseButtonUp(new Vector2(100, 100));
+			Host.RunFrames(2);
+		}
+		Assert.Equal(10, pool.PooledObjectList.Count);
+		Assert.All(pool.PooledObjectList, o => Assert.True(o.activeSelf));
+		var dummy = pool.transform.Find("dummy");
+		Assert.NotNull(dummy);
+		Assert.False(dummy.gameObject.activeSelf);
+		TouchSwipeEffect.Instance.Hide();
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
 public class J15_ScenarioTest
 {
 	[Fact]
