@@ -1,7 +1,7 @@
 // The start: the host's part of running the game, which Unity does from its scene files. It sets the
 // engine stand-in's folders, registers each scene name to a builder of its root object and manager,
 // builds the first scene (Boot), and then stands in for the touch screen with commands read from
-// standard input: tap NAME, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
+// standard input: tap NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,14 +29,6 @@ namespace BootHost
 			{ "UserBattleCollectSetSelect", "UserBattleCollectSetManager" },
 		};
 
-		// What a scene file holds beyond its manager and is needed to go on: references and listeners set
-		// in the inspector, made before the scene's root wakes.
-		static readonly Dictionary<string, Action<Component>> wiring = new Dictionary<string, Action<Component>>
-		{
-			{ "Title", WireTitle },
-			{ "MyPage", WireMyPage },
-		};
-
 		public static int Main(string[] args)
 		{
 			string root = FindRoot();
@@ -62,10 +54,12 @@ namespace BootHost
 				switch (parts[0])
 				{
 					case "tap": Tap(arg); break;
+					case "type": Type(arg); break;
+					case "touch": Touch(arg); break;
 					case "wait": Wait(arg); break;
 					case "screen": Screen(); break;
 					case "quit": return 0;
-					default: Console.WriteLine("commands: tap NAME, wait SECONDS, screen, quit"); break;
+					default: Console.WriteLine("commands: tap NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
 				}
 			}
 			return 0;
@@ -81,6 +75,7 @@ namespace BootHost
 			{
 				Register(scene);
 			}
+			EngineLoop.Table = SceneTable.Find;
 		}
 
 		// The repository's root: the folder holding Game.slnx, from the working folder or the program's.
@@ -125,133 +120,100 @@ namespace BootHost
 			EngineLoop.RegisterScene(scene, () => BuildScene(scene, type));
 		}
 
-		// A loaded scene: its root object named after it, with its manager, woken once its wiring is made.
+		// A loaded scene: its root object named after it, with its manager.
 		static void BuildScene(string scene, Type manager)
 		{
 			var go = new GameObject(scene);
 			go.SetActive(false);
-			var component = go.AddComponent(manager);
-			Action<Component> wire;
-			if (wiring.TryGetValue(scene, out wire))
-			{
-				wire(component);
-			}
+			go.AddComponent(manager);
 			go.SetActive(true);
 		}
 
 		// The first scene: under DontDestroyObjects the services that find themselves in it (the rest make
-		// themselves when first asked for), with the parts they read from the inspector; then the Boot manager.
+		// themselves when first asked for); then the Boot manager.
 		public static void BuildBoot()
 		{
 			var keep = new GameObject("DontDestroyObjects");
-			Service<SoundManager>(keep, null);
-			Service<InputBlocker>(keep, null);
-			Service<TouchSwipeEffect>(keep, null);
-			Service<BackgroundManager>(keep, m => Part(m, "bgCanvas", typeof(RawImage)));
-			Service<Returner>(keep, m =>
+			foreach (var service in new[] { typeof(SoundManager), typeof(InputBlocker), typeof(TouchSwipeEffect), typeof(BackgroundManager),
+				typeof(Returner), typeof(TitleDisplayManager), typeof(TutorialPointerManager), typeof(ResourceManager) })
 			{
-				var back = (Component)Part(m, "backButton", typeof(Button), typeof(CanvasButton));
-				Part(back, null, typeof(Image));
-				Part(m, "myPageButton", typeof(Button));
-			});
-			Service<TitleDisplayManager>(keep, m => Part(m, "titleSsa", typeof(SsSprite), typeof(MeshRenderer)));
-			Service<TutorialPointerManager>(keep, m => Part(m, "tween", typeof(RawImage)));
-			Service<ResourceManager>(keep, m => Field(m, "dummySprite").SetValue(m, Blank()));
+				var go = new GameObject(service.Name);
+				go.SetActive(false);
+				go.transform.SetParent(keep.transform, false);
+				go.AddComponent(service);
+				go.SetActive(true);
+			}
 			BuildScene("Boot", typeof(Boot));
 		}
 
-		static void Service<T>(GameObject keep, Action<Component> wire) where T : Component
+		// The active object of that name or path ("Parent/name"), the Nth of those where a number follows
+		// (as `screen` lists them): its click, as a finger's press and release on it.
+		public static void Tap(string arg)
 		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.transform.SetParent(keep.transform, false);
-			var service = go.AddComponent<T>();
-			if (wire != null)
+			var go = Named(arg);
+			if (go != null)
 			{
-				wire(service);
+				Console.WriteLine("[Boot] tap " + arg + (EngineLoop.Tap(go) ? "" : ": nothing took the click"));
 			}
-			go.SetActive(true);
 		}
 
-		// Title: the fill's fade ends in OnFadeComplete; the two faders sit on a graphic and start when told.
-		static void WireTitle(Component manager)
+		// Text typed into the InputField on (or below) the named object, then the edit ended.
+		static void Type(string arg)
 		{
-			var fill = (UIFader)Part(manager, "fill", typeof(Image));
-			var tapToStart = (UIFader)Part(manager, "tapToStart", typeof(Image));
-			foreach (var fader in new[] { fill, tapToStart })
+			var parts = arg.Split(new[] { ' ' }, 2);
+			var go = Named(parts[0]);
+			if (go != null)
 			{
-				fader.PlayOnAwake = false;
-				fader.OnComplete = new UnityEvent();
+				var text = parts.Length > 1 ? parts[1] : "";
+				Console.WriteLine("[Boot] type " + parts[0] + (EngineLoop.EnterText(go, text) ? "" : ": no input field takes text there"));
 			}
-			fill.OnComplete.AddListener(((TitleManager)manager).OnFadeComplete);
 		}
 
-		// MyPage: the coin count is a button; it and the gauges draw with their own digit sprites (blank:
-		// no art ships); the layout's scene buttons sit in a grid and its information panel has a child.
-		static void WireMyPage(Component manager)
+		// A finger on the screen at X Y for code that reads Input.touches: down for one frame, then up.
+		static void Touch(string arg)
 		{
-			var status = (Component)Part(manager, "status");
-			Digits((Component)Part(status, "coin", typeof(Button)));
-			foreach (var gauge in new[] { "staminaGauge", "charismaGauge" })
+			var parts = arg.Split(' ');
+			float x, y;
+			if (parts.Length != 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 			{
-				Digits((Component)Part((Component)Part(status, gauge), "Text"));
-			}
-			var layout = (Component)Part(manager, "layoutManager");
-			Part(layout, "sceneButton", typeof(GridLayoutGroup));
-			Part((Component)Part(layout, "informationTrans"), null);
-		}
-
-		// An ImageString's glyphs: the ten digits, and the slash and space its callers also draw.
-		static void Digits(Component imageString)
-		{
-			Field(imageString, "sprites").SetValue(imageString, Enumerable.Range(0, 10).Select(i => Blank()).ToArray());
-			Field(imageString, "customSprites").SetValue(imageString, "/ ".Select(c => new CharSpritePair { Key = c, Sprite = Blank() }).ToArray());
-		}
-
-		static Sprite Blank()
-		{
-			return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-		}
-
-		// A child object named after the owner's field, with the given components and the field's own,
-		// put in the field (before the owner wakes, so its placeholder is not made); with no field, a plain child.
-		static object Part(Component owner, string field, params Type[] with)
-		{
-			var info = field == null ? null : Field(owner, field);
-			var go = new GameObject(field ?? "Child");
-			go.AddComponent(typeof(RectTransform));
-			go.transform.SetParent(owner.transform, false);
-			foreach (var type in with)
-			{
-				go.AddComponent(type);
-			}
-			object part = go;
-			if (info == null)
-			{
-				return part;
-			}
-			if (info.FieldType != typeof(GameObject))
-			{
-				part = go.GetComponent(info.FieldType) ?? go.AddComponent(info.FieldType);
-			}
-			info.SetValue(owner, part);
-			return part;
-		}
-
-		static FieldInfo Field(Component owner, string name)
-		{
-			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		}
-
-		public static void Tap(string name)
-		{
-			var go = GameObject.Find(name);
-			if (go == null)
-			{
-				Console.WriteLine("[Boot] tap: no active object named " + name);
+				Console.WriteLine("touch X Y");
 				return;
 			}
-			Console.WriteLine("[Boot] tap " + name + (EngineLoop.Tap(go) ? "" : ": nothing took the click"));
+			var finger = new Touch { position = new Vector2(x, y), phase = TouchPhase.Began, tapCount = 1 };
+			EngineLoop.SetTouches(finger);
+			EngineLoop.Step(1f / 30f);
+			finger.phase = TouchPhase.Ended;
+			EngineLoop.SetTouches(finger);
+			EngineLoop.Step(1f / 30f);
+		}
+
+		static GameObject Named(string arg)
+		{
+			var parts = arg.Split(' ');
+			int index = 1;
+			if (parts.Length > 1 && int.TryParse(parts[parts.Length - 1], out index))
+			{
+				arg = string.Join(" ", parts.Take(parts.Length - 1));
+			}
+			var found = Tappable().Where(p => p.Key == arg || p.Value.name == arg).Select(p => p.Value)
+				.DefaultIfEmpty(GameObject.Find(arg)).ElementAtOrDefault(index - 1);
+			if (found == null)
+			{
+				Console.WriteLine("[Boot] no active object named " + arg + (index > 1 ? " " + index : ""));
+			}
+			return found;
+		}
+
+		// The active objects that take a tap (an enabled click or press handler), each as "parent/name".
+		static List<KeyValuePair<string, GameObject>> Tappable()
+		{
+			return EngineLoop.LiveObjects()
+				.Where(go => go.activeInHierarchy && go.GetComponents<MonoBehaviour>().Any(h => h.isActiveAndEnabled
+					&& (h is UnityEngine.EventSystems.IPointerClickHandler || h is UnityEngine.EventSystems.IPointerDownHandler)
+					&& !(h is Selectable && !((Selectable)h).IsInteractable())))
+				.Select(go => new KeyValuePair<string, GameObject>((go.transform.parent != null ? go.transform.parent.name + "/" : "") + go.name, go))
+				.ToList();
 		}
 
 		// Steps frames at the game's frame rate for that many seconds, each frame in its real time (the
@@ -279,7 +241,8 @@ namespace BootHost
 			}
 		}
 
-		// Every active, enabled Text with its object's name.
+		// What is on screen: every active Text and the characters every active ImageString draws, with their
+		// object's name; then the objects that take a tap, numbered where a name repeats.
 		static void Screen()
 		{
 			foreach (var go in EngineLoop.LiveObjects())
@@ -291,7 +254,51 @@ namespace BootHost
 						Console.WriteLine("  " + go.name + ": " + text.text.Replace("\n", " / "));
 					}
 				}
+				foreach (var digits in go.GetComponents<ImageString>())
+				{
+					var drawn = string.Concat(digits.Images.Select(i => i.gameObject.activeSelf ? Glyph(digits, i.sprite) : ' ')).TrimEnd();
+					if (digits.isActiveAndEnabled && drawn.Length > 0)
+					{
+						Console.WriteLine("  " + go.name + ": " + drawn);
+					}
+				}
 			}
+			var taps = Tappable();
+			Console.WriteLine("  [tap] " + string.Join(", ", taps.Select((p, i) =>
+			{
+				var n = taps.Take(i + 1).Count(q => q.Key == p.Key);
+				return p.Key + (n > 1 || taps.Skip(i + 1).Any(q => q.Key == p.Key) ? " " + n : "");
+			})));
+		}
+
+		// The character a glyph sprite stands for: its place among the inspector's digits or custom pairs, or the
+		// character whose sheet name (ImageString's own converters) is the sprite's name.
+		static char Glyph(ImageString digits, Sprite sprite)
+		{
+			var own = (Sprite[])typeof(ImageString).GetField("sprites", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(digits);
+			var custom = (CharSpritePair[])typeof(ImageString).GetField("customSprites", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(digits);
+			if (own != null && Array.IndexOf(own, sprite) >= 0)
+			{
+				return (char)('0' + Array.IndexOf(own, sprite));
+			}
+			var pair = custom == null ? null : custom.FirstOrDefault(p => p.Sprite == sprite);
+			if (pair != null)
+			{
+				return pair.Key;
+			}
+			var convert = typeof(ImageString).GetMethod("getConverter", BindingFlags.Instance | BindingFlags.NonPublic);
+			foreach (ImageString.Type type in Enum.GetValues(typeof(ImageString.Type)))
+			{
+				var converter = (Func<char, string>)convert.Invoke(digits, new object[] { type });
+				foreach (var c in "0123456789/+")
+				{
+					if (sprite != null && converter(c) == sprite.name)
+					{
+						return c;
+					}
+				}
+			}
+			return '?';
 		}
 	}
 }

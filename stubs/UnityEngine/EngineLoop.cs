@@ -223,6 +223,8 @@ namespace UnityEngine
 			{
 				mb.awoken = true;
 				FillPlaceholders(mb);
+				var wiring = Consult(mb.GetType().Name) as Action<Component>;
+				if (wiring != null) wiring(mb);
 				mb.Send("Awake");
 			}
 			Refresh(mb);
@@ -237,13 +239,25 @@ namespace UnityEngine
 			mb.Send(live ? "OnEnable" : "OnDisable");
 		}
 
+		// The host's table of what the absent scene and prefab files hold: asked "Class.field" for a blank field (a Type,
+		// the field's concrete class; an int, an array's or list's length), "Class" before a component wakes, and a
+		// resource path for a blank prefab (an Action<Component> or Action<GameObject>: the rest of its content).
+		public static Func<string, object> Table;
+
+		internal static object Consult(string key)
+		{
+			var table = Table;
+			return table == null ? null : table(key);
+		}
+
 		// Scenes and prefabs are not here: a null serialized field of a GameObject or component type gets a blank
-		// child object named after the field (with that component), a null array or list an empty one, a null
-		// string an empty one, a null [Serializable] class (a UnityEvent) a new one. Engine types take part only with [SerializeField]; placeholders stop three levels deep.
+		// child object named after the field (with that component), a Sprite or Texture a blank, a null array or list
+		// an empty one (or the table's length of blanks), a null string an empty one, a null [Serializable] class (a
+		// UnityEvent) a new one. Engine types take part only with [SerializeField]; placeholders stop four levels deep.
 		private static void FillPlaceholders(MonoBehaviour mb)
 		{
 			var owner = mb.owner;
-			if (owner.placeholderDepth >= 3) return;
+			if (owner.placeholderDepth >= 4) return;
 			for (var t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 			{
 				bool engine = t.Assembly == typeof(Object).Assembly;
@@ -253,20 +267,48 @@ namespace UnityEngine
 					if (!f.IsDefined(typeof(SerializeField), false) && (engine || !f.IsPublic)) continue;
 					if (f.GetValue(mb) != null) continue;
 					var ft = f.FieldType;
+					var entry = engine ? null : Consult(t.Name + "." + f.Name);
 					if (ft == typeof(string)) f.SetValue(mb, "");
-					else if (ft.IsArray) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
-					else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(mb, Activator.CreateInstance(ft));
-					else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
+					else if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 					{
-						var go = new GameObject(f.Name);
-						go.placeholderDepth = owner.placeholderDepth + 1;
-						go.AddComponent(typeof(RectTransform));
-						go.transform.SetParent(owner.transform, false);
-						f.SetValue(mb, ft == typeof(GameObject) ? (object)go : go.AddComponent(ft));
+						var element = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+						var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+						for (int i = 0; i < (entry is int ? (int)entry : 0); i++) list.Add(Blank(owner, f.Name + i, element, Consult(t.Name + "." + f.Name + "[]")));
+						if (ft.IsArray)
+						{
+							var array = Array.CreateInstance(element, list.Count);
+							list.CopyTo(array, 0);
+							f.SetValue(mb, array);
+						}
+						else f.SetValue(mb, list);
 					}
+					else f.SetValue(mb, Blank(owner, f.Name, ft, entry));
 				}
 			}
+		}
+
+		// A blank value of a type: a child object named so (with the component, of the table's class where given, and
+		// the table's content made before it wakes), a blank Sprite or Texture, a new [Serializable] class, or the type's default.
+		private static object Blank(GameObject owner, string name, Type type, object entry)
+		{
+			var concrete = entry as Type ?? type;
+			if (type == typeof(Sprite) || type == typeof(Texture) || type == typeof(Texture2D)) return Resources.Placeholder(name, type);
+			if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(concrete) && !concrete.IsAbstract))
+			{
+				var go = new GameObject(name);
+				go.blank = true;
+				go.activeSelfValue = false;
+				go.placeholderDepth = owner.placeholderDepth + 1;
+				go.AddComponent(typeof(RectTransform));
+				go.transform.SetParent(owner.transform, false);
+				var part = type == typeof(GameObject) ? (object)go : go.AddComponent(concrete);
+				var content = entry as Action<Component>;
+				if (content != null) content(part as Component ?? go.transform);
+				go.SetActive(true);
+				return part;
+			}
+			if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
+			return type.IsValueType ? Activator.CreateInstance(type) : null;
 		}
 
 		// ---- destroy ----
@@ -437,6 +479,7 @@ namespace UnityEngine
 			var g = new GameObject(src.name, false);
 			g.activeSelfValue = parentCopy != null && src.activeSelfValue;
 			g.placeholderDepth = src.placeholderDepth;
+			g.blank = src.blank;
 			if (t is RectTransform) g.AddComponent(typeof(RectTransform));
 			if (parentCopy != null)
 			{

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		internal bool asset;          // a loaded asset (prefab): not in the scene until instantiated
 		internal int placeholderDepth;
+		internal bool blank;          // made for an absent scene or prefab part: answers for the children and components asked of it
 
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, false)
@@ -82,7 +83,7 @@ namespace UnityEngine
 		{
 			foreach (var c in components)
 				if (type.IsInstanceOfType(c)) return c;
-			return null;
+			return blank && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(type) : null;
 		}
 
 		public T[] GetComponents<T>()
@@ -97,7 +98,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			var all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
+			return all.Length > 0 ? all[0] : blank ? GetComponent<T>() : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }

@@ -32,7 +32,13 @@ namespace UnityEngine
 				}
 				string file = FindFile(path);
 				found = file != null ? FromFile(file, systemTypeInstance) : null;
-				if (found == null) found = Placeholder(Path.GetFileName(path), systemTypeInstance);
+				if (found == null)
+				{
+					found = Placeholder(Path.GetFileName(path), systemTypeInstance);
+					var content = EngineLoop.Consult(path) as Action<GameObject>;
+					var prefab = found is Component ? ((Component)found).gameObject : found as GameObject;
+					if (content != null && prefab != null) content(prefab);
+				}
 				if (found != null) cache[key] = found;
 				return found;
 			}
@@ -110,7 +116,7 @@ namespace UnityEngine
 			return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 		}
 
-		private static Object Placeholder(string name, Type type)
+		internal static Object Placeholder(string name, Type type)
 		{
 			Object result = null;
 			if (type == typeof(Sprite)) result = MakeSprite(new Texture2D(2, 2));
@@ -118,6 +124,7 @@ namespace UnityEngine
 			else if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
 			{
 				var go = new GameObject(name, true);
+				go.blank = true;
 				go.AddComponent(typeof(RectTransform));
 				result = type == typeof(GameObject) ? (Object)go : go.AddComponent(type);
 			}

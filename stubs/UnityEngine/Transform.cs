@@ -102,7 +102,7 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		// A child by name, or a descendant by path ("A/B"); inactive ones included.
+		// A child by name, or a descendant by path ("A/B"); inactive ones included. Below a blank, an absent one is made blank.
 		public Transform Find(string name)
 		{
 			var t = this;
@@ -111,6 +111,16 @@ namespace UnityEngine
 				Transform next = null;
 				foreach (var c in t.children)
 					if (c.gameObject.name == part && !c.gameObject.destroyed) { next = c; break; }
+				if (next == null && t.gameObject.blank)
+				{
+					var go = new GameObject(part, t.gameObject.asset);
+					go.blank = true;
+					go.placeholderDepth = t.gameObject.placeholderDepth + 1;
+					go.AddComponent(typeof(RectTransform));
+					go.transform.parentValue = t;
+					t.children.Add(go.transform);
+					next = go.transform;
+				}
 				if (next == null) return null;
 				t = next;
 			}

@@ -241,7 +241,7 @@ public class J24_MapTest
 
 	static string[] labels()
 	{
-		return EngineLoop.LiveObjects().Select(g => g.GetComponent<UnitCity>()).Where(c => c != null && c.CityID != 0)
+		return EngineLoop.LiveObjects().Select(g => g.GetComponents<UnitCity>().FirstOrDefault()).Where(c => c != null && c.CityID != 0)
 			.Select(c => c.GetComponentsInChildren<SsSprite>(true).Select(s => s.name).FirstOrDefault(n => n.EndsWith("(Clone)"))).ToArray();
 	}
 
@@ -265,7 +265,7 @@ public class J24_MapTest
 			return Donuts.Datas.Json.Parse<City>("{\"cityId\":1,\"scoutKind\":" + kind + ",\"scoutRatio\":" + ratio + ",\"clearFlg\":" + (clear ? "true" : "false")
 				+ ",\"limitTime\":" + (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400) + ",\"areaList\":[{\"areaId\":1,\"progress\":" + progress + ",\"scoutList\":[]}]}");
 		}
-		foreach (var c in EngineLoop.LiveObjects().Select(g => g.GetComponent<UnitCity>()).Where(c => c != null && c.CityID != 0).ToArray()) Object.Destroy(c.gameObject);
+		foreach (var c in EngineLoop.LiveObjects().Select(g => g.GetComponents<UnitCity>().FirstOrDefault()).Where(c => c != null && c.CityID != 0).ToArray()) Object.Destroy(c.gameObject);
 		Host.RunFrames(1);
 		SaveManager.DeleteKey("city1");
 		var cities = new[] { make(3, 100, true, 0), make(1, 100, true, 1), make(1, 50, true, 1), make(1, 0, false, 0), make(1, 0, false, 0) };
@@ -323,7 +323,7 @@ public class J25_ScoutTest
 		scout.GetComponent<ScoutAnimationOrderManager>().GetActionIcon(Vector3.zero);
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/start")), Host.Log());
 		Assert.Contains("slotNo=0&", Play.Query("scout/icon"));
-		Func<ActionIcon[]> icons = () => EngineLoop.LiveObjects().Select(g => g.GetComponent<ActionIcon>()).Where(a => a != null && a.name.EndsWith("(Clone)")).ToArray();
+		Func<ActionIcon[]> icons = () => EngineLoop.LiveObjects().Select(g => g.GetComponents<ActionIcon>().FirstOrDefault()).Where(a => a != null && a.name.EndsWith("(Clone)")).ToArray();
 		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
 		icons()[0].OnClick();
 		Host.RunFrames(5);
