@@ -135,7 +135,7 @@ namespace BootHost
 		{
 			var keep = new GameObject("DontDestroyObjects");
 			foreach (var service in new[] { typeof(SoundManager), typeof(InputBlocker), typeof(TouchSwipeEffect), typeof(BackgroundManager),
-				typeof(Returner), typeof(TitleDisplayManager), typeof(TutorialPointerManager), typeof(ResourceManager) })
+				typeof(Returner), typeof(TitleDisplayManager), typeof(TutorialPointerManager), typeof(ResourceManager), typeof(SceneManager) })
 			{
 				var go = new GameObject(service.Name);
 				go.SetActive(false);
@@ -262,6 +262,10 @@ namespace BootHost
 						Console.WriteLine("  " + go.name + ": " + drawn);
 					}
 				}
+			}
+			foreach (var web in EngineLoop.LiveObjects().SelectMany(go => go.GetComponents<WebViewObject>()).Where(w => w.Visible))
+			{
+				Console.WriteLine("  [web page] " + web.Url);
 			}
 			var taps = Tappable();
 			Console.WriteLine("  [tap] " + string.Join(", ", taps.Select((p, i) =>

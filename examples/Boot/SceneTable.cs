@@ -23,12 +23,16 @@ namespace BootHost
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
 			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "UnitButton", (Action<Component>)(c => Click(c, ((UnitButton)c).OnClick)) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
 			{ "MyPageStatus.charismaGauge", (Action<Component>)(c => Set(c, "type", GaugeManager.Type.Charisma)) },
 			{ "MyPageMenu.buttons", 15 },
-			{ "Prefabs/Popup/NewInformation", Hidden("information", 6, typeof(Button)) },
+			{ "PopupLoginBonus.iconList", 7 },
+			{ "Prefabs/Popup/Parts/Inherit", Children("input", 2, true, typeof(InputFieldEvent)) },
+			{ "Prefabs/Popup/Parts/Button", Children("button", 2, true, typeof(CanvasButton)) },
+			{ "Prefabs/Popup/NewInformation", Children("information", 6, false, typeof(Button)) },
 			{ "MyPageLayoutManager.informationTrans", (Action<Component>)(c => Child(c, "Child")) },
 			// Scout, bosses, battles, raid
 
@@ -69,6 +73,13 @@ namespace BootHost
 			}
 		}
 
+		// A listener the inspector sets on the object's Button.
+		static void Click(Component c, UnityAction call)
+		{
+			var button = c.GetComponent<Button>() ?? c.gameObject.AddComponent<Button>();
+			button.onClick.AddListener(call);
+		}
+
 		static Sprite Blank(string name)
 		{
 			var sprite = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
@@ -93,13 +104,14 @@ namespace BootHost
 			return go;
 		}
 
-		static Action<GameObject> Hidden(string name, int count, params Type[] with)
+		// A prefab's children that the code collects: count of them, named and numbered, shown or hidden.
+		static Action<GameObject> Children(string name, int count, bool shown, params Type[] with)
 		{
 			return prefab =>
 			{
 				for (int i = 0; i < count; i++)
 				{
-					Child(prefab.transform, name + i, with).SetActive(false);
+					Child(prefab.transform, name + i, with).SetActive(shown);
 				}
 			};
 		}

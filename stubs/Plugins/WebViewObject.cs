@@ -1,8 +1,10 @@
 // Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records the URL, frame, margins and visibility.
+// Its native close button takes a tap on the object while the view shows, and sends "close:" as the page's close does.
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
-public class WebViewObject : MonoBehaviour
+public class WebViewObject : MonoBehaviour, IPointerClickHandler
 {
 	Action<string> onJS;
 
@@ -26,6 +28,7 @@ public class WebViewObject : MonoBehaviour
 	public void Init(Action<string> cb)
 	{
 		onJS = cb;
+		enabled = false;
 	}
 
 	// What the page sends ("key:value") reaches the Init callback through here, as with the plugin's native side.
@@ -42,6 +45,12 @@ public class WebViewObject : MonoBehaviour
 	public void SetVisibility(bool v)
 	{
 		Visible = v;
+		enabled = v && CloseButtonScale > 0f;
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		CallFromJS("close:");
 	}
 
 	public bool GetVisibility()
@@ -62,5 +71,6 @@ public class WebViewObject : MonoBehaviour
 	public void UseCloseButton(float scale)
 	{
 		CloseButtonScale = scale;
+		enabled = Visible && scale > 0f;
 	}
 }

@@ -223,8 +223,11 @@ namespace UnityEngine
 			{
 				mb.awoken = true;
 				FillPlaceholders(mb);
-				var wiring = Consult(mb.GetType().Name) as Action<Component>;
-				if (wiring != null) wiring(mb);
+				for (var t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					var wiring = Consult(t.Name) as Action<Component>;
+					if (wiring != null) wiring(mb);
+				}
 				mb.Send("Awake");
 			}
 			Refresh(mb);
@@ -240,7 +243,7 @@ namespace UnityEngine
 		}
 
 		// The host's table of what the absent scene and prefab files hold: asked "Class.field" for a blank field (a Type,
-		// the field's concrete class; an int, an array's or list's length), "Class" before a component wakes, and a
+		// the field's concrete class; an int, an array's or list's length), "Class" before a component of it wakes, and a
 		// resource path for a blank prefab (an Action<Component> or Action<GameObject>: the rest of its content).
 		public static Func<string, object> Table;
 

@@ -23,6 +23,7 @@ public static class Host
 	static readonly string device = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
 	static readonly StringWriter log = new StringWriter();
 	static Process server;
+	static string port;
 
 	static Host()
 	{
@@ -63,7 +64,7 @@ public static class Host
 		}
 	}
 
-	/// <summary>The server stand-in, started once for the run; the client reaches it as its proxy.</summary>
+	/// <summary>The server stand-in, started once for the run (again on its port after StopServer); the client reaches it as its proxy.</summary>
 	public static void StartServer()
 	{
 		if (server != null)
@@ -71,14 +72,22 @@ public static class Host
 			return;
 		}
 		var dll = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "GameServer.dll");
-		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" 0") { RedirectStandardOutput = true, UseShellExecute = false });
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + (port ?? "0")) { RedirectStandardOutput = true, UseShellExecute = false });
 		string line;
 		while ((line = server.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
 		{
 		}
-		var port = line.Substring(line.LastIndexOf(':') + 1).Trim();
+		port = line.Substring(line.LastIndexOf(':') + 1).Trim();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-		new Thread(() => { while (server.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+		var output = server.StandardOutput;
+		new Thread(() => { while (output.ReadLine() != null) { } }) { IsBackground = true }.Start();
+	}
+
+	public static void StopServer()
+	{
+		server.Kill();
+		server.WaitForExit();
+		server = null;
 	}
 
 	/// <summary>The engine emptied, then the first scene built and run until the title shows.</summary>
@@ -123,6 +132,12 @@ public static class Host
 			Thread.Sleep(1);
 		}
 		return true;
+	}
+
+	/// <summary>Frames for that long in real time, as the start's wait: loads from disk and the network finish.</summary>
+	public static void Wait(float seconds)
+	{
+		RunUntil(() => false, seconds);
 	}
 
 	public static void RunFrames(int frames)

@@ -11,6 +11,7 @@ using System.Text.Json.Nodes;
 using Donuts.Network;
 using NetworkModel;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -72,6 +73,30 @@ public class J02_InspectionTest
 		Assert.True(CoreConf.SignedWith("web/page", CoreConf.FullKey, out query));
 		Assert.Contains("pid=1001", query);
 		api.UserId = pid;
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
+public class J02_InspectionFailureTest
+{
+	[Fact]
+	public void UnreachableServerShowsErrorPopupWhoseButtonRetries()
+	{
+		Host.StartServer();
+		Host.StopServer();
+		Host.Set(ApiClient.Instance, "InspectionChecked", false);
+		EngineLoop.Reset();
+		BootHost.Program.RegisterScenes();
+		Host.ClearLog();
+		BootHost.Program.BuildBoot();
+		Func<GameObject> failed = () => EngineLoop.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.GetComponents<Text>().Any(t => t.text == "ConnectionFailed"));
+		Assert.True(Host.RunUntil(() => failed() != null), Host.Log());
+		Assert.False(ApiClient.Instance.InspectionChecked);
+		Host.StartServer();
+		Host.Wait(1f);
+		BootHost.Program.Tap("button0");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<TitleManager>() != null), Host.Log());
+		Assert.True(ApiClient.Instance.InspectionChecked);
 		Assert.Empty(Host.Exceptions());
 	}
 }

@@ -149,8 +149,12 @@ public class J21_TitleTest
 		Host.Boot();
 		Host.RunFrames(30);
 		Host.ClearLog();
-		// the title's two confirmations end in connectNew (the popups need the prefab's parts)
-		Host.Call(Object.FindObjectOfType<TitleManager>(), "connectNew");
+		// new data: two confirmations, each a Yes
+		BootHost.Program.Tap("newButton");
+		Host.Wait(2f);
+		BootHost.Program.Tap("button0");
+		Host.Wait(2f);
+		BootHost.Program.Tap("button0");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
 		Assert.True(Play.Sent("setup/first") && Play.Sent("setup/comp") && Play.Sent("login"));
 		Assert.Contains("tpid=1001", Play.Query("setup/comp"));
@@ -161,7 +165,13 @@ public class J21_TitleTest
 		Host.Boot();
 		Host.RunFrames(30);
 		Host.ClearLog();
-		Host.Call(Object.FindObjectOfType<TitleManager>(), "connectInherit", "ABCD1234", "secret");
+		// inherit: Decide stays off until both inputs hold text
+		BootHost.Program.Tap("inheritButton");
+		Host.Wait(2f);
+		Assert.True(EngineLoop.EnterText(GameObject.Find("input0"), "ABCD1234"));
+		Assert.False(GameObject.Find("button0").GetComponent<Button>().interactable);
+		Assert.True(EngineLoop.EnterText(GameObject.Find("input1"), "secret"));
+		BootHost.Program.Tap("button0");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
 		Assert.Contains("id=ABCD1234", Play.Query("inheriting/first"));
 		Assert.Contains("requestId=1", Play.Query("inheriting/comp"));
@@ -210,22 +220,30 @@ public class J22_TutorialSetupTest
 public class J23_MyPageTest
 {
 	[Fact]
-	public void StatusAndBackgroundsKeptCutInBeforeNewsAndButtonsLoadScenes()
+	public void NewsPopupClosesByTapAndMenuButtonsLoadScenes()
 	{
 		var page = Host.Login();
 		Assert.True(Play.Sent("mypage"), Host.Log());
 		Assert.Equal(20, Play.Player.UserStatus.maxStamina);
 		Assert.Equal(new long[] { 1 }, Play.Player.Backgrounds.Select(b => b.id));
-		// the reply's login cut-in story (legend_001_01.txt, not in data/) comes first: news and bonus wait for its end
-		Assert.Contains("legend_001_01.txt", Host.Log());
-		Assert.False(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
 		// a saved background no longer owned falls back to the first owned one
 		SaveManager.SetInt("BackgroundID", 7);
 		Assert.Equal("Name", page.GetType().GetProperty("backgroundByFileName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page));
-		Play.Clean();
 
-		BootHost.Program.Tap("battleStage");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null && Host.Loaded()), Host.Log());
+		// the login cut-in story (legend_001_01.txt, not in data/) comes first: news and bonus wait for its end
+		Assert.Contains("legend_001_01.txt", Host.Log());
+		Assert.False(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
+		BootHost.Program.Tap("news");
+		Assert.True(Host.RunUntil(() => GameObject.Find("information0") != null), Host.Log());
+		BootHost.Program.Tap("CloseButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<NewInformationPopup>() == null), Host.Log());
+
+		BootHost.Program.Tap("menu");
+		Host.RunFrames(10);
+		Assert.Equal(15, page.GetComponentsInChildren<MyPageMenu>()[0].GetComponentsInChildren<Button>(true).Count(b => b.name.StartsWith("buttons")));
+		BootHost.Program.Tap("buttons1");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null), Host.Log());
+		Play.Clean();
 	}
 }
 
