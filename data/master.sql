@@ -304,7 +304,7 @@ INSERT INTO m_item VALUES (4, 'Item 4', 'Item 4', 999, 4, 2, 3, 0, 10, 0, 0, 0, 
 INSERT INTO m_item VALUES (5, 'Item 5', 'Item 5', 999, 5, 3, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE m_legend ("legend_id" INTEGER, "legend_name" TEXT, "city_id" INTEGER, "open_scout_id" INTEGER, "open_legend_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
-INSERT INTO m_legend VALUES (1, 'Legend 1', 1, 1, '0', 0, 0, 0);
+INSERT INTO m_legend VALUES (1, 'Legend 1', 2, 1, '0', 0, 0, 0);
 
 CREATE TABLE m_legend_boss ("legend_boss_party_id" INTEGER, "boss_id" INTEGER, "boss_name" TEXT, "hp" INTEGER, "atk" INTEGER, "card_type_id" INTEGER, "member_skill_id" INTEGER, "leader_skill_id" INTEGER, "unit_group" INTEGER, "unit_position" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_legend_boss VALUES (1, 1, 'Boss 1', 100, 10, 1, 1, 1, 1, 1, 0, 0, 0);
@@ -412,6 +412,7 @@ INSERT INTO m_scout_episode VALUES (1, '1', 'Episode 1', 0, 0, 0);
 
 CREATE TABLE m_scout_map_icon ("city_id" INTEGER, "city_name" TEXT, "scout_kind" INTEGER, "coordinate_x" INTEGER, "coordinate_y" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_map_icon VALUES (1, 'City 1', 1, 0, 0, 0);
+INSERT INTO m_scout_map_icon VALUES (2, 'City 2', 4, 0, 0, 0);
 
 CREATE TABLE m_scout_message ("scout_message_id" INTEGER, "scout_id" INTEGER, "message" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_message VALUES (1, 1, 'Scout message 1', 0, 0, 0);

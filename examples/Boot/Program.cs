@@ -27,6 +27,7 @@ namespace BootHost
 			{ "PreBossBattle", "PreBossManager" },
 			{ "UserBattleCollectItemSelect", "UserBattleCollectItemManager" },
 			{ "UserBattleCollectSetSelect", "UserBattleCollectSetManager" },
+			{ "StageBattleTop", "UserBattleCollectSetManager" },
 		};
 
 		public static int Main(string[] args)

@@ -31,6 +31,13 @@ namespace BootHost
 			{ "Prefabs/Popup/NewInformation", Hidden("information", 6, typeof(Button)) },
 			{ "MyPageLayoutManager.informationTrans", (Action<Component>)(c => Child(c, "Child")) },
 			// Scout, bosses, battles, raid
+			{ "UnitCity.labelAnimations", 6 },
+			{ "MapManager", (Action<Component>)(c => ((Component)Get(c, "cityBase")).gameObject.SetActive(false)) },
+			{ "Prefabs/Popup/AreaList", (Action<GameObject>)(p => { Back(p); Hidden("areas", 1, typeof(AreaListManager))(p); Hidden("legends", 1, typeof(LegendListManager))(p); }) },
+			{ "Prefabs/Popup/SpotList", (Action<GameObject>)(p => Back(p)) },
+			{ "Prefabs/List/Area", List(typeof(AreaScrollList), typeof(AreaNode)) },
+			{ "Prefabs/List/Legend", List(typeof(LegendScrollList), typeof(LegendNode)) },
+			{ "Prefabs/List/Spot", List(typeof(SpotScrollList), typeof(SpotNode)) },
 
 			// Lives, calibration, PvP, team battle
 
@@ -41,6 +48,28 @@ namespace BootHost
 			// The tutorial
 
 		};
+
+		// A list prefab (List/NAME): the scroll rect, its content with the scroll list, and the (hidden) node it copies.
+		static Action<GameObject> List(Type scroll, Type node)
+		{
+			return prefab =>
+			{
+				prefab.AddComponent<ListScrollRect>();
+				var bar = Child(prefab.transform, "Scrollbar", typeof(Scrollbar), typeof(Image));
+				bar.GetComponent<Scrollbar>().targetGraphic = bar.GetComponent<Image>();
+				var content = Child(prefab.transform, "Content", scroll).GetComponent(scroll);
+				var nodeBase = Child(content, "nodeBase", node).GetComponent<RectTransform>();
+				nodeBase.sizeDelta = new Vector2(100, 100);
+				nodeBase.gameObject.SetActive(false);
+				scroll.BaseType.GetField("nodeBase", All).SetValue(content, nodeBase);
+			};
+		}
+
+		// A popup's back button, which the code collects from the popup's children.
+		static void Back(GameObject popup)
+		{
+			Child(popup.transform, "BackButton", typeof(CanvasButton));
+		}
 
 		public static object Find(string key)
 		{

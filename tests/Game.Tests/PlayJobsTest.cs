@@ -231,25 +231,20 @@ public class J23_MyPageTest
 
 public class J24_MapTest
 {
-	// The map's city prefab with one label per city type, named after it.
-	static void wire(MapManager map)
-	{
-		var city = Play.Part<UnitCity>(map, "cityBase");
-		var labels = Play.Parts<SsSprite>(city, "labelAnimations", 6);
-		for (int i = 0; i < 6; i++) labels[i].name = ((CityType)i).ToString();
-	}
-
 	static string[] labels()
 	{
 		return EngineLoop.LiveObjects().Select(g => g.GetComponents<UnitCity>().FirstOrDefault()).Where(c => c != null && c.CityID != 0)
 			.Select(c => c.GetComponentsInChildren<SsSprite>(true).Select(s => s.name).FirstOrDefault(n => n.EndsWith("(Clone)"))).ToArray();
 	}
 
+	static string label(CityType type) { return "labelAnimations" + (int)type + "(Clone)"; }
+
+	static bool shown<T>() where T : Component { return EngineLoop.LiveObjects().Any(g => g.activeInHierarchy && g.GetComponents<T>().Any()); }
+
 	[Fact]
 	public void RegionWrapsAndCitiesAreClassified()
 	{
 		Host.Login();
-		Play.Scene<MapManager>("Map", wire);
 		BootHost.Program.Tap("scout");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(10);
@@ -257,8 +252,14 @@ public class J24_MapTest
 		Assert.True(Play.Sent("scout/select"));
 		// My Page asks for region -1: with one region it wraps to 0, whose city shows as the next one
 		Assert.Equal(0, ((MapLoadParameter)Host.Get(map, "param")).Region);
-		Assert.Equal(new[] { "Next(Clone)" }, labels());
+		Assert.Equal(new[] { label(CityType.Next) }, labels());
 		Play.Clean();
+
+		// the city opens its areas, an area its spots (a spot's tap, at the end, starts the scout)
+		BootHost.Program.Tap("cityBase(Clone)/button");
+		Assert.True(Host.RunUntil(shown<AreaNode>), Host.Log());
+		BootHost.Program.Tap("Content/0");
+		Assert.True(Host.RunUntil(shown<SpotNode>), Host.Log());
 
 		City make(long kind, long ratio, bool clear, long progress)
 		{
@@ -272,8 +273,10 @@ public class J24_MapTest
 		Assert.True((bool)Host.Call(map, "showCities", new object[] { cities }));
 		((TaskQueue)Host.Get(map, "initTask")).Start();
 		Host.RunFrames(10);
-		Assert.Equal(new[] { "Clear(Clone)", "ClearStar(Clone)", "New(Clone)", "NewWithAnime(Clone)", "SpecialEvent(Clone)" }, labels().OrderBy(n => n));
+		Assert.Equal(new[] { CityType.Clear, CityType.ClearStar, CityType.New, CityType.NewWithAnime, CityType.SpecialEvent }.Select(label), labels().OrderBy(n => n));
 		Assert.Equal(1, SaveManager.GetInt("city1", 0));
+		BootHost.Program.Tap("Content/0 2");
+		Assert.Equal(1, ((ScoutLoadParameter)SceneManager.Instance.LoadParameter).ScoutId);
 	}
 }
 
