@@ -33,6 +33,21 @@ namespace BootHost
 			// Scout, bosses, battles, raid
 
 			// Lives, calibration, PvP, team battle
+			{ "LiveStageSubSceneBase.songTypeSprites", 6 },
+			{ "LiveStageSubSceneBase.songDifficultySprites", 6 },
+			{ "SongSelectManager.difficultyButtons", 3 },
+			{ "SongSelectManager.categorySprites", 2 },
+			{ "SongSelectManager.categoryOnSprites", 2 },
+			{ "ChartNode.icons", 3 },
+			{ "ChartNode", (Action<Component>)(c => { Set(c, "iconSprites", Rows(c, "iconSprites", "Rank", 4, 8)); ((ChartNode)c).Button.onClick.AddListener(((ChartNode)c).OnTap); }) },
+			{ "GuestScrollList", Node<GuestListNode>() },
+			{ "SongSelectInfo.typeSprites", 6 },
+			{ "SongSelectInfo.stars", 5 },
+			{ "LiveStageUnitSelectManager.unitSprites", 10 },
+			{ "LiveStageUnitSelectManager", (Action<Component>)(c => ((Button)Get(c, "start")).onClick.AddListener(((LiveStageUnitSelectManager)c).OnTapStart)) },
+			{ "UnitNode.icons", 9 },
+			{ "LiveStageIcon.frameSprites", 12 },
+			{ "LiveStageIcon.frameOnSprites", 12 },
 
 			// Cards: units, lessons, item produce, sell, roster, card detail
 
@@ -41,6 +56,26 @@ namespace BootHost
 			// The tutorial
 
 		};
+
+		// A scroll list's node base, carrying the node class the list casts it to.
+		static Action<Component> Node<T>() where T : Component
+		{
+			return c => ((RectTransform)c.GetType().BaseType.GetField("nodeBase", All).GetValue(c)).gameObject.AddComponent<T>();
+		}
+
+		// An array of inspector structs or classes, each holding an array of blank sprites.
+		static Array Rows(Component owner, string field, string sprites, int count, int length)
+		{
+			var type = owner.GetType().GetField(field, All).FieldType.GetElementType();
+			var rows = Array.CreateInstance(type, count);
+			for (int i = 0; i < count; i++)
+			{
+				var row = Activator.CreateInstance(type);
+				type.GetField(sprites).SetValue(row, Enumerable.Range(0, length).Select(k => Blank(field + i + "_" + k)).ToArray());
+				rows.SetValue(row, i);
+			}
+			return rows;
+		}
 
 		public static object Find(string key)
 		{

@@ -546,7 +546,7 @@ namespace UnityEngine
 			map[v] = clone;
 			for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized) f.SetValue(clone, CopyValue(f.GetValue(v), map, false));
+					f.SetValue(clone, f.IsNotSerialized ? null : CopyValue(f.GetValue(v), map, false));
 			return clone;
 		}
 	}

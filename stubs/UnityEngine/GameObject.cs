@@ -121,11 +121,9 @@ namespace UnityEngine
 		{
 			for (var t = transformValue; t != null; t = t.parentValue)
 				if (t.gameObject.activeInHierarchy)
-				{
-					var c = t.gameObject.GetComponent(typeof(T));
-					if (c != null) return (T)(object)c;
-				}
-			return default(T);
+					foreach (var c in t.gameObject.components)
+						if (c is T) return (T)(object)c;
+			return blank ? GetComponent<T>() : default(T);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }

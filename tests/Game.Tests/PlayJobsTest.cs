@@ -558,75 +558,38 @@ public class J30_UserBattleTest
 
 public class J31_LiveSelectTest
 {
-	// The title bar's song type and difficulty art every live selection screen shows.
-	static void titleArt(LiveStageSubSceneBase m)
-	{
-		Host.Set(m, "songTypeSprites", Play.Blanks(6));
-		Host.Set(m, "songDifficultySprites", Play.Blanks(6));
-	}
+	static bool Shown<T>() where T : Component { return Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded()); }
 
+	// From My Page through the start's table: the chart, the guest and the unit are kept, a unit with no tension
+	// cannot start, the other starts the live.
 	[Fact]
 	public void ChartGuestAndUnitAreKeptThenTheLiveStarts()
 	{
 		Host.Login();
-		Play.Scene<SongSelectManager>("SongSelect", m =>
-		{
-			titleArt(m);
-			Play.Parts<DifficultyButton>(m, "difficultyButtons", 3);
-			Host.Set(m, "categorySprites", Play.Blanks(2));
-			Host.Set(m, "categoryOnSprites", Play.Blanks(2));
-			// the chart node: an icon and a rank sprite row per achievement type
-			var node = Play.Part<ChartNode>(m, "nodeBase");
-			Play.Parts<Image>(node, "icons", 3);
-			var rankType = typeof(ChartNode).GetNestedType("RankIcon", BindingFlags.NonPublic);
-			var ranks = Array.CreateInstance(rankType, 4);
-			for (int i = 0; i < 4; i++)
-			{
-				var row = Activator.CreateInstance(rankType);
-				rankType.GetField("Rank").SetValue(row, Play.Blanks(8));
-				ranks.SetValue(row, i);
-			}
-			Host.Set(node, "iconSprites", ranks);
-			var info = Play.Part<SongSelectInfo>(m, "info");
-			Host.Set(info, "typeSprites", Play.Blanks(6));
-			Play.Parts<Image>(info, "stars", 5);
-		});
-		Play.Scene<GuestSelectManager>("GuestSelect", titleArt);
-		Play.Scene<LiveStageUnitSelectManager>("LiveStageUnitSelect", m =>
-		{
-			titleArt(m);
-			Host.Set(m, "unitSprites", Play.Blanks(10));
-			// a unit node: one icon per member place (nine), each with its type frames
-			foreach (var icon in Play.Parts<LiveStageIcon>(Play.Part<UnitNode>(m, "nodeBase"), "icons", 9))
-			{
-				Host.Set(icon, "frameSprites", Play.Blanks(12));
-				Host.Set(icon, "frameOnSprites", Play.Blanks(12));
-			}
-		});
-		Play.List<GuestScrollList, GuestListNode>("Guest");
-
-		var songs = Host.Open<SongSelectManager>(SubScene.SongSelect);
-		Play.Clean();
-		var chart = ((ResLiveStageMain)Host.Get(songs, "data")).chartList[0];
-		Host.Call(songs, "decide", chart);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<GuestSelectManager>() != null && Host.Loaded()), Host.Log());
-		Assert.Same(chart, Play.Player.GetSession<Chart>(SessionKey.LiveStageChart));
-		Assert.True(Play.Sent("live/guest"));
-
-		Play.Clean();
-		var guests = Object.FindObjectOfType<GuestListManager>();
-		Assert.True(Host.RunUntil(() => Host.Get(guests, "listDatas") != null, 5), Host.Log());
-		var guest = ((System.Collections.Generic.List<GuestListData>)Host.Get(guests, "listDatas"))[0].Data;
-		guests.Decide(guest, new GameObject("Chosen"));
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageUnitSelectManager>() != null && Host.Loaded()), Host.Log());
-		Assert.Same(guest, Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest));
+		BootHost.Program.Tap("liveStage");
+		Assert.True(Shown<SongSelectManager>() && Host.RunUntil(() => GameObject.Find("nodeBase(Clone)") != null), Host.Log());
+		BootHost.Program.Tap("nodeBase(Clone)/Button");
+		Assert.True(Shown<GuestSelectManager>() && Host.RunUntil(() => GameObject.Find("0/self") != null), Host.Log());
+		Assert.Equal("m001_1", Play.Player.GetSession<Chart>(SessionKey.LiveStageChart).chartName);
+		BootHost.Program.Tap("0/self");
+		Assert.True(Shown<LiveStageUnitSelectManager>(), Host.Log());
+		var guest = Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest);
 		foreach (var sent in new[] { "musicId=1&", "difficulty=1&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
 
-		var units = Object.FindObjectOfType<LiveStageUnitSelectManager>();
+		// the second unit has no tension: its start button refuses
 		Assert.True(Host.RunUntil(() => Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit) != null, 5), Host.Log());
-		units.OnTapStart();
+		BootHost.Program.Tap("nodeBase(Clone)/Button 2");
+		Host.RunFrames(30);
+		Assert.Equal(2, Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit).userUnitId);
+		BootHost.Program.Tap("start");
+		Host.RunFrames(10);
+		Assert.False(Play.Sent("live/start"));
+		Play.Clean();
+		BootHost.Program.Tap("nodeBase(Clone)/Button 1");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("start");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageLoader>() != null), Host.Log());
-		Assert.Contains("unitId=" + Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit).userUnitId, Play.Query("live/start"));
+		Assert.Contains("unitId=1&", Play.Query("live/start"));
 		Assert.IsType<LiveStageLoadParameter>(SceneManager.Instance.LoadParameter);
 	}
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEventBase (UnityEngine.Events): the list of runtime listeners an event calls.
+// Stand-in for Unity's UnityEventBase (UnityEngine.Events): the list of runtime listeners an event calls (a copy made by
+// Instantiate starts without them, as in Unity).
 using System;
 using System.Collections.Generic;
 
@@ -7,30 +8,36 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		internal readonly List<Delegate> listeners = new List<Delegate>();
+		[NonSerialized]
+		private List<Delegate> listeners;
+
+		private List<Delegate> Listeners
+		{
+			get { return listeners ?? (listeners = new List<Delegate>()); }
+		}
 
 		internal void Add(Delegate call)
 		{
 			if (call != null)
 			{
-				listeners.Add(call);
+				Listeners.Add(call);
 			}
 		}
 
 		internal void Remove(Delegate call)
 		{
-			listeners.Remove(call);
+			Listeners.Remove(call);
 		}
 
 		// A copy, so a listener may add or remove listeners while the event runs.
 		internal Delegate[] Calls()
 		{
-			return listeners.ToArray();
+			return Listeners.ToArray();
 		}
 
 		public void RemoveAllListeners()
 		{
-			listeners.Clear();
+			Listeners.Clear();
 		}
 	}
 }
