@@ -76,6 +76,9 @@ namespace BootHost
 				Register(scene);
 			}
 			EngineLoop.Table = SceneTable.Find;
+			// No sound files ship: the lengths of the live stage's song and the test music, for the sound stand-in.
+			CriAtom.CueSheetCues["m001"] = new Dictionary<string, long> { { "m001", 8000 } };
+			CriAtom.CueSheetCues["m098"] = new Dictionary<string, long> { { "m098", 7000 } };
 		}
 
 		// The repository's root: the folder holding Game.slnx, from the working folder or the program's.

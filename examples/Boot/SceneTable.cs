@@ -48,6 +48,29 @@ namespace BootHost
 			{ "UnitNode.icons", 9 },
 			{ "LiveStageIcon.frameSprites", 12 },
 			{ "LiveStageIcon.frameOnSprites", 12 },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { for (int i = 0; i < 2; i++) { var b = Child(p.transform, "button" + i, typeof(Button), typeof(CanvasButton)); b.GetComponent<Button>().onClick.AddListener(b.GetComponent<CanvasButton>().OnClick); } }) },
+			{ "LiveStageManager.hpManager", Stage("manager") },
+			{ "LiveStageManager.unitManager", Stage("scoreManager", "hpManager", "sistersTimeManager") },
+			{ "LiveStageManager.noteBase", Stage("liveStageManager") },
+			{ "LiveStageManager.pauseMenu", Stage("manager") },
+			{ "LiveStageManager.bg", (Action<Component>)(c => ((SsSprite)c).Animation = new SsAnimation()) },
+			{ "LiveStageManager.hitItems", 2 },
+			{ "LiveStageManager.overlayDatas", 4 },
+			{ "LiveStageManager", (Action<Component>)(c => { ((Component)Get(c, "noteBase")).gameObject.SetActive(false); ((Component)Get(c, "pauseMenu")).gameObject.SetActive(false); }) },
+			{ "NotesContainer", (Action<Component>)(c => Set(c, "noteDatas", Rows(c, "noteDatas", "States", 3, 4))) },
+			{ "ScoreManager.rankDatas", 5 },
+			{ "ScoreManager.meterItems", 5 },
+			{ "ScoreManager", (Action<Component>)(c => ((RankMeterItem[])Get(c, "meterItems")).Select((m, i) => m.Target = (ScoreRank)i).ToArray()) },
+			{ "SistersTimeManager.toggleEffects", 2 },
+			{ "LiveStageUnitManager.skillBGDatas", 5 },
+			{ "LiveStageUnitManager.skillEffectDatas", 5 },
+			{ "TapButton.leftDeactive", 2 },
+			{ "TapButton.leftActive", 2 },
+			{ "TapButton.rightDeactive", 2 },
+			{ "TapButton.rightActive", 2 },
+			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
+			{ "HitItem.evaluationDFData", 6 },
+			{ "HitItem.evaluationEXData", 6 },
 
 			// Cards: units, lessons, item produce, sell, roster, card detail
 
@@ -63,18 +86,49 @@ namespace BootHost
 			return c => ((RectTransform)c.GetType().BaseType.GetField("nodeBase", All).GetValue(c)).gameObject.AddComponent<T>();
 		}
 
-		// An array of inspector structs or classes, each holding an array of blank sprites.
-		static Array Rows(Component owner, string field, string sprites, int count, int length)
+		// An array of inspector structs or classes, each holding an array (of blank sprites, or of empty slots).
+		static Array Rows(Component owner, string field, string inner, int count, int length)
 		{
 			var type = owner.GetType().GetField(field, All).FieldType.GetElementType();
 			var rows = Array.CreateInstance(type, count);
 			for (int i = 0; i < count; i++)
 			{
 				var row = Activator.CreateInstance(type);
-				type.GetField(sprites).SetValue(row, Enumerable.Range(0, length).Select(k => Blank(field + i + "_" + k)).ToArray());
+				var slots = Array.CreateInstance(type.GetField(inner).FieldType.GetElementType(), length);
+				for (int k = 0; k < length && slots is Sprite[]; k++)
+				{
+					slots.SetValue(Blank(field + i + "_" + k), k);
+				}
+				type.GetField(inner).SetValue(row, slots);
 				rows.SetValue(row, i);
 			}
 			return rows;
+		}
+
+		// Blank animations in a part's inspector arrays (the code reads their frame rate).
+		static void Animations(Component owner, params string[] fields)
+		{
+			foreach (var field in fields)
+			{
+				var animations = (SsAnimation[])Get(owner, field);
+				for (int i = 0; i < animations.Length; i++)
+				{
+					animations[i] = new SsAnimation();
+				}
+			}
+		}
+
+		// A live-stage part, given the manager and the manager's parts that its fields name (the scene file's references).
+		static Action<Component> Stage(params string[] fields)
+		{
+			return c =>
+			{
+				var manager = c.GetComponentInParent<LiveStageManager>();
+				foreach (var field in fields)
+				{
+					Set(c, field, c.GetType().GetField(field, All).FieldType == typeof(LiveStageManager) ? manager : Get(manager, field));
+				}
+			};
 		}
 
 		public static object Find(string key)

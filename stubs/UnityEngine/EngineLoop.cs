@@ -224,10 +224,10 @@ namespace UnityEngine
 				mb.awoken = true;
 				FillPlaceholders(mb);
 				var wiring = Consult(mb.GetType().Name) as Action<Component>;
-				if (wiring != null) wiring(mb);
-				mb.Send("Awake");
+				if (wiring != null) Wire(() => wiring(mb));
+				Unwired(() => mb.Send("Awake"));
 			}
-			Refresh(mb);
+			Unwired(() => Refresh(mb));
 		}
 
 		// Sends OnEnable or OnDisable when a behaviour's live state (awake, enabled, active, not destroyed) changed.
@@ -243,6 +243,25 @@ namespace UnityEngine
 		// the field's concrete class; an int, an array's or list's length), "Class" before a component wakes, and a
 		// resource path for a blank prefab (an Action<Component> or Action<GameObject>: the rest of its content).
 		public static Func<string, object> Table;
+
+		// True while the table's content is made: the listeners added then are the scene file's (persistent) ones.
+		internal static bool Wiring;
+
+		internal static void Wire(Action make)
+		{
+			bool outer = Wiring;
+			Wiring = true;
+			try { make(); }
+			finally { Wiring = outer; }
+		}
+
+		private static void Unwired(Action run)
+		{
+			bool outer = Wiring;
+			Wiring = false;
+			try { run(); }
+			finally { Wiring = outer; }
+		}
 
 		internal static object Consult(string key)
 		{
@@ -303,7 +322,7 @@ namespace UnityEngine
 				go.transform.SetParent(owner.transform, false);
 				var part = type == typeof(GameObject) ? (object)go : go.AddComponent(concrete);
 				var content = entry as Action<Component>;
-				if (content != null) content(part as Component ?? go.transform);
+				if (content != null) Wire(() => content(part as Component ?? go.transform));
 				go.SetActive(true);
 				return part;
 			}
@@ -540,13 +559,15 @@ namespace UnityEngine
 				foreach (var item in (IList)v) list.Add(CopyValue(item, map, false));
 				return list;
 			}
+			var ev = v as Events.UnityEventBase;
+			if (ev != null) return map[v] = ev.Copy(map);
 			var ns = type.Namespace ?? "";
 			if (!cloneObject && !(type.IsSerializable && ns != "System" && !ns.StartsWith("System."))) return v;
 			var clone = memberwiseClone.Invoke(v, null);
 			map[v] = clone;
 			for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(clone, f.IsNotSerialized ? null : CopyValue(f.GetValue(v), map, false));
+					if (!f.IsNotSerialized) f.SetValue(clone, CopyValue(f.GetValue(v), map, false));
 			return clone;
 		}
 	}

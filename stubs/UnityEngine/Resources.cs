@@ -37,7 +37,7 @@ namespace UnityEngine
 					found = Placeholder(Path.GetFileName(path), systemTypeInstance);
 					var content = EngineLoop.Consult(path) as Action<GameObject>;
 					var prefab = found is Component ? ((Component)found).gameObject : found as GameObject;
-					if (content != null && prefab != null) content(prefab);
+					if (content != null && prefab != null) EngineLoop.Wire(() => content(prefab));
 				}
 				if (found != null) cache[key] = found;
 				return found;

@@ -20,7 +20,6 @@ public class J32_LiveStagePlayTest
 		req.OnSuccess += r => start = r;
 		ResourceManager.Instance.StartCoroutine(req.Connect());
 		Assert.True(Host.RunUntil(() => start != null));
-		LiveStageScene.Register(8000);
 		SceneManager.Instance.LoadScene(Scene.LiveStage, new LiveStageLoadParameter(start));
 		LiveStageScene.WaitStart();
 		var score = LiveStageScene.Part<ScoreManager>("scoreManager");

@@ -70,7 +70,6 @@ public class J34_CalibrationTest
 	static (OptionLoadParameter, List<float>) Calibrate(int value, params float[] hits)
 	{
 		Host.Login();
-		LiveStageScene.Register(7000);
 		var option = new OptionLoadParameter();
 		var optionManager = Jobs.Load<OptionManager>(SubScene.Option, option);   // its tabs are not here
 		var panel = new GameObject("liveStagePanel").AddComponent<OptionLiveStagePanel>();
@@ -166,7 +165,6 @@ public class J35_PvpLiveTest
 		Jobs.Player.SetSession(SessionKey.PvpSessionId, preparation.SessionId);
 		Jobs.Player.SetSession(SessionKey.PvpRival, preparation.rivalPvpEventStatus);
 		var start = Jobs.Send<ResPvpLiveStart>();
-		LiveStageScene.Register(7000);
 		SceneManager.Instance.LoadScene(Scene.LiveStage, new LiveStageLoadParameter(start, LiveType.Pvp));
 		LiveStageScene.WaitStart();
 		var score = LiveStageScene.Part<ScoreManager>("scoreManager");

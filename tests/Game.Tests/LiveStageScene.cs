@@ -1,6 +1,5 @@
-// The live stage's engine scene (LiveStageMain) as its scene file would hold it: the manager with its parts,
-// their references to each other, the note template (inactive) and the animation slots they index. Plus the
-// song's length for the CRI stand-in, and helpers to tap the two halves of the screen at a song time.
+// The live stage (LiveStageMain, made through the start's table): its manager's parts, the wait for play to begin,
+// and taps on the two halves of the screen at a song time.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,16 +12,6 @@ using Xunit;
 
 static class LiveStageScene
 {
-	/// <summary>Registers the wired LiveStageMain builder (Host.Boot registers the bare one again).</summary>
-	public static void Register(long songMs)
-	{
-		CriAtom.CueSheetCues["m001"] = new Dictionary<string, long> { { "m001", songMs } };
-		CriAtom.CueSheetCues["m098"] = new Dictionary<string, long> { { "m098", songMs } };
-		EngineLoop.RegisterScene("LiveStageMain", Build);
-		// the OK popup the stage shows when the background bundle is missing (none ship)
-		Popups();
-	}
-
 	/// <summary>The popup prefabs a one- or two-button SimplePopup is built from.</summary>
 	public static void Popups()
 	{
@@ -47,88 +36,6 @@ static class LiveStageScene
 		}
 		if (path != null) EngineLoop.RegisterAsset("Prefabs/" + path, root);
 		return root;
-	}
-
-	static void Build()
-	{
-		var root = new GameObject("LiveStageMain");
-		root.SetActive(false);
-		var manager = root.AddComponent<LiveStageManager>();
-		var parts = new List<Component> { manager };
-		T Part<T>(string name, GameObject parent = null) where T : Component
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent((parent ?? root).transform, false);
-			var c = go.AddComponent<T>();
-			parts.Add(c);
-			return c;
-		}
-		var notes = new GameObject("notes");
-		notes.transform.SetParent(root.transform, false);
-		var note = Part<Note>("noteBase", notes);
-		note.gameObject.SetActive(false);
-		var container = Part<NotesContainer>("container");
-		Set(container, "noteDatas", Enumerable.Range(0, 3).Select(i => Inner(container, "AnimationContainer", "States", new SsAnimation[4])).ToArray(),
-			container.GetType().GetNestedType("AnimationContainer", BindingFlags.NonPublic));
-		var score = Part<ScoreManager>("scoreManager");
-		Set(score, "rankDatas", new SsAnimation[5]);
-		Set(score, "meterItems", Enum.GetValues(typeof(ScoreRank)).Cast<ScoreRank>().Select(r => { var m = Part<RankMeterItem>("meter" + r); m.Target = r; return m; }).ToArray());
-		var sisters = Part<SistersTimeManager>("sistersTimeManager");
-		Set(sisters, "toggleEffects", new[] { Part<SsSprite>("toggleEnd"), Part<SsSprite>("toggleStart") });
-		var unit = Part<LiveStageUnitManager>("unitManager");
-		Set(unit, "skillBGDatas", new SsAnimation[5]);
-		Set(unit, "skillEffectDatas", new SsAnimation[5]);
-		var tap = Part<TapButton>("tapButton");
-		foreach (var f in new[] { "leftActive", "leftDeactive", "rightActive", "rightDeactive" })
-			Set(tap, f, new[] { new SsAnimation(), new SsAnimation() });
-		Set(tap, "left", Part<SsSprite>("tapLeft"));   // calibration destroys the left one
-		Set(tap, "right", Part<SsSprite>("tapRight"));
-		Set(manager, "noteLine", new GameObject("noteLine"));
-		var hits = new[] { Part<HitItem>("hitLeft"), Part<HitItem>("hitRight") };
-		foreach (var h in hits)
-		{
-			Set(h, "evaluationDFData", new SsAnimation[6]);
-			Set(h, "evaluationEXData", new SsAnimation[6]);
-		}
-		Set(manager, "hitItems", hits);
-		Set(manager, "overlayDatas", new SsAnimation[4]);
-		Set(manager, "noteBase", note);
-		var bg = Part<SsSprite>("bg");
-		bg.Animation = new SsAnimation();
-		Set(manager, "bg", bg);
-		Part<HPManager>("hpManager");
-		Part<PauseMenu>("pauseMenu");
-		// every part's reference to another part of this scene
-		foreach (var owner in parts)
-			for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-				{
-					var match = parts.FirstOrDefault(p => p != owner && f.FieldType == p.GetType());
-					if (match != null && f.GetValue(owner) == null)
-						f.SetValue(owner, match);
-				}
-		root.SetActive(true);
-	}
-
-	static object Inner(object owner, string type, string field, object value)
-	{
-		var t = owner.GetType().GetNestedType(type, BindingFlags.NonPublic);
-		var o = Activator.CreateInstance(t);
-		t.GetField(field).SetValue(o, value);
-		return o;
-	}
-
-	static void Set(object owner, string field, object value, Type element = null)
-	{
-		var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		if (element != null)
-		{
-			var src = (Array)value;
-			var arr = Array.CreateInstance(element, src.Length);
-			Array.Copy(src, arr, src.Length);
-			value = arr;
-		}
-		f.SetValue(owner, value);
 	}
 
 	public static LiveStageManager Manager { get { return Object.FindObjectOfType<LiveStageManager>(); } }

@@ -591,5 +591,7 @@ public class J31_LiveSelectTest
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageLoader>() != null), Host.Log());
 		Assert.Contains("unitId=1&", Play.Query("live/start"));
 		Assert.IsType<LiveStageLoadParameter>(SceneManager.Instance.LoadParameter);
+		LiveStageScene.WaitStart();
+		Play.Clean();
 	}
 }
