@@ -27,6 +27,7 @@ namespace BootHost
 			{ "PreBossBattle", "PreBossManager" },
 			{ "UserBattleCollectItemSelect", "UserBattleCollectItemManager" },
 			{ "UserBattleCollectSetSelect", "UserBattleCollectSetManager" },
+			{ "LastSupply", "EventResultManager" },
 		};
 
 		public static int Main(string[] args)

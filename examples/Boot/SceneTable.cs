@@ -22,7 +22,7 @@ namespace BootHost
 			{ "UIFader", (Action<Component>)(c => Graphic(c)) },
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
-			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); Clicks(c); }) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -37,10 +37,28 @@ namespace BootHost
 			// Cards: units, lessons, item produce, sell, roster, card detail
 
 			// The menu's screens
+			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button1", typeof(CanvasButton)); Child(p.transform, "button2", typeof(CanvasButton)); }) },
+			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
 
 		};
+
+		// A unit button's inspector listener: its Button's click calls OnClick.
+		static void Clicks(Component c)
+		{
+			var button = c.GetComponent<Button>() != null ? c.GetComponent<Button>() : c.gameObject.AddComponent<Button>();
+			button.onClick.AddListener(((UnitButton)c).OnClick);
+		}
+
+		// An abstract field's template of the screen's own node class, inactive: the code copies it.
+		static void Template(Component owner, string field, Type type)
+		{
+			var go = Child(owner, field);
+			go.SetActive(false);
+			Set(owner, field, go.AddComponent(type));
+		}
 
 		public static object Find(string key)
 		{

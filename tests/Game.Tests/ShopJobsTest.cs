@@ -1,11 +1,31 @@
 // Jobs J46-J49: shop, coin purchase, gacha and present box, run through the game's own request and Player code.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Donuts.Network;
 using NetworkModel;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+
+/// <summary>Taps and reads the screen as the start's commands do.</summary>
+static class Taps
+{
+	public static void Tap(string name, Func<bool> until = null)
+	{
+		BootHost.Program.Tap(name);
+		Assert.True(Host.RunUntil(until ?? (() => true)), Host.Log());
+		Host.RunFrames(10);
+		Assert.Empty(Host.Exceptions());
+	}
+
+	public static bool Shows(string text)
+	{
+		return EngineLoop.LiveObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Text>())
+			.Any(t => t.isActiveAndEnabled && t.text == text);
+	}
+}
 
 public class J46_ShopTest
 {
@@ -71,24 +91,20 @@ public class J47_CoinPurchaseTest
 public class J48_GachaTest
 {
 	[Fact]
-	public void DrawTakesStatusAddsCardsAndItemsAndGoesToResult()
+	public void RefusedDrawThenDrawFromSecondBannerShowsTheCardAndBackReturnsThere()
 	{
 		Host.Login();
-		Jobs.Load<GachaManager>(SubScene.Gacha);
-		var node = new GameObject("menu").AddComponent<GachaMenuNode>();
-		var detail = new GachaDetail();
-		Host.Set(detail, "gachaId", 1L);
-		Host.Set(detail, "continueNum", 1L);
-		Host.Set(detail, "paymentType", (long)PaymentType.Coin);
-		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
-		Jobs.Player.RemoveCards(new long[] { 1 });
+		Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
+		Taps.Tap("buttonBase(Clone) 2", () => Taps.Shows("GachaErrorCoinShortage"));
+		Taps.Tap("button2");
+		Taps.Tap("menuButton", () => Taps.Shows("Friend point draw."));
+		Taps.Tap("buttonBase(Clone) 1", () => Taps.Shows("GachaConfirm Gacha 2\nGachaCostFriendPoint 10 Drawn cards go to your roster."));
 
-		Host.Call(node, "startGacha", detail);
+		Taps.Tap("button1", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
+		Assert.NotNull(Jobs.Card(101));
+		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadingSubScene == SubScene.EventResult), Host.Log());
-		Assert.Equal(100, Jobs.Player.UserStatus.coin);
-		Assert.NotNull(Jobs.Card(1));
-		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
+		Taps.Tap("backButton", () => Taps.Shows("Friend point draw."));
 	}
 }
 
