@@ -39,6 +39,9 @@ namespace BootHost
 			// The menu's screens
 			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
 			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button1", typeof(CanvasButton)); Child(p.transform, "button2", typeof(CanvasButton)); }) },
+			{ "StatusBar.items", 4 },
+			{ "StatusBar.splitters", 3 },
+			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
@@ -50,6 +53,17 @@ namespace BootHost
 		{
 			var button = c.GetComponent<Button>() != null ? c.GetComponent<Button>() : c.gameObject.AddComponent<Button>();
 			button.onClick.AddListener(((UnitButton)c).OnClick);
+		}
+
+		// A list prefab: a scroll rect over its scroll list of that class, whose node template holds the node class.
+		static Action<GameObject> List(Type scrollList, Type node)
+		{
+			return prefab =>
+			{
+				prefab.AddComponent<ListScrollRect>();
+				var list = Child(prefab.transform, "list", scrollList);
+				Set(list.GetComponent(scrollList), "nodeBase", Child(list.transform, "nodeBase", typeof(RectTransform), node).transform);
+			};
 		}
 
 		// An abstract field's template of the screen's own node class, inactive: the code copies it.
@@ -126,12 +140,22 @@ namespace BootHost
 
 		static object Get(Component owner, string field)
 		{
-			return owner.GetType().GetField(field, All).GetValue(owner);
+			return Field(owner, field).GetValue(owner);
 		}
 
 		static void Set(Component owner, string field, object value)
 		{
-			owner.GetType().GetField(field, All).SetValue(owner, value);
+			Field(owner, field).SetValue(owner, value);
+		}
+
+		static FieldInfo Field(Component owner, string field)
+		{
+			var type = owner.GetType();
+			while (type.GetField(field, All) == null)
+			{
+				type = type.BaseType;
+			}
+			return type.GetField(field, All);
 		}
 	}
 }

@@ -121,10 +121,8 @@ namespace UnityEngine
 		{
 			for (var t = transformValue; t != null; t = t.parentValue)
 				if (t.gameObject.activeInHierarchy)
-				{
-					var c = t.gameObject.GetComponent(typeof(T));
-					if (c != null) return (T)(object)c;
-				}
+					foreach (var c in t.gameObject.components)
+						if (c is T) return (T)(object)c;
 			return default(T);
 		}
 

@@ -47,18 +47,16 @@ public class J47_CoinPurchaseTest
 	public void UnpaidPurchaseChangesNothingAndApprovedOneIsCheckedConsumedAndCounted()
 	{
 		Host.Login();
-		var manager = Jobs.Load<CoinPurchaseManager>(SubScene.CoinPurchase);
+		Taps.Tap("coin", () => Taps.Shows("500 coins"));
 		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
 
-		manager.StartPurchase("coin_100");
-		Host.RunFrames(20);
+		Taps.Tap("purchase 2", () => Taps.Shows("購入処理に失敗しました。時間をおいて、\n通信状態の良い場所で再接続してください。"));
 		Assert.Equal(1, Jobs.Player.UserStatus.coin);
 		Assert.Empty(PurchaseManager.Instance.ConsumedProducts);
 		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
 
 		PurchaseManager.Instance.ApproveNextPurchase("receipt-1", "signature-1");
-		manager.StartPurchase("coin_100");
-		Assert.True(Host.RunUntil(() => PurchaseManager.Instance.ConsumedProducts.Count > 0), Host.Log());
+		Taps.Tap("purchase 1", () => PurchaseManager.Instance.ConsumedProducts.Count > 0);
 		Assert.Equal("coin_100", PurchaseManager.Instance.ConsumedProducts.Last());
 		Assert.Equal(100, Jobs.Player.UserStatus.coin);
 		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
