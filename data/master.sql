@@ -435,6 +435,7 @@ INSERT INTO m_shop_item VALUES (2, 1, 1, 2, 'Item 2', 'Item 2', 1, 10, 2, 0, 200
 CREATE TABLE m_shop_item_detail ("shop_item_detail_id" INTEGER, "shop_item_id" INTEGER, "sale_item_name" TEXT, "description" TEXT, "price" INTEGER, "sale_num" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_shop_item_detail VALUES (1, 1, 'Item 1', 'Item 1', 10, 1, 0, 0, 0);
 INSERT INTO m_shop_item_detail VALUES (2, 2, 'Item 2', 'Item 2', 10, 1, 0, 0, 0);
+INSERT INTO m_shop_item_detail VALUES (3, 1, 'Item 1 x10', 'Item 1 x10', 90, 10, 0, 0, 0);
 
 CREATE TABLE m_skill_leader ("leader_skill_id" INTEGER, "skill_name" TEXT, "description" TEXT, "effect" INTEGER, "effect_param" INTEGER, "effect_target" INTEGER, "effect_range" INTEGER, "effect_limit" INTEGER, "turn_lag" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_skill_leader VALUES (1, 'Leader skill 1', 'Leader skill 1', 1, 10, 1, 1, 1, 0, 0, 0, 0);

@@ -42,6 +42,13 @@ namespace BootHost
 			{ "StatusBar.items", 4 },
 			{ "StatusBar.splitters", 3 },
 			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
+			{ "CommandButton", (Action<Component>)Clicks },
+			{ "ShopManager.tabManager", Tabs(3) },
+			{ "ItemManager.tabManager", Tabs(3) },
+			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
+			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
+			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
+			{ "LimitedShopTimer.unitSprites", 4 },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
@@ -55,15 +62,31 @@ namespace BootHost
 			button.onClick.AddListener(((UnitButton)c).OnClick);
 		}
 
-		// A list prefab: a scroll rect over its scroll list of that class, whose node template holds the node class.
+		// A list prefab: a scroll rect over its scroll list of that class, whose node template (inactive: the code copies it) holds the node class.
 		static Action<GameObject> List(Type scrollList, Type node)
 		{
 			return prefab =>
 			{
 				prefab.AddComponent<ListScrollRect>();
 				var list = Child(prefab.transform, "list", scrollList);
-				Set(list.GetComponent(scrollList), "nodeBase", Child(list.transform, "nodeBase", typeof(RectTransform), node).transform);
+				var nodeBase = Child(list.transform, "nodeBase", typeof(RectTransform), node);
+				nodeBase.SetActive(false);
+				Set(list.GetComponent(scrollList), "nodeBase", nodeBase.transform);
 			};
+		}
+
+		// A part's references to the screen's manager (its owner) and to one of the manager's fields.
+		static void Owner(Component part, string toOwner, string field, string ownerField)
+		{
+			var owner = part.transform.parent.GetComponent(Field(part, toOwner).FieldType);
+			Set(part, toOwner, owner);
+			Set(part, field, Get(owner, ownerField));
+		}
+
+		// A tab manager's tabs, in TabLocation order.
+		static Action<Component> Tabs(int count)
+		{
+			return c => ((TabManager)c).Tabs = Enumerable.Range(0, count).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray();
 		}
 
 		// An abstract field's template of the screen's own node class, inactive: the code copies it.

@@ -30,14 +30,22 @@ static class Taps
 public class J46_ShopTest
 {
 	[Fact]
-	public void ShopLoadsItsListAndBuyingTakesCoinsAndItems()
+	public void QuantityRowBoughtWithCoinsThenTheLimitedShopsItem()
 	{
 		Host.Login();
-		Jobs.Load<ShopManager>(SubScene.Shop);
-		// the purchase is sent from the confirm popup's Yes button (no popup prefab here): its request
-		var res = Jobs.Send<ResShopResult>(new StringParam<long>("saleItemId", ShopItemDetailMaster.Find(m => m.ShopItemId == 1).ShopItemDetailId));
-		Assert.Equal(100, res.userStatus.coin);
-		Assert.Equal(1, res.userItemList[0].itemId);
+		Taps.Tap("menu");
+		Taps.Tap("buttons1", () => Taps.Shows("Item 2"));
+		Taps.Tap("0/button", () => Taps.Shows("Item 1 x10"));
+		Taps.Tap("0/button", () => Taps.Shows("アイテムを購入します。よろしいですか？"));
+		Taps.Tap("button1", () => Taps.Shows("アイテムを購入しました。"));
+		Assert.Equal(90, Jobs.Player.UserStatus.coin);
+		Assert.True(Taps.Shows("4/999"));
+
+		Taps.Tap("backButton", () => Taps.Shows("Item 2"));
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("A stamina set, sold this week only."));
+		Taps.Tap("buttonBase(Clone)", () => Taps.Shows("Stamina set\nを購入しますか？\nGachaCostCoin 30"));
+		Taps.Tap("button1", () => Taps.Shows("購入が完了しました。\nアイテムはプレゼント箱に届いています。"));
+		Assert.Equal(70, Jobs.Player.UserStatus.coin);
 	}
 }
 
