@@ -28,6 +28,7 @@ namespace BootHost
 			{ "UserBattleCollectItemSelect", "UserBattleCollectItemManager" },
 			{ "UserBattleCollectSetSelect", "UserBattleCollectSetManager" },
 			{ "StageBattleTop", "UserBattleCollectSetManager" },
+			{ "LastSupply", "EventResultManager" },
 		};
 
 		public static int Main(string[] args)

@@ -85,6 +85,17 @@ namespace BootHost
 			// Cards: units, lessons, item produce, sell, roster, card detail
 
 			// The menu's screens
+			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
+			{ "StatusBar.items", 4 },
+			{ "StatusBar.splitters", 3 },
+			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
+			{ "ShopManager.tabManager", Tabs(3) },
+			{ "ItemManager.tabManager", Tabs(3) },
+			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
+			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
+			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
+			{ "LimitedShopTimer.unitSprites", 4 },
+			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
 
@@ -164,6 +175,28 @@ namespace BootHost
 			};
 		}
 
+		// A part's references to the screen's manager (its owner) and to one of the manager's fields.
+		static void Owner(Component part, string toOwner, string field, string ownerField)
+		{
+			var owner = part.transform.parent.GetComponent(Field(part, toOwner).FieldType);
+			Set(part, toOwner, owner);
+			Set(part, field, Get(owner, ownerField));
+		}
+
+		// A tab manager's tabs, in TabLocation order.
+		static Action<Component> Tabs(int count)
+		{
+			return c => ((TabManager)c).Tabs = Enumerable.Range(0, count).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray();
+		}
+
+		// An abstract field's template of the screen's own node class, inactive: the code copies it.
+		static void Template(Component owner, string field, Type type)
+		{
+			var go = Child(owner, field);
+			go.SetActive(false);
+			Set(owner, field, go.AddComponent(type));
+		}
+
 		public static object Find(string key)
 		{
 			object entry;
@@ -238,12 +271,22 @@ namespace BootHost
 
 		static object Get(Component owner, string field)
 		{
-			return owner.GetType().GetField(field, All).GetValue(owner);
+			return Field(owner, field).GetValue(owner);
 		}
 
 		static void Set(Component owner, string field, object value)
 		{
-			owner.GetType().GetField(field, All).SetValue(owner, value);
+			Field(owner, field).SetValue(owner, value);
+		}
+
+		static FieldInfo Field(Component owner, string field)
+		{
+			var type = owner.GetType();
+			while (type.GetField(field, All) == null)
+			{
+				type = type.BaseType;
+			}
+			return type.GetField(field, All);
 		}
 	}
 }

@@ -242,7 +242,7 @@ public class J23_MyPageTest
 		Host.RunFrames(10);
 		Assert.Equal(15, page.GetComponentsInChildren<MyPageMenu>()[0].GetComponentsInChildren<Button>(true).Count(b => b.name.StartsWith("buttons")));
 		BootHost.Program.Tap("buttons1");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleStageManager>() != null), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<ShopManager>() != null), Host.Log());
 		Play.Clean();
 	}
 }

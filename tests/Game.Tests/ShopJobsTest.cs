@@ -1,23 +1,51 @@
 // Jobs J46-J49: shop, coin purchase, gacha and present box, run through the game's own request and Player code.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Donuts.Network;
 using NetworkModel;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+
+/// <summary>Taps and reads the screen as the start's commands do.</summary>
+static class Taps
+{
+	public static void Tap(string name, Func<bool> until = null)
+	{
+		BootHost.Program.Tap(name);
+		Assert.True(Host.RunUntil(until ?? (() => true)), Host.Log());
+		Host.RunFrames(10);
+		Assert.Empty(Host.Exceptions());
+	}
+
+	public static bool Shows(string text)
+	{
+		return EngineLoop.LiveObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Text>())
+			.Any(t => t.isActiveAndEnabled && t.text == text);
+	}
+}
 
 public class J46_ShopTest
 {
 	[Fact]
-	public void ShopLoadsItsListAndBuyingTakesCoinsAndItems()
+	public void QuantityRowBoughtWithCoinsThenTheLimitedShopsItem()
 	{
 		Host.Login();
-		Jobs.Load<ShopManager>(SubScene.Shop);
-		// the purchase is sent from the confirm popup's Yes button (no popup prefab here): its request
-		var res = Jobs.Send<ResShopResult>(new StringParam<long>("saleItemId", ShopItemDetailMaster.Find(m => m.ShopItemId == 1).ShopItemDetailId));
-		Assert.Equal(100, res.userStatus.coin);
-		Assert.Equal(1, res.userItemList[0].itemId);
+		Taps.Tap("menu");
+		Taps.Tap("buttons1", () => Taps.Shows("Item 2"));
+		Taps.Tap("0/button", () => Taps.Shows("Item 1 x10"));
+		Taps.Tap("0/button", () => Taps.Shows("アイテムを購入します。よろしいですか？"));
+		Taps.Tap("button0", () => Taps.Shows("アイテムを購入しました。"));
+		Assert.Equal(90, Jobs.Player.UserStatus.coin);
+		Assert.True(Taps.Shows("4/999"));
+
+		Taps.Tap("backButton", () => Taps.Shows("Item 2"));
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("A stamina set, sold this week only."));
+		Taps.Tap("buttonBase(Clone)", () => Taps.Shows("Stamina set\nを購入しますか？\nGachaCostCoin 30"));
+		Taps.Tap("button0", () => Taps.Shows("購入が完了しました。\nアイテムはプレゼント箱に届いています。"));
+		Assert.Equal(70, Jobs.Player.UserStatus.coin);
 	}
 }
 
@@ -27,18 +55,16 @@ public class J47_CoinPurchaseTest
 	public void UnpaidPurchaseChangesNothingAndApprovedOneIsCheckedConsumedAndCounted()
 	{
 		Host.Login();
-		var manager = Jobs.Load<CoinPurchaseManager>(SubScene.CoinPurchase);
+		Taps.Tap("coin", () => Taps.Shows("500 coins"));
 		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
 
-		manager.StartPurchase("coin_100");
-		Host.RunFrames(20);
+		Taps.Tap("purchase 2", () => Taps.Shows("購入処理に失敗しました。時間をおいて、\n通信状態の良い場所で再接続してください。"));
 		Assert.Equal(1, Jobs.Player.UserStatus.coin);
 		Assert.Empty(PurchaseManager.Instance.ConsumedProducts);
 		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
 
 		PurchaseManager.Instance.ApproveNextPurchase("receipt-1", "signature-1");
-		manager.StartPurchase("coin_100");
-		Assert.True(Host.RunUntil(() => PurchaseManager.Instance.ConsumedProducts.Count > 0), Host.Log());
+		Taps.Tap("purchase 1", () => PurchaseManager.Instance.ConsumedProducts.Count > 0);
 		Assert.Equal("coin_100", PurchaseManager.Instance.ConsumedProducts.Last());
 		Assert.Equal(100, Jobs.Player.UserStatus.coin);
 		Assert.False(PurchaseCheckManager.Instance.HasReceipt());
@@ -71,24 +97,20 @@ public class J47_CoinPurchaseTest
 public class J48_GachaTest
 {
 	[Fact]
-	public void DrawTakesStatusAddsCardsAndItemsAndGoesToResult()
+	public void RefusedDrawThenDrawFromSecondBannerShowsTheCardAndBackReturnsThere()
 	{
 		Host.Login();
-		Jobs.Load<GachaManager>(SubScene.Gacha);
-		var node = new GameObject("menu").AddComponent<GachaMenuNode>();
-		var detail = new GachaDetail();
-		Host.Set(detail, "gachaId", 1L);
-		Host.Set(detail, "continueNum", 1L);
-		Host.Set(detail, "paymentType", (long)PaymentType.Coin);
-		Host.Set(Jobs.Player.UserStatus, "coin", 1L);
-		Jobs.Player.RemoveCards(new long[] { 1 });
+		Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
+		Taps.Tap("buttonBase(Clone) 2", () => Taps.Shows("GachaErrorCoinShortage"));
+		Taps.Tap("button1");
+		Taps.Tap("menuButton", () => Taps.Shows("Friend point draw."));
+		Taps.Tap("buttonBase(Clone) 1", () => Taps.Shows("GachaConfirm Gacha 2\nGachaCostFriendPoint 10 Drawn cards go to your roster."));
 
-		Host.Call(node, "startGacha", detail);
+		Taps.Tap("button0", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
+		Assert.NotNull(Jobs.Card(101));
+		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadingSubScene == SubScene.EventResult), Host.Log());
-		Assert.Equal(100, Jobs.Player.UserStatus.coin);
-		Assert.NotNull(Jobs.Card(1));
-		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
+		Taps.Tap("backButton", () => Taps.Shows("Friend point draw."));
 	}
 }
 
