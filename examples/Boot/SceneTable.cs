@@ -39,6 +39,14 @@ namespace BootHost
 			// The menu's screens
 
 			// The tutorial
+			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
+			{ "InputNameManager.decisionButton", (Action<Component>)(c => c.GetComponent<Button>().onClick.AddListener(((UnitButton)c).OnClick)) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { for (int i = 0; i < 2; i++) { var b = Child(p.transform, "button" + i, typeof(Button), typeof(CanvasButton)); b.GetComponent<Button>().onClick.AddListener(b.GetComponent<CanvasButton>().OnClick); } }) },
+			{ "SelectTypeManager.typeSprites", 6 },
+			{ "SelectTypeWindow.typeUnits", 6 },
+			{ "AdvControlButtonManager.buttons", 4 },
+			{ "AdvControlButtonManager.spriteStateSets", 3 },
+			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "verticalScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
 
 		};
 

@@ -24,7 +24,9 @@ namespace GameServer
 		static string root;
 		static JsonObject conf;
 		static readonly object gate = new object();
-		// The one account and its tutorial state; setup/first restarts the tutorial.
+		// The one account and its tutorial state; setup/first restarts the tutorial, unless
+		// GAME_SERVER_TUTORIAL_DONE=1: then a new account starts with the tutorial finished.
+		static bool tutorialDone;
 		static long pid;
 		static string uuid;
 		static bool tutorialFlg;
@@ -41,6 +43,7 @@ namespace GameServer
 			uuid = (string)conf["uuid"];
 			tutorialFlg = (bool)conf["tutorial"]["tutorialFlg"];
 			tutorialId = (long)conf["tutorial"]["tutorialId"];
+			tutorialDone = Environment.GetEnvironmentVariable("GAME_SERVER_TUTORIAL_DONE") == "1";
 
 			var builder = WebApplication.CreateSlimBuilder();
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -79,7 +82,7 @@ namespace GameServer
 				return Respond(key, Error((long)conf["unknownErrorCode"], "unknown API: " + api), null);
 
 			JsonNode step;
-			if (data.TryGetPropertyValue("_tutorialStart", out step)) {
+			if (data.TryGetPropertyValue("_tutorialStart", out step) && !tutorialDone) {
 				tutorialFlg = true;
 				tutorialId = (long)step;
 			}

@@ -349,43 +349,68 @@ public class TouchEffectTest
 	}
 }
 
-public class J15_ScenarioTest
+// A new account's tutorial, played through the start's table with taps as run.sh takes them.
+static class Story
 {
-	[Fact]
-	public void ShippedScriptPlaysPageByPageToItsEnd()
+	// A new account on the tutorial's server, until the prologue's first page shows.
+	public static void NewAccount()
 	{
-		Host.Login();
-		LiveStageScene.Popups();
-		// the story log popup: its close button and a scroll view with a vertical bar
-		Parts.Prefab<RectTransform>("Popup/AdvLogList", root =>
-		{
-			Parts.Add<Button>("CloseButton", root);
-			var scroll = Parts.Add<ScrollRect>("Scroll", root);
-			scroll.verticalScrollbar = Parts.Add<Scrollbar>("Bar", scroll.transform);
-			Host.Set(scroll.gameObject.AddComponent<AdvLogScrollView>(), "scrollRect", scroll);
-		});
-		// the player's prefab: its control buttons (skip, fast forward, auto, log) are the parts Awake wires
-		Parts.Prefab<AdvPlayer>("Adv/AdvPlayer", p =>
-		{
-			var control = Parts.Add<AdvControlButtonManager>("buttonControl", p.transform);
-			Host.Set(control, "buttons", Enumerable.Range(0, 4).Select(i => Parts.Add<Button>("button" + i, control.transform)).ToList());
-			Host.Set(p, "buttonControl", control);
-		});
-		AdvPlayer player = null;
-		bool finished = false;
-		AdvPlayer.CreateInstance("tutorial_002_01.txt", p => { player = p; p.Finish += () => finished = true; p.Play(); });
-		// the first page plays once the log popup is made; taps go on from there, one a frame
-		Assert.True(Host.RunUntil(() => player != null && Host.Get(player, "logListPopup") != null, 5), Host.Log());
-		var screen = (Button)Host.Get(player, "screenButton");
-		var texts = new List<string>();
+		Host.BootNewAccount();
+		Host.RunFrames(30);
+		BootHost.Program.Tap("startButton");
+		Assert.True(Host.RunUntil(() => Text("text") != ""), Host.Log());
+	}
+
+	// The story on screen: the performer's text of that name.
+	public static string Text(string name)
+	{
+		var performer = Object.FindObjectOfType<AdvPerformer>();
+		return performer == null ? "" : performer.GetComponentsInChildren<Text>().Where(t => t.name == name).Select(t => t.text.Trim()).FirstOrDefault() ?? "";
+	}
+
+	// One tap, then frames until the screen has changed.
+	public static void Tap(string name, Func<bool> until)
+	{
+		BootHost.Program.Tap(name);
+		Assert.True(Host.RunUntil(until), Host.Log());
+	}
+
+	// Taps on the story, a page at a time, until it has led on.
+	public static void Play(Func<bool> until)
+	{
 		Assert.True(Host.RunUntil(() =>
 		{
-			var text = ((AdvPerformer)Host.Get(player, "performer")).GetComponentsInChildren<Text>(true).Select(x => x.text).FirstOrDefault(x => x.StartsWith("Line"));
-			if (text != null && !texts.Contains(text)) texts.Add(text);
-			screen.onClick.Invoke();
-			return finished;
-		}, 10), Host.Log());
-		Assert.Equal(new[] { "Line 1", "Line 2" }, texts.Select(x => x.Trim()));
+			if (!until() && GameObject.Find("screenButton") != null) BootHost.Program.Tap("screenButton");
+			Host.RunFrames(10);
+			return until();
+		}), Host.Log());
+	}
+}
+
+public class J15_ScenarioTest : IDisposable
+{
+	public void Dispose()
+	{
+		Frame.EndTutorialState();
+	}
+
+	[Fact]
+	public void ProloguePlaysPageByPageItsLogOpensAndSkipEndsIt()
+	{
+		Story.NewAccount();
+		Assert.Equal("Producer", Story.Text("speakerName"));
+		Assert.True(Host.RunUntil(() => Story.Text("text") == "Welcome, Player."), Host.Log());
+		Story.Play(() => Story.Text("text") == "Line 2");
+
+		// the menu button shows the controls; the fourth opens the log popup, where both pages are
+		BootHost.Program.Tap("menuButton");
+		Story.Tap("buttons3", () => GameObject.Find("PopupCanvas/Background") != null);
+		Assert.Equal(2, EngineLoop.LiveObjects().Count(g => g.GetComponents<AdvLogNode>().Any()));
+		Story.Tap("CloseButton", () => GameObject.Find("PopupCanvas/Background") == null);
+
+		// skip asks first; its Yes ends the story, and the tutorial goes on to the name entry
+		Story.Tap("buttons0", () => GameObject.Find("button0") != null);
+		Story.Tap("button0", () => GameObject.Find("inputField") != null && Object.FindObjectOfType<AdvPlayer>() == null);
 		Assert.Empty(Host.Exceptions());
 	}
 
@@ -432,7 +457,7 @@ public class J15_ScenarioTest
 		string shipped = null;
 		ResourceManager.Instance.LoadText("tutorial_002_01.txt", text => shipped = text);
 		Assert.True(Host.RunUntil(() => shipped != null, 5));
-		Assert.Equal(new[] { "Line 1\n", "Line 2\n" }, new AdvScriptAnalyzer(shipped, null).Pages().Select(p => p.Text));
+		Assert.Equal(new[] { "Nice to meet you, " + name + ".\n", "Line 2\n" }, new AdvScriptAnalyzer(shipped, null).Pages().Select(p => p.Text));
 	}
 }
 
@@ -580,8 +605,35 @@ public class J19_DebugPanelTest
 	}
 }
 
-public class J20_TutorialTest
+public class J20_TutorialTest : IDisposable
 {
+	public void Dispose()
+	{
+		Frame.EndTutorialState();
+	}
+
+	[Fact]
+	public void EndStoryReportsAndLogsInToMyPageThenASecondRunLogsInDirectly()
+	{
+		Story.NewAccount();
+		Assert.True(TutorialManager.Instance.InTutorial);
+		Assert.NotNull(Object.FindObjectOfType<TutorialSceneManager>());
+		// the tutorial's last step ends it: the closing story, tutorial/end, login, My Page
+		Story.Play(() => GameObject.Find("inputField") != null);
+		TutorialManager.Instance.EndTutorial();
+		Story.Play(() => Object.FindObjectOfType<MyPageManager>() != null);
+		Assert.True(Play.Sent("tutorial/end") && Play.Sent("login"));
+		Assert.False(TutorialManager.Instance.InTutorial);
+		Assert.True(TutorialManager.Instance.JustFinished);
+		Assert.Empty(Host.Exceptions());
+
+		Host.Boot(true);
+		Host.RunFrames(30);
+		BootHost.Program.Tap("startButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
+		Assert.False(Play.Sent("setup/first"));
+	}
+
 	[Fact]
 	public void EachStepResumesInItsSceneAndJustFinishedReadsTrueOnce()
 	{

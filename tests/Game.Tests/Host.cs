@@ -22,7 +22,9 @@ public static class Host
 	public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", ".."));
 	static readonly string device = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
 	static readonly StringWriter log = new StringWriter();
-	static Process server;
+	static Process server, tutorialServer;
+	static Uri serverUrl, tutorialUrl;
+	static readonly WebProxy proxy = new WebProxy();
 
 	static Host()
 	{
@@ -42,7 +44,10 @@ public static class Host
 		Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", Path.Combine(Root, "data", "Resources"));
 		Console.SetOut(TextWriter.Synchronized(log));
 		BootHost.Program.RegisterScenes();
-		AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (server != null && !server.HasExited) server.Kill(); };
+		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+		{
+			foreach (var p in new[] { server, tutorialServer }) if (p != null && !p.HasExited) p.Kill();
+		};
 	}
 
 	static string SourceFile([CallerFilePath] string path = "")
@@ -63,33 +68,48 @@ public static class Host
 		}
 	}
 
-	/// <summary>The server stand-in, started once for the run; the client reaches it as its proxy.</summary>
-	public static void StartServer()
+	/// <summary>The server stand-in, started once for the run, whose new accounts start with the tutorial finished; or
+	/// (tutorial) a second one whose new accounts start in it. The client reaches the one asked for as its proxy.</summary>
+	public static void StartServer(bool tutorial = false)
 	{
-		if (server != null)
+		if (tutorial ? tutorialServer == null : server == null)
 		{
-			return;
+			var dll = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "GameServer.dll");
+			var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" 0") { RedirectStandardOutput = true, UseShellExecute = false };
+			start.Environment["GAME_SERVER_TUTORIAL_DONE"] = tutorial ? "" : "1";
+			var process = Process.Start(start);
+			string line;
+			while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
+			{
+			}
+			var url = new Uri("http://127.0.0.1:" + line.Substring(line.LastIndexOf(':') + 1).Trim());
+			new Thread(() => { while (process.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+			if (tutorial) { tutorialServer = process; tutorialUrl = url; } else { server = process; serverUrl = url; }
 		}
-		var dll = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "GameServer.dll");
-		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" 0") { RedirectStandardOutput = true, UseShellExecute = false });
-		string line;
-		while ((line = server.StandardOutput.ReadLine()) != null && !line.Contains("listening"))
-		{
-		}
-		var port = line.Substring(line.LastIndexOf(':') + 1).Trim();
-		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-		new Thread(() => { while (server.StandardOutput.ReadLine() != null) { } }) { IsBackground = true }.Start();
+		proxy.Address = tutorial ? tutorialUrl : serverUrl;
+		HttpClient.DefaultProxy = proxy;
 	}
 
-	/// <summary>The engine emptied, then the first scene built and run until the title shows.</summary>
-	public static void Boot()
+	/// <summary>The engine emptied, then the first scene built and run until the title shows (on the tutorial's server
+	/// when asked).</summary>
+	public static void Boot(bool tutorial = false)
 	{
-		StartServer();
+		StartServer(tutorial);
 		EngineLoop.Reset();
 		BootHost.Program.RegisterScenes();
 		ClearLog();
 		BootHost.Program.BuildBoot();
 		Assert.True(RunUntil(() => Object.FindObjectOfType<TitleManager>() != null && GameObject.Find("startButton") != null), Log());
+	}
+
+	/// <summary>A new device on the tutorial's server, booted: its start button makes an account that starts in the tutorial.</summary>
+	public static void BootNewAccount()
+	{
+		if (Directory.Exists(Path.Combine(device, "external")))
+		{
+			Directory.Delete(Path.Combine(device, "external"), true);
+		}
+		Boot(true);
 	}
 
 	/// <summary>Boot, then the title's start button: My Page once logged in.</summary>

@@ -172,37 +172,39 @@ public class J21_TitleTest
 	}
 }
 
-public class J22_TutorialSetupTest
+public class J22_TutorialSetupTest : IDisposable
 {
-	[Fact]
-	public void RecommendedTypeThenNameAndTypeAreSentAndKept()
+	public void Dispose()
 	{
-		Host.Login();
-		Play.Scene<TutorialSceneManager>("Tutorial", m =>
-		{
-			var select = Play.Part<SelectTypeManager>(m, "selectTypeManager");
-			var holders = Array.CreateInstance(select.GetType().GetNestedType("TypeSpriteHolder"), 6);
-			for (int i = 0; i < 6; i++) holders.SetValue(Activator.CreateInstance(holders.GetType().GetElementType()), i);
-			Host.Set(select, "typeSprites", holders);
-			var window = Play.Part<SelectTypeWindow>(select, "selectTypeWindow");
-			foreach (var unit in Play.Parts<TutorialTypeUnit>(window, "typeUnits", 6)) unit.gameObject.AddComponent<Button>();
-		});
-		var scene = Play.Load<TutorialSceneManager>(Scene.Tutorial);
-		var select = (SelectTypeManager)Host.Get(scene, "selectTypeManager");
-		Assert.True(Play.Sent("tutorial/recommend"), Host.Log());
-		Assert.Equal((CardType)1, ((UniRx.ReactiveProperty<CardType>)Host.Get(select, "currentType")).Value);
+		Frame.EndTutorialState();
+	}
 
-		var input = (InputNameManager)Host.Get(scene, "inputNameManager");
-		input.OnCompleteResisterName = () => { };
-		Host.Call(input, "resisterName", "Tester");
-		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userName == "Tester"), Host.Log());
+	[Fact]
+	public void NameThenRecommendedOrChosenTypeAreSentAndTheStepMovesOn()
+	{
+		Story.NewAccount();
+		Story.Play(() => GameObject.Find("inputField") != null);
+		var decide = GameObject.Find("decisionButton").GetComponents<Button>().First();
+		EngineLoop.EnterText(GameObject.Find("inputField"), "");
+		Assert.False(decide.interactable);
+		EngineLoop.EnterText(GameObject.Find("inputField"), "Tester");
+		Story.Tap("decisionButton", () => GameObject.Find("button0") != null);
+		Story.Tap("button0", () => Play.Player.UserStatus.userName == "Tester");
 		Assert.Contains("userName=Tester", Play.Query("tutorial/name"));
+		Assert.Equal(TutorialKind.SelectTypeADV, TutorialManager.Instance.kind);
+		Assert.True(Host.RunUntil(() => Story.Text("text") == "Nice to meet you, Tester."), Host.Log());
 
-		// out of tutorial mode (the server stand-in makes accounts outside it) the story after the type, and the
-		// map load it ends in, do not play
-		Host.Call(select, "registerType", (CardType)3);
-		Assert.True(Host.RunUntil(() => Play.Player.UserStatus.userTypeId == 3), Host.Log());
+		// the type screen shows the recommended type (tutorial/recommend); another is chosen and confirmed
+		Story.Play(() => GameObject.Find("decideButton") != null);
+		Story.Tap("decideButton", () => GameObject.Find("button1") != null);
+		Assert.Contains(EngineLoop.LiveObjects().SelectMany(g => g.GetComponents<Text>()), t => t.text == "TutorialSelectTypeConfirm Vocalist");
+		Story.Tap("button1", () => GameObject.Find("button1") == null);
+		Story.Tap("findTypeButton", () => GameObject.Find("typeUnits3") != null);
+		Story.Tap("typeUnits3", () => GameObject.Find("decideButton") != null);
+		Story.Tap("decideButton", () => GameObject.Find("button0") != null);
+		Story.Tap("button0", () => Play.Player.UserStatus.userTypeId == 3);
 		Assert.Contains("userTypeId=3", Play.Query("tutorial/type"));
+		Assert.Equal(TutorialKind.SelectType, TutorialManager.Instance.kind);
 		Play.Clean();
 	}
 }
