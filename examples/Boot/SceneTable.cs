@@ -22,7 +22,7 @@ namespace BootHost
 			{ "UIFader", (Action<Component>)(c => Graphic(c)) },
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
-			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); (c.GetComponent<Button>() ?? c.gameObject.AddComponent<Button>()).onClick.AddListener(((CanvasButton)c).OnClick); }) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -40,8 +40,7 @@ namespace BootHost
 
 			// The tutorial
 			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
-			{ "InputNameManager.decisionButton", (Action<Component>)(c => c.GetComponent<Button>().onClick.AddListener(((UnitButton)c).OnClick)) },
-			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { for (int i = 0; i < 2; i++) { var b = Child(p.transform, "button" + i, typeof(Button), typeof(CanvasButton)); b.GetComponent<Button>().onClick.AddListener(b.GetComponent<CanvasButton>().OnClick); } }) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(Button), typeof(CanvasButton)); Child(p.transform, "button1", typeof(Button), typeof(CanvasButton)); }) },
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
 			{ "AdvControlButtonManager.buttons", 4 },

@@ -524,9 +524,6 @@ namespace UnityEngine
 			object done;
 			if (map.TryGetValue(v, out done)) return done;
 			var type = v.GetType();
-			var d = v as Delegate;
-			// A listener on an object inside the copy calls that object's copy, as Unity re-points a prefab's listeners.
-			if (d != null && d.Target != null && d.GetInvocationList().Length == 1 && map.TryGetValue(d.Target, out done)) return Delegate.CreateDelegate(type, done, d.Method);
 			if (v is string || type.IsValueType || v is Delegate || (v is Object && !cloneObject)) return v;
 			var array = v as Array;
 			if (array != null)
