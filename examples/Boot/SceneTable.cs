@@ -22,7 +22,7 @@ namespace BootHost
 			{ "UIFader", (Action<Component>)(c => Graphic(c)) },
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
-			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); (c.GetComponent<Button>() ?? c.gameObject.AddComponent<Button>()).onClick.AddListener(((CanvasButton)c).OnClick); }) },
+			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); Clicks(c); }) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -40,7 +40,7 @@ namespace BootHost
 
 			// The tutorial
 			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
-			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(Button), typeof(CanvasButton)); Child(p.transform, "button1", typeof(Button), typeof(CanvasButton)); }) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button1", typeof(CanvasButton)); Child(p.transform, "button2", typeof(CanvasButton)); }) },
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
 			{ "AdvControlButtonManager.buttons", 4 },
@@ -48,6 +48,13 @@ namespace BootHost
 			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "verticalScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
 
 		};
+
+		// A unit button's inspector listener: its Button's click calls OnClick.
+		static void Clicks(Component c)
+		{
+			var button = c.GetComponent<Button>() != null ? c.GetComponent<Button>() : c.gameObject.AddComponent<Button>();
+			button.onClick.AddListener(((UnitButton)c).OnClick);
+		}
 
 		public static object Find(string key)
 		{

@@ -409,8 +409,8 @@ public class J15_ScenarioTest : IDisposable
 		Story.Tap("CloseButton", () => GameObject.Find("PopupCanvas/Background") == null);
 
 		// skip asks first; its Yes ends the story, and the tutorial goes on to the name entry
-		Story.Tap("buttons0", () => GameObject.Find("button0") != null);
-		Story.Tap("button0", () => GameObject.Find("inputField") != null && Object.FindObjectOfType<AdvPlayer>() == null);
+		Story.Tap("buttons0", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => GameObject.Find("inputField") != null && Object.FindObjectOfType<AdvPlayer>() == null);
 		Assert.Empty(Host.Exceptions());
 	}
 

@@ -188,21 +188,21 @@ public class J22_TutorialSetupTest : IDisposable
 		EngineLoop.EnterText(GameObject.Find("inputField"), "");
 		Assert.False(decide.interactable);
 		EngineLoop.EnterText(GameObject.Find("inputField"), "Tester");
-		Story.Tap("decisionButton", () => GameObject.Find("button0") != null);
-		Story.Tap("button0", () => Play.Player.UserStatus.userName == "Tester");
+		Story.Tap("decisionButton", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => Play.Player.UserStatus.userName == "Tester");
 		Assert.Contains("userName=Tester", Play.Query("tutorial/name"));
 		Assert.Equal(TutorialKind.SelectTypeADV, TutorialManager.Instance.kind);
 		Assert.True(Host.RunUntil(() => Story.Text("text") == "Nice to meet you, Tester."), Host.Log());
 
 		// the type screen shows the recommended type (tutorial/recommend); another is chosen and confirmed
 		Story.Play(() => GameObject.Find("decideButton") != null);
-		Story.Tap("decideButton", () => GameObject.Find("button1") != null);
+		Story.Tap("decideButton", () => GameObject.Find("button2") != null);
 		Assert.Contains(EngineLoop.LiveObjects().SelectMany(g => g.GetComponents<Text>()), t => t.text == "TutorialSelectTypeConfirm Vocalist");
-		Story.Tap("button1", () => GameObject.Find("button1") == null);
+		Story.Tap("button2", () => GameObject.Find("button2") == null);
 		Story.Tap("findTypeButton", () => GameObject.Find("typeUnits3") != null);
 		Story.Tap("typeUnits3", () => GameObject.Find("decideButton") != null);
-		Story.Tap("decideButton", () => GameObject.Find("button0") != null);
-		Story.Tap("button0", () => Play.Player.UserStatus.userTypeId == 3);
+		Story.Tap("decideButton", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => Play.Player.UserStatus.userTypeId == 3);
 		Assert.Contains("userTypeId=3", Play.Query("tutorial/type"));
 		Assert.Equal(TutorialKind.SelectType, TutorialManager.Instance.kind);
 		Play.Clean();
