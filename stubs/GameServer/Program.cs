@@ -27,6 +27,7 @@ namespace GameServer
 		// The one account and its tutorial state; setup/first restarts the tutorial, unless
 		// GAME_SERVER_TUTORIAL_DONE=1: then a new account starts with the tutorial finished.
 		static bool tutorialDone;
+		static List<long> tutorialOrder;
 		static long pid;
 		static string uuid;
 		static bool tutorialFlg;
@@ -44,6 +45,7 @@ namespace GameServer
 			tutorialFlg = (bool)conf["tutorial"]["tutorialFlg"];
 			tutorialId = (long)conf["tutorial"]["tutorialId"];
 			tutorialDone = Environment.GetEnvironmentVariable("GAME_SERVER_TUTORIAL_DONE") == "1";
+			tutorialOrder = conf["tutorialOrder"].AsArray().Select(n => (long)n).ToList();
 
 			var builder = WebApplication.CreateSlimBuilder();
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -86,10 +88,11 @@ namespace GameServer
 				tutorialFlg = true;
 				tutorialId = (long)step;
 			}
+			// Steps move on in the order the client plays them (tutorialOrder), never back.
 			if (data.TryGetPropertyValue("_tutorial", out step) && tutorialFlg) {
 				long next = (long)step;
 				if (next == 0) tutorialFlg = false;
-				if (next == 0 || next > tutorialId) tutorialId = next;
+				if (next == 0 || tutorialOrder.IndexOf(next) > tutorialOrder.IndexOf(tutorialId)) tutorialId = next;
 			}
 			var vars = new Dictionary<string, string>();
 			vars["$pid"] = pid.ToString(CultureInfo.InvariantCulture);
