@@ -31,7 +31,7 @@ namespace BootHost
 			{ "MyPageMenu.buttons", 15 },
 			{ "PopupLoginBonus.iconList", 7 },
 			{ "Prefabs/Popup/Parts/Inherit", Children("input", 2, true, typeof(InputFieldEvent)) },
-			{ "Prefabs/Popup/Parts/Button", Children("button", 2, true, typeof(CanvasButton)) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button1", typeof(CanvasButton)); Child(p.transform, "button2", typeof(CanvasButton)); }) },
 			{ "Prefabs/Popup/NewInformation", Children("information", 6, false, typeof(Button)) },
 			{ "MyPageLayoutManager.informationTrans", (Action<Component>)(c => Child(c, "Child")) },
 			// Scout, bosses, battles, raid
@@ -98,6 +98,12 @@ namespace BootHost
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
+			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
+			{ "SelectTypeManager.typeSprites", 6 },
+			{ "SelectTypeWindow.typeUnits", 6 },
+			{ "AdvControlButtonManager.buttons", 4 },
+			{ "AdvControlButtonManager.spriteStateSets", 3 },
+			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "verticalScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
 
 		};
 

@@ -24,7 +24,10 @@ namespace GameServer
 		static string root;
 		static JsonObject conf;
 		static readonly object gate = new object();
-		// The one account and its tutorial state; setup/first restarts the tutorial.
+		// The one account and its tutorial state; setup/first restarts the tutorial, unless
+		// GAME_SERVER_TUTORIAL_DONE=1: then a new account starts with the tutorial finished.
+		static bool tutorialDone;
+		static List<long> tutorialOrder;
 		static long pid;
 		static string uuid;
 		static bool tutorialFlg;
@@ -41,6 +44,8 @@ namespace GameServer
 			uuid = (string)conf["uuid"];
 			tutorialFlg = (bool)conf["tutorial"]["tutorialFlg"];
 			tutorialId = (long)conf["tutorial"]["tutorialId"];
+			tutorialDone = Environment.GetEnvironmentVariable("GAME_SERVER_TUTORIAL_DONE") == "1";
+			tutorialOrder = conf["tutorialOrder"].AsArray().Select(n => (long)n).ToList();
 
 			var builder = WebApplication.CreateSlimBuilder();
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -79,14 +84,15 @@ namespace GameServer
 				return Respond(key, Error((long)conf["unknownErrorCode"], "unknown API: " + api), null);
 
 			JsonNode step;
-			if (data.TryGetPropertyValue("_tutorialStart", out step)) {
+			if (data.TryGetPropertyValue("_tutorialStart", out step) && !tutorialDone) {
 				tutorialFlg = true;
 				tutorialId = (long)step;
 			}
+			// Steps move on in the order the client plays them (tutorialOrder), never back.
 			if (data.TryGetPropertyValue("_tutorial", out step) && tutorialFlg) {
 				long next = (long)step;
 				if (next == 0) tutorialFlg = false;
-				if (next == 0 || next > tutorialId) tutorialId = next;
+				if (next == 0 || tutorialOrder.IndexOf(next) > tutorialOrder.IndexOf(tutorialId)) tutorialId = next;
 			}
 			var vars = new Dictionary<string, string>();
 			vars["$pid"] = pid.ToString(CultureInfo.InvariantCulture);

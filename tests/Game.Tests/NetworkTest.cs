@@ -94,7 +94,7 @@ public class J02_InspectionFailureTest
 		Assert.False(ApiClient.Instance.InspectionChecked);
 		Host.StartServer();
 		Host.Wait(1f);
-		BootHost.Program.Tap("button0");
+		BootHost.Program.Tap("button1");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<TitleManager>() != null), Host.Log());
 		Assert.True(ApiClient.Instance.InspectionChecked);
 		Assert.Empty(Host.Exceptions());

@@ -37,14 +37,14 @@ public class J46_ShopTest
 		Taps.Tap("buttons1", () => Taps.Shows("Item 2"));
 		Taps.Tap("0/button", () => Taps.Shows("Item 1 x10"));
 		Taps.Tap("0/button", () => Taps.Shows("アイテムを購入します。よろしいですか？"));
-		Taps.Tap("button0", () => Taps.Shows("アイテムを購入しました。"));
+		Taps.Tap("button1", () => Taps.Shows("アイテムを購入しました。"));
 		Assert.Equal(90, Jobs.Player.UserStatus.coin);
 		Assert.True(Taps.Shows("4/999"));
 
 		Taps.Tap("backButton", () => Taps.Shows("Item 2"));
 		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("A stamina set, sold this week only."));
 		Taps.Tap("buttonBase(Clone)", () => Taps.Shows("Stamina set\nを購入しますか？\nGachaCostCoin 30"));
-		Taps.Tap("button0", () => Taps.Shows("購入が完了しました。\nアイテムはプレゼント箱に届いています。"));
+		Taps.Tap("button1", () => Taps.Shows("購入が完了しました。\nアイテムはプレゼント箱に届いています。"));
 		Assert.Equal(70, Jobs.Player.UserStatus.coin);
 	}
 }
@@ -102,11 +102,11 @@ public class J48_GachaTest
 		Host.Login();
 		Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
 		Taps.Tap("buttonBase(Clone) 2", () => Taps.Shows("GachaErrorCoinShortage"));
-		Taps.Tap("button1");
+		Taps.Tap("button2");
 		Taps.Tap("menuButton", () => Taps.Shows("Friend point draw."));
 		Taps.Tap("buttonBase(Clone) 1", () => Taps.Shows("GachaConfirm Gacha 2\nGachaCostFriendPoint 10 Drawn cards go to your roster."));
 
-		Taps.Tap("button0", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
+		Taps.Tap("button1", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
 		Assert.NotNull(Jobs.Card(101));
 		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
