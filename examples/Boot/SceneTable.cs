@@ -22,7 +22,7 @@ namespace BootHost
 			{ "UIFader", (Action<Component>)(c => Graphic(c)) },
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
-			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); Clicks()(c); }) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -35,12 +35,118 @@ namespace BootHost
 			// Lives, calibration, PvP, team battle
 
 			// Cards: units, lessons, item produce, sell, roster, card detail
+			{ "UnitSelectScrollList", Node(typeof(UnitSelectNode)) },
+			{ "UnitSelectNode.cardImages", 3 },
+			{ "CommandButton", Clicks() },
+			{ "CommandButton.normalSprites", 3 },
+			{ "CommandButton.pressedSprites", 3 },
+			{ "CardScrollList", Node(typeof(CardNode)) },
+			{ "IdolPartnerScollList", Node(typeof(IdolPartnerNode)) },
+			{ "CardNode", LongTap },
+			{ "UnitEditInfoBase.groups", 3 },
+			{ "UnitEditGroup.Cards", 3 },
+			{ "UnitEditGroup.Cards[]", typeof(UnitEditGroupCard) },
+			{ "UnitEditGroupCard", (Action<Component>)(c => Link(c, "info", c.GetComponentInParent<UnitEditInfoBase>())) },
+			{ "GroupLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnersPanel"))) },
+			{ "UnitEditManager", (Action<Component>)(c => Link((Component)Get(c, "common"), "info", (Component)Get(c, "info"))) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(CanvasButton)); Child(p.transform, "button1", typeof(CanvasButton)); }) },
+			{ "GroupLessonResultManager.cardContainer", (Action<Component>)(c => { Hidden("card", 30, typeof(SsSprite))(c.gameObject); foreach (Transform card in c.transform) Anim(100, 1)(card.GetComponent<SsSprite>()); }) },
+			{ "GroupLessonResultManager.basic", Anim(200, 1) },
+			{ "GroupLessonResultManager.baseArrow", Anim(10, 1) },
+			{ "GroupLessonResultManager", Groups("lv", "exp", "hp", "atk") },
+			{ "StatusBar.items", 3 },
+			{ "StatusBar.splitters", 2 },
+			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 
 			// The menu's screens
 
 			// The tutorial
 
 		};
+
+		// The buttons (UnitButton fields, or the component itself) whose click the inspector hands to their OnClick.
+		static Action<Component> Clicks(params string[] fields)
+		{
+			return c =>
+			{
+				foreach (UnitButton button in fields.Length == 0 ? new object[] { c } : fields.Select(f => Field(c, f).GetValue(c)))
+				{
+					var click = button.GetComponent<Button>();
+					if (click != null) click.onClick.AddListener(button.OnClick);
+				}
+			};
+		}
+
+		// A scroll list's node template holds the list's node class.
+		static Action<Component> Node(Type node)
+		{
+			return c => ((Component)Field(c, "nodeBase").GetValue(c)).gameObject.AddComponent(node);
+		}
+
+		// A reference the inspector sets to another part of the scene, in place of the blank made for it.
+		static void Link(Component owner, string field, Component part)
+		{
+			var blank = (Component)Field(owner, field).GetValue(owner);
+			if (blank != null && blank != part) UnityEngine.Object.Destroy(blank.gameObject);
+			Field(owner, field).SetValue(owner, part);
+		}
+
+		// A long-tap controller on the part's own object (the inspector's longTapController), calling its OnLongTap.
+		static Action<Component> LongTap
+		{
+			get
+			{
+				return c =>
+				{
+					var press = c.GetComponents<LongTapController>().FirstOrDefault() ?? c.gameObject.AddComponent<LongTapController>();
+					Link(c, "longTapController", press);
+					press.OnLongTap = new UnityEvent();
+					press.OnLongTap.AddListener(() => c.gameObject.SendMessage("OnLongTap"));
+				};
+			}
+		}
+
+		// The parts of [Serializable] groups (fields of the component) that the scene file holds: a child for each
+		// GameObject or component field of a group, named group.field.
+		static Action<Component> Groups(params string[] fields)
+		{
+			return c =>
+			{
+				foreach (var f in fields)
+				{
+					var group = Field(c, f).GetValue(c);
+					foreach (var part in group.GetType().GetFields(All).Where(p => typeof(UnityEngine.Object).IsAssignableFrom(p.FieldType)))
+					{
+						var go = part.FieldType == typeof(GameObject) ? Child(c, f + "." + part.Name) : Child(c, f + "." + part.Name, part.FieldType);
+						part.SetValue(group, part.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(part.FieldType));
+					}
+				}
+			};
+		}
+
+		// A sprite player's animation asset: its last frame, played that many times.
+		static Action<Component> Anim(int endFrame, int plays)
+		{
+			return c =>
+			{
+				((SsSprite)c).Animation = new SsAnimation { EndFrame = endFrame };
+				((SsSprite)c).PlayCount = plays;
+			};
+		}
+
+		// Pairs of a field and the part it links to.
+		static void Links(object owner, params object[] pairs)
+		{
+			for (int i = 0; i < pairs.Length; i += 2) Link((Component)owner, (string)pairs[i], (Component)pairs[i + 1]);
+		}
+
+		// A field of the component's class or a base class.
+		static FieldInfo Field(Component c, string name)
+		{
+			var t = c.GetType();
+			while (t.GetField(name, All) == null) t = t.BaseType;
+			return t.GetField(name, All);
+		}
 
 		public static object Find(string key)
 		{

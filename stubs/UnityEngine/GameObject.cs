@@ -122,10 +122,10 @@ namespace UnityEngine
 			for (var t = transformValue; t != null; t = t.parentValue)
 				if (t.gameObject.activeInHierarchy)
 				{
-					var c = t.gameObject.GetComponent(typeof(T));
-					if (c != null) return (T)(object)c;
+					var found = t.gameObject.GetComponents<T>();
+					if (found.Length > 0) return found[0];
 				}
-			return default(T);
+			return blank && activeInHierarchy ? GetComponent<T>() : default(T);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }

@@ -38,6 +38,21 @@ static class Jobs
 		return Player.UserCardList.FirstOrDefault(c => c.userCardId == userCardId);
 	}
 
+	/// <summary>A tap as the start makes it, then frames until any scene load it starts is done.</summary>
+	public static void Tap(string name)
+	{
+		BootHost.Program.Tap(name);
+		Host.RunFrames(5);
+		Host.RunUntil(Host.Loaded, 5f);
+		Host.RunFrames(40);
+	}
+
+	/// <summary>The texts of the active objects of that name that `screen` shows, in its order.</summary>
+	public static string[] Texts(string name)
+	{
+		return EngineLoop.LiveObjects().Where(g => g.name == name && g.activeInHierarchy).SelectMany(g => g.GetComponents<UnityEngine.UI.Text>()).Select(t => t.text).Where(t => t != "").ToArray();
+	}
+
 	public static bool Loaded(SubScene scene)
 	{
 		return Host.RunUntil(() => GameObject.Find(scene.ToString()) != null);
@@ -46,22 +61,28 @@ static class Jobs
 
 public class J39_GroupLessonTest
 {
+	// Base and partners picked from the card lists, the cost shown, the same-card warning accepted,
+	// produce/group/result sent; the result shows before and after, the partners are gone.
 	[Fact]
 	public void LessonSendsBaseAndPartnersRemovesPartnersAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Player.SetSession(SessionKey.GroupLessonBase, 1L);
-		var partners = new[] { Jobs.Card(2), Jobs.Card(3) };
-		var manager = Jobs.Load<GroupLessonManager>(SubScene.GroupLesson, new GroupLessonLoadParameter(partners));
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-
-		Host.Call(manager, "showResult", new object[] { partners });
-
-		Assert.True(Jobs.Loaded(SubScene.GroupLessonResult), Host.Log());
-		Assert.Null(Jobs.Card(2));
-		Assert.Null(Jobs.Card(3));
-		Assert.NotNull(Jobs.Card(1));
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 1");
+		Jobs.Tap("idolPanel/button");
+		Jobs.Tap("Card/0");   // the picked card: card 1
+		Jobs.Tap("partnersPanel/button");
+		for (int i = 0; i < 7; i++) Jobs.Tap("Card/" + i);   // only the three outside units take a check
+		Assert.Equal(new[] { "3/30", "400", "10,000" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.Equal(MessageManager.GetMessage(MessageID.GroupLessonWarningContainsSpecialLessonAvailable), Jobs.Texts("Text").Last());
+		Jobs.Tap("button0");
+		Assert.True(Host.RunUntil(() => Jobs.Texts("lv.after").Length > 0), Host.Log());
+		Assert.Equal(new[] { "1", "3", "110", "130" }, new[] { "lv.before", "lv.after", "hp.before", "hp.after" }.Select(n => Jobs.Texts(n)[0]));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Equal(9700, Jobs.Player.UserStatus.money);
+		Assert.Empty(Host.Exceptions());
 	}
 
 	[Fact]
@@ -138,7 +159,7 @@ public class J42_SellCardsTest
 		Assert.True(Host.RunUntil(() => result != null), Host.Log());
 		Assert.Null(Jobs.Card(2));
 		Assert.Null(Jobs.Card(3));
-		Assert.Equal(3, Jobs.Player.UserCardList.Length);
+		Assert.Equal(6, Jobs.Player.UserCardList.Length);
 		Assert.Equal(10000, Jobs.Player.UserStatus.money);
 		Assert.Empty(Host.Exceptions());
 	}

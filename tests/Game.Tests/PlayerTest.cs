@@ -13,7 +13,7 @@ public class J08_PlayerTest
 		Host.Login();
 		var player = SingletonBase<Player>.Instance;
 		Assert.Equal(1001, player.UserStatus.userId);
-		Assert.Equal(5, player.UserCardList.Length);
+		Assert.Equal(8, player.UserCardList.Length);
 		Assert.Equal(5, player.UserItemList.Length);
 		Assert.Equal(180, player.StaminaRecoverySecond);
 		Assert.True(player.GetMainUnit().mainUnitFlg);

@@ -1,5 +1,5 @@
 // Jobs J36-J38: the team-battle event, units (main unit, member edit) and the lesson hub, run through the game's
-// own scenes, requests and Player. Screens without a prefab here get the parts the job needs, built bare.
+// own scenes, requests and Player. The unit and lesson screens go through the start's table and its taps.
 using System;
 using System.Linq;
 using Donuts.Network;
@@ -56,78 +56,31 @@ public class J36_TeamBattleTest
 
 public class J37_UnitTest
 {
-	// UnitEditInfo as the edit screen holds it: three groups of three card slots and the three totals.
-	static UnitEditInfo Info()
-	{
-		var root = new GameObject("info");
-		root.SetActive(false);
-		var info = root.AddComponent<UnitEditInfo>();
-		foreach (var f in new[] { "hp", "atk", "cp" }) Host.Set(info, f, Parts.Add<Text>(f, root.transform));
-		Host.Set(info, "groups", Enumerable.Range(0, 3).Select(g =>
-		{
-			var group = Parts.Add<UnitEditGroup>("group" + g, root.transform);
-			group.Cards = Enumerable.Range(0, 3).Select(i =>
-			{
-				var card = Parts.Add<UnitEditGroupCard>("card" + i, group.transform);
-				Host.Set(card, "myImage", card.gameObject.AddComponent<RawImage>());
-				return (UnitEditCardBase)card;
-			}).ToArray();
-			return group;
-		}).ToArray());
-		root.SetActive(true);
-		return info;
-	}
-
+	// The change popup sends unit/main; the unit list shows totals; edit: cost over, auto edit within it, unit/edit.
 	[Fact]
 	public void MainUnitChangeThenEditAutoFillsWithinCostAndSaves()
 	{
 		Host.Login();
-		var units = Jobs.Player.UserUnitList;
-		// the change list sends unit/main; the unit becomes main and first
-		var list = Parts.Add<UnitSelectListManager>("list");
-		Host.Set(list, "ListType", UnitSelectListManager.Type.Change);
-		var decided = false;
-		Host.Set(list, "onDecide", (Action)(() => decided = true));
-		list.OnTap(units[1]);
-		Assert.True(Host.RunUntil(() => decided), Host.Log());
-		Assert.Equal(new long[] { 2, 1 }, Jobs.Player.UserUnitList.Select(u => u.userUnitId));
-		Assert.Equal(new[] { true, false }, Jobs.Player.UserUnitList.Select(u => u.mainUnitFlg));
+		BasePopUp<UnitChangePopup>.CreateInstance(p => { }, PopUpAlphaType.Light);
+		Host.RunFrames(30);
+		Jobs.Tap("1/button");   // unit 3; unit 1 is main, unit 2 defends
+		Assert.True(Host.RunUntil(() => Jobs.Player.UserUnitList[0].userUnitId == 3), Host.Log());
+		Assert.Equal(new[] { true, false, false }, Jobs.Player.UserUnitList.Select(u => u.mainUnitFlg));
 
-		// the select list opens the edit screen with the tapped unit (its card list and buttons are not here)
-		Host.Set(list, "ListType", UnitSelectListManager.Type.Select);
-		list.OnTap(units[0]);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UnitEditManager>() != null), Host.Log());
-		var manager = Object.FindObjectOfType<UnitEditManager>();
-		Host.RunFrames(10);
-		Assert.Same(units[0], Host.Get(manager, "unit"));
-
-		// unit 1: cards 1-5 at cost 5 = 25 over charisma 20; auto edit takes the strongest cards within it
-		var info = Info();
-		info.Initialize(units[0]);
-		info.UpdateNumber();
-		Assert.Equal((650L, 550L), (info.TotalHP, info.TotalAtk));
-		Assert.Equal("<color=red>25</color>/20", ((Text)Host.Get(info, "cp")).text);
-		Assert.Equal(MessageID.UnitEditErrorCostOver, info.CheckError());
-		var common = Parts.Add<UnitEditCommonPart>("common");
-		Host.Set(common, "info", info);
-		Host.Set(common, "allCards", Jobs.Player.UserCardList.ToList());
-		common.OnTapAutoEdit();
-		Assert.Equal(new long[] { 0, 5, 4, 3, 2, 0, 0, 0, 0, 0 }, info.GetCardIds());
-		Assert.Equal("20/20", ((Text)Host.Get(info, "cp")).text);
-		Assert.Equal(MessageID.None, info.CheckError());
+		Jobs.Tap("unit");
+		Assert.Equal(new[] { "290", "360", "650" }, Jobs.Texts("hp"));
+		Jobs.Tap("2/button");
+		Assert.Equal(("650", "550", "<color=red>25</color>/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
+		Jobs.Tap("CommandButton(Clone) 1");   // auto edit: the strongest cards within charisma 20
+		Assert.Equal(("540", "460", "20/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
 
 		// decide sends unit/edit; the reply replaces the unit and drops lesson picks that use its cards
 		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 3L);
-		Jobs.Player.SetSession(SessionKey.SpecialLessonPartner, 1L);
-		Host.Set(manager, "info", info);
-		Host.Set(manager, "decideButton", Parts.Add<CommandButton>("decide"));
-		Host.ClearLog();
-		Host.Call(manager, "onTapDecide");
-		Assert.True(Host.RunUntil(() => !Jobs.Player.UserUnitList.Contains(units[0])), Host.Log());
-		var saved = Jobs.Player.UserUnitList.First(u => u.userUnitId == 1);
-		Assert.Equal(new long[] { 5, 4, 3, 2 }, saved.ActiveList.Select(c => c.userCardId));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UnitSelectManager>() != null), Host.Log());
+		Assert.Equal(new long[] { 5, 4, 3, 2 }, Jobs.Player.UserUnitList.First(u => u.userUnitId == 1).ActiveList.Select(c => c.userCardId));
 		Assert.Equal(0L, Jobs.Player.GetSession(SessionKey.SpecialLessonBase, 0L));
-		Assert.Equal(1L, Jobs.Player.GetSession(SessionKey.SpecialLessonPartner, 0L));
+		Assert.Empty(Host.Exceptions());
 	}
 
 	// The checks in order: no leader first, then cost, then (tutorial only) fewer than two cards; totals of
@@ -136,16 +89,15 @@ public class J37_UnitTest
 	public void UnitChecksAndTotals()
 	{
 		Host.Login();
-		var info = Info();
-		var cards = Jobs.Player.UserCardList;
+		Jobs.Tap("unit");
+		Jobs.Tap("0/button");
+		var info = Object.FindObjectOfType<UnitEditInfo>();
+		var cards = Jobs.Player.UserCardList.Take(5).ToList();
 		info.SetCards(new UserCard[] { null }.Concat(cards).ToList());   // also over cost: the leader check comes first
-		info.UpdateNumber();
 		Assert.Equal(MessageID.UnitEditErrorNoLeader, info.CheckError());
-		info.SetCards(cards.ToList());
-		info.UpdateNumber();
+		info.SetCards(cards);
 		Assert.Equal(MessageID.UnitEditErrorCostOver, info.CheckError());
 		info.SetCards(new[] { cards[0] }.ToList());
-		info.UpdateNumber();
 		Assert.Equal(MessageID.None, info.CheckError());
 		Assert.Equal((110L, 90L), (info.TotalHP, info.TotalAtk));
 		TutorialManager.Instance.UpdateState(Frame.Tutorial(true, 20));   // the tutorial wants two cards
@@ -162,59 +114,21 @@ public class J37_UnitTest
 
 public class J38_LessonHubTest
 {
-	// The lesson hub as its scene file would hold it: a canvas, the banner carousel with its node and dot
-	// templates; plus the message and status bar prefabs.
-	static void Register()
-	{
-		Parts.Prefab<MessageBar>("Bars/MessageBar", m => Host.Set(m, "messageText", Parts.Add<Text>("text", m.transform)));
-		Parts.Prefab<StatusBar>("Bars/StatusBar", s =>
-		{
-			Host.Set(s, "items", Enumerable.Range(0, 2).Select(i =>
-			{
-				var item = Parts.Add<StatusItem>("item" + i, s.transform);
-				Host.Set(item, "label", Parts.Add<Text>("label", item.transform));
-				Host.Set(item, "value", Parts.Add<Text>("value", item.transform));
-				Host.Set(item, "layout", item.gameObject.AddComponent<LayoutElement>());
-				return item;
-			}).ToArray());
-			Host.Set(s, "splitters", new[] { new GameObject("splitter") });
-		});
-		EngineLoop.RegisterScene("ProduceLesson", () =>
-		{
-			var root = new GameObject("ProduceLesson");
-			root.SetActive(false);
-			var manager = root.AddComponent<ProduceLessonManager>();
-			Host.Set(manager, "subSceneCanvas", Parts.Add<Canvas>("canvas", root.transform));
-			var banners = Parts.Add<BannerCarousel>("banners", root.transform);
-			Host.Set(banners, "carousel", Parts.Add<Carousel>("carousel", banners.transform));
-			var node = Parts.Add<BannerNode>("node", banners.transform);
-			node.Button = node.gameObject.AddComponent<Button>();
-			Host.Set(node, "image", Parts.Add<RawImage>("image", node.transform));
-			Host.Set(node, "pickupImage", Parts.Add<Image>("pickup", node.transform));
-			node.gameObject.SetActive(false);
-			Host.Set(banners, "nodeBase", node);
-			Host.Set(banners, "dotBase", Parts.Add<Image>("dot", Parts.Add<RectTransform>("dots", banners.transform)));
-			Host.Set(banners, "leftArrow", new GameObject("left"));
-			Host.Set(banners, "rightArrow", new GameObject("right"));
-			Host.Set(manager, "carousel", banners);
-			root.SetActive(true);
-		});
-	}
-
 	[Fact]
 	public void HubReopensRememberedBannerAndItsTapOpensTheLesson()
 	{
 		Host.Login();
-		Register();
 		Jobs.Player.SetSession(SessionKey.ProduceLesson, 2);
-		var manager = Host.Open<ProduceLessonManager>(SubScene.ProduceLesson);
+		Jobs.Tap("produceLesson");
+		var manager = Object.FindObjectOfType<ProduceLessonManager>();
 		var carousel = (Carousel)Host.Get(Host.Get(manager, "carousel"), "carousel");
 		Assert.Equal(2, carousel.PickupIndex);
-		Assert.Equal(MessageManager.GetMessage((MessageID)214), manager.GetComponentInChildren<MessageBar>().GetComponentInChildren<Text>().text);
+		Assert.Equal(MessageManager.GetMessage((MessageID)214), Jobs.Texts("messageText")[0]);
+		Assert.Equal(new[] { "8/100", "10,000" }, Jobs.Texts("value"));
 		Assert.Equal(2, Jobs.Player.GetSession(SessionKey.ProduceLesson, 0));
 		Assert.Empty(Host.Exceptions());
 
-		carousel.PickupNode.Button.onClick.Invoke();
+		Jobs.Tap("nodeBase(Clone)/Button 3");
 		Assert.True(Jobs.Loaded(SubScene.ItemProduceCardSelect), Host.Log());
 	}
 }
