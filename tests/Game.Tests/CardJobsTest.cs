@@ -147,20 +147,22 @@ public class J41_ItemProduceTest
 
 public class J42_SellCardsTest
 {
+	// Cards outside units checked in the list, the total price shown and confirmed, produce/sales/result sent;
+	// the sold cards leave the list.
 	[Fact]
 	public void SellRemovesCardsAndTakesServerStatus()
 	{
 		Host.Login();
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-		ResSellResult result = null;
-
-		CommonConnection.Instance.SellCards(r => result = r, 2, 3);
-
-		Assert.True(Host.RunUntil(() => result != null), Host.Log());
-		Assert.Null(Jobs.Card(2));
-		Assert.Null(Jobs.Card(3));
-		Assert.Equal(6, Jobs.Player.UserCardList.Length);
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 4");
+		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+		Assert.Equal(new[] { "8/100", "3/30", "330" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.Equal(("10,000", "10,330"), (Jobs.Texts("before")[0], Jobs.Texts("after")[0]));
+		Jobs.Tap("button0");
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Equal(new[] { "5/100", "0/30", "0" }, Jobs.Texts("value"));
+		Assert.Equal(10330, Jobs.Player.UserStatus.money);
 		Assert.Empty(Host.Exceptions());
 	}
 
@@ -170,9 +172,8 @@ public class J42_SellCardsTest
 		Host.Login();
 		var card = Jobs.Card(1);
 		Host.Set(card, "level", 10L);
-		// the login's sell table has one parameter of the two the formula needs: the price is 0
-		Assert.Single(Jobs.Player.UserCardSell.paramList);
-		Assert.Equal(0, card.GetPrice());
+		// the login's sell table: rarity value x (param 0 + param 1 x level) / 1000
+		Assert.Equal(100 * (1000 + 100 * 10) / 1000, card.GetPrice());
 		// without a server table: the rarity's base price scaled by level
 		var sell = Jobs.Player.UserCardSell;
 		Host.Set(Jobs.Player, "UserCardSell", null);
