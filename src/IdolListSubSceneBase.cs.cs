@@ -28,10 +28,10 @@ public abstract class IdolListSubSceneBase : SubSceneBase
 	protected void initialize(UserCard[] cards, CommandButton.Type moveButtonType, System.Action moveAction)
 	{
 		userStatus  = SingletonBase<Player>.Instance.UserStatus;
-		// Any title other than AffiliatedIdols is treated as Dormitory. The target string is
-		// parsed as CommandButton.Type, SubScene and PopupBelongingIdolOver.Type, so those enum
-		// names must match.
-		var tType   = title != Title.AffiliatedIdols ? Title.Dormitory : Title.AffiliatedIdols;
+		// The target is the other list: the roster's is Dormitory, any other title's AffiliatedIdols. The
+		// target string is parsed as CommandButton.Type, SubScene and PopupBelongingIdolOver.Type, so
+		// those enum names must match.
+		var tType   = title != Title.AffiliatedIdols ? Title.AffiliatedIdols : Title.Dormitory;
 		target      = tType.ToString();
 		
 		StatusBar.CreateInstance(initTask, s =>

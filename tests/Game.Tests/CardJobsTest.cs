@@ -191,15 +191,28 @@ public class J42_SellCardsTest
 
 public class J43_RosterAndDormitoryTest
 {
+	// The roster checks cards into the dormitory (dormitory/in); the dormitory (dormitory/main) checks them
+	// out again (dormitory/out); the status bar shows the server's counts each time.
 	[Fact]
-	public void DormitoryScreenLoadsAndMoveCallsTakeServerCounts()
+	public void RosterMovesCardsIntoTheDormitoryAndBackWithCounts()
 	{
 		Host.Login();
-		Jobs.Load<DormitoryManager>(SubScene.Dormitory);
-		var into = Jobs.Send<ResDormitoryInResult>(new ListParam<long>("userCardId", new long[] { 2 }));
-		Assert.Equal(1, into.userStatus.dormitoryNum);
-		var outOf = Jobs.Send<ResDormitoryOutResult>(new ListParam<long>("userCardId", new long[] { 2 }));
-		Assert.Equal(1, outOf.userCardList[0].userCardId);
+		Host.Open<AffiliatedIdolsManager>(SubScene.AffiliatedIdols);
+		Assert.Equal(new[] { "8/100", "0/10" }, Jobs.Texts("value"));
+		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+		Jobs.Tap("CommandButton(Clone) 2");
+		Jobs.Tap("button0");
+		Assert.Equal(new[] { "5/100", "3/10" }, Jobs.Texts("value"));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+
+		Jobs.Tap("CommandButton(Clone)");   // check-all and move are off now: to the dormitory
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<DormitoryManager>() != null && Jobs.Texts("value").Length == 2), Host.Log());
+		for (int i = 0; i < 3; i++) Jobs.Tap("Card/" + i);
+		Jobs.Tap("CommandButton(Clone) 2");
+		Jobs.Tap("button0");
+		Assert.Equal(new[] { "8/100", "0/10" }, Jobs.Texts("value"));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5, 11, 12, 13 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Empty(Host.Exceptions());
 	}
 }
 
