@@ -18,6 +18,7 @@ INSERT INTO m_card VALUES (2, 2, 2, 1, 2, 2, 2, 5, 'Card 2', 'Card 2', 20, 1, 1,
 INSERT INTO m_card VALUES (3, 3, 3, 1, 3, 3, 3, 5, 'Card 3', 'Card 3', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (4, 1, 4, 1, 4, 4, 4, 5, 'Card 4', 'Card 4', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (5, 2, 5, 3, 5, 5, 5, 5, 'Card 5', 'Card 5', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
+INSERT INTO m_card VALUES (7, 1, 1, 1, 2, 7, 1, 5, 'Card 7', 'Card 7', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (346, 1, 346, 1, 1, 346, 346, 5, 'Card 346', 'Card 346', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 
 CREATE TABLE m_card_level ("level" INTEGER, "rarity_id" INTEGER, "necessary_exp" INTEGER, "accumulate_exp" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);

@@ -1,7 +1,7 @@
 // The start: the host's part of running the game, which Unity does from its scene files. It sets the
 // engine stand-in's folders, registers each scene name to a builder of its root object and manager,
 // builds the first scene (Boot), and then stands in for the touch screen with commands read from
-// standard input: tap NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
+// standard input: tap NAME [N], press NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -54,12 +54,13 @@ namespace BootHost
 				switch (parts[0])
 				{
 					case "tap": Tap(arg); break;
+					case "press": Press(arg); break;
 					case "type": Type(arg); break;
 					case "touch": Touch(arg); break;
 					case "wait": Wait(arg); break;
 					case "screen": Screen(); break;
 					case "quit": return 0;
-					default: Console.WriteLine("commands: tap NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
+					default: Console.WriteLine("commands: tap NAME [N], press NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
 				}
 			}
 			return 0;
@@ -154,6 +155,20 @@ namespace BootHost
 			if (go != null)
 			{
 				Console.WriteLine("[Boot] tap " + arg + (EngineLoop.Tap(go) ? "" : ": nothing took the click"));
+			}
+		}
+
+		// A finger held on the named object for a second where the pointer is, then lifted: a long press.
+		public static void Press(string arg)
+		{
+			var go = Named(arg);
+			if (go != null)
+			{
+				Vector2 at = Input.mousePosition;
+				EngineLoop.PointerDown(go, at);
+				Wait("1");
+				EngineLoop.PointerUp(go, at);
+				Console.WriteLine("[Boot] press " + arg);
 			}
 		}
 

@@ -218,17 +218,43 @@ public class J43_RosterAndDormitoryTest
 
 public class J44_CardDetailTest
 {
+	// A long press on a list card opens its detail: stats, skills, potentials; the type change sends
+	// produce/change/result; the lock is kept on the device and the list no longer takes the card.
 	[Fact]
-	public void LockIsKeptOnDeviceAndExpProgressAndSkillLockFollowMasters()
+	public void DetailFromTheListShowsTheCardChangesItsTypeAndLocksIt()
+	{
+		Host.Login();
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 4");
+		BootHost.Program.Press("Card/1");   // card 11
+		Host.RunFrames(40);
+		Assert.Equal(new[] { "Vocalist", "0/100", "Skill 1", "Live skill 1" }, new[] { "type", "intimate", "memberSkillName", "LiveMemberSkillName" }.Select(n => Jobs.Texts(n).Last()));
+		Jobs.Tap("Tabs2/button");
+		Jobs.Tap("1/typeChangeButton");
+		Jobs.Tap("button0");
+		Assert.True(Host.RunUntil(() => Jobs.Card(11).cardId == 7), Host.Log());
+		Jobs.Tap("Tabs0/button");
+		Assert.Equal("VarietyIdol", Jobs.Texts("type").Last());
+		try
+		{
+			Jobs.Tap("locked");
+			Assert.Equal(1, SaveManager.GetInt("cardLocked11", 0));
+			Jobs.Tap("IdolDetailPopup/CloseButton");
+			for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+			Assert.Equal(new[] { "8/100", "2/30", "220" }, Jobs.Texts("value"));
+			Assert.Empty(Host.Exceptions());
+		}
+		finally
+		{
+			Jobs.Card(11).Locked = false;
+		}
+	}
+
+	[Fact]
+	public void ExpProgressAndSkillLockFollowMasters()
 	{
 		Host.Login();
 		var card = Jobs.Card(1);
-		card.Locked = true;
-		Assert.True(Jobs.Card(1).Locked);
-		Assert.Equal(1, SaveManager.GetInt("cardLocked1", 0));
-		card.Locked = false;
-		Assert.False(card.Locked);
-
 		Host.Set(card, "level", card.Master.MaxLevel);
 		Assert.Equal(1f, card.GetExpProgress());
 		Host.Set(card, "level", 1L);
