@@ -283,6 +283,7 @@ INSERT INTO m_event_contents VALUES (1, 'raid_001', 'Event 1', 'Event 1', 1, 0, 
 
 CREATE TABLE m_evolution ("evolution_id" INTEGER, "base_card_id" INTEGER, "material_card_id" INTEGER, "evolution_card_id" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_evolution VALUES (1, 1, 1, 2, 0, 0, 0);
+INSERT INTO m_evolution VALUES (2, 2, 1, 3, 0, 0, 0);
 
 CREATE TABLE m_gacha ("gacha_id" INTEGER, "gacha_name" TEXT, "description" TEXT, "gacha_group_id" INTEGER, "second_gacha_group_id" INTEGER, "start_time" INTEGER, "end_time" INTEGER, "gacha_type" INTEGER, "ticket_item_id" INTEGER, "use_coin" INTEGER, "use_point" INTEGER, "use_ticket" INTEGER, "card_num" INTEGER, "second_card_num" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_gacha VALUES (1, 'Gacha 1', 'Gacha 1', 1, 0, 0, 2000000000, 1, 0, 250, 0, 0, 1, 0, 0, 0, 0);

@@ -102,21 +102,31 @@ public class J39_GroupLessonTest
 
 public class J40_SpecialLessonTest
 {
+	// Base and partner picked from their lists, player/card/check for the evolved card, the cost shown,
+	// produce/special/result sent; back from the result, the new card's detail.
 	[Fact]
 	public void LessonConsumesPartnerUpdatesBaseAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 1L);
-		Jobs.Player.SetSession(SessionKey.SpecialLessonPartner, 4L);
-		var manager = Jobs.Load<SpecialLessonManager>(SubScene.SpecialLesson);
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-
-		Host.Call(manager, "startLessonConnection");
-
-		Assert.True(Jobs.Loaded(SubScene.SpecialLessonResult), Host.Log());
-		Assert.Null(Jobs.Card(4));
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
-		Assert.Equal(100, Jobs.Card(1).hp);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 2");
+		Jobs.Tap("idolPanel/button");
+		Jobs.Tap("Card/3");
+		Jobs.Tap("Card/3");   // card 12 (card id 2)
+		Jobs.Tap("partnerPanel/button");
+		Jobs.Tap("Card/1");
+		Jobs.Tap("Card/1");   // card 11 (card id 1): 2 + 1 evolve into card id 3
+		Assert.Equal(new[] { "8/100", "500", "10,000" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Jobs.Tap("button0");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<SpecialLessonResultManager>() != null), Host.Log());
+		Host.RunFrames(10);
+		EngineLoop.SetTouches(new Touch { phase = TouchPhase.Began });
+		Assert.True(Host.RunUntil(() => Jobs.Texts("type").Contains("Model")), Host.Log());
+		Assert.Null(Jobs.Card(11));
+		Assert.Equal((3L, 130L), (Jobs.Card(12).cardId, Jobs.Card(12).hp));
+		Assert.Equal(9500, Jobs.Player.UserStatus.money);
+		Assert.Empty(Host.Exceptions());
 	}
 }
 
