@@ -83,6 +83,38 @@ namespace BootHost
 			{ "HitItem.evaluationEXData", 6 },
 
 			// Cards: units, lessons, item produce, sell, roster, card detail
+			{ "UnitSelectScrollList", Node(typeof(UnitSelectNode)) },
+			{ "UnitSelectNode.cardImages", 3 },
+			{ "CommandButton.normalSprites", 3 },
+			{ "CommandButton.pressedSprites", 3 },
+			{ "CardScrollList", Node(typeof(CardNode)) },
+			{ "IdolPartnerScollList", Node(typeof(IdolPartnerNode)) },
+			{ "CardNode", LongTap },
+			{ "UnitEditInfoBase.groups", 3 },
+			{ "UnitEditGroup.Cards", 3 },
+			{ "UnitEditGroup.Cards[]", typeof(UnitEditGroupCard) },
+			{ "UnitEditGroupCard", (Action<Component>)(c => Link(c, "info", c.GetComponentInParent<UnitEditInfoBase>())) },
+			{ "GroupLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnersPanel"))) },
+			{ "SpecialLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnerPanel"))) },
+			{ "SpecialLessonManager.partnerPanel", (Action<Component>)(c => Field(c, "type").SetValue(c, Enum.Parse(Field(c, "type").FieldType, "Partner"))) },
+			{ "UnitEditManager", (Action<Component>)(c => Link((Component)Get(c, "common"), "info", (Component)Get(c, "info"))) },
+			{ "GroupLessonResultManager.cardContainer", (Action<Component>)(c => { Children("card", 30, false, typeof(SsSprite))(c.gameObject); foreach (Transform card in c.transform) Anim(100, 1)(card.GetComponent<SsSprite>()); }) },
+			{ "GroupLessonResultManager.basic", Anim(200, 1) },
+			{ "GroupLessonResultManager.baseArrow", Anim(10, 1) },
+			{ "GroupLessonResultManager", Groups("lv", "exp", "hp", "atk") },
+			{ "TabManager.Tabs", 3 },
+			{ "IdolDetailPopupManager.tabLabels", 3 },
+			{ "IdolDetailPopupManager.raritySprites", 8 },
+			{ "PotentialScrollList", Node(typeof(PotentialNode)) },
+			{ "PotentialNode.potentialTypeTexts", 6 },
+			{ "PotentialNode.gaugeFrameSprites", 6 },
+			{ "PotentialNode.gaugeSprites", 6 },
+			{ "PotentialNode.gaugePointSkillGetSprites", 6 },
+			{ "PotentialNode.gaugePointTypeChageSprites", 6 },
+			{ "SpecialLessonResultManager.ssSpecialLesson", Anim(150, 1) },
+			{ "TypeChangeManager.mainAnimation", Anim(30, 1) },
+			{ "TypeChangeManager.buttonAnimation", Anim(30, 1) },
+			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 
 			// The menu's screens
 			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
@@ -201,6 +233,69 @@ namespace BootHost
 			var go = Child(owner, field);
 			go.SetActive(false);
 			Set(owner, field, go.AddComponent(type));
+		}
+
+		// A scroll list's node template holds the list's node class.
+		static Action<Component> Node(Type node)
+		{
+			return c => ((Component)Field(c, "nodeBase").GetValue(c)).gameObject.AddComponent(node);
+		}
+
+		// A reference the inspector sets to another part of the scene, in place of the blank made for it.
+		static void Link(Component owner, string field, Component part)
+		{
+			var blank = (Component)Field(owner, field).GetValue(owner);
+			if (blank != null && blank != part) UnityEngine.Object.Destroy(blank.gameObject);
+			Field(owner, field).SetValue(owner, part);
+		}
+
+		// A long-tap controller on the part's own object (the inspector's longTapController), calling its OnLongTap.
+		static Action<Component> LongTap
+		{
+			get
+			{
+				return c =>
+				{
+					var press = c.GetComponents<LongTapController>().FirstOrDefault() ?? c.gameObject.AddComponent<LongTapController>();
+					Link(c, "longTapController", press);
+					press.OnLongTap = new UnityEvent();
+					press.OnLongTap.AddListener(() => c.gameObject.SendMessage("OnLongTap"));
+				};
+			}
+		}
+
+		// The parts of [Serializable] groups (fields of the component) that the scene file holds: a child for each
+		// GameObject or component field of a group, named group.field.
+		static Action<Component> Groups(params string[] fields)
+		{
+			return c =>
+			{
+				foreach (var f in fields)
+				{
+					var group = Field(c, f).GetValue(c);
+					foreach (var part in group.GetType().GetFields(All).Where(p => typeof(UnityEngine.Object).IsAssignableFrom(p.FieldType)))
+					{
+						var go = part.FieldType == typeof(GameObject) ? Child(c, f + "." + part.Name) : Child(c, f + "." + part.Name, part.FieldType);
+						part.SetValue(group, part.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(part.FieldType));
+					}
+				}
+			};
+		}
+
+		// A sprite player's animation asset: its last frame, played that many times.
+		static Action<Component> Anim(int endFrame, int plays)
+		{
+			return c =>
+			{
+				((SsSprite)c).Animation = new SsAnimation { EndFrame = endFrame };
+				((SsSprite)c).PlayCount = plays;
+			};
+		}
+
+		// Pairs of a field and the part it links to.
+		static void Links(object owner, params object[] pairs)
+		{
+			for (int i = 0; i < pairs.Length; i += 2) Link((Component)owner, (string)pairs[i], (Component)pairs[i + 1]);
 		}
 
 		public static object Find(string key)

@@ -123,7 +123,7 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy)
 					foreach (var c in t.gameObject.components)
 						if (c is T) return (T)(object)c;
-			return blank ? GetComponent<T>() : default(T);
+			return blank && activeInHierarchy ? GetComponent<T>() : default(T);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }

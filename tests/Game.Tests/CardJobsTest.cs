@@ -38,6 +38,21 @@ static class Jobs
 		return Player.UserCardList.FirstOrDefault(c => c.userCardId == userCardId);
 	}
 
+	/// <summary>A tap as the start makes it, then frames until any scene load it starts is done.</summary>
+	public static void Tap(string name)
+	{
+		BootHost.Program.Tap(name);
+		Host.RunFrames(5);
+		Host.RunUntil(Host.Loaded, 5f);
+		Host.RunFrames(40);
+	}
+
+	/// <summary>The texts of the active objects of that name that `screen` shows, in its order.</summary>
+	public static string[] Texts(string name)
+	{
+		return EngineLoop.LiveObjects().Where(g => g.name == name && g.activeInHierarchy).SelectMany(g => g.GetComponents<UnityEngine.UI.Text>()).Select(t => t.text).Where(t => t != "").ToArray();
+	}
+
 	public static bool Loaded(SubScene scene)
 	{
 		return Host.RunUntil(() => GameObject.Find(scene.ToString()) != null);
@@ -46,22 +61,28 @@ static class Jobs
 
 public class J39_GroupLessonTest
 {
+	// Base and partners picked from the card lists, the cost shown, the same-card warning accepted,
+	// produce/group/result sent; the result shows before and after, the partners are gone.
 	[Fact]
 	public void LessonSendsBaseAndPartnersRemovesPartnersAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Player.SetSession(SessionKey.GroupLessonBase, 1L);
-		var partners = new[] { Jobs.Card(2), Jobs.Card(3) };
-		var manager = Jobs.Load<GroupLessonManager>(SubScene.GroupLesson, new GroupLessonLoadParameter(partners));
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-
-		Host.Call(manager, "showResult", new object[] { partners });
-
-		Assert.True(Jobs.Loaded(SubScene.GroupLessonResult), Host.Log());
-		Assert.Null(Jobs.Card(2));
-		Assert.Null(Jobs.Card(3));
-		Assert.NotNull(Jobs.Card(1));
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 1");
+		Jobs.Tap("idolPanel/button");
+		Jobs.Tap("Card/0");   // the picked card: card 1
+		Jobs.Tap("partnersPanel/button");
+		for (int i = 0; i < 7; i++) Jobs.Tap("Card/" + i);   // only the three outside units take a check
+		Assert.Equal(new[] { "3/30", "400", "10,000" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.Equal(MessageManager.GetMessage(MessageID.GroupLessonWarningContainsSpecialLessonAvailable), Jobs.Texts("Text").Last());
+		Jobs.Tap("button1");
+		Assert.True(Host.RunUntil(() => Jobs.Texts("lv.after").Length > 0), Host.Log());
+		Assert.Equal(new[] { "1", "3", "110", "130" }, new[] { "lv.before", "lv.after", "hp.before", "hp.after" }.Select(n => Jobs.Texts(n)[0]));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Equal(9700, Jobs.Player.UserStatus.money);
+		Assert.Empty(Host.Exceptions());
 	}
 
 	[Fact]
@@ -81,21 +102,31 @@ public class J39_GroupLessonTest
 
 public class J40_SpecialLessonTest
 {
+	// Base and partner picked from their lists, player/card/check for the evolved card, the cost shown,
+	// produce/special/result sent; back from the result, the new card's detail.
 	[Fact]
 	public void LessonConsumesPartnerUpdatesBaseAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 1L);
-		Jobs.Player.SetSession(SessionKey.SpecialLessonPartner, 4L);
-		var manager = Jobs.Load<SpecialLessonManager>(SubScene.SpecialLesson);
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-
-		Host.Call(manager, "startLessonConnection");
-
-		Assert.True(Jobs.Loaded(SubScene.SpecialLessonResult), Host.Log());
-		Assert.Null(Jobs.Card(4));
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
-		Assert.Equal(100, Jobs.Card(1).hp);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 2");
+		Jobs.Tap("idolPanel/button");
+		Jobs.Tap("Card/3");
+		Jobs.Tap("Card/3");   // card 12 (card id 2)
+		Jobs.Tap("partnerPanel/button");
+		Jobs.Tap("Card/1");
+		Jobs.Tap("Card/1");   // card 11 (card id 1): 2 + 1 evolve into card id 3
+		Assert.Equal(new[] { "8/100", "500", "10,000" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Jobs.Tap("button1");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<SpecialLessonResultManager>() != null), Host.Log());
+		Host.RunFrames(10);
+		EngineLoop.SetTouches(new Touch { phase = TouchPhase.Began });
+		Assert.True(Host.RunUntil(() => Jobs.Texts("type").Contains("Model")), Host.Log());
+		Assert.Null(Jobs.Card(11));
+		Assert.Equal((3L, 130L), (Jobs.Card(12).cardId, Jobs.Card(12).hp));
+		Assert.Equal(9500, Jobs.Player.UserStatus.money);
+		Assert.Empty(Host.Exceptions());
 	}
 }
 
@@ -126,20 +157,22 @@ public class J41_ItemProduceTest
 
 public class J42_SellCardsTest
 {
+	// Cards outside units checked in the list, the total price shown and confirmed, produce/sales/result sent;
+	// the sold cards leave the list.
 	[Fact]
 	public void SellRemovesCardsAndTakesServerStatus()
 	{
 		Host.Login();
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-		ResSellResult result = null;
-
-		CommonConnection.Instance.SellCards(r => result = r, 2, 3);
-
-		Assert.True(Host.RunUntil(() => result != null), Host.Log());
-		Assert.Null(Jobs.Card(2));
-		Assert.Null(Jobs.Card(3));
-		Assert.Equal(3, Jobs.Player.UserCardList.Length);
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 4");
+		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+		Assert.Equal(new[] { "8/100", "3/30", "330" }, Jobs.Texts("value"));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.Equal(("10,000", "10,330"), (Jobs.Texts("before")[0], Jobs.Texts("after")[0]));
+		Jobs.Tap("button1");
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Equal(new[] { "5/100", "0/30", "0" }, Jobs.Texts("value"));
+		Assert.Equal(10330, Jobs.Player.UserStatus.money);
 		Assert.Empty(Host.Exceptions());
 	}
 
@@ -149,9 +182,8 @@ public class J42_SellCardsTest
 		Host.Login();
 		var card = Jobs.Card(1);
 		Host.Set(card, "level", 10L);
-		// the login's sell table has one parameter of the two the formula needs: the price is 0
-		Assert.Single(Jobs.Player.UserCardSell.paramList);
-		Assert.Equal(0, card.GetPrice());
+		// the login's sell table: rarity value x (param 0 + param 1 x level) / 1000
+		Assert.Equal(100 * (1000 + 100 * 10) / 1000, card.GetPrice());
 		// without a server table: the rarity's base price scaled by level
 		var sell = Jobs.Player.UserCardSell;
 		Host.Set(Jobs.Player, "UserCardSell", null);
@@ -169,31 +201,70 @@ public class J42_SellCardsTest
 
 public class J43_RosterAndDormitoryTest
 {
+	// The roster checks cards into the dormitory (dormitory/in); the dormitory (dormitory/main) checks them
+	// out again (dormitory/out); the status bar shows the server's counts each time.
 	[Fact]
-	public void DormitoryScreenLoadsAndMoveCallsTakeServerCounts()
+	public void RosterMovesCardsIntoTheDormitoryAndBackWithCounts()
 	{
 		Host.Login();
-		Jobs.Load<DormitoryManager>(SubScene.Dormitory);
-		var into = Jobs.Send<ResDormitoryInResult>(new ListParam<long>("userCardId", new long[] { 2 }));
-		Assert.Equal(1, into.userStatus.dormitoryNum);
-		var outOf = Jobs.Send<ResDormitoryOutResult>(new ListParam<long>("userCardId", new long[] { 2 }));
-		Assert.Equal(1, outOf.userCardList[0].userCardId);
+		Host.Open<AffiliatedIdolsManager>(SubScene.AffiliatedIdols);
+		Assert.Equal(new[] { "8/100", "0/10" }, Jobs.Texts("value"));
+		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+		Jobs.Tap("CommandButton(Clone) 2");
+		Jobs.Tap("button1");
+		Assert.Equal(new[] { "5/100", "3/10" }, Jobs.Texts("value"));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+
+		Jobs.Tap("CommandButton(Clone)");   // check-all and move are off now: to the dormitory
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<DormitoryManager>() != null && Jobs.Texts("value").Length == 2), Host.Log());
+		for (int i = 0; i < 3; i++) Jobs.Tap("Card/" + i);
+		Jobs.Tap("CommandButton(Clone) 2");
+		Jobs.Tap("button1");
+		Assert.Equal(new[] { "8/100", "0/10" }, Jobs.Texts("value"));
+		Assert.Equal(new long[] { 1, 2, 3, 4, 5, 11, 12, 13 }, Jobs.Player.UserCardList.Select(c => c.userCardId));
+		Assert.Empty(Host.Exceptions());
 	}
 }
 
 public class J44_CardDetailTest
 {
+	// A long press on a list card opens its detail: stats, skills, potentials; the type change sends
+	// produce/change/result; the lock is kept on the device and the list no longer takes the card.
 	[Fact]
-	public void LockIsKeptOnDeviceAndExpProgressAndSkillLockFollowMasters()
+	public void DetailFromTheListShowsTheCardChangesItsTypeAndLocksIt()
+	{
+		Host.Login();
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 4");
+		BootHost.Program.Press("Card/1");   // card 11
+		Host.RunFrames(40);
+		Assert.Equal(new[] { "Vocalist", "0/100", "Skill 1", "Live skill 1" }, new[] { "type", "intimate", "memberSkillName", "LiveMemberSkillName" }.Select(n => Jobs.Texts(n).Last()));
+		Jobs.Tap("Tabs2/button");
+		Jobs.Tap("1/typeChangeButton");
+		Jobs.Tap("button1");
+		Assert.True(Host.RunUntil(() => Jobs.Card(11).cardId == 7), Host.Log());
+		Jobs.Tap("Tabs0/button");
+		Assert.Equal("VarietyIdol", Jobs.Texts("type").Last());
+		try
+		{
+			Jobs.Tap("locked");
+			Assert.Equal(1, SaveManager.GetInt("cardLocked11", 0));
+			Jobs.Tap("IdolDetailPopup/CloseButton");
+			for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
+			Assert.Equal(new[] { "8/100", "2/30", "220" }, Jobs.Texts("value"));
+			Assert.Empty(Host.Exceptions());
+		}
+		finally
+		{
+			Jobs.Card(11).Locked = false;
+		}
+	}
+
+	[Fact]
+	public void ExpProgressAndSkillLockFollowMasters()
 	{
 		Host.Login();
 		var card = Jobs.Card(1);
-		card.Locked = true;
-		Assert.True(Jobs.Card(1).Locked);
-		Assert.Equal(1, SaveManager.GetInt("cardLocked1", 0));
-		card.Locked = false;
-		Assert.False(card.Locked);
-
 		Host.Set(card, "level", card.Master.MaxLevel);
 		Assert.Equal(1f, card.GetExpProgress());
 		Host.Set(card, "level", 1L);
