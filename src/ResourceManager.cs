@@ -364,7 +364,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager> {
     // プレハブを取得してインスタンスを作成する
     public void InstantiatePrefab(string prefabName, Action<GameObject> callback) {
 		// The cache holds the prefab itself. Every caller receives a new instance.
-		if (!cache.Get<GameObject>("[Prefab]" + prefabName, (GameObject obj) => {
+		if (!cache.Get<GameObject>("[Prefab]" + prefabName + typeof(GameObject).Name, (GameObject obj) => {
 			callback(Instantiate(obj));
 		})) {
         	StartCoroutine(instantiatePrefab<GameObject>(prefabName, callback));
@@ -373,7 +373,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager> {
 
     // プレハブを取得してインスタンスを作成する
     public void InstantiatePrefab<T>(string prefabName, Action<T> callback) where T : MonoBehaviour {
-		if (!cache.Get<T>("[Prefab]" + prefabName, (T obj) => {
+		if (!cache.Get<T>("[Prefab]" + prefabName + typeof(T).Name, (T obj) => {
 			callback(Instantiate(obj));
 		})) {
 		    StartCoroutine(instantiatePrefab<T>(prefabName, callback));
@@ -384,9 +384,9 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager> {
         ResourceRequest req = Resources.LoadAsync<T>("Prefabs/" + prefabName);
         yield return req;
         T obj = req.asset as T;
-		// The loaded prefab, not the instance, is cached, so later calls can instantiate from it
-		// without loading again.
-		cache.Set("[Prefab]" + prefabName, obj);
+		// The loaded prefab, not the instance, is cached under its name and the type asked for, so
+		// later calls can instantiate from it without loading again.
+		cache.Set("[Prefab]" + prefabName + typeof(T).Name, obj);
         callback(Instantiate(obj));
     }
 	

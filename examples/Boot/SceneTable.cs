@@ -38,6 +38,13 @@ namespace BootHost
 			{ "Prefabs/List/Area", List(typeof(AreaScrollList), typeof(AreaNode)) },
 			{ "Prefabs/List/Legend", List(typeof(LegendScrollList), typeof(LegendNode)) },
 			{ "Prefabs/List/Spot", List(typeof(SpotScrollList), typeof(SpotNode)) },
+			{ "ScoutManager", (Action<Component>)(c => Scout(c)) },
+			{ "ScoutScreen", (Action<Component>)(c => { var b = Child(c, "scoutButton", typeof(ButtonWithEvent)).GetComponent<ButtonWithEvent>(); b.onClick.AddListener(() => ((ScoutScreen)c).onClicked(b)); }) },
+			{ "ActionIcon", (Action<Component>)(c => c.gameObject.AddComponent<Button>().onClick.AddListener(((ActionIcon)c).OnClick)) },
+			{ "ScoutSpotStatus.dropImage", 3 },
+			{ "ScoutSpotStatus.dropFrames", 3 },
+			{ "FeverTimeManager.slots", 3 },
+			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
 
 			// Lives, calibration, PvP, team battle
 
@@ -69,6 +76,21 @@ namespace BootHost
 		static void Back(GameObject popup)
 		{
 			Child(popup.transform, "BackButton", typeof(CanvasButton));
+		}
+
+		// The scout scene: its presentation beside the manager, the walker found by name, the fever's links to the
+		// scene's own parts, and the canvas its icons go to.
+		static void Scout(Component c)
+		{
+			var anim = c.gameObject.AddComponent<ScoutAnimationOrderManager>();
+			((GameObject)Get(anim, "nextButton")).AddComponent<Button>().onClick.AddListener(((ScoutManager)c).OnNextSpot);
+			((Component)Get(c, "scoutWalker")).name = "WalkerManager";
+			var fever = (Component)Get(c, "feverTime");
+			UnityEngine.Object.Destroy(((Component)Get(fever, "animManager")).gameObject);
+			UnityEngine.Object.Destroy(((Component)Get(fever, "scoutSpotStatus")).gameObject);
+			Set(fever, "animManager", anim);
+			Set(fever, "scoutSpotStatus", Get(c, "spotStatus"));
+			Child(c, "FilterCanvas");
 		}
 
 		public static object Find(string key)

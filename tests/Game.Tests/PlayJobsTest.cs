@@ -282,61 +282,54 @@ public class J24_MapTest
 
 public class J25_ScoutTest
 {
-	// The scout scene: its presentation manager sits beside ScoutManager, fever icons go under FilterCanvas.
-	static ScoutManager open()
+	static Text[] texts(string name)
 	{
-		Host.Login();
-		var icon = new GameObject("ActionIcon");
-		icon.AddComponent<RectTransform>();
-		icon.AddComponent<Image>();
-		icon.AddComponent<Rigidbody2D>();
-		icon.AddComponent<ActionIcon>();
-		EngineLoop.RegisterAsset("Prefabs/Scout/ActionIcon", icon);
-		Play.Scene<ScoutManager>("Scout", m =>
-		{
-			var anim = m.gameObject.AddComponent<ScoutAnimationOrderManager>();
-			Play.Part<ScoutWalkerManager>(m, "scoutWalker").name = "WalkerManager";
-			var spot = Play.Part<ScoutSpotStatus>(m, "spotStatus");
-			Play.Parts<RawImage>(spot, "dropImage", 3);
-			Play.Parts<Image>(spot, "dropFrames", 3);
-			var fever = Play.Part<FeverTimeManager>(m, "feverTime");
-			Host.Set(fever, "animManager", anim);
-			Host.Set(fever, "scoutSpotStatus", spot);
-			Play.Parts<RawImage>(fever, "slots", 3);
-			new GameObject("FilterCanvas").transform.SetParent(m.transform, false);
-		}, m => { foreach (var gauge in m.GetComponentsInChildren<ProgressGauge>(true)) if (gauge.ParamText != null) gauge.ParamText.text = "0"; });
-		return Play.Load<ScoutManager>(Scene.Scout, new ScoutLoadParameter(1, 1));
+		return EngineLoop.LiveObjects().Where(g => g.activeInHierarchy && g.name == name).SelectMany(g => g.GetComponents<Text>()).ToArray();
 	}
 
 	[Fact]
 	public void SpotLoadsIsRememberedAndCheckAndFeverTotalsAreSent()
 	{
-		var scout = open();
+		Host.Login();
+		var scout = Play.Load<ScoutManager>(Scene.Scout, new ScoutLoadParameter(1, 1));
 		Assert.Contains("scoutId=1", Play.Query("scout/main"));
 		Assert.Equal(1, Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLast).ScoutId);
 
-		Host.Call(Host.Get(scout, "scoutScreen"), "updateCorrespond");
-		Assert.True(Host.RunUntil(() => Play.Sent("scout/check")), Host.Log());
+		// the scout button: the check's EXP, gold and progress on screen, then the other user leaves on a tap
 		Host.RunFrames(30);
-
+		BootHost.Program.Tap("scoutButton");
+		Assert.True(Host.RunUntil(() => texts("expText").Any(t => t.text == "10")), Host.Log());
+		Assert.Equal("100", texts("moneyText")[0].text);
+		Assert.Contains(texts("ParamText"), t => t.text == "20");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("otherUserManager");
 		Play.Clean();
 
 		// the action icon taken: the server fills the three slots and answers a fever; the fever's icon table
 		// comes next, then each tapped icon adds its value to what the result sends
-		scout.GetComponent<ScoutAnimationOrderManager>().GetActionIcon(Vector3.zero);
+		Func<GameObject[]> icons = () => EngineLoop.LiveObjects().Where(g => g.activeInHierarchy && g.name == "ActionIcon(Clone)").ToArray();
+		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/start")), Host.Log());
 		Assert.Contains("slotNo=0&", Play.Query("scout/icon"));
-		Func<ActionIcon[]> icons = () => EngineLoop.LiveObjects().Select(g => g.GetComponents<ActionIcon>().FirstOrDefault()).Where(a => a != null && a.name.EndsWith("(Clone)")).ToArray();
 		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
-		icons()[0].OnClick();
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Host.RunFrames(5);
-		icons()[0].OnClick();
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Host.RunFrames(5);
 		Host.Call(Host.Get(scout, "feverTime"), "FinishFeverTime");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/result")), Host.Log());
 		Assert.Contains("exp=2&", Play.Query("scout/fever/result"));
 		Assert.Contains("money=0&", Play.Query("scout/fever/result"));
+		Host.RunFrames(30);
 		Play.Clean();
+
+		// the next button: the next spot is the boss, whose arrival leads to the preparation
+		BootHost.Program.Tap("CloseButton");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("nextButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PreBossManager>() != null), Host.Log());
+		Assert.True(Play.Sent("scout/next"));
 	}
 }
 
