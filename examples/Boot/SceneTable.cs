@@ -32,7 +32,7 @@ namespace BootHost
 			{ "MyPageLayoutManager.informationTrans", (Action<Component>)(c => Child(c, "Child")) },
 			// Scout, bosses, battles, raid
 			{ "UnitCity.labelAnimations", 6 },
-			{ "MapManager", (Action<Component>)(c => ((Component)Get(c, "cityBase")).gameObject.SetActive(false)) },
+			{ "MapManager", (Action<Component>)(c => Hide(c, "cityBase")) },
 			{ "Prefabs/Popup/AreaList", (Action<GameObject>)(p => { Back(p); Hidden("areas", 1, typeof(AreaListManager))(p); Hidden("legends", 1, typeof(LegendListManager))(p); }) },
 			{ "Prefabs/Popup/SpotList", (Action<GameObject>)(p => Back(p)) },
 			{ "Prefabs/List/Area", List(typeof(AreaScrollList), typeof(AreaNode)) },
@@ -44,6 +44,10 @@ namespace BootHost
 			{ "ScoutSpotStatus.dropImage", 3 },
 			{ "ScoutSpotStatus.dropFrames", 3 },
 			{ "FeverTimeManager.slots", 3 },
+			{ "UnitChangeFrame.unitImages", 3 },
+			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
+			{ "CommandButton", (Action<Component>)(c => { var b = c.GetComponent<Button>(); if (b != null) b.onClick.AddListener(((UnitButton)c).OnClick); }) },
+			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
 			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
 
 			// Lives, calibration, PvP, team battle
@@ -91,6 +95,15 @@ namespace BootHost
 			Set(fever, "animManager", anim);
 			Set(fever, "scoutSpotStatus", Get(c, "spotStatus"));
 			Child(c, "FilterCanvas");
+		}
+
+		// Parts of a scene that the code shows when it has their data: inactive in the file.
+		static void Hide(Component owner, params string[] fields)
+		{
+			foreach (var field in fields)
+			{
+				((Component)Get(owner, field)).gameObject.SetActive(false);
+			}
 		}
 
 		public static object Find(string key)

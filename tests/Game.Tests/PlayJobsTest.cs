@@ -335,38 +335,18 @@ public class J25_ScoutTest
 
 public class J26_PreBossTest
 {
-	// The preparation screen's unit frame (a button over an image) and the command button prefab.
-	internal static void Wire()
-	{
-		var button = new GameObject("CommandButton");
-		button.AddComponent<RectTransform>();
-		button.AddComponent<CommandButton>();
-		var back = new GameObject("Background");
-		back.AddComponent<Image>();
-		back.transform.SetParent(button.transform, false);
-		EngineLoop.RegisterAsset("Prefabs/Button/CommandButton", button);
-		Play.Scene<PreBossManager>("PreBossBattle", m =>
-		{
-			var frame = Play.Part<UnitChangeFrame>(m, "unitChangeFrame");
-			frame.gameObject.AddComponent<Image>();
-			Play.Parts<RawImage>(frame, "unitImages", 5);
-			var change = Play.Part<CanvasButton>(frame, "button");
-			Play.Part<Image>(change, null);
-		});
-	}
-
 	[Fact]
 	public void ScoutBossPreparesAndStartsTheBattle()
 	{
 		Host.Login();
-		Wire();
 		var param = new PreBossBattleLoadParameter();
 		param.SetScoutBossParam(1, 1);
-		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Assert.Contains("scoutId=1&scoutKind=1", Play.Query("scout/boss/preparation"));
 		Play.Clean();
 
-		pre.OnTapBattle<ResScoutBossBattleResult>();
+		// the second command button is the battle's
+		BootHost.Program.Tap("CommandButton(Clone) 2");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/boss/result") && SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
 		var battle = (BattleLoadParameter)SceneManager.Instance.LoadParameter;
 		Assert.Equal(BattleManager.Type.Scenario, battle.type);
@@ -377,7 +357,6 @@ public class J26_PreBossTest
 	public void LegendWinKeepsNoStoryAndRaidKeepsTheBossAndItemUse()
 	{
 		Host.Login();
-		Wire();
 		var legend = new PreBossBattleLoadParameter();
 		legend.SetLegendBossParam(1);
 		Host.Open<PreBossManager>(SubScene.PreBossBattle, legend);
@@ -385,6 +364,12 @@ public class J26_PreBossTest
 		Play.Clean();
 		// a won legend (the stand-in answers win 1) stores no after-battle story
 		Assert.Null(Play.Player.GetSession<string>(SessionKey.LegendBossScenarioFileName));
+		// the main unit costs more than the charisma left: the battle is refused and the recovery items listed
+		Assert.True(Play.Player.GetMainUnit().GetTotalCost() > Play.Player.GetCurrentCharisma());
+		BootHost.Program.Tap("CommandButton(Clone) 2");
+		Assert.True(Host.RunUntil(() => EngineLoop.LiveObjects().Any(g => g.activeInHierarchy && g.GetComponents<PopupItemNode>().Any())), Host.Log());
+		Assert.False(Play.Sent("legend/battle/result"));
+		Play.Clean();
 
 		var raid = new PreBossBattleLoadParameter();
 		raid.SetRaidBossParam(1);
@@ -429,7 +414,6 @@ public class J27_BattleTest
 	public void ServerResultPlaysThroughEveryPhaseToTheResult()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Wire();
 		var param = new PreBossBattleLoadParameter();
 		param.SetScoutBossParam(1, 1);
@@ -478,7 +462,6 @@ public class J28_BattleResultTest
 	public void ButtonsFollowTheBattleTypeAndOutcome()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Play.List<RewardItemScrollList, RewardItemNode>("RewardItem");
 		// won scout boss: only the story on to the map, no My Page
 		Assert.Equal((1, false), show(fetch<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1)), BattleManager.Type.Scenario));
@@ -499,7 +482,6 @@ public class J29_RaidTest
 	public void RaidTopKeepsOrDropsTheRaidSpotAndDetailShowsTheBoss()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Play.Scene<RaidManager>("Raid", m =>
 		{
 			var info = Play.Part<RaidInfoPanel>(m, "infoPanel");
@@ -525,7 +507,6 @@ public class J30_UserBattleTest
 	public void StageOpponentsForTheItemFightAndHistory()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Host.Open<BattleStageManager>(SubScene.BattleStage);
 		Assert.True(Play.Sent("stage/main"));
 
