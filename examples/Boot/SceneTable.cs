@@ -45,6 +45,18 @@ namespace BootHost
 			{ "ScoutSpotStatus.dropFrames", 3 },
 			{ "FeverTimeManager.slots", 3 },
 			{ "UnitChangeFrame.unitImages", 3 },
+			{ "BattleManager", (Action<Component>)(c => Battle(c)) },
+			{ "Battler.ssCountdownCharaList", 5 },
+			{ "Battler.ssVsCharaList", 5 },
+			{ "Battler.ssTeamCharaList", 5 },
+			{ "Battler.ssBonusList", 5 },
+			{ "BattleVsPhase.ssCharaList", 2 },
+			{ "BattleCountdownPhase.ssEffect", 2 },
+			{ "BattleCountdownPhase.ssHpBar", 2 },
+			{ "BattleCountdownPhase.ssCharaList", 2 },
+			{ "BattleCountdownPhase.canvasHpBars", 2 },
+			{ "BattleComboPhase.ssCharaList", 2 },
+			{ "Prefabs/List/RewardItem", List(typeof(RewardItemScrollList), typeof(RewardItemNode)) },
 			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
 			{ "CommandButton", (Action<Component>)(c => { var b = c.GetComponent<Button>(); if (b != null) b.onClick.AddListener(((UnitButton)c).OnClick); }) },
 			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
@@ -104,6 +116,34 @@ namespace BootHost
 			{
 				((Component)Get(owner, field)).gameObject.SetActive(false);
 			}
+		}
+
+		// The battle scene: the two sides and the phases in play order, each phase on its own child, inactive (it
+		// wakes when played) with what its file holds.
+		static void Battle(Component c)
+		{
+			var player = Part(c, typeof(Battler), true);
+			var enemy = Part(c, typeof(Battler), true);
+			Set(enemy, "type", Battler.Type.Enemy);
+			var phases = new[] { typeof(BattleBeginningPhase), typeof(BattleVsPhase), typeof(BattleCountdownPhase), typeof(BattleTurnPhase),
+				typeof(BattleComboPhase), typeof(CollectItemPhase), typeof(BattleEndPhase) }.Select(t => (BattlePhase)Part(c, t, false)).ToList();
+			foreach (var phase in phases)
+			{
+				Set(phase, "manager", c);
+				Set(phase, "battlePlayer", player);
+				Set(phase, "battleEnemy", enemy);
+				typeof(EngineLoop).GetMethod("FillPlaceholders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { phase });
+			}
+			Set(c, "battlePhaseList", phases);
+		}
+
+		static Component Part(Component owner, Type type, bool active)
+		{
+			var go = new GameObject(type.Name);
+			go.SetActive(active);
+			go.AddComponent<RectTransform>();
+			go.transform.SetParent(owner.transform, false);
+			return go.AddComponent(type);
 		}
 
 		public static object Find(string key)

@@ -384,42 +384,15 @@ public class J26_PreBossTest
 
 public class J27_BattleTest
 {
-	// The battle scene: its phases in play order, each on its own inactive child.
-	internal static void Wire()
-	{
-		Play.Scene<BattleManager>("Battle", m =>
-		{
-			var phases = new BattlePhase[]
-			{
-				Play.Part<BattleBeginningPhase>(m, null), Play.Part<BattleVsPhase>(m, null), Play.Part<BattleCountdownPhase>(m, null),
-				Play.Part<BattleTurnPhase>(m, null), Play.Part<BattleComboPhase>(m, null), Play.Part<CollectItemPhase>(m, null), Play.Part<BattleEndPhase>(m, null),
-			};
-			var player = Play.Part<Battler>(m, null);
-			var enemy = Play.Part<Battler>(m, null);
-			Host.Set(enemy, "type", Battler.Type.Enemy);
-			foreach (var battler in new[] { player, enemy }) Play.Fill(battler, 5);
-			foreach (var phase in phases)
-			{
-				Host.Set(phase, "manager", m);
-				Host.Set(phase, "battlePlayer", player);
-				Host.Set(phase, "battleEnemy", enemy);
-				Play.Fill(phase, 2);
-				phase.gameObject.SetActive(false);
-			}
-			Host.Set(m, "battlePhaseList", phases.ToList());
-		});
-	}
-
 	[Fact]
 	public void ServerResultPlaysThroughEveryPhaseToTheResult()
 	{
 		Host.Login();
-		Wire();
 		var param = new PreBossBattleLoadParameter();
 		param.SetScoutBossParam(1, 1);
-		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Host.ClearLog();
-		pre.OnTapBattle<ResScoutBossBattleResult>();
+		BootHost.Program.Tap("CommandButton(Clone) 2");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		var battle = Object.FindObjectOfType<BattleManager>();
 		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
@@ -462,7 +435,6 @@ public class J28_BattleResultTest
 	public void ButtonsFollowTheBattleTypeAndOutcome()
 	{
 		Host.Login();
-		Play.List<RewardItemScrollList, RewardItemNode>("RewardItem");
 		// won scout boss: only the story on to the map, no My Page
 		Assert.Equal((1, false), show(fetch<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1)), BattleManager.Type.Scenario));
 		// won stage battle: greeting, friend request, battle again, stage
