@@ -36,12 +36,35 @@ namespace BootHost
 			{ "MyPageLayoutManager.informationTrans", (Action<Component>)(c => Child(c, "Child")) },
 			// Scout, bosses, battles, raid
 			{ "UnitCity.labelAnimations", 6 },
-			{ "MapManager", (Action<Component>)(c => ((Component)Get(c, "cityBase")).gameObject.SetActive(false)) },
+			{ "MapManager", (Action<Component>)(c => Hide(c, "cityBase")) },
 			{ "Prefabs/Popup/AreaList", (Action<GameObject>)(p => { Back(p); Children("areas", 1, false, typeof(AreaListManager))(p); Children("legends", 1, false, typeof(LegendListManager))(p); }) },
 			{ "Prefabs/Popup/SpotList", (Action<GameObject>)(p => Back(p)) },
 			{ "Prefabs/List/Area", List(typeof(AreaScrollList), typeof(AreaNode)) },
 			{ "Prefabs/List/Legend", List(typeof(LegendScrollList), typeof(LegendNode)) },
 			{ "Prefabs/List/Spot", List(typeof(SpotScrollList), typeof(SpotNode)) },
+			{ "ScoutManager", (Action<Component>)(c => Scout(c)) },
+			{ "ScoutScreen", (Action<Component>)(c => { var b = Child(c, "scoutButton", typeof(ButtonWithEvent)).GetComponent<ButtonWithEvent>(); b.onClick.AddListener(() => ((ScoutScreen)c).onClicked(b)); }) },
+			{ "ActionIcon", (Action<Component>)(c => c.gameObject.AddComponent<Button>().onClick.AddListener(((ActionIcon)c).OnClick)) },
+			{ "ScoutSpotStatus.dropImage", 3 },
+			{ "ScoutSpotStatus.dropFrames", 3 },
+			{ "FeverTimeManager.slots", 3 },
+			{ "UnitChangeFrame.unitImages", 3 },
+			{ "BattleManager", (Action<Component>)(c => Battle(c)) },
+			{ "Battler.ssCountdownCharaList", 5 },
+			{ "Battler.ssVsCharaList", 5 },
+			{ "Battler.ssTeamCharaList", 5 },
+			{ "Battler.ssBonusList", 5 },
+			{ "BattleVsPhase.ssCharaList", 2 },
+			{ "BattleCountdownPhase.ssEffect", 2 },
+			{ "BattleCountdownPhase.ssHpBar", 2 },
+			{ "BattleCountdownPhase.ssCharaList", 2 },
+			{ "BattleCountdownPhase.canvasHpBars", 2 },
+			{ "BattleComboPhase.ssCharaList", 2 },
+			{ "Prefabs/List/RewardItem", List(typeof(RewardItemScrollList), typeof(RewardItemNode)) },
+			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
+			{ "CommandButton", (Action<Component>)(c => { var b = c.GetComponent<Button>(); if (b != null) b.onClick.AddListener(((UnitButton)c).OnClick); }) },
+			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
+			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
 
 			// Lives, calibration, PvP, team battle
 			{ "LiveStageSubSceneBase.songTypeSprites", 6 },
@@ -296,6 +319,58 @@ namespace BootHost
 		static void Links(object owner, params object[] pairs)
 		{
 			for (int i = 0; i < pairs.Length; i += 2) Link((Component)owner, (string)pairs[i], (Component)pairs[i + 1]);
+		}
+
+		// The scout scene: its presentation beside the manager, the walker found by name, the fever's links to the
+		// scene's own parts, and the canvas its icons go to.
+		static void Scout(Component c)
+		{
+			var anim = c.gameObject.AddComponent<ScoutAnimationOrderManager>();
+			((GameObject)Get(anim, "nextButton")).AddComponent<Button>().onClick.AddListener(((ScoutManager)c).OnNextSpot);
+			((Component)Get(c, "scoutWalker")).name = "WalkerManager";
+			var fever = (Component)Get(c, "feverTime");
+			UnityEngine.Object.Destroy(((Component)Get(fever, "animManager")).gameObject);
+			UnityEngine.Object.Destroy(((Component)Get(fever, "scoutSpotStatus")).gameObject);
+			Set(fever, "animManager", anim);
+			Set(fever, "scoutSpotStatus", Get(c, "spotStatus"));
+			Child(c, "FilterCanvas");
+		}
+
+		// Parts of a scene that the code shows when it has their data: inactive in the file.
+		static void Hide(Component owner, params string[] fields)
+		{
+			foreach (var field in fields)
+			{
+				((Component)Get(owner, field)).gameObject.SetActive(false);
+			}
+		}
+
+		// The battle scene: the two sides and the phases in play order, each phase on its own child, inactive (it
+		// wakes when played) with what its file holds.
+		static void Battle(Component c)
+		{
+			var player = Part(c, typeof(Battler), true);
+			var enemy = Part(c, typeof(Battler), true);
+			Set(enemy, "type", Battler.Type.Enemy);
+			var phases = new[] { typeof(BattleBeginningPhase), typeof(BattleVsPhase), typeof(BattleCountdownPhase), typeof(BattleTurnPhase),
+				typeof(BattleComboPhase), typeof(CollectItemPhase), typeof(BattleEndPhase) }.Select(t => (BattlePhase)Part(c, t, false)).ToList();
+			foreach (var phase in phases)
+			{
+				Set(phase, "manager", c);
+				Set(phase, "battlePlayer", player);
+				Set(phase, "battleEnemy", enemy);
+				typeof(EngineLoop).GetMethod("FillPlaceholders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { phase });
+			}
+			Set(c, "battlePhaseList", phases);
+		}
+
+		static Component Part(Component owner, Type type, bool active)
+		{
+			var go = new GameObject(type.Name);
+			go.SetActive(active);
+			go.AddComponent<RectTransform>();
+			go.transform.SetParent(owner.transform, false);
+			return go.AddComponent(type);
 		}
 
 		public static object Find(string key)

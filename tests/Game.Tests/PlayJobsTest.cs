@@ -302,98 +302,71 @@ public class J24_MapTest
 
 public class J25_ScoutTest
 {
-	// The scout scene: its presentation manager sits beside ScoutManager, fever icons go under FilterCanvas.
-	static ScoutManager open()
+	static Text[] texts(string name)
 	{
-		Host.Login();
-		var icon = new GameObject("ActionIcon");
-		icon.AddComponent<RectTransform>();
-		icon.AddComponent<Image>();
-		icon.AddComponent<Rigidbody2D>();
-		icon.AddComponent<ActionIcon>();
-		EngineLoop.RegisterAsset("Prefabs/Scout/ActionIcon", icon);
-		Play.Scene<ScoutManager>("Scout", m =>
-		{
-			var anim = m.gameObject.AddComponent<ScoutAnimationOrderManager>();
-			Play.Part<ScoutWalkerManager>(m, "scoutWalker").name = "WalkerManager";
-			var spot = Play.Part<ScoutSpotStatus>(m, "spotStatus");
-			Play.Parts<RawImage>(spot, "dropImage", 3);
-			Play.Parts<Image>(spot, "dropFrames", 3);
-			var fever = Play.Part<FeverTimeManager>(m, "feverTime");
-			Host.Set(fever, "animManager", anim);
-			Host.Set(fever, "scoutSpotStatus", spot);
-			Play.Parts<RawImage>(fever, "slots", 3);
-			new GameObject("FilterCanvas").transform.SetParent(m.transform, false);
-		}, m => { foreach (var gauge in m.GetComponentsInChildren<ProgressGauge>(true)) if (gauge.ParamText != null) gauge.ParamText.text = "0"; });
-		return Play.Load<ScoutManager>(Scene.Scout, new ScoutLoadParameter(1, 1));
+		return EngineLoop.LiveObjects().Where(g => g.activeInHierarchy && g.name == name).SelectMany(g => g.GetComponents<Text>()).ToArray();
 	}
 
 	[Fact]
 	public void SpotLoadsIsRememberedAndCheckAndFeverTotalsAreSent()
 	{
-		var scout = open();
+		Host.Login();
+		var scout = Play.Load<ScoutManager>(Scene.Scout, new ScoutLoadParameter(1, 1));
 		Assert.Contains("scoutId=1", Play.Query("scout/main"));
 		Assert.Equal(1, Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLast).ScoutId);
 
-		Host.Call(Host.Get(scout, "scoutScreen"), "updateCorrespond");
-		Assert.True(Host.RunUntil(() => Play.Sent("scout/check")), Host.Log());
+		// the scout button: the check's EXP, gold and progress on screen, then the other user leaves on a tap
 		Host.RunFrames(30);
-
+		BootHost.Program.Tap("scoutButton");
+		Assert.True(Host.RunUntil(() => texts("expText").Any(t => t.text == "10")), Host.Log());
+		Assert.Equal("100", texts("moneyText")[0].text);
+		Assert.Contains(texts("ParamText"), t => t.text == "20");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("otherUserManager");
 		Play.Clean();
 
 		// the action icon taken: the server fills the three slots and answers a fever; the fever's icon table
 		// comes next, then each tapped icon adds its value to what the result sends
-		scout.GetComponent<ScoutAnimationOrderManager>().GetActionIcon(Vector3.zero);
+		Func<GameObject[]> icons = () => EngineLoop.LiveObjects().Where(g => g.activeInHierarchy && g.name == "ActionIcon(Clone)").ToArray();
+		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/start")), Host.Log());
 		Assert.Contains("slotNo=0&", Play.Query("scout/icon"));
-		Func<ActionIcon[]> icons = () => EngineLoop.LiveObjects().Select(g => g.GetComponents<ActionIcon>().FirstOrDefault()).Where(a => a != null && a.name.EndsWith("(Clone)")).ToArray();
 		Assert.True(Host.RunUntil(() => icons().Length > 0), Host.Log());
-		icons()[0].OnClick();
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Host.RunFrames(5);
-		icons()[0].OnClick();
+		BootHost.Program.Tap("ActionIcon(Clone)");
 		Host.RunFrames(5);
 		Host.Call(Host.Get(scout, "feverTime"), "FinishFeverTime");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/fever/result")), Host.Log());
 		Assert.Contains("exp=2&", Play.Query("scout/fever/result"));
 		Assert.Contains("money=0&", Play.Query("scout/fever/result"));
+		Host.RunFrames(30);
 		Play.Clean();
+
+		// the next button: the next spot is the boss, whose arrival leads to the preparation
+		BootHost.Program.Tap("CloseButton");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("nextButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PreBossManager>() != null), Host.Log());
+		Assert.True(Play.Sent("scout/next"));
 	}
 }
 
 public class J26_PreBossTest
 {
-	// The preparation screen's unit frame (a button over an image) and the command button prefab.
-	internal static void Wire()
-	{
-		var button = new GameObject("CommandButton");
-		button.AddComponent<RectTransform>();
-		button.AddComponent<CommandButton>();
-		var back = new GameObject("Background");
-		back.AddComponent<Image>();
-		back.transform.SetParent(button.transform, false);
-		EngineLoop.RegisterAsset("Prefabs/Button/CommandButton", button);
-		Play.Scene<PreBossManager>("PreBossBattle", m =>
-		{
-			var frame = Play.Part<UnitChangeFrame>(m, "unitChangeFrame");
-			frame.gameObject.AddComponent<Image>();
-			Play.Parts<RawImage>(frame, "unitImages", 5);
-			var change = Play.Part<CanvasButton>(frame, "button");
-			Play.Part<Image>(change, null);
-		});
-	}
-
 	[Fact]
 	public void ScoutBossPreparesAndStartsTheBattle()
 	{
 		Host.Login();
-		Wire();
 		var param = new PreBossBattleLoadParameter();
 		param.SetScoutBossParam(1, 1);
-		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Assert.Contains("scoutId=1&scoutKind=1", Play.Query("scout/boss/preparation"));
 		Play.Clean();
 
-		pre.OnTapBattle<ResScoutBossBattleResult>();
+		// the second command button is the battle's
+		BootHost.Program.Tap("CommandButton(Clone) 2");
 		Assert.True(Host.RunUntil(() => Play.Sent("scout/boss/result") && SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
 		var battle = (BattleLoadParameter)SceneManager.Instance.LoadParameter;
 		Assert.Equal(BattleManager.Type.Scenario, battle.type);
@@ -404,7 +377,6 @@ public class J26_PreBossTest
 	public void LegendWinKeepsNoStoryAndRaidKeepsTheBossAndItemUse()
 	{
 		Host.Login();
-		Wire();
 		var legend = new PreBossBattleLoadParameter();
 		legend.SetLegendBossParam(1);
 		Host.Open<PreBossManager>(SubScene.PreBossBattle, legend);
@@ -412,6 +384,12 @@ public class J26_PreBossTest
 		Play.Clean();
 		// a won legend (the stand-in answers win 1) stores no after-battle story
 		Assert.Null(Play.Player.GetSession<string>(SessionKey.LegendBossScenarioFileName));
+		// the main unit costs more than the charisma left: the battle is refused and the recovery items listed
+		Assert.True(Play.Player.GetMainUnit().GetTotalCost() > Play.Player.GetCurrentCharisma());
+		BootHost.Program.Tap("CommandButton(Clone) 2");
+		Assert.True(Host.RunUntil(() => EngineLoop.LiveObjects().Any(g => g.activeInHierarchy && g.GetComponents<PopupItemNode>().Any())), Host.Log());
+		Assert.False(Play.Sent("legend/battle/result"));
+		Play.Clean();
 
 		var raid = new PreBossBattleLoadParameter();
 		raid.SetRaidBossParam(1);
@@ -426,43 +404,15 @@ public class J26_PreBossTest
 
 public class J27_BattleTest
 {
-	// The battle scene: its phases in play order, each on its own inactive child.
-	internal static void Wire()
-	{
-		Play.Scene<BattleManager>("Battle", m =>
-		{
-			var phases = new BattlePhase[]
-			{
-				Play.Part<BattleBeginningPhase>(m, null), Play.Part<BattleVsPhase>(m, null), Play.Part<BattleCountdownPhase>(m, null),
-				Play.Part<BattleTurnPhase>(m, null), Play.Part<BattleComboPhase>(m, null), Play.Part<CollectItemPhase>(m, null), Play.Part<BattleEndPhase>(m, null),
-			};
-			var player = Play.Part<Battler>(m, null);
-			var enemy = Play.Part<Battler>(m, null);
-			Host.Set(enemy, "type", Battler.Type.Enemy);
-			foreach (var battler in new[] { player, enemy }) Play.Fill(battler, 5);
-			foreach (var phase in phases)
-			{
-				Host.Set(phase, "manager", m);
-				Host.Set(phase, "battlePlayer", player);
-				Host.Set(phase, "battleEnemy", enemy);
-				Play.Fill(phase, 2);
-				phase.gameObject.SetActive(false);
-			}
-			Host.Set(m, "battlePhaseList", phases.ToList());
-		});
-	}
-
 	[Fact]
 	public void ServerResultPlaysThroughEveryPhaseToTheResult()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
-		Wire();
 		var param = new PreBossBattleLoadParameter();
 		param.SetScoutBossParam(1, 1);
-		var pre = Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
+		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Host.ClearLog();
-		pre.OnTapBattle<ResScoutBossBattleResult>();
+		BootHost.Program.Tap("CommandButton(Clone) 2");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		var battle = Object.FindObjectOfType<BattleManager>();
 		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
@@ -505,8 +455,6 @@ public class J28_BattleResultTest
 	public void ButtonsFollowTheBattleTypeAndOutcome()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
-		Play.List<RewardItemScrollList, RewardItemNode>("RewardItem");
 		// won scout boss: only the story on to the map, no My Page
 		Assert.Equal((1, false), show(fetch<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1)), BattleManager.Type.Scenario));
 		// won stage battle: greeting, friend request, battle again, stage
@@ -526,7 +474,6 @@ public class J29_RaidTest
 	public void RaidTopKeepsOrDropsTheRaidSpotAndDetailShowsTheBoss()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Play.Scene<RaidManager>("Raid", m =>
 		{
 			var info = Play.Part<RaidInfoPanel>(m, "infoPanel");
@@ -552,7 +499,6 @@ public class J30_UserBattleTest
 	public void StageOpponentsForTheItemFightAndHistory()
 	{
 		Host.Login();
-		J26_PreBossTest.Wire();
 		Host.Open<BattleStageManager>(SubScene.BattleStage);
 		Assert.True(Play.Sent("stage/main"));
 
