@@ -68,6 +68,14 @@ namespace BootHost
 			{ "TapButton.leftActive", 2 },
 			{ "TapButton.rightDeactive", 2 },
 			{ "TapButton.rightActive", 2 },
+			{ "LiveStageResultCommon.difficultySprites", 5 },
+			{ "LiveStageResultCommon.rankSprites", 5 },
+			{ "LiveStageResultScore.evaluationNumbers", 5 },
+			{ "LiveStageResultReward.cards", 5 },
+			{ "LiveStageResultIntimate.unitSprites", 10 },
+			{ "LiveStageResultIntimate.items", 9 },
+			{ "LiveStageResultIntimate", (Action<Component>)(c => Intimate((LiveStageResultIntimate)c)) },
+			{ "LiveStageResultManager.tapToNext", (Action<Component>)(c => { Set(c, "baseImage", c.gameObject.AddComponent<Image>()); TapPanel(c, c.transform.parent.GetComponent<LiveStageResultManager>().OnTapNext); }) },
 			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
 			{ "HitItem.evaluationDFData", 6 },
 			{ "HitItem.evaluationEXData", 6 },
@@ -103,6 +111,22 @@ namespace BootHost
 				rows.SetValue(row, i);
 			}
 			return rows;
+		}
+
+		// The intimacy page: its show tween starts the gauges; the first gauge's end shows the reward popups.
+		static void Intimate(LiveStageResultIntimate page)
+		{
+			page.gameObject.AddComponent<FrameTween>().OnShowFinish.AddListener(page.StartAnimation);
+			((UnityEvent)Get(((IntimateItem[])Get(page, "items"))[0], "onFinish")).AddListener(page.ShowPopup);
+		}
+
+		// A tap prompt on its own hidden panel, which takes the tap.
+		static void TapPanel(Component prompt, UnityAction onTap)
+		{
+			var panel = Child(prompt.transform.parent, prompt.name + "Panel", typeof(Button));
+			prompt.transform.SetParent(panel.transform, false);
+			panel.GetComponent<Button>().onClick.AddListener(onTap);
+			panel.SetActive(false);
 		}
 
 		// Blank animations in a part's inspector arrays (the code reads their frame rate).

@@ -12,17 +12,8 @@ using Object = UnityEngine.Object;
 
 public class J33_LiveResultTest
 {
-	static T Bare<T>(Component owner, string field) where T : Component
-	{
-		var go = new GameObject(field);
-		go.transform.SetParent(new GameObject(field + "Panel").transform, false);
-		var part = go.AddComponent<T>();
-		Host.Set(owner, field, part);
-		return part;
-	}
-
 	// The chart, unit and guest come as the song, guest and unit select screens store them from live/main,
-	// live/guest and live/unit; the result from live/result.
+	// live/guest and live/unit; the live (untouched) ends in live/result, whose reply the result screen shows.
 	[Fact]
 	public void AppliesRewardsToPlayerThenPhasesLeadToSongSelect()
 	{
@@ -33,33 +24,32 @@ public class J33_LiveResultTest
 		var liveUnit = Jobs.Send<ResLiveStageUnit>().unitList[0];
 		Jobs.Player.SetSession(SessionKey.LiveStageUnit, Jobs.Player.UserUnitList.First(u => u.userUnitId == liveUnit.userUnitId));
 		var start = Jobs.Send<ResLiveStageStart>();
-		var res = Jobs.Send<ResLiveStageResult>();
 		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-
-		var manager = Jobs.Load<LiveStageResultManager>(SubScene.LiveStageResult, new LiveStageResultLoadParameter(start.unitMemberList, null, res));
+		SceneManager.Instance.LoadScene(Scene.LiveStage, new LiveStageLoadParameter(start));
+		LiveStageScene.WaitStart();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveStageResultManager>() != null && Host.Loaded(), 30), Host.Log());
+		var manager = Object.FindObjectOfType<LiveStageResultManager>();
 
 		// rewards: status, the card's new ATK/HP/intimacy, the new card
 		Assert.Equal(10000, Jobs.Player.UserStatus.money);
 		var card = Jobs.Card(1);
 		Assert.Equal((120L, 130L, 7L), (card.atk, card.hp, card.intimatePoint));
 		Assert.Equal(3, Jobs.Card(6).cardId);
-		Assert.Same(start.unitMemberList.First(m => m.userCardId == 1), res.cardRewardList[0].Icon);
 
-		// phases Score -> Reward -> Intimate, then a friend guest goes back to song select
-		var parts = new LiveStageResultPart[] { Bare<LiveStageResultCommon>(manager, "common"), Bare<LiveStageResultScore>(manager, "score"),
-			Bare<LiveStageResultReward>(manager, "reward"), Bare<LiveStageResultIntimate>(manager, "intimate") };
-		var blink = Bare<AdditiveBlinkerBase>(manager, "tapToNext");
-		Host.Set(blink, "baseImage", blink.gameObject.AddComponent<Image>());
-		parts.ToList().ForEach(p => p.Show());
+		// phases Score -> Reward -> Intimate (its reward popup), then a friend guest goes back to song select
 		Assert.True(guest.IsFriend);
-		manager.OnTapNext();
-		Assert.Equal(LiveStageResultManager.Phase.Reward, Host.Get(manager, "phase"));
-		manager.OnTapNext();
-		Assert.Equal(LiveStageResultManager.Phase.Intimate, Host.Get(manager, "phase"));
-		Host.ClearLog();
-		manager.OnTapNext();
+		foreach (var phase in new[] { LiveStageResultManager.Phase.Reward, LiveStageResultManager.Phase.Intimate })
+		{
+			Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());
+			BootHost.Program.Tap("tapToNextPanel");
+			Assert.Equal(phase, Host.Get(manager, "phase"));
+		}
+		Assert.True(Host.RunUntil(() => GameObject.Find("IntimatePopup/OK") != null), Host.Log());
+		BootHost.Program.Tap("OK");
+		Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());
+		BootHost.Program.Tap("tapToNextPanel");
 		Assert.True(Jobs.Loaded(SubScene.SongSelect), Host.Log());
-		Assert.Equal(LiveStageResultManager.Phase.End, Host.Get(manager, "phase"));
+		Assert.Empty(Host.Exceptions());
 	}
 }
 
