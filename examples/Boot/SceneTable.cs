@@ -23,6 +23,7 @@ namespace BootHost
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
 			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "UnitButton", (Action<Component>)(c => (c.GetComponent<Button>() ?? c.gameObject.AddComponent<Button>()).onClick.AddListener(((UnitButton)c).OnClick)) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -76,6 +77,11 @@ namespace BootHost
 			{ "LiveStageResultIntimate.items", 9 },
 			{ "LiveStageResultIntimate", (Action<Component>)(c => Intimate((LiveStageResultIntimate)c)) },
 			{ "LiveStageResultManager.tapToNext", (Action<Component>)(c => { Set(c, "baseImage", c.gameObject.AddComponent<Image>()); TapPanel(c, c.transform.parent.GetComponent<LiveStageResultManager>().OnTapNext); }) },
+			{ "OptionManager.tabManager", (Action<Component>)(c => ((TabManager)c).Tabs = Enumerable.Range(0, 4).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray()) },
+			{ "OptionManager", (Action<Component>)(c => Panels(c, "groups", typeof(OptionGamePanel), typeof(OptionSoundPanel), typeof(OptionLiveStagePanel), typeof(OptionNotificationPanel))) },
+			{ "OptionGamePanel.textSpeed", (Action<Component>)(c => { OptionButtons(c, 3); Set(c, "buttonTypes", new[] { CanvasButton.Type.Slow, CanvasButton.Type.Normal, CanvasButton.Type.Fast }); }) },
+			{ "OptionSoundPanel.movie", (Action<Component>)(c => OptionButtons(c, 1)) },
+			{ "OptionLiveStagePanel.autoCalibration", (Action<Component>)(c => OptionButtons(c, 2)) },
 			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
 			{ "HitItem.evaluationDFData", 6 },
 			{ "HitItem.evaluationEXData", 6 },
@@ -118,6 +124,32 @@ namespace BootHost
 		{
 			page.gameObject.AddComponent<FrameTween>().OnShowFinish.AddListener(page.StartAnimation);
 			((UnityEvent)Get(((IntimateItem[])Get(page, "items"))[0], "onFinish")).AddListener(page.ShowPopup);
+		}
+
+		// One child of each listed class for an array of an abstract class (a part's field of its owner's class: the owner).
+		static void Panels(Component owner, string field, params Type[] types)
+		{
+			var parts = Array.CreateInstance(owner.GetType().GetField(field, All).FieldType.GetElementType(), types.Length);
+			for (int i = 0; i < types.Length; i++)
+			{
+				var go = new GameObject(types[i].Name);
+				go.SetActive(false);
+				go.transform.SetParent(owner.transform, false);
+				var part = go.AddComponent(types[i]);
+				foreach (var f in types[i].GetFields(All).Where(f => f.FieldType == owner.GetType()))
+				{
+					f.SetValue(part, owner);
+				}
+				go.SetActive(true);
+				parts.SetValue(part, i);
+			}
+			Set(owner, field, parts);
+		}
+
+		// An option row's buttons.
+		static void OptionButtons(Component row, int count)
+		{
+			Set(row, "buttons", Enumerable.Range(0, count).Select(i => Child(row, "buttons" + i, typeof(CanvasButton)).GetComponent<CanvasButton>()).ToArray());
 		}
 
 		// A tap prompt on its own hidden panel, which takes the tap.

@@ -90,6 +90,36 @@ static class Frame
 
 public class J09_OptionTest
 {
+	// A button of a screen, tapped (its Button calls UnitButton.OnClick, as the scene file binds it).
+	public static void Click(string name)
+	{
+		GameObject.Find(name).GetComponents<UnitButton>().First().OnClick();
+	}
+
+	// The Option screen through the start's table: the tabs open; a text speed chosen and decided sends option/result,
+	// is saved and goes back.
+	[Fact]
+	public void TabsOpenAndADecidedSettingIsSentAndSaved()
+	{
+		Host.Login();
+		Host.Open<OptionManager>(SubScene.Option);
+		BootHost.Program.Tap("tab1/button");
+		Assert.NotNull(GameObject.Find("movie/buttons0"));
+		BootHost.Program.Tap("tab2/button");
+		Click("calibration/plus");
+		BootHost.Program.Tap("tab3/button");
+		Click("request/buttonOff");
+		BootHost.Program.Tap("tab0/button");
+		Click("textSpeed/buttons0");
+		Click("CommandButton(Clone)");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
+		Assert.Contains("raidRequest=0&", Host.Log());
+		Assert.Equal(((int)Option.TextSpeed.Slow, 1), (Option.Load().Game.TextSpeed, Option.Load().LiveStage.Calibration));
+		Assert.Equal((int)Option.TextSpeed.Slow, SingletonBase<Player>.Instance.Option.Game.TextSpeed);
+		Assert.Empty(Host.Exceptions());
+		SaveManager.DeleteKey("option");
+	}
+
 	[Fact]
 	public void OptionsLoadWithDefaultsCloneApartAndSaveTheirFields()
 	{

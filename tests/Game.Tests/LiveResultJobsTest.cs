@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Donuts.Common;
 using Donuts.Network;
 using NetworkModel;
 using UnityEngine;
@@ -55,37 +56,19 @@ public class J33_LiveResultTest
 
 public class J34_CalibrationTest
 {
-	// The Option screen's live-stage tab: its OK starts the calibration live with the widget's value; the test
-	// music m098 has five left notes at 2-6 s and every window is the calibrate length (0.25 s).
-	static (OptionLoadParameter, List<float>) Calibrate(int value, params float[] hits)
+	// The Option screen's live-stage tab through the start's table: its auto calibration plays the test music m098
+	// (five left notes at 2-6 s, every window the calibrate length, 0.25 s) with the widget's value, then goes back.
+	static (OptionLoadParameter, List<float>) Calibrate(int steps, params float[] hits)
 	{
 		Host.Login();
-		var option = new OptionLoadParameter();
-		var optionManager = Jobs.Load<OptionManager>(SubScene.Option, option);   // its tabs are not here
-		var panel = new GameObject("liveStagePanel").AddComponent<OptionLiveStagePanel>();
-		Host.Set(optionManager, "groups", new OptionPanel[] { panel });
-		Host.Set(panel, "option", option.Option.LiveStage);
-		var widget = new GameObject("calibration").AddComponent<OptionItemCalibration>();
-		Host.Set(widget, "v", value);
-		Host.Set(panel, "calibration", widget);
-		var volume = new GameObject("volume").AddComponent<OptionItemVolume>();
-		Host.Set(volume, "slider", new GameObject("slider").AddComponent<Slider>());
-		Host.Set(panel, "volume", volume);
-		var se = new GameObject("se").AddComponent<OptionItemOnOff>();
-		foreach (var b in new[] { "buttonOn", "buttonOff" })
-		{
-			var go = new GameObject(b);
-			go.AddComponent<Button>();
-			Host.Set(se, b, go.AddComponent<CanvasButton>());
-		}
-		Host.Set(panel, "tapSe", se);
-		Host.Set(panel, "manager", optionManager);
-		var button = new GameObject("autoCalibration").AddComponent<CanvasButton>();
-		var setup = (Action<CanvasButton>)Host.Call(panel, "createButton", CanvasButton.Type.AutoCalibration, LiveType.Calibration, MessageID.StartCalibration, HelpID.Calibration);
-		setup(button);
-		button.OnClick();
-		Host.RunFrames(5);
-		Object.FindObjectOfType<SimplePopup>().GetComponentsInChildren<CanvasButton>().First(b => b.gameObject.activeInHierarchy).OnClick();
+		var manager = Host.Open<OptionManager>(SubScene.Option);
+		var option = (OptionLoadParameter)SceneManager.Instance.LoadParameter ?? (OptionLoadParameter)SceneManager.Instance.BackParameter;
+		BootHost.Program.Tap("tab2/button");
+		int value = option.Option.LiveStage.Calibration + steps;
+		for (int i = 0; i < steps; i++) J09_OptionTest.Click("calibration/plus");
+		J09_OptionTest.Click("autoCalibration/buttons0");
+		Assert.True(Host.RunUntil(() => GameObject.Find("Button(Clone)/button0") != null), Host.Log());
+		J09_OptionTest.Click("Button(Clone)/button0");
 
 		LiveStageScene.WaitStart();
 		Assert.Equal((LiveType.Calibration, value * 0.01f), (LiveStageScene.Manager.Type, LiveStageScene.Manager.Calibration));
@@ -94,21 +77,29 @@ public class J34_CalibrationTest
 		foreach (var hit in hits)
 			LiveStageScene.TapAt(hit, 0.1f, false);   // any tap counts as left
 		var gaps = (List<float>)Host.Get(LiveStageScene.Manager, "gapList");
-		// back to the Option screen (whose tabs are not here), with its parameter
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter == option && Object.FindObjectOfType<OptionManager>() != null, 30), Host.Log());
+		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter == option && Object.FindObjectOfType<OptionManager>() != null && Host.Loaded(), 30), Host.Log());
+		Assert.Empty(Host.Exceptions());
 		return (option, gaps);
+	}
+
+	// The Option screen's result popup shows that message.
+	static bool Shows(string message)
+	{
+		return EngineLoop.LiveObjects().Any(go => go.activeInHierarchy && go.GetComponents<Text>().Any(t => t.text == message));
 	}
 
 	[Fact]
 	public void CalibrationMeasuresTapGapAndReturnsItToOption()
 	{
 		var (option, gaps) = Calibrate(5, 2f, 3f, 4f, 5f);
-		// each gap is hit - now + 5 steps of 0.01 s; the mean in steps is subtracted from the setting
+		// each gap is hit - now + the setting's steps of 0.01 s; the mean in steps is subtracted from the setting
 		Assert.Equal(4, gaps.Count);
 		Assert.All(gaps, g => Assert.InRange(g, 0.1f, 0.25f));
-		Assert.Equal(MessageID.CalibrationSuccess, option.Result);
-		Assert.Equal(5 - (int)(gaps.Average() / 0.01f), option.Option.LiveStage.Calibration);
+		Assert.True(Host.RunUntil(() => Shows("CalibrationSuccess")), Host.Log());
+		Assert.Equal(SingletonBase<Player>.Instance.Option.LiveStage.Calibration + 5 - (int)(gaps.Average() / 0.01f), option.Option.LiveStage.Calibration);
 		Assert.Equal(TabLocation.Third, option.TabLocation);
+		Host.RunFrames(10);
+		Assert.Equal(option.Option.LiveStage.Calibration.ToString("00"), GameObject.Find("valueText").GetComponent<Text>().text.TrimStart('+'));
 	}
 
 	[Fact]
@@ -116,8 +107,8 @@ public class J34_CalibrationTest
 	{
 		var (option, gaps) = Calibrate(5, 2f, 3f, 4f);
 		Assert.Equal(3, gaps.Count);
-		Assert.Equal(MessageID.CalibrationFailed, option.Result);
-		Assert.Equal(5, option.Option.LiveStage.Calibration);
+		Assert.True(Host.RunUntil(() => Shows("CalibrationFailed")), Host.Log());
+		Assert.Equal(SingletonBase<Player>.Instance.Option.LiveStage.Calibration + 5, option.Option.LiveStage.Calibration);
 	}
 }
 
