@@ -76,12 +76,37 @@ namespace BootHost
 			{ "LiveStageResultIntimate.unitSprites", 10 },
 			{ "LiveStageResultIntimate.items", 9 },
 			{ "LiveStageResultIntimate", (Action<Component>)(c => Intimate((LiveStageResultIntimate)c)) },
-			{ "LiveStageResultManager.tapToNext", (Action<Component>)(c => { Set(c, "baseImage", c.gameObject.AddComponent<Image>()); TapPanel(c, c.transform.parent.GetComponent<LiveStageResultManager>().OnTapNext); }) },
+			{ "LiveStageResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<LiveStageResultManager>().OnTapNext)) },
 			{ "OptionManager.tabManager", (Action<Component>)(c => ((TabManager)c).Tabs = Enumerable.Range(0, 4).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray()) },
 			{ "OptionManager", (Action<Component>)(c => Panels(c, "groups", typeof(OptionGamePanel), typeof(OptionSoundPanel), typeof(OptionLiveStagePanel), typeof(OptionNotificationPanel))) },
 			{ "OptionGamePanel.textSpeed", (Action<Component>)(c => { OptionButtons(c, 3); Set(c, "buttonTypes", new[] { CanvasButton.Type.Slow, CanvasButton.Type.Normal, CanvasButton.Type.Fast }); }) },
 			{ "OptionSoundPanel.movie", (Action<Component>)(c => OptionButtons(c, 1)) },
 			{ "OptionLiveStagePanel.autoCalibration", (Action<Component>)(c => OptionButtons(c, 2)) },
+			{ "MyPageManager.pvpIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
+			{ "MyPageManager.perforMatchIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
+			{ "PvpVoltagePanel.rankSprites", 10 },
+			{ "PvpVoltageCard.imageStrings", 5 },
+			{ "EventSideMenu.menuButtons", 4 },
+			{ "EventDeadlineTimer.timeArray", 3 },
+			{ "PvpUnitSelectChart.typeSprites", 6 },
+			{ "PvpUnitSelectChart.difficultySprites", 6 },
+			{ "PvpUnitSelectManager.unitSprites", 10 },
+			{ "PvpUnitSelectManager.leaderPortraits", 3 },
+			{ "PvpPreLiveHololliumPanel.hololliumButtons", 5 },
+			{ "PvpPreLiveHololliumPanel.hololliumScripts", 5 },
+			{ "PvpPreLiveHololliumPanel.scoreUpSprites", 5 },
+			{ "PvpPrePanel.showAnimations", 1 },
+			{ "PvpResultMark.effects", 2 },
+			{ "PvpResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<PvpResultManager>().OnTapNext)) },
+			{ "PvpResultEvent.rankSprites", 10 },
+			{ "PvpResultEvent.rewards", 3 },
+			{ "PvpPreLiveManager.enemyPanel", (Action<Component>)(c => Set(c, "type", Enum.Parse(c.GetType().GetField("type", All).FieldType, "Enemy"))) },
+			{ "PvpPreLiveReadyPanel.words", 2 },
+			{ "PvpTopManager.levelSelectImages", 3 },
+			{ "PvpTopManager.difficultyButtons", 3 },
+			{ "PvpChargerBase.hololliumOnImages", 5 },
+			{ "PvpTopSongSelectManager.selectedLevelSprites", 5 },
+			{ "PvpTopSongSelectManager.scopeTweens", 1 },
 			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
 			{ "HitItem.evaluationDFData", 6 },
 			{ "HitItem.evaluationEXData", 6 },
@@ -152,9 +177,10 @@ namespace BootHost
 			Set(row, "buttons", Enumerable.Range(0, count).Select(i => Child(row, "buttons" + i, typeof(CanvasButton)).GetComponent<CanvasButton>()).ToArray());
 		}
 
-		// A tap prompt on its own hidden panel, which takes the tap.
+		// A blinking tap prompt (its base image its own) on its own hidden panel, which takes the tap.
 		static void TapPanel(Component prompt, UnityAction onTap)
 		{
+			Set(prompt, "baseImage", prompt.gameObject.AddComponent<Image>());
 			var panel = Child(prompt.transform.parent, prompt.name + "Panel", typeof(Button));
 			prompt.transform.SetParent(panel.transform, false);
 			panel.GetComponent<Button>().onClick.AddListener(onTap);

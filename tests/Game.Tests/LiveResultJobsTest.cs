@@ -114,65 +114,47 @@ public class J34_CalibrationTest
 
 public class J35_PvpLiveTest
 {
-	[Fact]
-	public void SongDrawEndsInUnitSelectWithTheTimeLimitAndUnits()
+	static void Shown<T>() where T : Component
 	{
-		Host.Login();
-		var res = Jobs.Send<ResPvpLiveChartUnit>();
-		var go = new GameObject("songSelect");
-		go.SetActive(false);
-		var songs = go.AddComponent<PvpTopSongSelectManager>();
-		Host.Set(songs, "scopeTweens", new[] { new GameObject("scope").AddComponent<FrameTween>() });
-		Host.Set(songs, "selectedLevelSprites", new Sprite[5]);
-		go.SetActive(true);
-		bool ready = false;
-		songs.SetDatas(res, () => ready = true);
-		Assert.True(Host.RunUntil(() => ready, 5), Host.Log());
-		songs.Show();
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is PvpUnitSelectLoadParameter, 10), Host.Log());
-		var param = (PvpUnitSelectLoadParameter)SceneManager.Instance.LoadParameter;
-		Assert.Equal(SubScene.PvpUnitSelect, SceneManager.Instance.LoadingSubScene);
-		Assert.Equal(res.timeLimit, param.TimeLimit);
-		Assert.Same(res.unitList, param.UnitList);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded(), 30), Host.Log());
+		Host.RunFrames(10);
 	}
 
-	// The versus screen's livepvp/start reply starts a PvP live; at its end the result goes to PvpResult, whose
-	// waiting part sends livepvp/result with the session id kept from livepvp/preparation.
+	// Through the start's table: the top from livepvp/main, a difficulty (livepvp/unit), the unit select with its time
+	// limit, matching (livepvp/preparation), the versus screen (livepvp/start), the live, then PvpResult sends
+	// livepvp/result with the session id and its next steps lead to the live result.
 	[Fact]
-	public void PvpLiveEndsInPvpResultSendingScoreWithSessionId()
+	public void TopDifficultyUnitMatchVersusLiveAndResult()
 	{
 		Host.Login();
-		var preparation = Jobs.Send<ResPvpLivePreparation>();
-		Jobs.Player.SetSession(SessionKey.PvpSessionId, preparation.SessionId);
-		Jobs.Player.SetSession(SessionKey.PvpRival, preparation.rivalPvpEventStatus);
-		var start = Jobs.Send<ResPvpLiveStart>();
-		SceneManager.Instance.LoadScene(Scene.LiveStage, new LiveStageLoadParameter(start, LiveType.Pvp));
+		Host.Open<PvpTopManager>(SubScene.PvpTop);
+		BootHost.Program.Tap("PvpTop/startButton");
+		Host.RunFrames(30);
+		BootHost.Program.Tap("difficultyButtons0");
+		Shown<PvpUnitSelectManager>();
+		var param = (PvpUnitSelectLoadParameter)SceneManager.Instance.LoadParameter;
+		Assert.Equal(30, param.TimeLimit);
+		Assert.Contains("difficulty=1&", Play.Query("livepvp/unit"));
+
+		BootHost.Program.Tap("decideButton");
+		Shown<PvpPreLiveManager>();
+		Assert.Contains("unitId=1&", Play.Query("livepvp/preparation"));
+		Assert.Equal(1L, Jobs.Player.GetSession<long>(SessionKey.PvpSessionId, 0));
+		BootHost.Program.Tap("readyPanel/button");
 		LiveStageScene.WaitStart();
+		Assert.Equal(LiveType.Pvp, LiveStageScene.Manager.Type);
 		var score = LiveStageScene.Part<ScoreManager>("scoreManager");
 		LiveStageScene.TapAt(2f, 0f, true);
-		Assert.Empty(Host.Exceptions());
 
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PvpResultManager>() != null, 30), Host.Log());
-		var param = (PvpResultLoadParameter)SceneManager.Instance.LoadParameter;
-		Assert.Same(score, param.ScoreManager);
-		var sent = param.ParamCreator().ToList().ToDictionary(e => e.Key, e => e.Param());
-		Assert.Equal("SessionId=" + preparation.SessionId, sent["SessionId"]);
-		Assert.Equal("score=" + score.NowScore, sent["score"]);
-
-		// the waiting part (no prefab here: built bare) connects until the server says success
-		var manager = Object.FindObjectOfType<PvpResultManager>();
-		var waiting = new GameObject("waiting").AddComponent<PvpWaitingManager>();
-		Host.Set(waiting, "background", new GameObject("bg").AddComponent<Image>());
-		Host.Set(waiting, "waitingImage", new GameObject("wait").transform);
-		var timer = new GameObject("timer").AddComponent<PvpTimer>();
-		Host.Set(timer, "timerString", new GameObject("digits").AddComponent<ImageString>());
-		Host.Set(waiting, "timer", timer);
-		Host.Set(manager, "waitingManager", waiting);
-		Host.ClearLog();
-		Host.Call(manager, "Start");   // its start again, now with the part
-		Assert.True(Host.RunUntil(() => Host.Get(manager, "data") != null), Host.Log());
-		var data = (PvpResultManager.Data)Host.Get(manager, "data");
-		Assert.Same(start.unitMemberList[0], data.Leader);
-		Assert.Equal(preparation.rivalPvpEventStatus.rivalType, data.RivalInfo.rivalType);
+		Shown<PvpResultManager>();
+		Assert.True(Host.RunUntil(() => Play.Sent("livepvp/result")), Host.Log());
+		foreach (var sent in new[] { "SessionId=1&", "score=" + score.NowScore + "&" }) Assert.Contains(sent, Play.Query("livepvp/result"));
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());
+			BootHost.Program.Tap("tapToNextPanel");
+		}
+		Shown<LiveStageResultManager>();
+		Play.Clean();
 	}
 }
