@@ -101,6 +101,44 @@ namespace BootHost
 			{ "TapButton.leftActive", 2 },
 			{ "TapButton.rightDeactive", 2 },
 			{ "TapButton.rightActive", 2 },
+			{ "LiveStageResultCommon.difficultySprites", 5 },
+			{ "LiveStageResultCommon.rankSprites", 5 },
+			{ "LiveStageResultScore.evaluationNumbers", 5 },
+			{ "LiveStageResultReward.cards", 5 },
+			{ "LiveStageResultIntimate.unitSprites", 10 },
+			{ "LiveStageResultIntimate.items", 9 },
+			{ "LiveStageResultIntimate", (Action<Component>)(c => Intimate((LiveStageResultIntimate)c)) },
+			{ "LiveStageResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<LiveStageResultManager>().OnTapNext)) },
+			{ "OptionManager.tabManager", (Action<Component>)(c => ((TabManager)c).Tabs = Enumerable.Range(0, 4).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray()) },
+			{ "OptionManager", (Action<Component>)(c => Panels(c, "groups", typeof(OptionGamePanel), typeof(OptionSoundPanel), typeof(OptionLiveStagePanel), typeof(OptionNotificationPanel))) },
+			{ "OptionGamePanel.textSpeed", (Action<Component>)(c => { OptionButtons(c, 3); Set(c, "buttonTypes", new[] { CanvasButton.Type.Slow, CanvasButton.Type.Normal, CanvasButton.Type.Fast }); }) },
+			{ "OptionSoundPanel.movie", (Action<Component>)(c => OptionButtons(c, 1)) },
+			{ "OptionLiveStagePanel.autoCalibration", (Action<Component>)(c => OptionButtons(c, 2)) },
+			{ "MyPageManager.pvpIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
+			{ "MyPageManager.perforMatchIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
+			{ "PvpVoltagePanel.rankSprites", 10 },
+			{ "PvpVoltageCard.imageStrings", 5 },
+			{ "EventSideMenu.menuButtons", 4 },
+			{ "EventDeadlineTimer.timeArray", 3 },
+			{ "PvpUnitSelectChart.typeSprites", 6 },
+			{ "PvpUnitSelectChart.difficultySprites", 6 },
+			{ "PvpUnitSelectManager.unitSprites", 10 },
+			{ "PvpUnitSelectManager.leaderPortraits", 3 },
+			{ "PvpPreLiveHololliumPanel.hololliumButtons", 5 },
+			{ "PvpPreLiveHololliumPanel.hololliumScripts", 5 },
+			{ "PvpPreLiveHololliumPanel.scoreUpSprites", 5 },
+			{ "PvpPrePanel.showAnimations", 1 },
+			{ "PvpResultMark.effects", 2 },
+			{ "PvpResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<PvpResultManager>().OnTapNext)) },
+			{ "PvpResultEvent.rankSprites", 10 },
+			{ "PvpResultEvent.rewards", 3 },
+			{ "PvpPreLiveManager.enemyPanel", (Action<Component>)(c => Set(c, "type", Enum.Parse(c.GetType().GetField("type", All).FieldType, "Enemy"))) },
+			{ "PvpPreLiveReadyPanel.words", 2 },
+			{ "PvpTopManager.levelSelectImages", 3 },
+			{ "PvpTopManager.difficultyButtons", 3 },
+			{ "PvpChargerBase.hololliumOnImages", 5 },
+			{ "PvpTopSongSelectManager.selectedLevelSprites", 5 },
+			{ "PvpTopSongSelectManager.scopeTweens", 1 },
 			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
 			{ "HitItem.evaluationDFData", 6 },
 			{ "HitItem.evaluationEXData", 6 },
@@ -208,6 +246,49 @@ namespace BootHost
 				rows.SetValue(row, i);
 			}
 			return rows;
+		}
+
+		// The intimacy page: its show tween starts the gauges; the first gauge's end shows the reward popups.
+		static void Intimate(LiveStageResultIntimate page)
+		{
+			page.gameObject.AddComponent<FrameTween>().OnShowFinish.AddListener(page.StartAnimation);
+			((UnityEvent)Get(((IntimateItem[])Get(page, "items"))[0], "onFinish")).AddListener(page.ShowPopup);
+		}
+
+		// One child of each listed class for an array of an abstract class (a part's field of its owner's class: the owner).
+		static void Panels(Component owner, string field, params Type[] types)
+		{
+			var parts = Array.CreateInstance(owner.GetType().GetField(field, All).FieldType.GetElementType(), types.Length);
+			for (int i = 0; i < types.Length; i++)
+			{
+				var go = new GameObject(types[i].Name);
+				go.SetActive(false);
+				go.transform.SetParent(owner.transform, false);
+				var part = go.AddComponent(types[i]);
+				foreach (var f in types[i].GetFields(All).Where(f => f.FieldType == owner.GetType()))
+				{
+					f.SetValue(part, owner);
+				}
+				go.SetActive(true);
+				parts.SetValue(part, i);
+			}
+			Set(owner, field, parts);
+		}
+
+		// An option row's buttons.
+		static void OptionButtons(Component row, int count)
+		{
+			Set(row, "buttons", Enumerable.Range(0, count).Select(i => Child(row, "buttons" + i, typeof(CanvasButton)).GetComponent<CanvasButton>()).ToArray());
+		}
+
+		// A blinking tap prompt (its base image its own) on its own hidden panel, which takes the tap.
+		static void TapPanel(Component prompt, UnityAction onTap)
+		{
+			Set(prompt, "baseImage", prompt.gameObject.AddComponent<Image>());
+			var panel = Child(prompt.transform.parent, prompt.name + "Panel", typeof(Button));
+			prompt.transform.SetParent(panel.transform, false);
+			panel.GetComponent<Button>().onClick.AddListener(onTap);
+			panel.SetActive(false);
 		}
 
 		// Blank animations in a part's inspector arrays (the code reads their frame rate).
