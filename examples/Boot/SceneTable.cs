@@ -46,6 +46,7 @@ namespace BootHost
 			{ "ShopManager.tabManager", Tabs(3) },
 			{ "ItemManager.tabManager", Tabs(3) },
 			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
+			{ "Prefabs/List/Item", List(typeof(ItemScrollList), typeof(ItemNode)) },
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },

@@ -212,22 +212,18 @@ public class J44_CardDetailTest
 public class J45_ItemsTest
 {
 	[Fact]
-	public void UsingStaminaItemSetsGaugeAndItemCount()
+	public void TabsListOwnedItemsAndAStaminaItemFillsTheGauge()
 	{
 		Host.Login();
-		Jobs.Load<ItemManager>(SubScene.Item);
-		var master = ItemMaster.Find(m => m.ItemId == 1);
-		var popup = new GameObject("use").AddComponent<ItemUseConfirmPopup>();
-		var data = new PopupItemListData(master);
-		Host.Set(popup, "data", data);
-		Host.Set(popup, "isStamina", true);
-		Host.Set(Jobs.Player.UserStatus, "stamina", 0L);
+		Taps.Tap("menu");
+		Taps.Tap("buttons0", () => Taps.Shows("Item 2"));
+		Taps.Tap("tab1/button", () => Taps.Shows("Item 4"));
+		Taps.Tap("tab0/button", () => Taps.Shows("Item 1"));
+		Host.Set(Jobs.Player.UserStatus, "stamina", 10L);
 
-		var res = Jobs.Send<ResUseItem>(new StringParam<long>("itemId", master.ItemId));
-		Host.Call(popup, "useItemCorrespond", res);
-
+		Taps.Tap("0/button", () => Taps.Shows("10/20"));
+		Taps.Tap("button1", () => Taps.Shows("ItemUseResult Item 1 SP 100"));
 		Assert.Equal(20, Jobs.Player.UserStatus.stamina);
-		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
-		Assert.Equal(1, data.CurItemNum);
+		Assert.Equal(2, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
 	}
 }
