@@ -25,7 +25,7 @@ public class PresentListManager : ListManagerBase<PresentListData, PresentScroll
 
 		taskQueue.Enqueue(() =>
 		{
-	        this.MakeList(
+	        base.MakeList(
 	            this.listDatas,
 	            () =>
 				{

@@ -43,10 +43,13 @@ namespace BootHost
 			{ "StatusBar.splitters", 3 },
 			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
 			{ "CommandButton", (Action<Component>)Clicks },
+			{ "CommandButton.normalSprites", 3 },
+			{ "CommandButton.pressedSprites", 3 },
 			{ "ShopManager.tabManager", Tabs(3) },
 			{ "ItemManager.tabManager", Tabs(3) },
 			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
 			{ "Prefabs/List/Item", List(typeof(ItemScrollList), typeof(ItemNode)) },
+			{ "Prefabs/List/Present", List(typeof(PresentScrollList), typeof(PresentNode)) },
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
@@ -63,12 +66,13 @@ namespace BootHost
 			button.onClick.AddListener(((UnitButton)c).OnClick);
 		}
 
-		// A list prefab: a scroll rect over its scroll list of that class, whose node template (inactive: the code copies it) holds the node class.
+		// A list prefab: a scroll rect and bar over its scroll list of that class, whose node template (inactive: the code copies it) holds the node class.
 		static Action<GameObject> List(Type scrollList, Type node)
 		{
 			return prefab =>
 			{
 				prefab.AddComponent<ListScrollRect>();
+				Child(prefab.transform, "Scrollbar", typeof(Scrollbar));
 				var list = Child(prefab.transform, "list", scrollList);
 				var nodeBase = Child(list.transform, "nodeBase", typeof(RectTransform), node);
 				nodeBase.SetActive(false);

@@ -117,19 +117,22 @@ public class J48_GachaTest
 public class J49_PresentTest
 {
 	[Fact]
-	public void ClaimAppliesStatusCardsAndItemsThenReloadsTheBox()
+	public void OneClaimedThenAllAppliesStatusCardsAndItems()
 	{
 		Host.Login();
-		var manager = Jobs.Load<PresentManager>(SubScene.Present);
-		var box = Jobs.Send<ResPresentBox>();
-		Host.Set(Jobs.Player.UserStatus, "money", 1L);
-		Jobs.Player.RemoveCards(new long[] { 1 });
+		Taps.Tap("menu");
+		Taps.Tap("buttons2", () => Taps.Shows("x5000"));
 		Host.ClearLog();
+		Taps.Tap("list/0");
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("Presents received."));
+		Assert.Contains("userPresentId=%5b1%5d", Host.Log());
+		Assert.NotNull(Jobs.Card(102));
+		Assert.Equal(15000, Jobs.Player.UserStatus.money);
+		Assert.Equal(5, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
 
-		Host.Call(manager, "recievePresent", box.userPresentList.Select(p => new PresentListData(p)).ToList());
-
-		Assert.True(Host.RunUntil(() => Jobs.Card(1) != null), Host.Log());
-		Assert.Equal(10000, Jobs.Player.UserStatus.money);
-		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
+		Taps.Tap("button1");
+		Host.RunFrames(60);
+		Taps.Tap("CommandButton(Clone) 1");
+		Taps.Tap("CommandButton(Clone) 2", () => Host.Log().Contains("userPresentId=%5b1%2c2%2c3%5d"));
 	}
 }
