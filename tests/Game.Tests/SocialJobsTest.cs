@@ -8,17 +8,51 @@ using Object = UnityEngine.Object;
 
 public class J50_FriendsTest
 {
+	static void Sent(string name, string query)
+	{
+		Host.ClearLog();
+		Taps.Tap(name, () => Host.Log().Contains(query));
+	}
+
 	[Fact]
-	public void SearchByCodeAsksTheServerAndKeepsTheCode()
+	public void MessageToTwoCancelAcceptRefuseThenSearchAndRequest()
 	{
 		Host.Login();
-		var manager = Jobs.Load<FriendSearchManager>(SubScene.FriendSearch);
+		Taps.Tap("menu");
+		Taps.Tap("buttons3", () => Taps.Shows("Mika"));
+		Taps.Tap("list/0");
+		Taps.Tap("list/1");
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("MessageDefault"));
+		BootHost.Program.Tap("InputArea(Clone)");
+		Assert.True(EngineLoop.EnterText(GameObject.Find("InputArea(Clone)"), "Hi"));
+		Taps.Tap("button1");
+		Sent("button1", "message/result?blt=1&comment=Hi&");
+		Assert.Contains("userId=%5b2001%2c2002%5d", Host.Log());
 
-		Host.Call(manager, "search", "AB12CD34");
+		Taps.Tap("button1");
+		Taps.Tap("tab1/button", () => Taps.Shows("Sora"));
+		Taps.Tap("list/0");
+		Sent("CommandButton(Clone) 2", "friend/request/cancel?blt=1&device=headless&friendRequestId=%5b11%5d");
 
-		Assert.True(Host.RunUntil(() => (string)Host.Get(manager, "searchedCode") == "AB12CD34"), Host.Log());
-		var list = Jobs.Send<ResFriend>();
-		Assert.Equal(2001, list.friendList[0].userId);
+		Taps.Tap("button1");
+		Taps.Tap("tab2/button", () => Taps.Shows("Ren"));
+		Taps.Tap("list/0");
+		Taps.Tap("CommandButton(Clone) 2");
+		Sent("button1", "friend/notice/consent?blt=1&device=headless&friendRequestId=%5b21%5d");
+		Taps.Tap("button1");
+		Host.RunFrames(60);
+		Taps.Tap("list/1");
+		Taps.Tap("CommandButton(Clone) 3");
+		Sent("button1", "friend/notice/refusal?blt=1&device=headless&friendRequestId=%5b22%5d");
+
+		Taps.Tap("button1");
+		Taps.Tap("tab0/button", () => Taps.Shows("Mika"));
+		Taps.Tap("CommandButton(Clone) 3", () => Taps.Shows("Yuki"));
+		Assert.True(EngineLoop.EnterText(GameObject.Find("searchField"), "AB12CD34"));
+		Sent("searchButton", "userCode=AB12CD34");
+		Taps.Tap("list/0");
+		Sent("CommandButton(Clone) 2", "friend/request/result?blt=1&device=headless&jb=0&os=android&osversion=6.0&pid=1001&platform=Headless+Host&rev=0&sig=");
+		Assert.Contains("userId=%5b2006%5d", Host.Log());
 	}
 }
 
