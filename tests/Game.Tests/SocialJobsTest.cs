@@ -59,15 +59,36 @@ public class J50_FriendsTest
 public class J51_OtherPlayerTest
 {
 	[Fact]
-	public void OwnIdRedirectsToOwnProfileOtherIdLoadsTheirs()
+	public void GreetUnfriendRequestAndTheirCommentLogAndFriends()
+	{
+		Host.Login();
+		Taps.Tap("menu");
+		Taps.Tap("buttons3", () => Taps.Shows("Mika"));
+		Taps.Tap("0/button", () => Taps.Shows("Let's do our best!"));
+		Host.ClearLog();
+		Taps.Tap("CommandButton(Clone) 1", () => Taps.Shows("GreetingDefaultMessage"));
+		Assert.Contains("greeting/result?blt=1&device=headless&jb=0&os=android&osversion=6.0&pid=1001&platform=Headless+Host&rev=0&sig=", Host.Log());
+		Taps.Tap("button2");
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("フレンドを解除しますか？"));
+		Taps.Tap("button1", () => Taps.Shows("フレンドを解除しました。"));
+		Assert.Contains("friend/release", Host.Log());
+		Taps.Tap("button1");
+		Taps.Tap("CommandButton(Clone) 2", () => Host.Log().Contains("friend/request/result"));
+
+		Taps.Tap("button1");
+		Taps.Tap("commentLogButton", () => Taps.Shows("Good luck today"));
+		Taps.Tap("tab1/button", () => Taps.Shows("Thanks for the help"));
+		Taps.Tap("backButton", () => Taps.Shows("Let's do our best!"));
+		Taps.Tap("friendButton", () => Host.Log().Contains("friend/list?blt=1&device=headless&jb=0&os=android&osversion=6.0&pid=1001&platform=Headless+Host&rev=0&sig="));
+	}
+
+	[Fact]
+	public void OwnIdRedirectsToOwnProfile()
 	{
 		Host.Login();
 		SceneManager.Instance.LoadSubScene(SubScene.OtherPlayersInfo, new OtherPlayersInfoLoadParameter(Jobs.Player.UserStatus.userId));
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PlayerInfoManager>() != null), Host.Log());
 		Assert.Null(Object.FindObjectOfType<OtherPlayersInfoManager>());
-
-		var other = Jobs.Send<ResOtherPlayerInfo>(new StringParam<long>("userId", 2001));
-		Assert.Equal(2001, other.userId);
 	}
 }
 
