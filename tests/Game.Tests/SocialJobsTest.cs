@@ -94,19 +94,47 @@ public class J51_OtherPlayerTest
 
 public class J52_StatPointsTest
 {
+	static void Own()
+	{
+		Taps.Tap("menu");
+		Taps.Tap("buttons4", () => Taps.Shows("AB12CD34"));
+		Host.ClearLog();
+	}
+
 	[Fact]
-	public void DecideSendsThePointsAndTakesTheNewGauges()
+	public void CommentCardPointsAndDeletesFromOwnProfile()
 	{
 		Host.Login();
-		var manager = Jobs.Load<StatusAllocationManager>(SubScene.StatusAllocation);
-		var model = (StatusModel)Host.Get(manager, "model");
-		Assert.Equal(1, model.Point.Value);
-		model.IncrementStamina();
-		Host.Set(Jobs.Player.UserStatus, "maxStamina", 1L);
+		Own();
+		Taps.Tap("changeCommentButton", () => Taps.Shows("EditComment"));
+		Assert.True(EngineLoop.EnterText(GameObject.Find("InputArea(Clone)"), "New comment"));
+		Taps.Tap("button1", () => Taps.Shows("ConfirmComment"));
+		Taps.Tap("button1", () => Taps.Shows("New comment") && Host.Log().Contains("player/comment/result?blt=1&comment=New comment&"));
 
-		Host.Call(manager, "statusAllocationConnect");
+		Taps.Tap("changeProfileIdolButton", () => Taps.Shows("Card 1"));
+		Taps.Tap("list/1");
+		Taps.Tap("list/1", () => Taps.Shows("AB12CD34"));
+		Assert.Contains("userCardId=2&", Host.Log());
 
-		Assert.True(Host.RunUntil(() => Jobs.Player.UserStatus.maxStamina == 20), Host.Log());
+		Taps.Tap("CommandButton(Clone) 3", () => Taps.Shows("<color=orange>20</color>"));
+		Taps.Tap("staminaAllocatePanel/plusButton");
+		Taps.Tap("staminaAllocatePanel/plusButton");
+		Taps.Tap("charismaAllocatePanel/plusButton", () => Taps.Shows("<color=blue>21</color>"));
+		Taps.Tap("CommandButton(Clone)", () => Taps.Shows("AllocateStatusPoint"));
+		Taps.Tap("button1", () => Jobs.Player.UserStatus.maxStamina == 22);
+		Assert.Contains("charisma=1&", Host.Log());
+		Assert.Contains("stamina=2&", Host.Log());
+
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("Good luck today"));
+		Taps.Tap("list/0");
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("ConfirmCommentDelete"));
+		Taps.Tap("button1", () => Taps.Shows("CommentDeleted"));
+		Assert.Contains("greeting/comment/delete?blt=1&device=headless&greetingHistoryId=%5b31%5d", Host.Log());
+		Taps.Tap("button1");
+		Taps.Tap("tab1/button", () => Taps.Shows("Thanks for the help"));
+		Taps.Tap("list/0");
+		Taps.Tap("CommandButton(Clone) 3", () => Taps.Shows("ConfirmCommentDelete"));
+		Taps.Tap("button1", () => Host.Log().Contains("message/delete?blt=1&device=headless&jb=0&messageHistoryId=%5b41%5d"));
 	}
 
 	[Fact]
