@@ -165,13 +165,15 @@ public class J52_StatPointsTest
 public class J53_LibraryTest
 {
 	[Fact]
-	public void CharacterDetailOpensForAMasterCharacter()
+	public void CarouselOfCharactersThenOneCharactersProfileAndCards()
 	{
 		Host.Login();
-		var master = CharacterMaster.Find(m => m.CharacterId == 1);
-		Jobs.Load<LibraryCharacterManager>(SubScene.LibraryCharacter, new LibraryCharacterLoadParameter(master));
-		var main = Jobs.Send<ResLibraryMain>();
-		Assert.NotEmpty(main.libraryCharacterList);
+		Taps.Tap("menu");
+		Taps.Tap("buttons8", () => Taps.Shows("2/3") && Taps.Shows("Character 1\nLibraryAge 17"));
+		Host.ClearLog();
+		Taps.Tap("CommandButton(Clone)", () => Taps.Shows("LibraryThreeSize 80 60 80"));
+		Assert.Contains("library/detail?blt=1&characterId=1&", Host.Log());
+		Assert.Equal(2, EngineLoop.LiveObjects().Count(go => go.name == "nodeBase(Clone)" && go.GetComponents<LibraryCardNode>().Any()));
 	}
 }
 
