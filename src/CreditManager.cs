@@ -69,6 +69,14 @@ public class CreditManager : SubSceneBase
 	protected override bool hasMyPageBtn { get { return false; } }
 	protected override BgmID bgm { get { return BgmID.Credit; } }
 
+	void Start()
+	{
+		// The artwork loads first; init then reports its step done, so the roll shows once every image is in.
+		ImageFileNames.ForEach(name => initTask.EnqueueLoadTexture(name + ".jpg", t => textures.Add(t)));
+		initTask.Enqueue(init);
+		startTask();
+	}
+
 	/// <summary>
 	/// 引数のimgにテクスチャを設定する
 	/// </summary>

@@ -59,6 +59,7 @@ namespace BootHost
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
+			{ "CreditManager.images", 2 },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial

@@ -192,12 +192,14 @@ public class J54_StoryRecollectionTest
 public class J55_CreditsTest
 {
 	[Fact]
-	public void CreditsLoadCleanWithTheirBgm()
+	public void CreditsRollWithTheirBgmAndBackGoesHome()
 	{
 		Host.Login();
-		Host.ClearLog();
-		var credit = Host.Open<CreditManager>(SubScene.Credit);
-		Assert.NotNull(credit);
+		Taps.Tap("menu");
+		Taps.Tap("buttons14", () => SoundManager.Instance.CurrentBgm == "bgm_002");
+		Host.RunUntil(() => false, 5f);
+		Assert.NotNull(GameObject.Find("Credit"));
 		Assert.Empty(Host.Exceptions());
+		Taps.Tap("backButton", () => Object.FindObjectOfType<MyPageManager>() != null);
 	}
 }
