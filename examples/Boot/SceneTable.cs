@@ -184,10 +184,17 @@ namespace BootHost
 			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
 			{ "ShopManager.tabManager", Tabs(3) },
 			{ "ItemManager.tabManager", Tabs(3) },
+			{ "FriendManager.tabManager", Tabs(3) },
+			{ "CommonCommentLogManager.tabManager", Tabs(2) },
 			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
+			{ "Prefabs/List/Item", List(typeof(ItemScrollList), typeof(ItemNode)) },
+			{ "Prefabs/List/Present", List(typeof(PresentScrollList), typeof(PresentNode)) },
+			{ "Prefabs/List/Friend", List(typeof(FriendScrollList), typeof(FriendNode)) },
+			{ "Prefabs/List/CommentLog", List(typeof(CommentLogScrollList), typeof(CommentLogNode)) },
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
+			{ "CreditManager.images", 2 },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial
