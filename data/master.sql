@@ -17,7 +17,7 @@ INSERT INTO m_card VALUES (1, 1, 1, 1, 1, 1, 1, 5, 'Card 1', 'Card 1', 20, 1, 1,
 INSERT INTO m_card VALUES (2, 2, 2, 1, 2, 2, 2, 5, 'Card 2', 'Card 2', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (3, 3, 3, 1, 3, 3, 3, 5, 'Card 3', 'Card 3', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (4, 1, 4, 1, 4, 4, 4, 5, 'Card 4', 'Card 4', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
-INSERT INTO m_card VALUES (5, 2, 5, 3, 5, 5, 5, 5, 'Card 5', 'Card 5', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
+INSERT INTO m_card VALUES (5, 2, 5, 3, 5, 5, 5, 5, 'Card 5', 'Card 5', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 100, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (7, 1, 1, 1, 2, 7, 1, 5, 'Card 7', 'Card 7', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 INSERT INTO m_card VALUES (346, 1, 346, 1, 1, 346, 346, 5, 'Card 346', 'Card 346', 20, 1, 1, 100, 100, 500, 500, 1, 1, 100, 0, 0, '0', 1, 1, 100, 0);
 
@@ -304,6 +304,10 @@ INSERT INTO m_item VALUES (2, 'Item 2', 'Item 2', 999, 2, 1, 2, 0, 100, 0, 0, 0,
 INSERT INTO m_item VALUES (3, 'Item 3', 'Item 3', 999, 3, 4, 1, 0, 1, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (4, 'Item 4', 'Item 4', 999, 4, 2, 3, 0, 10, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (5, 'Item 5', 'Item 5', 999, 5, 3, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (22, 'Dance lesson A(S)', 'Dance lesson A', 999, 22, 2, 3, 0, 10, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (23, 'Dance lesson B(S)', 'Dance lesson B', 999, 23, 2, 3, 0, 30, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (24, 'Dance lesson C(S)', 'Dance lesson C', 999, 24, 2, 3, 0, 50, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (25, 'Dance lesson D(S)', 'Dance lesson D', 999, 25, 2, 3, 0, 100, 0, 0, 0, 0);
 
 CREATE TABLE m_legend ("legend_id" INTEGER, "legend_name" TEXT, "city_id" INTEGER, "open_scout_id" INTEGER, "open_legend_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_legend VALUES (1, 'Legend 1', 1, 1, '0', 0, 0, 0);

@@ -68,6 +68,25 @@ namespace BootHost
 			{ "SpecialLessonResultManager.ssSpecialLesson", Anim(150, 1) },
 			{ "TypeChangeManager.mainAnimation", Anim(30, 1) },
 			{ "TypeChangeManager.buttonAnimation", Anim(30, 1) },
+			{ "ItemProduceCardPotentialPanel.typeName", 3 },
+			{ "ItemProduceCardPotentialPanel.gauge", 3 },
+			{ "ItemProduceCardPotentialPanel.GaugeBars", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeFrames", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeTypePoints", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeSkillPoints", 6 },
+			{ "ItemProduceItemSelectPanel.items", 4 },
+			{ "PopupItemProduceUseItem.gaugeFrameSprites", 6 },
+			{ "PopupItemProduceUseItem.gaugeCoverSprites", 6 },
+			{ "PopupItemProduceUseItem.currentPointCoverSprites", 6 },
+			{ "PopupItemProduceUseItem.typeIconSprites", 6 },
+			{ "PopupItemProduceUseItem.skillIconSprites", 6 },
+			{ "ItemProduceResultManager", (Action<Component>)(c => { if (Get(c, "gauge") != null) Links(Get(c, "gauge"), "manager", c, "ssCard", Get(c, "ssCard")); }) },
+			{ "ItemProduceResultPotentialGauge.ssGauge", 3 },
+			{ "ItemProduceResultPotentialGauge.ssGaugeBar", 3 },
+			{ "ItemProduceResultPotentialGauge.ssTypeChangeMark", 3 },
+			{ "ItemProduceResultPotentialGauge.ssSkillGetMark", 3 },
+			{ "ItemProduceResultPotentialGauge.ssLightHalf", 3 },
+			{ "ItemProduceResultPotentialGauge.ssLightMax", 3 },
 			{ "StatusBar.items", 3 },
 			{ "StatusBar.splitters", 2 },
 			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
@@ -97,11 +116,15 @@ namespace BootHost
 			return c => ((Component)Field(c, "nodeBase").GetValue(c)).gameObject.AddComponent(node);
 		}
 
-		// A reference the inspector sets to another part of the scene, in place of the blank made for it.
+		// A reference the inspector sets to another part of the scene, in place of the blank made for it (stopped first).
 		static void Link(Component owner, string field, Component part)
 		{
-			var blank = (Component)Field(owner, field).GetValue(owner);
-			if (blank != null && blank != part) UnityEngine.Object.Destroy(blank.gameObject);
+			var blank = Field(owner, field).GetValue(owner) as Behaviour;
+			if (blank != null && blank != part)
+			{
+				blank.enabled = false;
+				UnityEngine.Object.Destroy(blank.gameObject);
+			}
 			Field(owner, field).SetValue(owner, part);
 		}
 

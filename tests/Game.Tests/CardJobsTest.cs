@@ -132,26 +132,28 @@ public class J40_SpecialLessonTest
 
 public class J41_ItemProduceTest
 {
+	// A card with skill potential, its type's item and a count, produce/item/result; the potential and the
+	// item count take the answer, the result plays, and back shows the card's potential tab.
 	[Fact]
 	public void ProduceWritesPotentialAndItemCountAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Load<ItemProduceCardSelectManager>(SubScene.ItemProduceCardSelect);
-		var card = Jobs.Card(1);
-		var slot = new GameObject("item").AddComponent<ItemProduceItems>();
-		Host.Set(slot, "card", card);
-		Host.Set(slot, "itemMaster", ItemMaster.Find(m => m.ItemId == 4));
-		var potential = card.Potential.potentialList.First(p => p.cardTypeId == 1);
-		Host.Set(slot, "potential", potential);
-		Host.Set(slot, "selectedItemNum", 1L);
-		Host.Set(potential, "potential", 0L);
-
-		Host.Call(slot, "connectitemProduceResult");
-
-		Assert.True(Jobs.Loaded(SubScene.ItemProduceResult), Host.Log());
-		Assert.Equal(1, Jobs.Player.GetUserCardPotentialByGroup(1).potentialList.First(p => p.cardTypeId == 1).potential);
-		Assert.Equal(1, Jobs.Player.UserItemList.First(i => i.itemId == 1).itemNum);
-		Assert.Same(card, Jobs.Player.GetSession<UserCard>(SessionKey.ItemProduceItemSelect));
+		Jobs.Tap("produceLesson");
+		Jobs.Tap("nodeBase(Clone)/Button 3");
+		Jobs.Tap("Card/0");   // card 5, the only one above rarity 1 with potential
+		Assert.Equal(new[] { "Dance lesson A", "5" }, new[] { Jobs.Texts("itemKindText")[0], Jobs.Texts("itemNum")[0] });
+		Jobs.Tap("items0/button");
+		Jobs.Tap("plusButton");
+		Jobs.Tap("button0");
+		Assert.Equal(("5", "3"), (Jobs.Texts("before")[0], Jobs.Texts("after")[0]));
+		Jobs.Tap("button0");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<ItemProduceResultManager>() != null), Host.Log());
+		Assert.Equal(20, Jobs.Player.GetUserCardPotentialByGroup(5).potentialList.First(p => p.cardTypeId == 5).potential);
+		Assert.Equal(3, Jobs.Player.UserItemList.First(i => i.itemId == 22).itemNum);
+		Host.RunFrames(10);
+		EngineLoop.SetTouches(new Touch { phase = TouchPhase.Began });
+		Assert.True(Host.RunUntil(() => Jobs.Texts("itemNum").FirstOrDefault() == "3" && Jobs.Texts("leaderSkillName").Length > 0), Host.Log());
+		Assert.Empty(Host.Exceptions());
 	}
 }
 

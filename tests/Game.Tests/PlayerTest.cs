@@ -14,7 +14,7 @@ public class J08_PlayerTest
 		var player = SingletonBase<Player>.Instance;
 		Assert.Equal(1001, player.UserStatus.userId);
 		Assert.Equal(8, player.UserCardList.Length);
-		Assert.Equal(5, player.UserItemList.Length);
+		Assert.Equal(6, player.UserItemList.Length);
 		Assert.Equal(180, player.StaminaRecoverySecond);
 		Assert.True(player.GetMainUnit().mainUnitFlg);
 		Assert.Equal(20, player.UserStatus.maxStamina);
