@@ -39,9 +39,10 @@ namespace UnityEngine
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 
+		// As in Unity, a size of 0 is allowed (an empty texture); a negative one is refused.
 		public bool Resize(int width, int height)
 		{
-			if (width <= 0 || height <= 0) return false;
+			if (width < 0 || height < 0) return false;
 			texWidth = width;
 			texHeight = height;
 			pixels = new Color[width * height];
