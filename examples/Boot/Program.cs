@@ -1,7 +1,7 @@
 // The start: the host's part of running the game, which Unity does from its scene files. It sets the
 // engine stand-in's folders, registers each scene name to a builder of its root object and manager,
 // builds the first scene (Boot), and then stands in for the touch screen with commands read from
-// standard input: tap NAME [N], press NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
+// standard input: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -55,12 +55,13 @@ namespace BootHost
 				{
 					case "tap": Tap(arg); break;
 					case "press": Press(arg); break;
+					case "drag": DragTo(arg); break;
 					case "type": Type(arg); break;
 					case "touch": Touch(arg); break;
 					case "wait": Wait(arg); break;
 					case "screen": Screen(); break;
 					case "quit": return 0;
-					default: Console.WriteLine("commands: tap NAME [N], press NAME [N], type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
+					default: Console.WriteLine("commands: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
 				}
 			}
 			return 0;
@@ -169,6 +170,25 @@ namespace BootHost
 				Wait("1");
 				EngineLoop.PointerUp(go, at);
 				Console.WriteLine("[Boot] press " + arg);
+			}
+		}
+
+		// A finger pressed on the named object, moved to the screen point X Y and lifted there.
+		public static void DragTo(string arg)
+		{
+			var parts = arg.Split(' ');
+			float x = 0, y = 0;
+			if (parts.Length < 3 || !float.TryParse(parts[parts.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			{
+				Console.WriteLine("drag NAME [N] X Y");
+				return;
+			}
+			var go = Named(string.Join(" ", parts.Take(parts.Length - 2)));
+			if (go != null)
+			{
+				EngineLoop.Drag(go, Input.mousePosition, new Vector2(x, y));
+				Console.WriteLine("[Boot] drag " + arg);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace BootHost
 			{ "GroupLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnersPanel"))) },
 			{ "SpecialLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnerPanel"))) },
 			{ "SpecialLessonManager.partnerPanel", (Action<Component>)(c => Field(c, "type").SetValue(c, Enum.Parse(Field(c, "type").FieldType, "Partner"))) },
-			{ "UnitEditManager", (Action<Component>)(c => Link((Component)Get(c, "common"), "info", (Component)Get(c, "info"))) },
+			{ "UnitEditManager", (Action<Component>)(c => { Link((Component)Get(c, "common"), "info", (Component)Get(c, "info")); Dragging(c); }) },
 			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(CanvasButton)); Child(p.transform, "button1", typeof(CanvasButton)); }) },
 			{ "GroupLessonResultManager.cardContainer", (Action<Component>)(c => { Hidden("card", 30, typeof(SsSprite))(c.gameObject); foreach (Transform card in c.transform) Anim(100, 1)(card.GetComponent<SsSprite>()); }) },
 			{ "GroupLessonResultManager.basic", Anim(200, 1) },
@@ -169,6 +169,16 @@ namespace BootHost
 				((SsSprite)c).Animation = new SsAnimation { EndFrame = endFrame };
 				((SsSprite)c).PlayCount = plays;
 			};
+		}
+
+		// The edit screen's image of a dragged card: one for all nine slots, aimed at them, telling the common part.
+		static void Dragging(Component manager)
+		{
+			var image = Child(manager, "draggingImage", typeof(DraggingImage)).GetComponent<DraggingImage>();
+			var slots = ((Component)Get(manager, "info")).GetComponentsInChildren<UnitEditCardBase>(true);
+			foreach (var slot in slots) Link(slot, "draggingImage", image);
+			Field(image, "targets").SetValue(image, slots);
+			Link(image, "manager", (Component)Get(manager, "common"));
 		}
 
 		// Pairs of a field and the part it links to.

@@ -71,6 +71,12 @@ public class J37_UnitTest
 		Assert.Equal(new[] { "290", "360", "650" }, Jobs.Texts("hp"));
 		Jobs.Tap("2/button");
 		Assert.Equal(("650", "550", "<color=red>25</color>/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
+		BootHost.Program.DragTo("groups0/Cards0 600 600");   // the leader back to the list: cost 20, no leader
+		Host.RunFrames(10);
+		Assert.Equal(("540", "20/20"), (Jobs.Texts("hp")[0], Jobs.Texts("cp")[0]));
+		Jobs.Tap("CommandButton(Clone) 3");
+		Assert.Equal(MessageManager.GetMessage(MessageID.UnitEditErrorNoLeader), Jobs.Texts("Text").Last());
+		Jobs.Tap("button0");
 		Jobs.Tap("CommandButton(Clone) 1");   // auto edit: the strongest cards within charisma 20
 		Assert.Equal(("540", "460", "20/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
 
