@@ -158,7 +158,7 @@ namespace BootHost
 			{ "GroupLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnersPanel"))) },
 			{ "SpecialLessonManager", (Action<Component>)(c => Links(Get(c, "commonManager"), "idolPanel", Get(c, "idolPanel"), "partnerPanel", Get(c, "partnerPanel"))) },
 			{ "SpecialLessonManager.partnerPanel", (Action<Component>)(c => Field(c, "type").SetValue(c, Enum.Parse(Field(c, "type").FieldType, "Partner"))) },
-			{ "UnitEditManager", (Action<Component>)(c => Link((Component)Get(c, "common"), "info", (Component)Get(c, "info"))) },
+			{ "UnitEditManager", (Action<Component>)(c => { Link((Component)Get(c, "common"), "info", (Component)Get(c, "info")); Dragging(c); }) },
 			{ "GroupLessonResultManager.cardContainer", (Action<Component>)(c => { Children("card", 30, false, typeof(SsSprite))(c.gameObject); foreach (Transform card in c.transform) Anim(100, 1)(card.GetComponent<SsSprite>()); }) },
 			{ "GroupLessonResultManager.basic", Anim(200, 1) },
 			{ "GroupLessonResultManager.baseArrow", Anim(10, 1) },
@@ -175,6 +175,25 @@ namespace BootHost
 			{ "SpecialLessonResultManager.ssSpecialLesson", Anim(150, 1) },
 			{ "TypeChangeManager.mainAnimation", Anim(30, 1) },
 			{ "TypeChangeManager.buttonAnimation", Anim(30, 1) },
+			{ "ItemProduceCardPotentialPanel.typeName", 3 },
+			{ "ItemProduceCardPotentialPanel.gauge", 3 },
+			{ "ItemProduceCardPotentialPanel.GaugeBars", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeFrames", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeTypePoints", 6 },
+			{ "ItemProduceCardPotentialPanel.GaugeSkillPoints", 6 },
+			{ "ItemProduceItemSelectPanel.items", 4 },
+			{ "PopupItemProduceUseItem.gaugeFrameSprites", 6 },
+			{ "PopupItemProduceUseItem.gaugeCoverSprites", 6 },
+			{ "PopupItemProduceUseItem.currentPointCoverSprites", 6 },
+			{ "PopupItemProduceUseItem.typeIconSprites", 6 },
+			{ "PopupItemProduceUseItem.skillIconSprites", 6 },
+			{ "ItemProduceResultManager", (Action<Component>)(c => { if (Get(c, "gauge") != null) Links(Get(c, "gauge"), "manager", c, "ssCard", Get(c, "ssCard")); }) },
+			{ "ItemProduceResultPotentialGauge.ssGauge", 3 },
+			{ "ItemProduceResultPotentialGauge.ssGaugeBar", 3 },
+			{ "ItemProduceResultPotentialGauge.ssTypeChangeMark", 3 },
+			{ "ItemProduceResultPotentialGauge.ssSkillGetMark", 3 },
+			{ "ItemProduceResultPotentialGauge.ssLightHalf", 3 },
+			{ "ItemProduceResultPotentialGauge.ssLightMax", 3 },
 			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 
 			// The menu's screens
@@ -352,11 +371,15 @@ namespace BootHost
 			return c => ((Component)Field(c, "nodeBase").GetValue(c)).gameObject.AddComponent(node);
 		}
 
-		// A reference the inspector sets to another part of the scene, in place of the blank made for it.
+		// A reference the inspector sets to another part of the scene, in place of the blank made for it (stopped first).
 		static void Link(Component owner, string field, Component part)
 		{
-			var blank = (Component)Field(owner, field).GetValue(owner);
-			if (blank != null && blank != part) UnityEngine.Object.Destroy(blank.gameObject);
+			var blank = Field(owner, field).GetValue(owner) as Behaviour;
+			if (blank != null && blank != part)
+			{
+				blank.enabled = false;
+				UnityEngine.Object.Destroy(blank.gameObject);
+			}
 			Field(owner, field).SetValue(owner, part);
 		}
 
@@ -401,6 +424,16 @@ namespace BootHost
 				((SsSprite)c).Animation = new SsAnimation { EndFrame = endFrame };
 				((SsSprite)c).PlayCount = plays;
 			};
+		}
+
+		// The edit screen's image of a dragged card: one for all nine slots, aimed at them, telling the common part.
+		static void Dragging(Component manager)
+		{
+			var image = Child(manager, "draggingImage", typeof(DraggingImage)).GetComponent<DraggingImage>();
+			var slots = ((Component)Get(manager, "info")).GetComponentsInChildren<UnitEditCardBase>(true);
+			foreach (var slot in slots) Link(slot, "draggingImage", image);
+			Field(image, "targets").SetValue(image, slots);
+			Link(image, "manager", (Component)Get(manager, "common"));
 		}
 
 		// Pairs of a field and the part it links to.
