@@ -56,10 +56,14 @@ namespace BootHost
 			{ "Prefabs/List/Friend", List(typeof(FriendScrollList), typeof(FriendNode)) },
 			{ "Prefabs/List/CommentLog", List(typeof(CommentLogScrollList), typeof(CommentLogNode)) },
 			{ "Prefabs/List/Card", List(typeof(CardScrollList), typeof(CardNode)) },
+			{ "Prefabs/List/Scenario", List(typeof(ScenarioScrollList), typeof(ScenarioNode)) },
+			{ "Prefabs/List/Episode", List(typeof(EpisodeScrollList), typeof(EpisodeNode)) },
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
 			{ "CreditManager.images", 2 },
+			{ "AdvControlButtonManager.buttons", 4 },
+			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "Bar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
 
 			// The tutorial

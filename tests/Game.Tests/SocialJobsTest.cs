@@ -180,12 +180,19 @@ public class J53_LibraryTest
 public class J54_StoryRecollectionTest
 {
 	[Fact]
-	public void ScenarioListLoadsForNormalStories()
+	public void StoriesByKindAndOneReplayedToItsEnd()
 	{
 		Host.Login();
-		Jobs.Load<ScenarioManager>(SubScene.Scenario, new ScenarioRecollectionLoadParameter(ScenarioManager.Type.Normal));
-		var res = Jobs.Send<ResScenarioMemory>();
-		Assert.NotNull(res);
+		Taps.Tap("menu");
+		Taps.Tap("buttons9", () => Taps.Shows("Episode 1"));
+		Taps.Tap("list/0", () => Taps.Shows("Scenario 3"));
+		Taps.Tap("list/0 1", () => Taps.Shows("Line 1\n"));
+		// a tap while a line still types finishes it; the next turns the page
+		Assert.True(Host.RunUntil(() => { BootHost.Program.Tap("screenButton"); Host.RunFrames(15); return Taps.Shows("Line 2\n"); }), Host.Log());
+		Assert.True(Host.RunUntil(() => { BootHost.Program.Tap("screenButton"); Host.RunFrames(15); return GameObject.Find("screenButton") == null; }), Host.Log());
+		Assert.Empty(Host.Exceptions());
+		Taps.Tap("CommandButton(Clone) 1", () => Taps.Shows("Legend 1"));
+		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("Memory 1"));
 	}
 }
 
