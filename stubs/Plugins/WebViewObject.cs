@@ -1,4 +1,5 @@
-// Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records the URL, frame, margins and visibility.
+// Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records (and logs) the URL, frame,
+// margins and visibility. Its native close button is a child object that takes a tap and sends the page's "close" message.
 using System;
 using UnityEngine;
 
@@ -37,6 +38,7 @@ public class WebViewObject : MonoBehaviour
 	public void LoadURL(string url)
 	{
 		Url = url;
+		Debug.Log("[WebView] " + url);
 	}
 
 	public void SetVisibility(bool v)
@@ -62,5 +64,8 @@ public class WebViewObject : MonoBehaviour
 	public void UseCloseButton(float scale)
 	{
 		CloseButtonScale = scale;
+		var close = new GameObject("webViewClose");
+		close.transform.SetParent(transform, false);
+		close.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => CallFromJS("close:"));
 	}
 }

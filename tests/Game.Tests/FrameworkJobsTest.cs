@@ -277,6 +277,22 @@ public class J12_DownloadTest
 	}
 
 	[Fact]
+	public void VoicePackDownloadedThenDeletedFromTheStoryList()
+	{
+		Host.Login();
+		var voice = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Scout, 0);
+		File.Delete(voice.GetLocalFileName());
+		Taps.Tap("menu");
+		Taps.Tap("buttons9", () => Taps.Shows("Episode 1"));
+		Taps.Tap("0/voiceDownloadButton", () => Taps.Shows("SCOUT_SELECT_AREA_01 1024 1 1"));
+		Taps.Tap("button1", () => Taps.Shows("DownloadComplete"));
+		Assert.True(voice.IsDownloaded());
+		Taps.Tap("button1", () => Taps.Shows("Episode 1"));
+		Taps.Tap("0/voiceDownloadButton", () => Taps.Shows("SCOUT_SELECT_AREA_02"));
+		Taps.Tap("button1", () => !voice.IsDownloaded());
+	}
+
+	[Fact]
 	public void PathsOutsideTheDownloadFolderAreRejectedAndVoiceFilesAreNamedByLabel()
 	{
 		var inside = typeof(DownloadManager).GetMethod("isInsideFolder", BindingFlags.Static | BindingFlags.NonPublic);
@@ -442,10 +458,14 @@ public class J16_WebViewTest
 	public void PageOpensAtItsUrlAndASceneLinkNavigatesWithItsArguments()
 	{
 		Host.Login();
-		Host.ClearLog();
-		WebViewManager.Instance.Open(WebViewID.News);
+		Taps.Tap("menu");
+		Taps.Tap("buttons11");
+		Assert.StartsWith("http://api.app.example/webview/inheriting/main?", Object.FindObjectOfType<WebViewObject>().Url);
+		Taps.Tap("webViewClose");
+		Assert.Equal(1f, Time.timeScale);
+		Taps.Tap("buttons7");
 		var view = Object.FindObjectOfType<WebViewObject>();
-		Assert.StartsWith("http://api.app.example/webview/newsstatus?", view.Url);
+		Assert.StartsWith("http://api.app.example/webview/ranking?", view.Url);
 		Assert.True(view.Visible);
 		Assert.Equal(0f, Time.timeScale);
 
