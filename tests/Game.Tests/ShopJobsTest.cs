@@ -108,6 +108,7 @@ public class J48_GachaTest
 
 		Taps.Tap("button1", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
 		Assert.NotNull(Jobs.Card(101));
+		Assert.NotNull(GameObject.Find("newMark"));
 		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
 		Taps.Tap("backButton", () => Taps.Shows("Friend point draw."));
