@@ -37,34 +37,34 @@ namespace BootHost
 			// Cards: units, lessons, item produce, sell, roster, card detail
 
 			// The menu's screens
-			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
 			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button1", typeof(CanvasButton)); Child(p.transform, "button2", typeof(CanvasButton)); }) },
-			{ "StatusBar.items", 4 },
-			{ "StatusBar.splitters", 3 },
-			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
 			{ "CommandButton", (Action<Component>)Clicks },
-			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 			{ "CommandButton.normalSprites", 3 },
 			{ "CommandButton.pressedSprites", 3 },
-			{ "ShopManager.tabManager", Tabs(3) },
-			{ "ItemManager.tabManager", Tabs(3) },
-			{ "FriendManager.tabManager", Tabs(3) },
-			{ "CommonCommentLogManager.tabManager", Tabs(2) },
-			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
-			{ "Prefabs/List/Item", List(typeof(ItemScrollList), typeof(ItemNode)) },
-			{ "Prefabs/List/Present", List(typeof(PresentScrollList), typeof(PresentNode)) },
-			{ "Prefabs/List/Friend", List(typeof(FriendScrollList), typeof(FriendNode)) },
-			{ "Prefabs/List/CommentLog", List(typeof(CommentLogScrollList), typeof(CommentLogNode)) },
+			{ "StatusBar.items", 4 },
+			{ "StatusBar.splitters", 3 },
+			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 			{ "Prefabs/List/Card", List(typeof(CardScrollList), typeof(CardNode)) },
-			{ "Prefabs/List/Scenario", List(typeof(ScenarioScrollList), typeof(ScenarioNode)) },
-			{ "Prefabs/List/Episode", List(typeof(EpisodeScrollList), typeof(EpisodeNode)) },
+			{ "Prefabs/List/CoinPurchase", List(typeof(CoinPurchaseScrollList), typeof(CoinPurchaseNode)) },
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
+			{ "ShopManager.tabManager", Tabs(3) },
+			{ "ShopSelectQuantityManager.shopListManager", (Action<Component>)(c => Owner(c, "shopSelectQuantityManager", "strBar", "StaBar")) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
-			{ "CreditManager.images", 2 },
+			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },
+			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
+			{ "Prefabs/List/Item", List(typeof(ItemScrollList), typeof(ItemNode)) },
+			{ "ItemManager.tabManager", Tabs(3) },
+			{ "Prefabs/List/Present", List(typeof(PresentScrollList), typeof(PresentNode)) },
+			{ "Prefabs/List/Friend", List(typeof(FriendScrollList), typeof(FriendNode)) },
+			{ "FriendManager.tabManager", Tabs(3) },
+			{ "Prefabs/List/CommentLog", List(typeof(CommentLogScrollList), typeof(CommentLogNode)) },
+			{ "CommonCommentLogManager.tabManager", Tabs(2) },
+			{ "Prefabs/List/Scenario", List(typeof(ScenarioScrollList), typeof(ScenarioNode)) },
+			{ "Prefabs/List/Episode", List(typeof(EpisodeScrollList), typeof(EpisodeNode)) },
 			{ "AdvControlButtonManager.buttons", 4 },
 			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "Bar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
-			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
+			{ "CreditManager.images", 2 },
 
 			// The tutorial
 
@@ -111,6 +111,17 @@ namespace BootHost
 			var go = Child(owner, field);
 			go.SetActive(false);
 			Set(owner, field, go.AddComponent(type));
+		}
+
+		// A field declared on the component's class or a base class.
+		static FieldInfo Field(Component owner, string field)
+		{
+			var type = owner.GetType();
+			while (type.GetField(field, All) == null)
+			{
+				type = type.BaseType;
+			}
+			return type.GetField(field, All);
 		}
 
 		public static object Find(string key)
@@ -187,14 +198,5 @@ namespace BootHost
 			Field(owner, field).SetValue(owner, value);
 		}
 
-		static FieldInfo Field(Component owner, string field)
-		{
-			var type = owner.GetType();
-			while (type.GetField(field, All) == null)
-			{
-				type = type.BaseType;
-			}
-			return type.GetField(field, All);
-		}
 	}
 }
