@@ -16,6 +16,7 @@ static class Taps
 	{
 		BootHost.Program.Tap(name);
 		Assert.True(Host.RunUntil(until ?? (() => true)), Host.Log());
+		Host.RunUntil(Host.Loaded, 5f);
 		Host.RunFrames(10);
 		Assert.Empty(Host.Exceptions());
 	}
