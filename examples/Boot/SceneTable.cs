@@ -213,16 +213,18 @@ namespace BootHost
 			{ "Prefabs/List/Shop", List(typeof(ShopScrollList), typeof(ShopNode)) },
 			{ "LimitedShopManager", (Action<Component>)(c => Template(c, "listBase", typeof(LimitedShopMenuNode))) },
 			{ "LimitedShopTimer.unitSprites", 4 },
-			{ "CreditManager.images", 2 },
 			{ "GachaLikeSceneBase.banner", (Action<Component>)(c => c.gameObject.AddComponent<RawImage>()) },
+			{ "Prefabs/List/Scenario", List(typeof(ScenarioScrollList), typeof(ScenarioNode)) },
+			{ "Prefabs/List/Episode", List(typeof(EpisodeScrollList), typeof(EpisodeNode)) },
+			{ "AdvControlButtonManager.buttons", 4 },
+			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "Bar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
+			{ "CreditManager.images", 2 },
 
 			// The tutorial
 			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
-			{ "AdvControlButtonManager.buttons", 4 },
 			{ "AdvControlButtonManager.spriteStateSets", 3 },
-			{ "AdvLogScrollView.scrollRect", (Action<Component>)(c => ((ScrollRect)c).verticalScrollbar = Child(c, "verticalScrollbar", typeof(Scrollbar)).GetComponent<Scrollbar>()) },
 
 		};
 
@@ -494,6 +496,17 @@ namespace BootHost
 			return go.AddComponent(type);
 		}
 
+		// A field declared on the component's class or a base class.
+		static FieldInfo Field(Component owner, string field)
+		{
+			var type = owner.GetType();
+			while (type.GetField(field, All) == null)
+			{
+				type = type.BaseType;
+			}
+			return type.GetField(field, All);
+		}
+
 		public static object Find(string key)
 		{
 			object entry;
@@ -576,14 +589,5 @@ namespace BootHost
 			Field(owner, field).SetValue(owner, value);
 		}
 
-		static FieldInfo Field(Component owner, string field)
-		{
-			var type = owner.GetType();
-			while (type.GetField(field, All) == null)
-			{
-				type = type.BaseType;
-			}
-			return type.GetField(field, All);
-		}
 	}
 }

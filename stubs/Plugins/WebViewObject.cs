@@ -1,4 +1,4 @@
-// Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records the URL, frame, margins and visibility.
+// Stand-in for the unity-webview native web view (WebViewObject): no page is shown; it records (and logs) the URL, frame, margins and visibility.
 // Its native close button takes a tap on the object while the view shows, and sends "close:" as the page's close does.
 using System;
 using UnityEngine;
@@ -40,6 +40,7 @@ public class WebViewObject : MonoBehaviour, IPointerClickHandler
 	public void LoadURL(string url)
 	{
 		Url = url;
+		Debug.Log("[WebView] " + url);
 	}
 
 	public void SetVisibility(bool v)

@@ -16,6 +16,7 @@ static class Taps
 	{
 		BootHost.Program.Tap(name);
 		Assert.True(Host.RunUntil(until ?? (() => true)), Host.Log());
+		Host.RunUntil(Host.Loaded, 5f);
 		Host.RunFrames(10);
 		Assert.Empty(Host.Exceptions());
 	}
@@ -108,6 +109,7 @@ public class J48_GachaTest
 
 		Taps.Tap("button1", () => Taps.Shows("Card 2") && Taps.Shows("Card 2 joined your roster."));
 		Assert.NotNull(Jobs.Card(101));
+		Assert.NotNull(GameObject.Find("newMark"));
 		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
 		Taps.Tap("backButton", () => Taps.Shows("Friend point draw."));
