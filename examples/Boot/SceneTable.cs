@@ -22,7 +22,7 @@ namespace BootHost
 			{ "UIFader", (Action<Component>)(c => Graphic(c)) },
 			{ "TitleManager.fill", (Action<Component>)(c => Fader(c, "OnFadeComplete")) },
 			{ "TitleManager.tapToStart", (Action<Component>)(c => Fader(c, null)) },
-			{ "CanvasButton", (Action<Component>)(c => Child(c, "background", typeof(Image)).transform.SetAsFirstSibling()) },
+			{ "CanvasButton", (Action<Component>)(c => { Child(c, "background", typeof(Image)).transform.SetAsFirstSibling(); Click(c); }) },
 			{ "ImageString.sprites", 10 },
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
@@ -57,8 +57,14 @@ namespace BootHost
 			{ "BattleCountdownPhase.canvasHpBars", 2 },
 			{ "BattleComboPhase.ssCharaList", 2 },
 			{ "Prefabs/List/RewardItem", List(typeof(RewardItemScrollList), typeof(RewardItemNode)) },
+			{ "CollectItemsPanel.itemInfoList", 3 },
+			{ "UserBattleEnemySelectManager", (Action<Component>)(c => ((Component)Get(c, "statusGauges")).name = "UserStatusGauges") },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(CanvasButton)); Child(p.transform, "button1", typeof(CanvasButton)); }) },
+			{ "Prefabs/List/CollectSet", List(typeof(CollectSetScrollList), typeof(CollectSetNode)) },
+			{ "Prefabs/List/CollectEnemy", List(typeof(CollectEnemyScrollList), typeof(CollectEnemyNode)) },
+			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
 			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
-			{ "CommandButton", (Action<Component>)(c => { var b = c.GetComponent<Button>(); if (b != null) b.onClick.AddListener(((UnitButton)c).OnClick); }) },
+			{ "CommandButton", (Action<Component>)Click },
 			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
 			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
 
@@ -144,6 +150,16 @@ namespace BootHost
 			go.AddComponent<RectTransform>();
 			go.transform.SetParent(owner.transform, false);
 			return go.AddComponent(type);
+		}
+
+		// A unit button's click as the inspector binds it: the button's click calls its OnClick.
+		static void Click(Component c)
+		{
+			var click = c.GetComponent<Button>();
+			if (click != null)
+			{
+				click.onClick.AddListener(((UnitButton)c).OnClick);
+			}
 		}
 
 		public static object Find(string key)

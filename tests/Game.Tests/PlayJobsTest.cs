@@ -475,33 +475,51 @@ public class J29_RaidTest
 
 public class J30_UserBattleTest
 {
+	static void tapThen<T>(string name) where T : Component
+	{
+		BootHost.Program.Tap(name);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
+	}
+
 	[Fact]
 	public void StageOpponentsForTheItemFightAndHistory()
 	{
 		Host.Login();
-		Host.Open<BattleStageManager>(SubScene.BattleStage);
+		tapThen<BattleStageManager>("battleStage");
 		Assert.True(Play.Sent("stage/main"));
-
-		var select = Host.Open<UserBattleEnemySelectManager>(SubScene.UserBattleEnemySelect, new UserBattleEnemySelectLoadParameter(1));
+		// the user battle stage's banner: its collect sets, the set's items (the second tap on a set decides)
+		tapThen<UserBattleCollectSetManager>("nodeBase(Clone)/Button");
+		BootHost.Program.Tap("Content/1");
+		Host.RunFrames(5);
+		tapThen<UserBattleCollectItemManager>("Content/1");
+		// an item's battle button: the opponents for that item
+		BootHost.Program.Tap("itemInfoList0");
+		Assert.True(Host.RunUntil(() => GameObject.Find("button0") != null), Host.Log());
+		Host.RunFrames(10);
+		tapThen<UserBattleEnemySelectManager>("button0");
 		Assert.Contains("collectionItemId=1", Play.Query("stage/battle/select"));
 		Assert.Equal(1, Play.Player.GetSession<long>(SessionKey.UserBattleCollectItemId));
+		Play.Clean();
 
-		// the fight button's request: the server's battle is played as a user battle
-		var gauges = new GameObject("UserStatusGauges");
-		gauges.AddComponent<StatusGauges>();
-		var fight = new GameObject("Fight").AddComponent<CommandButton>();
-		Play.Part<Image>(fight, null);
-		fight.BeforeAnimation += fight.PlayAnimationCallback;
-		fight.gameObject.SetActive(true);
-		Host.Call(fight, "userBattleConnection", 2001L, 1L);
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
+		// the fight button (the charisma covers the unit's cost): the server's battle played as a user battle
+		BootHost.Program.Tap("CommandButton(Clone) 3");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		Assert.Contains("enemyId=2001", Play.Query("stage/battle/result"));
-		Assert.Equal(BattleManager.Type.User, ((BattleLoadParameter)SceneManager.Instance.LoadParameter).type);
+		Assert.Equal(BattleManager.Type.User, Object.FindObjectOfType<BattleManager>().Param.type);
+		Assert.True(Host.RunUntil(() => Host.Get(Object.FindObjectOfType<BattleManager>(), "currentPhase") is BattleEndPhase), Host.Log());
+		Host.RunFrames(5);
+		EngineLoop.MouseButtonDown(Vector2.zero);
+		Host.RunFrames(1);
+		EngineLoop.MouseButtonUp(Vector2.zero);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
 
-		SceneManager.Instance.LoadScene(Scene.MyPage);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && Host.Loaded()), Host.Log());
-		Host.Open<BattleLogManager>(SubScene.BattleLog);
+		// the result's stage button, then the stage's history button
+		tapThen<BattleStageManager>("CommandButton(Clone) 4");
+		tapThen<BattleLogManager>("CommandButton(Clone) 1");
 		Assert.True(Play.Sent("stage/battle/history"));
+		Play.Clean();
 	}
 }
 
