@@ -454,11 +454,6 @@ public class J29_RaidTest
 	public void RaidTopKeepsOrDropsTheRaidSpotAndDetailShowsTheBoss()
 	{
 		Host.Login();
-		Play.Scene<RaidManager>("Raid", m =>
-		{
-			var info = Play.Part<RaidInfoPanel>(m, "infoPanel");
-			Play.Part<RawImage>(info, "banner").gameObject.AddComponent<Button>();
-		});
 		var spot = new ScoutLoadParameter(1, 3);
 		Play.Player.SetSession(SessionKey.ScoutCheckLastRaid, spot);
 		Host.Open<RaidManager>(SubScene.Raid, new RaidLoadParameter(TabLocation.First, false));
@@ -467,9 +462,25 @@ public class J29_RaidTest
 		SceneManager.Instance.LoadSubScene(SubScene.Raid, new RaidLoadParameter(TabLocation.First), false, true);
 		Assert.True(Host.RunUntil(() => Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLastRaid) == null), Host.Log());
 
-		var detail = Host.Open<RaidDetailManager>(SubScene.RaidDetail, new RaidDetailLoadParameter(1));
+		Play.Clean();
+
+		// the open raids' tab, a raid's detail, its battle button: the raid's preparation, whose battle button fights
+		Host.Login();
+		Host.Open<RaidManager>(SubScene.Raid, new RaidLoadParameter(TabLocation.Second, false));
+		Assert.True(Host.RunUntil(() => GameObject.Find("detailButton") != null), Host.Log());
+		BootHost.Program.Tap("0/detailButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<RaidDetailManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
 		Assert.Contains("raidBattleId=1", Play.Query("raid/battle/detail"));
-		Assert.Equal("100/100", ((Text)Host.Get(detail, "hp")).text);
+		Assert.Equal("100/100", ((Text)Host.Get(Object.FindObjectOfType<RaidDetailManager>(), "hp")).text);
+		BootHost.Program.Tap("CommandButton(Clone) 1");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PreBossManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
+		BootHost.Program.Tap("CommandButton(Clone) 3");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
+		Assert.Contains("raidBattleItemUse=0", Play.Query("raid/battle/result"));
+		Assert.Equal(BattleManager.Type.Raid, Object.FindObjectOfType<BattleManager>().Param.type);
+		Play.Clean();
 	}
 }
 
