@@ -45,7 +45,12 @@ namespace BootHost
 			{ "ScoutSpotStatus.dropImage", 3 },
 			{ "ScoutSpotStatus.dropFrames", 3 },
 			{ "FeverTimeManager.slots", 3 },
+			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
+			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
 			{ "UnitChangeFrame.unitImages", 3 },
+			{ "PreBossChain.numbers", 2 },
+			{ "PreBossChain.chains", 2 },
+			{ "PreBossRaidChara.images", 4 },
 			{ "BattleManager", (Action<Component>)(c => Battle(c)) },
 			{ "Battler.ssCountdownCharaList", 5 },
 			{ "Battler.ssVsCharaList", 5 },
@@ -60,23 +65,18 @@ namespace BootHost
 			{ "Prefabs/List/RewardItem", List(typeof(RewardItemScrollList), typeof(RewardItemNode)) },
 			{ "RaidManager.tabManager", (Action<Component>)(c => ((TabManager)c).Tabs = Enumerable.Range(0, 3).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray()) },
 			{ "Prefabs/List/RaidBattle", List(typeof(RaidBattleScrollList), typeof(RaidBattleNode)) },
-			{ "PreBossChain.numbers", 2 },
-			{ "PreBossChain.chains", 2 },
-			{ "PreBossRaidChara.images", 4 },
 			{ "RaidBattleNode.gaugePositionList", 2 },
 			{ "RaidBattleNode.levelPositionList", 2 },
+			{ "Prefabs/List/CollectSet", List(typeof(CollectSetScrollList), typeof(CollectSetNode)) },
 			{ "CollectItemsPanel.itemInfoList", 3 },
 			{ "UserBattleEnemySelectManager", (Action<Component>)(c => ((Component)Get(c, "statusGauges")).name = "UserStatusGauges") },
-			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(CanvasButton)); Child(p.transform, "button1", typeof(CanvasButton)); }) },
-			{ "Prefabs/List/CollectSet", List(typeof(CollectSetScrollList), typeof(CollectSetNode)) },
 			{ "Prefabs/List/CollectEnemy", List(typeof(CollectEnemyScrollList), typeof(CollectEnemyNode)) },
 			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
-			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
 			{ "CommandButton", (Action<Component>)Click },
 			{ "CommandButton.normalSprites", 3 },
 			{ "CommandButton.pressedSprites", 3 },
-			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
-			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
+			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { Child(p.transform, "button0", typeof(CanvasButton)); Child(p.transform, "button1", typeof(CanvasButton)); }) },
+			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
 
 			// Lives, calibration, PvP, team battle
 
@@ -153,6 +153,7 @@ namespace BootHost
 			Set(c, "battlePhaseList", phases);
 		}
 
+		// A scene part on its own child, active or not.
 		static Component Part(Component owner, Type type, bool active)
 		{
 			var go = new GameObject(type.Name);
