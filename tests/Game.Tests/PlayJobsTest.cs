@@ -384,8 +384,8 @@ public class J26_PreBossTest
 
 public class J27_BattleTest
 {
-	[Fact]
-	public void ServerResultPlaysThroughEveryPhaseToTheResult()
+	// The scout boss's battle, from its preparation's battle button.
+	static BattleManager start()
 	{
 		Host.Login();
 		var param = new PreBossBattleLoadParameter();
@@ -393,16 +393,42 @@ public class J27_BattleTest
 		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Host.ClearLog();
 		BootHost.Program.Tap("CommandButton(Clone) 2");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
-		var battle = Object.FindObjectOfType<BattleManager>();
-		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
-		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Host.Get(battle, "currentPhase"));
-		Host.RunFrames(5);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(10);
+		return Object.FindObjectOfType<BattleManager>();
+	}
+
+	internal static void Touch()
+	{
 		EngineLoop.MouseButtonDown(Vector2.zero);
 		Host.RunFrames(1);
 		EngineLoop.MouseButtonUp(Vector2.zero);
+		Host.RunFrames(5);
+	}
+
+	[Fact]
+	public void ServerResultPlaysThroughEveryPhaseToTheResult()
+	{
+		var battle = start();
+		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
+		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Host.Get(battle, "currentPhase"));
+		Touch();
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Assert.Same(battle.Param, SceneManager.Instance.LoadParameter);
+		Play.Clean();
+	}
+
+	[Fact]
+	public void ATapSkipsToTheCollectedItemWhichWithTheEndWaitsForItsOwnTap()
+	{
+		var battle = start();
+		Touch();
+		Assert.IsType<CollectItemPhase>(Host.Get(battle, "currentPhase"));
+		Touch();
+		Assert.IsType<BattleEndPhase>(Host.Get(battle, "currentPhase"));
+		Assert.Null(Object.FindObjectOfType<BattleResultManager>());
+		Touch();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Play.Clean();
 	}
 }
@@ -519,10 +545,7 @@ public class J30_UserBattleTest
 		Assert.Contains("enemyId=2001", Play.Query("stage/battle/result"));
 		Assert.Equal(BattleManager.Type.User, Object.FindObjectOfType<BattleManager>().Param.type);
 		Assert.True(Host.RunUntil(() => Host.Get(Object.FindObjectOfType<BattleManager>(), "currentPhase") is BattleEndPhase), Host.Log());
-		Host.RunFrames(5);
-		EngineLoop.MouseButtonDown(Vector2.zero);
-		Host.RunFrames(1);
-		EngineLoop.MouseButtonUp(Vector2.zero);
+		J27_BattleTest.Touch();
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(20);
 
