@@ -37,6 +37,7 @@ namespace BootHost
 			// Scout, bosses, battles, raid
 			{ "UnitCity.labelAnimations", 6 },
 			{ "MapManager", (Action<Component>)(c => Hide(c, "cityBase")) },
+			{ "MapButtons", (Action<Component>)(c => Hide(c, "bossButton", "legendButton", "eventButton", "moveAreaButton")) },
 			{ "Prefabs/Popup/AreaList", (Action<GameObject>)(p => { Back(p); Children("areas", 1, false, typeof(AreaListManager))(p); Children("legends", 1, false, typeof(LegendListManager))(p); }) },
 			{ "Prefabs/Popup/SpotList", (Action<GameObject>)(p => Back(p)) },
 			{ "Prefabs/List/Area", List(typeof(AreaScrollList), typeof(AreaNode)) },
@@ -48,7 +49,12 @@ namespace BootHost
 			{ "ScoutSpotStatus.dropImage", 3 },
 			{ "ScoutSpotStatus.dropFrames", 3 },
 			{ "FeverTimeManager.slots", 3 },
+			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
+			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
 			{ "UnitChangeFrame.unitImages", 3 },
+			{ "PreBossChain.numbers", 2 },
+			{ "PreBossChain.chains", 2 },
+			{ "PreBossRaidChara.images", 4 },
 			{ "BattleManager", (Action<Component>)(c => Battle(c)) },
 			{ "Battler.ssCountdownCharaList", 5 },
 			{ "Battler.ssVsCharaList", 5 },
@@ -61,10 +67,16 @@ namespace BootHost
 			{ "BattleCountdownPhase.canvasHpBars", 2 },
 			{ "BattleComboPhase.ssCharaList", 2 },
 			{ "Prefabs/List/RewardItem", List(typeof(RewardItemScrollList), typeof(RewardItemNode)) },
+			{ "RaidManager.tabManager", (Action<Component>)(c => ((TabManager)c).Tabs = Enumerable.Range(0, 3).Select(i => Child(c, "tab" + i, typeof(Tab)).GetComponent<Tab>()).ToArray()) },
+			{ "Prefabs/List/RaidBattle", List(typeof(RaidBattleScrollList), typeof(RaidBattleNode)) },
+			{ "RaidBattleNode.gaugePositionList", 2 },
+			{ "RaidBattleNode.levelPositionList", 2 },
+			{ "Prefabs/List/CollectSet", List(typeof(CollectSetScrollList), typeof(CollectSetNode)) },
+			{ "CollectItemsPanel.itemInfoList", 3 },
+			{ "UserBattleEnemySelectManager", (Action<Component>)(c => ((Component)Get(c, "statusGauges")).name = "UserStatusGauges") },
+			{ "Prefabs/List/CollectEnemy", List(typeof(CollectEnemyScrollList), typeof(CollectEnemyNode)) },
+			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
 			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
-			{ "CommandButton", (Action<Component>)(c => { var b = c.GetComponent<Button>(); if (b != null) b.onClick.AddListener(((UnitButton)c).OnClick); }) },
-			{ "PreBossManager", (Action<Component>)(c => Hide(c, "bossInfo", "raidInfo", "scoutBossName")) },
-			{ "Prefabs/List/FeverTimeResult", List(typeof(FeverTimeResultScrollList), typeof(FeverTimeResultNode)) },
 
 			// Lives, calibration, PvP, team battle
 			{ "LiveStageSubSceneBase.songTypeSprites", 6 },
@@ -487,6 +499,7 @@ namespace BootHost
 			Set(c, "battlePhaseList", phases);
 		}
 
+		// A scene part on its own child, active or not.
 		static Component Part(Component owner, Type type, bool active)
 		{
 			var go = new GameObject(type.Name);

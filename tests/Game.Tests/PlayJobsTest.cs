@@ -404,8 +404,8 @@ public class J26_PreBossTest
 
 public class J27_BattleTest
 {
-	[Fact]
-	public void ServerResultPlaysThroughEveryPhaseToTheResult()
+	// The scout boss's battle, from its preparation's battle button.
+	static BattleManager start()
 	{
 		Host.Login();
 		var param = new PreBossBattleLoadParameter();
@@ -413,16 +413,42 @@ public class J27_BattleTest
 		Host.Open<PreBossManager>(SubScene.PreBossBattle, param);
 		Host.ClearLog();
 		BootHost.Program.Tap("CommandButton(Clone) 2");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
-		var battle = Object.FindObjectOfType<BattleManager>();
-		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
-		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Host.Get(battle, "currentPhase"));
-		Host.RunFrames(5);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(10);
+		return Object.FindObjectOfType<BattleManager>();
+	}
+
+	internal static void Touch()
+	{
 		EngineLoop.MouseButtonDown(Vector2.zero);
 		Host.RunFrames(1);
 		EngineLoop.MouseButtonUp(Vector2.zero);
+		Host.RunFrames(5);
+	}
+
+	[Fact]
+	public void ServerResultPlaysThroughEveryPhaseToTheResult()
+	{
+		var battle = start();
+		// the phases play in turn by themselves; the end waits for a tap, which leads to the result
+		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 15), "" + Host.Get(battle, "currentPhase"));
+		Touch();
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Assert.Same(battle.Param, SceneManager.Instance.LoadParameter);
+		Play.Clean();
+	}
+
+	[Fact]
+	public void ATapSkipsToTheCollectedItemWhichWithTheEndWaitsForItsOwnTap()
+	{
+		var battle = start();
+		Touch();
+		Assert.IsType<CollectItemPhase>(Host.Get(battle, "currentPhase"));
+		Touch();
+		Assert.IsType<BattleEndPhase>(Host.Get(battle, "currentPhase"));
+		Assert.Null(Object.FindObjectOfType<BattleResultManager>());
+		Touch();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Play.Clean();
 	}
 }
@@ -474,11 +500,6 @@ public class J29_RaidTest
 	public void RaidTopKeepsOrDropsTheRaidSpotAndDetailShowsTheBoss()
 	{
 		Host.Login();
-		Play.Scene<RaidManager>("Raid", m =>
-		{
-			var info = Play.Part<RaidInfoPanel>(m, "infoPanel");
-			Play.Part<RawImage>(info, "banner").gameObject.AddComponent<Button>();
-		});
 		var spot = new ScoutLoadParameter(1, 3);
 		Play.Player.SetSession(SessionKey.ScoutCheckLastRaid, spot);
 		Host.Open<RaidManager>(SubScene.Raid, new RaidLoadParameter(TabLocation.First, false));
@@ -487,41 +508,72 @@ public class J29_RaidTest
 		SceneManager.Instance.LoadSubScene(SubScene.Raid, new RaidLoadParameter(TabLocation.First), false, true);
 		Assert.True(Host.RunUntil(() => Play.Player.GetSession<ScoutLoadParameter>(SessionKey.ScoutCheckLastRaid) == null), Host.Log());
 
-		var detail = Host.Open<RaidDetailManager>(SubScene.RaidDetail, new RaidDetailLoadParameter(1));
+		Play.Clean();
+
+		// the open raids' tab, a raid's detail, its battle button: the raid's preparation, whose battle button fights
+		Host.Login();
+		Host.Open<RaidManager>(SubScene.Raid, new RaidLoadParameter(TabLocation.Second, false));
+		Assert.True(Host.RunUntil(() => GameObject.Find("detailButton") != null), Host.Log());
+		BootHost.Program.Tap("0/detailButton");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<RaidDetailManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
 		Assert.Contains("raidBattleId=1", Play.Query("raid/battle/detail"));
-		Assert.Equal("100/100", ((Text)Host.Get(detail, "hp")).text);
+		Assert.Equal("100/100", ((Text)Host.Get(Object.FindObjectOfType<RaidDetailManager>(), "hp")).text);
+		BootHost.Program.Tap("CommandButton(Clone) 1");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PreBossManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
+		BootHost.Program.Tap("CommandButton(Clone) 3");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
+		Assert.Contains("raidBattleItemUse=0", Play.Query("raid/battle/result"));
+		Assert.Equal(BattleManager.Type.Raid, Object.FindObjectOfType<BattleManager>().Param.type);
+		Play.Clean();
 	}
 }
 
 public class J30_UserBattleTest
 {
+	static void tapThen<T>(string name) where T : Component
+	{
+		BootHost.Program.Tap(name);
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
+	}
+
 	[Fact]
 	public void StageOpponentsForTheItemFightAndHistory()
 	{
 		Host.Login();
-		Host.Open<BattleStageManager>(SubScene.BattleStage);
+		tapThen<BattleStageManager>("battleStage");
 		Assert.True(Play.Sent("stage/main"));
-
-		var select = Host.Open<UserBattleEnemySelectManager>(SubScene.UserBattleEnemySelect, new UserBattleEnemySelectLoadParameter(1));
+		// the user battle stage's banner: its collect sets, the set's items (the second tap on a set decides)
+		tapThen<UserBattleCollectSetManager>("nodeBase(Clone)/Button");
+		BootHost.Program.Tap("Content/1");
+		Host.RunFrames(5);
+		tapThen<UserBattleCollectItemManager>("Content/1");
+		// an item's battle button: the opponents for that item
+		BootHost.Program.Tap("itemInfoList0");
+		Assert.True(Host.RunUntil(() => GameObject.Find("button1") != null), Host.Log());
+		Host.RunFrames(10);
+		tapThen<UserBattleEnemySelectManager>("button1");
 		Assert.Contains("collectionItemId=1", Play.Query("stage/battle/select"));
 		Assert.Equal(1, Play.Player.GetSession<long>(SessionKey.UserBattleCollectItemId));
+		Play.Clean();
 
-		// the fight button's request: the server's battle is played as a user battle
-		var gauges = new GameObject("UserStatusGauges");
-		gauges.AddComponent<StatusGauges>();
-		var fight = new GameObject("Fight").AddComponent<CommandButton>();
-		Play.Part<Image>(fight, null);
-		fight.BeforeAnimation += fight.PlayAnimationCallback;
-		fight.gameObject.SetActive(true);
-		Host.Call(fight, "userBattleConnection", 2001L, 1L);
-		Assert.True(Host.RunUntil(() => SceneManager.Instance.LoadParameter is BattleLoadParameter), Host.Log());
+		// the fight button (the charisma covers the unit's cost): the server's battle played as a user battle
+		BootHost.Program.Tap("CommandButton(Clone) 3");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		Assert.Contains("enemyId=2001", Play.Query("stage/battle/result"));
-		Assert.Equal(BattleManager.Type.User, ((BattleLoadParameter)SceneManager.Instance.LoadParameter).type);
+		Assert.Equal(BattleManager.Type.User, Object.FindObjectOfType<BattleManager>().Param.type);
+		Assert.True(Host.RunUntil(() => Host.Get(Object.FindObjectOfType<BattleManager>(), "currentPhase") is BattleEndPhase), Host.Log());
+		J27_BattleTest.Touch();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null && Host.Loaded()), Host.Log());
+		Host.RunFrames(20);
 
-		SceneManager.Instance.LoadScene(Scene.MyPage);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && Host.Loaded()), Host.Log());
-		Host.Open<BattleLogManager>(SubScene.BattleLog);
+		// the result's stage button, then the stage's history button
+		tapThen<BattleStageManager>("CommandButton(Clone) 4");
+		tapThen<BattleLogManager>("CommandButton(Clone) 1");
 		Assert.True(Play.Sent("stage/battle/history"));
+		Play.Clean();
 	}
 }
 
