@@ -302,6 +302,7 @@ INSERT INTO m_item VALUES (2, 'Item 2', 'Item 2', 999, 2, 1, 2, 0, 100, 0, 0, 0,
 INSERT INTO m_item VALUES (3, 'Item 3', 'Item 3', 999, 3, 4, 1, 0, 1, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (4, 'Item 4', 'Item 4', 999, 4, 2, 3, 0, 10, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (5, 'Item 5', 'Item 5', 999, 5, 3, 0, 0, 0, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (41, 'Item 41', 'Item 41', 999, 41, 0, 0, 0, 0, 0, 0, 0, 0);
 
 CREATE TABLE m_legend ("legend_id" INTEGER, "legend_name" TEXT, "city_id" INTEGER, "open_scout_id" INTEGER, "open_legend_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_legend VALUES (1, 'Legend 1', 1, 1, '0', 0, 0, 0);

@@ -50,10 +50,10 @@ namespace BootHost
 			{ "LiveStageIcon.frameSprites", 12 },
 			{ "LiveStageIcon.frameOnSprites", 12 },
 			{ "Prefabs/Popup/Parts/Button", (Action<GameObject>)(p => { for (int i = 0; i < 2; i++) { var b = Child(p.transform, "button" + i, typeof(Button), typeof(CanvasButton)); b.GetComponent<Button>().onClick.AddListener(b.GetComponent<CanvasButton>().OnClick); } }) },
-			{ "LiveStageManager.hpManager", Stage("manager") },
-			{ "LiveStageManager.unitManager", Stage("scoreManager", "hpManager", "sistersTimeManager") },
-			{ "LiveStageManager.noteBase", Stage("liveStageManager") },
-			{ "LiveStageManager.pauseMenu", Stage("manager") },
+			{ "LiveStageManager.hpManager", Parts<LiveStageManager>("manager") },
+			{ "LiveStageManager.unitManager", Parts<LiveStageManager>("scoreManager", "hpManager", "sistersTimeManager") },
+			{ "LiveStageManager.noteBase", Parts<LiveStageManager>("liveStageManager") },
+			{ "LiveStageManager.pauseMenu", Parts<LiveStageManager>("manager") },
 			{ "LiveStageManager.bg", (Action<Component>)(c => ((SsSprite)c).Animation = new SsAnimation()) },
 			{ "LiveStageManager.hitItems", 2 },
 			{ "LiveStageManager.overlayDatas", 4 },
@@ -82,8 +82,8 @@ namespace BootHost
 			{ "OptionGamePanel.textSpeed", (Action<Component>)(c => { OptionButtons(c, 3); Set(c, "buttonTypes", new[] { CanvasButton.Type.Slow, CanvasButton.Type.Normal, CanvasButton.Type.Fast }); }) },
 			{ "OptionSoundPanel.movie", (Action<Component>)(c => OptionButtons(c, 1)) },
 			{ "OptionLiveStagePanel.autoCalibration", (Action<Component>)(c => OptionButtons(c, 2)) },
-			{ "MyPageManager.pvpIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
-			{ "MyPageManager.perforMatchIcon", (Action<Component>)(c => Set(c, "baseImage", c.gameObject.AddComponent<Image>())) },
+			{ "MyPageManager.pvpIcon", (Action<Component>)Blinker },
+			{ "MyPageManager.perforMatchIcon", (Action<Component>)Blinker },
 			{ "PvpVoltagePanel.rankSprites", 10 },
 			{ "PvpVoltageCard.imageStrings", 5 },
 			{ "EventSideMenu.menuButtons", 4 },
@@ -107,6 +107,51 @@ namespace BootHost
 			{ "PvpChargerBase.hololliumOnImages", 5 },
 			{ "PvpTopSongSelectManager.selectedLevelSprites", 5 },
 			{ "PvpTopSongSelectManager.scopeTweens", 1 },
+			{ "PerforMatchTopBonus.audienceSprites", 2 },
+			{ "PerforMatchTopBonus.pointUpSprites", 2 },
+			{ "PerforMatchTopBonus.itemSprites", 2 },
+			{ "PerforMatchTopBonus.pointUpRateSprites", 3 },
+			{ "PerforMatchRankPanel.rankInfos", 3 },
+			{ "PerforMatchRankPanel.points", 3 },
+			{ "PerforMatchTeamSelectManager.typeButtons", 3 },
+			{ "PerforMatchAttackSelectManager.unitIcons", 3 },
+			{ "AttackSelectScrollList", Node<AttackSelectNode>() },
+			{ "AttackSelectNode.rivalFrames", 3 },
+			{ "AttackSelectNode", (Action<Component>)(c => (c.GetComponents<Button>().FirstOrDefault() ?? c.gameObject.AddComponent<Button>()).onClick.AddListener(((AttackSelectNode)c).OnTap)) },
+			{ "AttackSelectNode.iconFrameColors", 4 },
+			{ "AttackSelectNode.rankNums", 4 },
+			{ "PerforMatchTopMenu.panelButtons", 4 },
+			{ "Prefabs/List/AttackLog", List(typeof(AttackLogScrollList), typeof(AttackLogNode)) },
+			{ "Prefabs/List/TeamBattleItem", List(typeof(ItemScrollList), typeof(TeamBattleItemNode)) },
+			{ "PerforMatchTopMenu", (Action<Component>)(c => Panels(c, "panels", typeof(PerforMatchStatusPanel), typeof(PerforMatchItemPanel), typeof(PerforMatchLogPanel), typeof(PerforMatchRankPanel))) },
+			{ "PerforMatchBattleUnitPanel.unitGroups", 3 },
+			{ "PerforMatchBattleManager.playerUnitPanel", Parts<PerforMatchBattleManager>("manager") },
+			{ "PerforMatchBattleManager.rivalUnitPanel", Parts<PerforMatchBattleManager>("manager") },
+			{ "PerforMatchBattleManager.vsLogoBlinkBase", (Action<Component>)Blinker },
+			{ "PerforMatchBattleAnimation.vsLogoBlink", (Action<Component>)Blinker },
+			{ "PerforMatchBattleBeginningPhase.ssTitles", 3 },
+			{ "PerforMatchBattleCutInPhase.ssCutins", 3 },
+			{ "PerforMatchBattleVSPhase.playerCardName", 3 },
+			{ "PerforMatchBattleVSPhase.rivalCardName", 3 },
+			{ "PerforMatchBattleEndPhase.playerCardName", 3 },
+			{ "PerforMatchBattleEndPhase.rivalCardName", 3 },
+			{ "PerforMatchBattleAnimationManager.header", Parts<PerforMatchBattleAnimationManager>("manager") },
+			{ "PerforMatchBattleAnimationManager", (Action<Component>)(c => Panels(c, "battlePhaseList", typeof(PerforMatchBattleBeginningPhase), typeof(PerforMatchBattleVSPhase), typeof(PerforMatchBattleCutInPhase), typeof(PerforMatchBattleEndPhase))) },
+			{ "PerforMatchBattleManager.spyConey", (Action<Component>)(c => Set(c, "rivalPanel", Get(c.GetComponentInParent<PerforMatchBattleManager>(), "rivalUnitPanel"))) },
+			{ "PerforMatchBattleManager.startAnimation", (Action<Component>)(c => { var m = c.GetComponentInParent<PerforMatchBattleManager>(); Set(c, "playerPanel", Get(m, "playerUnitPanel")); Set(c, "rivalPanel", Get(m, "rivalUnitPanel")); }) },
+			{ "PerforMatchBattleCard.longTapController", (Action<Component>)(c => ((LongTapController)c).OnLongTap = new UnityEvent()) },
+			{ "PerforMatchBattleGroup.UnitCards", 3 },
+			{ "PerforMatchBattleCard.frameSprites", 12 },
+			{ "PerforMatchBattleCard.selectNumSprites", 3 },
+			{ "PerforMatchBattleHeader.ssRound", 3 },
+			{ "PerforMatchBattleStatus.normalString", 2 },
+			{ "PerforMatchBattleStatus.comboString", 2 },
+			{ "PerforMatchBattleStatus.comboImage", 2 },
+			{ "PerforMatchBattleAnimation.playerCards", 3 },
+			{ "PerforMatchBattleAnimation.rivalCards", 3 },
+			{ "PerforMatchUnitCard.frameSprites", 12 },
+			{ "PerforMatchBattleResultRewardEp.rewards", 3 },
+			{ "PerforMatchBattleResultRewardSw.rewards", 3 },
 			{ "TapButton", (Action<Component>)(c => Animations(c, "leftDeactive", "leftActive", "rightDeactive", "rightActive")) },
 			{ "HitItem.evaluationDFData", 6 },
 			{ "HitItem.evaluationEXData", 6 },
@@ -151,24 +196,41 @@ namespace BootHost
 			((UnityEvent)Get(((IntimateItem[])Get(page, "items"))[0], "onFinish")).AddListener(page.ShowPopup);
 		}
 
-		// One child of each listed class for an array of an abstract class (a part's field of its owner's class: the owner).
+		// A list prefab (as main's table has it): its scroll rect, scroll bar, and the content's scroll list whose node base carries the node class.
+		static Action<GameObject> List(Type scroll, Type node)
+		{
+			return prefab =>
+			{
+				prefab.AddComponent<ListScrollRect>();
+				var bar = Child(prefab.transform, "Scrollbar", typeof(Scrollbar), typeof(Image));
+				bar.GetComponent<Scrollbar>().targetGraphic = bar.GetComponent<Image>();
+				var content = Child(prefab.transform, "Content", scroll).GetComponent(scroll);
+				var nodeBase = Child(content, "nodeBase", node).GetComponent<RectTransform>();
+				nodeBase.sizeDelta = new Vector2(100, 100);
+				nodeBase.gameObject.SetActive(false);
+				scroll.BaseType.GetField("nodeBase", All).SetValue(content, nodeBase);
+			};
+		}
+
+		// One child of each listed class for an array or list of an abstract class (a part's field of its owner's class: the owner).
 		static void Panels(Component owner, string field, params Type[] types)
 		{
-			var parts = Array.CreateInstance(owner.GetType().GetField(field, All).FieldType.GetElementType(), types.Length);
+			var type = owner.GetType().GetField(field, All).FieldType;
+			var parts = Array.CreateInstance(type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0], types.Length);
 			for (int i = 0; i < types.Length; i++)
 			{
 				var go = new GameObject(types[i].Name);
 				go.SetActive(false);
 				go.transform.SetParent(owner.transform, false);
 				var part = go.AddComponent(types[i]);
-				foreach (var f in types[i].GetFields(All).Where(f => f.FieldType == owner.GetType()))
+				foreach (var f in types[i].GetFields(All).Concat(types[i].BaseType.GetFields(All)).Where(f => f.FieldType == owner.GetType()))
 				{
 					f.SetValue(part, owner);
 				}
 				go.SetActive(true);
 				parts.SetValue(part, i);
 			}
-			Set(owner, field, parts);
+			Set(owner, field, type.IsArray ? parts : Activator.CreateInstance(type, parts));
 		}
 
 		// An option row's buttons.
@@ -177,10 +239,16 @@ namespace BootHost
 			Set(row, "buttons", Enumerable.Range(0, count).Select(i => Child(row, "buttons" + i, typeof(CanvasButton)).GetComponent<CanvasButton>()).ToArray());
 		}
 
-		// A blinking tap prompt (its base image its own) on its own hidden panel, which takes the tap.
+		// A blinker whose base image is its own (the code tweens that object and calls the blinker there).
+		static void Blinker(Component blinker)
+		{
+			Set(blinker, "baseImage", blinker.gameObject.AddComponent<Image>());
+		}
+
+		// A blinking tap prompt on its own hidden panel, which takes the tap.
 		static void TapPanel(Component prompt, UnityAction onTap)
 		{
-			Set(prompt, "baseImage", prompt.gameObject.AddComponent<Image>());
+			Blinker(prompt);
 			var panel = Child(prompt.transform.parent, prompt.name + "Panel", typeof(Button));
 			prompt.transform.SetParent(panel.transform, false);
 			panel.GetComponent<Button>().onClick.AddListener(onTap);
@@ -200,15 +268,15 @@ namespace BootHost
 			}
 		}
 
-		// A live-stage part, given the manager and the manager's parts that its fields name (the scene file's references).
-		static Action<Component> Stage(params string[] fields)
+		// A scene's part, given its manager and the manager's parts that its fields name (the scene file's references).
+		static Action<Component> Parts<T>(params string[] fields) where T : Component
 		{
 			return c =>
 			{
-				var manager = c.GetComponentInParent<LiveStageManager>();
+				var manager = c.GetComponentInParent<T>();
 				foreach (var field in fields)
 				{
-					Set(c, field, c.GetType().GetField(field, All).FieldType == typeof(LiveStageManager) ? manager : Get(manager, field));
+					Set(c, field, c.GetType().GetField(field, All).FieldType == typeof(T) ? manager : Get(manager, field));
 				}
 			};
 		}

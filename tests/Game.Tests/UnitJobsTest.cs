@@ -33,24 +33,52 @@ static class Parts
 
 public class J36_TeamBattleTest
 {
-	// Entry fetches teambattle/main into the shared session; the team choice sends teambattle/team/select and
-	// goes back; the battle screen's teambattle/preparation stores the rival.
+	static void Shown<T>() where T : Component
+	{
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded(), 30), Host.Log());
+		Host.RunFrames(30);
+	}
+
+	// Through the start's table: the entry keeps teambattle/main in the session and, the event open and entered,
+	// leads to the top; the top's next step lists opponents (teambattle/attack/list); one chosen, the battle screen's
+	// teambattle/preparation keeps the rival; three cards chosen, teambattle/fight is sent and the rounds replay.
 	[Fact]
-	public void EntryKeepsEventDataTeamSelectGoesBackBattleKeepsRival()
+	public void EntryTopOpponentOrderOfThreeCardsAndReplay()
 	{
 		Host.Login();
-		Jobs.Load<PerforMatchEntryManager>(SubScene.PerforMatchEntry);   // its panels are not here
+		Host.Open<PerforMatchEntryManager>(SubScene.PerforMatchEntry);
 		var main = Jobs.Player.GetSession<ResTeamBattleMain>(SessionKey.PerforMatchCommonData);
-		Assert.Equal(1, main.eventStatus);
-		Assert.Equal(1, main.teamBattleUserStatus.team);
+		Assert.Equal((4L, 1L), (main.eventStatus, main.teamBattleUserStatus.team));
+		BootHost.Program.Tap("PerforMatchEntry/startButton");
+		Shown<PerforMatchTopManager>();
+		BootHost.Program.Tap("PerforMatchTop/nextButton");
+		Shown<PerforMatchAttackSelectManager>();
+		Assert.True(Host.RunUntil(() => GameObject.Find("AttackSelect/0") != null), Host.Log());
+		BootHost.Program.Tap("AttackSelect/0");
+		Assert.True(Host.RunUntil(() => GameObject.Find("Button(Clone)/button0") != null), Host.Log());
+		J09_OptionTest.Click("Button(Clone)/button0");
 
-		var select = Jobs.Load<PerforMatchTeamSelectManager>(SubScene.PerforMatchTeamSelect);
+		Shown<PerforMatchBattleManager>();
+		Assert.Contains("rivalId=2001&", Play.Query("teambattle/preparation"));
+		Assert.Equal(1, Jobs.Player.GetSession<ResTeamBattlePreparation>(SessionKey.PerforMatchRival).battleId);
+		Host.RunFrames(150);
+		foreach (var card in new[] { "UnitCards0/button 1", "UnitCards1/button 1", "UnitCards2/button 1" }) BootHost.Program.Tap(card);
+		BootHost.Program.Tap("startBtn");
+		Shown<PerforMatchBattleAnimationManager>();
+		Assert.Contains("battleId=1&", Play.Query("teambattle/fight"));
+		Play.Clean();
+	}
+
+	// The team choice sends teambattle/team/select and goes back to the entry.
+	[Fact]
+	public void TeamSelectSendsTheTeamAndGoesBack()
+	{
+		Host.Login();
+		Host.Open<PerforMatchEntryManager>(SubScene.PerforMatchEntry);
+		var select = Host.Open<PerforMatchTeamSelectManager>(SubScene.PerforMatchTeamSelect);
 		Host.Call(select, "connectTeamSelect", 2L);
 		Assert.True(Jobs.Loaded(SubScene.PerforMatchEntry), Host.Log());
-
-		Jobs.Load<PerforMatchBattleManager>(SubScene.PerforMatchBattle, new PerforMatchPreBattleLoadParameters(2001));
-		Assert.True(Host.RunUntil(() => Jobs.Player.GetSession<ResTeamBattlePreparation>(SessionKey.PerforMatchRival) != null), Host.Log());
-		Assert.Equal(1, Jobs.Player.GetSession<ResTeamBattlePreparation>(SessionKey.PerforMatchRival).battleId);
+		Assert.Contains("selectTeam=2", Play.Query("teambattle/team/select"));
 	}
 }
 
