@@ -309,6 +309,8 @@ INSERT INTO m_item VALUES (23, 'Dance lesson B(S)', 'Dance lesson B', 999, 23, 2
 INSERT INTO m_item VALUES (24, 'Dance lesson C(S)', 'Dance lesson C', 999, 24, 2, 3, 0, 50, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (25, 'Dance lesson D(S)', 'Dance lesson D', 999, 25, 2, 3, 0, 100, 0, 0, 0, 0);
 
+INSERT INTO m_item VALUES (41, 'Item 41', 'Item 41', 999, 41, 0, 0, 0, 0, 0, 0, 0, 0);
+
 CREATE TABLE m_legend ("legend_id" INTEGER, "legend_name" TEXT, "city_id" INTEGER, "open_scout_id" INTEGER, "open_legend_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_legend VALUES (1, 'Legend 1', 2, 1, '0', 0, 0, 0);
 
