@@ -137,6 +137,8 @@ namespace BootHost
 			{ "PerforMatchBattleEndPhase.rivalCardName", 3 },
 			{ "PerforMatchBattleAnimationManager.header", Parts<PerforMatchBattleAnimationManager>("manager") },
 			{ "PerforMatchBattleAnimationManager", (Action<Component>)(c => Panels(c, "battlePhaseList", typeof(PerforMatchBattleBeginningPhase), typeof(PerforMatchBattleVSPhase), typeof(PerforMatchBattleCutInPhase), typeof(PerforMatchBattleEndPhase))) },
+			{ "PerforMatchBattleResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<PerforMatchBattleResultManager>().OnTapNext)) },
+			{ "PerforMatchBattleResultScore", (Action<Component>)(c => { Signs(c, "getTeamPoint", "+"); Signs(c, "attackTeamPoint", "-"); }) },
 			{ "PerforMatchBattleManager.spyConey", (Action<Component>)(c => Set(c, "rivalPanel", Get(c.GetComponentInParent<PerforMatchBattleManager>(), "rivalUnitPanel"))) },
 			{ "PerforMatchBattleManager.startAnimation", (Action<Component>)(c => { var m = c.GetComponentInParent<PerforMatchBattleManager>(); Set(c, "playerPanel", Get(m, "playerUnitPanel")); Set(c, "rivalPanel", Get(m, "rivalUnitPanel")); }) },
 			{ "PerforMatchBattleCard.longTapController", (Action<Component>)(c => ((LongTapController)c).OnLongTap = new UnityEvent()) },
@@ -237,6 +239,12 @@ namespace BootHost
 		static void OptionButtons(Component row, int count)
 		{
 			Set(row, "buttons", Enumerable.Range(0, count).Select(i => Child(row, "buttons" + i, typeof(CanvasButton)).GetComponent<CanvasButton>()).ToArray());
+		}
+
+		// The sign glyphs of a digit string that shows signed numbers.
+		static void Signs(Component owner, string field, string signs)
+		{
+			Set((Component)Get(owner, field), "customSprites", signs.Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray());
 		}
 
 		// A blinker whose base image is its own (the code tweens that object and calls the blinker there).

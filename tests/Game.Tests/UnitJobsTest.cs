@@ -41,7 +41,7 @@ public class J36_TeamBattleTest
 
 	// Through the start's table: the entry keeps teambattle/main in the session and, the event open and entered,
 	// leads to the top; the top's next step lists opponents (teambattle/attack/list); one chosen, the battle screen's
-	// teambattle/preparation keeps the rival; three cards chosen, teambattle/fight is sent and the rounds replay.
+	// teambattle/preparation keeps the rival; three cards chosen, teambattle/fight is sent, the rounds replay, the result pages.
 	[Fact]
 	public void EntryTopOpponentOrderOfThreeCardsAndReplay()
 	{
@@ -66,6 +66,18 @@ public class J36_TeamBattleTest
 		BootHost.Program.Tap("startBtn");
 		Shown<PerforMatchBattleAnimationManager>();
 		Assert.Contains("battleId=1&", Play.Query("teambattle/fight"));
+		// a tap skips the replay; the battle is over, so teambattle/result and its pages, then the top
+		EngineLoop.SetTouches(new Touch { position = new Vector2(500, 300), phase = TouchPhase.Began });
+		Host.RunFrames(1);
+		EngineLoop.SetTouches();
+		Shown<PerforMatchBattleResultManager>();
+		Assert.Contains("battleId=1&", Play.Query("teambattle/result"));
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());
+			BootHost.Program.Tap("tapToNextPanel");
+		}
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PerforMatchTopManager>() != null), Host.Log());
 		Play.Clean();
 	}
 
