@@ -123,7 +123,8 @@ namespace BootHost
 			{ "PerforMatchTopMenu.panelButtons", 4 },
 			{ "Prefabs/List/AttackLog", List(typeof(AttackLogScrollList), typeof(AttackLogNode)) },
 			{ "Prefabs/List/TeamBattleItem", List(typeof(ItemScrollList), typeof(TeamBattleItemNode)) },
-			{ "PerforMatchTopMenu", (Action<Component>)(c => Panels(c, "panels", typeof(PerforMatchStatusPanel), typeof(PerforMatchItemPanel), typeof(PerforMatchLogPanel), typeof(PerforMatchRankPanel))) },
+			{ "PerforMatchTopMenu", (Action<Component>)(c => { Panels(c, "panels", typeof(PerforMatchStatusPanel), typeof(PerforMatchItemPanel), typeof(PerforMatchLogPanel), typeof(PerforMatchRankPanel));
+				((PerforMatchTopBase[])Get(c, "panels")).ToList().ForEach(p => p.transform.SetParent(c.transform.parent, false)); }) },
 			{ "PerforMatchBattleUnitPanel.unitGroups", 3 },
 			{ "PerforMatchBattleManager.playerUnitPanel", Parts<PerforMatchBattleManager>("manager") },
 			{ "PerforMatchBattleManager.rivalUnitPanel", Parts<PerforMatchBattleManager>("manager") },
