@@ -7,6 +7,9 @@
 set -e
 root=$(cd "$(dirname "$0")/../.." && pwd)
 cd "$root"
+# the server stand-in keeps the account's tutorial step beside the device's storage (examples/Boot/out)
+mkdir -p examples/Boot/out
+export GAME_SERVER_STATE="$root/examples/Boot/out/server-tutorial.json"
 sh data/make_mst.sh >/dev/null
 dotnet build stubs/GameServer $BOOT_BUILD_ARGS -v q -nologo >/dev/null
 dotnet build examples/Boot $BOOT_BUILD_ARGS -v q -nologo >/dev/null

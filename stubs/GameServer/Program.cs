@@ -32,6 +32,8 @@ namespace GameServer
 		static string uuid;
 		static bool tutorialFlg;
 		static long tutorialId;
+		// GAME_SERVER_STATE=file keeps the tutorial state across restarts (the start keeps it beside the device).
+		static string stateFile;
 
 		public static void Main(string[] args)
 		{
@@ -46,6 +48,12 @@ namespace GameServer
 			tutorialId = (long)conf["tutorial"]["tutorialId"];
 			tutorialDone = Environment.GetEnvironmentVariable("GAME_SERVER_TUTORIAL_DONE") == "1";
 			tutorialOrder = conf["tutorialOrder"].AsArray().Select(n => (long)n).ToList();
+			stateFile = Environment.GetEnvironmentVariable("GAME_SERVER_STATE");
+			if (!string.IsNullOrEmpty(stateFile) && File.Exists(stateFile)) {
+				var state = JsonNode.Parse(File.ReadAllText(stateFile));
+				tutorialFlg = (bool)state["tutorialFlg"];
+				tutorialId = (long)state["tutorialId"];
+			}
 
 			var builder = WebApplication.CreateSlimBuilder();
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -94,6 +102,18 @@ namespace GameServer
 				if (next == 0) tutorialFlg = false;
 				if (next == 0 || tutorialOrder.IndexOf(next) > tutorialOrder.IndexOf(tutorialId)) tutorialId = next;
 			}
+			string text = Respond(key, data, Vars(api));
+			// "_tutorialNext": the answer shows the step it was asked in, then the step moves to the next one in tutorialOrder.
+			int at = tutorialOrder.IndexOf(tutorialId);
+			if (data.ContainsKey("_tutorialNext") && tutorialFlg && at >= 0 && at + 1 < tutorialOrder.Count)
+				tutorialId = tutorialOrder[at + 1];
+			if (!string.IsNullOrEmpty(stateFile))
+				File.WriteAllText(stateFile, "{\"tutorialFlg\":" + (tutorialFlg ? "true" : "false") + ",\"tutorialId\":" + tutorialId + "}");
+			return text;
+		}
+
+		static Dictionary<string, string> Vars(string api)
+		{
 			var vars = new Dictionary<string, string>();
 			vars["$pid"] = pid.ToString(CultureInfo.InvariantCulture);
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -105,7 +125,7 @@ namespace GameServer
 				vars["$eud"] = Quote(enc);
 				vars["$ivs"] = Quote(iv);
 			}
-			return Respond(key, data, vars);
+			return vars;
 		}
 
 		static JsonObject Error(long code, string message)
