@@ -5,7 +5,7 @@ using Donuts;
 /// <summary>
 /// Result of a draw, for both EventResult and LastSupply (DECISIONS 10): the drawn cards of its
 /// GachaResultLoadParameter with their names and new marks, and the server's message. Back goes
-/// to the gacha at the banner drawn from.
+/// to the gacha at the banner drawn from. In the tutorial the result leads to its end.
 /// </summary>
 public class EventResultManager : SubSceneBase
 {
@@ -39,6 +39,13 @@ public class EventResultManager : SubSceneBase
         backButton.AddCancelSE();
         backButton.onClick.AddListener(() => SceneManager.Instance.Back(new GachaLoadParameter(param.BannerIndex)));
 
-        startTask();
+        // The tutorial's draw plays its step's story and then ends the tutorial.
+        startTask(() =>
+        {
+            if (TutorialManager.Instance.InTutorial)
+            {
+                TutorialManager.Instance.PlayADV(TutorialManager.Instance.EndTutorial);
+            }
+        });
     }
 }

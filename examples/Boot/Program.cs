@@ -288,6 +288,16 @@ namespace BootHost
 				Console.WriteLine("  [web page] " + web.Url);
 			}
 			var taps = Tappable();
+			// The tutorial's arrow: the tappable object it stands 75 units above (ShowForClickButton), or its point.
+			foreach (var arrow in EngineLoop.LiveObjects().SelectMany(go => go.GetComponents<TutorialPointerManager>()))
+			{
+				var tween = (uTools.uTweenPosition)typeof(TutorialPointerManager).GetField("tween", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arrow);
+				if (tween != null && tween.gameObject.activeInHierarchy)
+				{
+					var at = taps.FirstOrDefault(p => p.Value.transform.position + Vector3.up * 75 == tween.from);
+					Console.WriteLine("  [pointer] " + (at.Key ?? tween.from.ToString()));
+				}
+			}
 			Console.WriteLine("  [tap] " + string.Join(", ", taps.Select((p, i) =>
 			{
 				var n = taps.Take(i + 1).Count(q => q.Key == p.Key);
