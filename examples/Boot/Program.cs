@@ -190,7 +190,7 @@ namespace BootHost
 		}
 
 		// A finger on the screen at X Y for code that reads Input.touches: down for one frame, then up.
-		static void Touch(string arg)
+		public static void Touch(string arg)
 		{
 			var parts = arg.Split(' ');
 			float x, y;
@@ -208,7 +208,7 @@ namespace BootHost
 			EngineLoop.Step(1f / 30f);
 		}
 
-		static GameObject Named(string arg)
+		public static GameObject Named(string arg)
 		{
 			var parts = arg.Split(' ');
 			int index = 1;

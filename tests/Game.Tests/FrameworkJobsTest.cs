@@ -405,12 +405,16 @@ static class Story
 		Assert.True(Host.RunUntil(until), Host.Log());
 	}
 
-	// Taps on the story, a page at a time, until it has led on.
+	// Taps on the story, a page at a time (once it plays: its log is made), until it has led on.
 	public static void Play(Func<bool> until)
 	{
 		Assert.True(Host.RunUntil(() =>
 		{
-			if (!until() && GameObject.Find("screenButton") != null) BootHost.Program.Tap("screenButton");
+			var button = GameObject.Find("screenButton");
+			if (!until() && button != null && typeof(AdvPlayer).GetField("logListPopup", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(button.GetComponentInParent<AdvPlayer>()) != null)
+			{
+				EngineLoop.Tap(button);
+			}
 			Host.RunFrames(10);
 			return until();
 		}), Host.Log());
@@ -642,25 +646,74 @@ public class J20_TutorialTest : IDisposable
 		Frame.EndTutorialState();
 	}
 
+	// The step's story played to its end, then a tap on NAME (the control the tutorial leads to).
+	static void Next(string name, Func<bool> then)
+	{
+		Story.Play(() => GameObject.Find("screenButton") == null && BootHost.Program.Named(name) != null);
+		Story.Tap(name, then);
+	}
+
+	static bool Pointer()
+	{
+		return EngineLoop.LiveObjects().SelectMany(g => g.GetComponents<TutorialPointerManager>()).Any(p => ((Component)typeof(TutorialPointerManager).GetField("tween", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(p)).gameObject.activeInHierarchy);
+	}
+
+	static bool On<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>() != null;
+	}
+
 	[Fact]
-	public void EndStoryReportsAndLogsInToMyPageThenASecondRunLogsInDirectly()
+	public void EachStepOpensItsSceneTheServerMovesOnAndTheEndLeadsToMyPage()
 	{
 		Story.NewAccount();
-		Assert.True(TutorialManager.Instance.InTutorial);
-		Assert.NotNull(Object.FindObjectOfType<TutorialSceneManager>());
-		// the tutorial's last step ends it: the closing story, tutorial/end, login, My Page
 		Story.Play(() => GameObject.Find("inputField") != null);
-		TutorialManager.Instance.EndTutorial();
-		Story.Play(() => Object.FindObjectOfType<MyPageManager>() != null);
+		EngineLoop.EnterText(GameObject.Find("inputField"), "Tester");
+		Story.Tap("decisionButton", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => TutorialManager.Instance.kind == TutorialKind.SelectTypeADV);
+		Next("decideButton", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => TutorialManager.Instance.kind == TutorialKind.SelectType);
+		Next("cityBase(Clone)/button", () => BootHost.Program.Named("Content/0") != null);
+		Assert.True(Pointer());
+		Next("Content/0", () => BootHost.Program.Named("Content/0 2") != null);
+		Next("Content/0 2", () => On<ScoutManager>() && TutorialManager.Instance.kind == TutorialKind.ScoutStart);
+		// each scout/check answers in its step and moves the step on
+		for (int step = 7; step <= 9; step++)
+		{
+			Next("scoutButton", () => GameObject.Find("otherUserManager") != null);
+			Assert.Equal(step, TutorialManager.Instance.TutorialId);
+			Story.Tap("otherUserManager", () => GameObject.Find("otherUserManager") == null);
+		}
+		Next("nextButton", () => On<PreBossManager>() && TutorialManager.Instance.kind == TutorialKind.BattlePre);
+		Next("CommandButton(Clone)", () => BootHost.Program.Named("0/button") != null);
+		Next("0/button", () => On<UnitEditManager>());
+		Assert.True(Pointer());
+		Next("CommandButton(Clone)", () => GameObject.Find("screenButton") == null);
+		Next("CommandButton(Clone)", () => On<PreBossManager>() && TutorialManager.Instance.kind == TutorialKind.BattlePre2);
+		Next("CommandButton(Clone)", () => On<BattleManager>());
+		Assert.True(Host.RunUntil(() => { BootHost.Program.Touch("10 10"); Host.RunFrames(10); return On<BattleResultManager>(); }, 60), Host.Log());
+		Next("CommandButton(Clone)", () => On<SongSelectManager>() && TutorialManager.Instance.kind == TutorialKind.LiveSongSelect);
+		Next("nodeBase(Clone)/Button", () => On<GuestSelectManager>());
+		Next("0/button", () => On<LiveStageUnitSelectManager>());
+		Next("LiveStageUnitSelect/start", () => TutorialManager.Instance.kind == TutorialKind.LivePlay);
+		Next("button1", () => On<LiveStageResultManager>());
+		Assert.True(Host.RunUntil(() => TutorialManager.Instance.kind == TutorialKind.LiveResult, 60), Host.Log());
+
+		// the next start resumes at the gacha; its result's story ends the tutorial: tutorial/end, login, My Page
+		Host.Boot(true);
+		Host.RunFrames(30);
+		Story.Tap("startButton", () => On<GachaManager>() && GameObject.Find("screenButton") != null);
+		Next("buttonGroupBase(Clone)/buttonBase(Clone)", () => GameObject.Find("button1") != null);
+		Assert.True(Pointer());
+		Story.Tap("button1", () => On<EventResultManager>());
+		Story.Play(() => On<MyPageManager>());
 		Assert.True(Play.Sent("tutorial/end") && Play.Sent("login"));
 		Assert.False(TutorialManager.Instance.InTutorial);
-		Assert.True(TutorialManager.Instance.JustFinished);
 		Assert.Empty(Host.Exceptions());
 
 		Host.Boot(true);
 		Host.RunFrames(30);
-		BootHost.Program.Tap("startButton");
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
+		Story.Tap("startButton", () => On<MyPageManager>());
 		Assert.False(Play.Sent("setup/first"));
 	}
 
