@@ -288,14 +288,14 @@ namespace BootHost
 				Console.WriteLine("  [web page] " + web.Url);
 			}
 			var taps = Tappable();
-			// The tutorial's arrow: the tappable objects it stands 75 units above (ShowForClickButton), or its point.
+			// The tutorial's arrow: the one tappable object it stands 75 units above (ShowForClickButton), else its point.
 			foreach (var arrow in EngineLoop.LiveObjects().SelectMany(go => go.GetComponents<TutorialPointerManager>()))
 			{
 				var tween = (uTools.uTweenPosition)typeof(TutorialPointerManager).GetField("tween", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arrow);
 				if (tween != null && tween.gameObject.activeInHierarchy)
 				{
 					var at = taps.Where(p => p.Value.transform.position + Vector3.up * 75 == tween.from).Select(p => p.Key).ToList();
-					Console.WriteLine("  [pointer] " + (at.Count > 0 ? string.Join(" or ", at) : tween.from.ToString()));
+					Console.WriteLine("  [pointer] " + (at.Count == 1 ? at[0] : tween.from.ToString()));
 				}
 			}
 			Console.WriteLine("  [tap] " + string.Join(", ", taps.Select((p, i) =>
