@@ -210,7 +210,7 @@ namespace BootHost
 		}
 
 		// A finger on the screen at X Y for code that reads Input.touches: down for one frame, then up.
-		static void Touch(string arg)
+		public static void Touch(string arg)
 		{
 			var parts = arg.Split(' ');
 			float x, y;
@@ -228,7 +228,7 @@ namespace BootHost
 			EngineLoop.Step(1f / 30f);
 		}
 
-		static GameObject Named(string arg)
+		public static GameObject Named(string arg)
 		{
 			var parts = arg.Split(' ');
 			int index = 1;
@@ -308,6 +308,16 @@ namespace BootHost
 				Console.WriteLine("  [web page] " + web.Url);
 			}
 			var taps = Tappable();
+			// The tutorial's arrow: the one tappable object it stands 75 units above (ShowForClickButton), else its point.
+			foreach (var arrow in EngineLoop.LiveObjects().SelectMany(go => go.GetComponents<TutorialPointerManager>()))
+			{
+				var tween = (uTools.uTweenPosition)typeof(TutorialPointerManager).GetField("tween", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arrow);
+				if (tween != null && tween.gameObject.activeInHierarchy)
+				{
+					var at = taps.Where(p => p.Value.transform.position + Vector3.up * 75 == tween.from).Select(p => p.Key).ToList();
+					Console.WriteLine("  [pointer] " + (at.Count == 1 ? at[0] : tween.from.ToString()));
+				}
+			}
 			Console.WriteLine("  [tap] " + string.Join(", ", taps.Select((p, i) =>
 			{
 				var n = taps.Take(i + 1).Count(q => q.Key == p.Key);
