@@ -209,7 +209,9 @@ public class J43_RosterAndDormitoryTest
 	public void RosterMovesCardsIntoTheDormitoryAndBackWithCounts()
 	{
 		Host.Login();
-		Host.Open<AffiliatedIdolsManager>(SubScene.AffiliatedIdols);
+		Jobs.Tap("menu");
+		Jobs.Tap("buttons5");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<AffiliatedIdolsManager>() != null && Jobs.Texts("value").Length == 2), Host.Log());
 		Assert.Equal(new[] { "8/100", "0/10" }, Jobs.Texts("value"));
 		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
 		Jobs.Tap("CommandButton(Clone) 2");
