@@ -281,6 +281,7 @@ namespace BootHost
 			{ "CreditManager.images", 2 },
 
 			// The tutorial
+			{ "TutorialPointerManager", (Action<Component>)(c => Hide(c, "tween")) },
 			{ "TutorialSceneManager", (Action<Component>)(c => ((Component)Get(c, "inputNameManager")).gameObject.SetActive(false)) },
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },

@@ -126,6 +126,17 @@ public static class Host
 		RunFrames(30);
 		BootHost.Program.Tap("startButton");
 		Assert.True(RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null && Loaded()), Log());
+		// the session's first My Page shows the news page, then the login bonus: each closed by its tap
+		Func<bool> news = () => GameObject.Find("WebViewObject") != null && Object.FindObjectOfType<WebViewObject>().Visible;
+		Assert.True(RunUntil(() => news() || Object.FindObjectOfType<PopupLoginBonus>() != null), Log());
+		if (news())
+		{
+			BootHost.Program.Tap("WebViewObject");
+		}
+		Assert.True(RunUntil(() => Object.FindObjectOfType<PopupLoginBonus>() != null), Log());
+		Wait(1f);
+		BootHost.Program.Tap("CloseButton");
+		Assert.True(RunUntil(() => Object.FindObjectOfType<PopupLoginBonus>() == null), Log());
 		RunFrames(10);
 		return Object.FindObjectOfType<MyPageManager>();
 	}

@@ -222,7 +222,7 @@ public class J22_TutorialSetupTest : IDisposable
 public class J23_MyPageTest
 {
 	[Fact]
-	public void NewsPopupClosesByTapAndMenuButtonsLoadScenes()
+	public void NewsPageLoginBonusAndInformationCloseByTapsAndMenuButtonsLoadScenes()
 	{
 		var page = Host.Login();
 		Assert.True(Play.Sent("mypage"), Host.Log());
@@ -232,9 +232,8 @@ public class J23_MyPageTest
 		SaveManager.SetInt("BackgroundID", 7);
 		Assert.Equal("Name", page.GetType().GetProperty("backgroundByFileName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page));
 
-		// the login cut-in story (legend_001_01.txt, not in data/) comes first: news and bonus wait for its end
-		Assert.Contains("legend_001_01.txt", Host.Log());
-		Assert.False(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
+		// the session's news page and the login bonus popup came first, each closed by its tap (Host.Login)
+		Assert.True(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
 		BootHost.Program.Tap("news");
 		Assert.True(Host.RunUntil(() => GameObject.Find("information0") != null), Host.Log());
 		BootHost.Program.Tap("CloseButton");
