@@ -86,7 +86,7 @@ namespace BootHost
 			{ "SongSelectManager.categoryOnSprites", 2 },
 			{ "ChartNode.icons", 3 },
 			{ "ChartNode", (Action<Component>)(c => { Set(c, "iconSprites", Rows(c, "iconSprites", "Rank", 4, 8)); ((ChartNode)c).Button.onClick.AddListener(((ChartNode)c).OnTap); }) },
-			{ "GuestScrollList", Node<GuestListNode>() },
+			{ "GuestScrollList", Node(typeof(GuestListNode)) },
 			{ "SongSelectInfo.typeSprites", 6 },
 			{ "SongSelectInfo.stars", 5 },
 			{ "LiveStageUnitSelectManager.unitSprites", 10 },
@@ -159,7 +159,7 @@ namespace BootHost
 			{ "PerforMatchRankPanel.points", 3 },
 			{ "PerforMatchTeamSelectManager.typeButtons", 3 },
 			{ "PerforMatchAttackSelectManager.unitIcons", 3 },
-			{ "AttackSelectScrollList", Node<AttackSelectNode>() },
+			{ "AttackSelectScrollList", Node(typeof(AttackSelectNode)) },
 			{ "AttackSelectNode.rivalFrames", 3 },
 			{ "AttackSelectNode", (Action<Component>)(c => (c.GetComponents<Button>().FirstOrDefault() ?? c.gameObject.AddComponent<Button>()).onClick.AddListener(((AttackSelectNode)c).OnTap)) },
 			{ "AttackSelectNode.iconFrameColors", 4 },
@@ -311,12 +311,6 @@ namespace BootHost
 			Child(popup.transform, "BackButton", typeof(CanvasButton));
 		}
 
-
-		// A scroll list's node base, carrying the node class the list casts it to.
-		static Action<Component> Node<T>() where T : Component
-		{
-			return c => ((RectTransform)c.GetType().BaseType.GetField("nodeBase", All).GetValue(c)).gameObject.AddComponent<T>();
-		}
 
 		// An array of inspector structs or classes, each holding an array (of blank sprites, or of empty slots).
 		static Array Rows(Component owner, string field, string inner, int count, int length)

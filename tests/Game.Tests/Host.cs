@@ -189,6 +189,13 @@ public static class Host
 		return Object.FindObjectOfType<T>();
 	}
 
+	/// <summary>Runs until a screen of that manager has finished loading, then that many frames more.</summary>
+	public static void Shown<T>(int frames) where T : Component
+	{
+		Assert.True(RunUntil(() => Object.FindObjectOfType<T>() != null && Loaded(), 30), Log());
+		RunFrames(frames);
+	}
+
 	const BindingFlags All = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
 	/// <summary>A field of the object or its base types: the inspector's and the code's private state.</summary>

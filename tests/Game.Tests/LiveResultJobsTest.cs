@@ -114,12 +114,6 @@ public class J34_CalibrationTest
 
 public class J35_PvpLiveTest
 {
-	static void Shown<T>() where T : Component
-	{
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded(), 30), Host.Log());
-		Host.RunFrames(10);
-	}
-
 	// Through the start's table: the top from livepvp/main, a difficulty (livepvp/unit), the unit select with its time
 	// limit, matching (livepvp/preparation), the versus screen (livepvp/start), the live, then PvpResult sends
 	// livepvp/result with the session id and its next steps lead to the live result.
@@ -131,13 +125,13 @@ public class J35_PvpLiveTest
 		BootHost.Program.Tap("PvpTop/startButton");
 		Host.RunFrames(30);
 		BootHost.Program.Tap("difficultyButtons0");
-		Shown<PvpUnitSelectManager>();
+		Host.Shown<PvpUnitSelectManager>(10);
 		var param = (PvpUnitSelectLoadParameter)SceneManager.Instance.LoadParameter;
 		Assert.Equal(30, param.TimeLimit);
 		Assert.Contains("difficulty=1&", Play.Query("livepvp/unit"));
 
 		BootHost.Program.Tap("decideButton");
-		Shown<PvpPreLiveManager>();
+		Host.Shown<PvpPreLiveManager>(10);
 		Assert.Contains("unitId=1&", Play.Query("livepvp/preparation"));
 		Assert.Equal(1L, Jobs.Player.GetSession<long>(SessionKey.PvpSessionId, 0));
 		BootHost.Program.Tap("readyPanel/button");
@@ -146,7 +140,7 @@ public class J35_PvpLiveTest
 		var score = LiveStageScene.Part<ScoreManager>("scoreManager");
 		LiveStageScene.TapAt(2f, 0f, true);
 
-		Shown<PvpResultManager>();
+		Host.Shown<PvpResultManager>(10);
 		Assert.True(Host.RunUntil(() => Play.Sent("livepvp/result")), Host.Log());
 		foreach (var sent in new[] { "SessionId=1&", "score=" + score.NowScore + "&" }) Assert.Contains(sent, Play.Query("livepvp/result"));
 		for (int i = 0; i < 2; i++)
@@ -154,7 +148,7 @@ public class J35_PvpLiveTest
 			Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());
 			BootHost.Program.Tap("tapToNextPanel");
 		}
-		Shown<LiveStageResultManager>();
+		Host.Shown<LiveStageResultManager>(10);
 		Play.Clean();
 	}
 }

@@ -33,12 +33,6 @@ static class Parts
 
 public class J36_TeamBattleTest
 {
-	static void Shown<T>() where T : Component
-	{
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<T>() != null && Host.Loaded(), 30), Host.Log());
-		Host.RunFrames(30);
-	}
-
 	// Through the start's table: the entry keeps teambattle/main in the session and, the event open and entered,
 	// leads to the top; the top's next step lists opponents (teambattle/attack/list); one chosen, the battle screen's
 	// teambattle/preparation keeps the rival; three cards chosen, teambattle/fight is sent, the rounds replay, the result pages.
@@ -50,27 +44,27 @@ public class J36_TeamBattleTest
 		var main = Jobs.Player.GetSession<ResTeamBattleMain>(SessionKey.PerforMatchCommonData);
 		Assert.Equal((4L, 1L), (main.eventStatus, main.teamBattleUserStatus.team));
 		BootHost.Program.Tap("PerforMatchEntry/startButton");
-		Shown<PerforMatchTopManager>();
+		Host.Shown<PerforMatchTopManager>(30);
 		BootHost.Program.Tap("PerforMatchTop/nextButton");
-		Shown<PerforMatchAttackSelectManager>();
+		Host.Shown<PerforMatchAttackSelectManager>(30);
 		Assert.True(Host.RunUntil(() => GameObject.Find("AttackSelect/0") != null), Host.Log());
 		BootHost.Program.Tap("AttackSelect/0");
 		Assert.True(Host.RunUntil(() => GameObject.Find("Button(Clone)/button1") != null), Host.Log());
 		J09_OptionTest.Click("Button(Clone)/button1");
 
-		Shown<PerforMatchBattleManager>();
+		Host.Shown<PerforMatchBattleManager>(30);
 		Assert.Contains("rivalId=2001&", Play.Query("teambattle/preparation"));
 		Assert.Equal(1, Jobs.Player.GetSession<ResTeamBattlePreparation>(SessionKey.PerforMatchRival).battleId);
 		Host.RunFrames(150);
 		foreach (var card in new[] { "UnitCards0/button 1", "UnitCards1/button 1", "UnitCards2/button 1" }) BootHost.Program.Tap(card);
 		BootHost.Program.Tap("startBtn");
-		Shown<PerforMatchBattleAnimationManager>();
+		Host.Shown<PerforMatchBattleAnimationManager>(30);
 		Assert.Contains("battleId=1&", Play.Query("teambattle/fight"));
 		// a tap skips the replay; the battle is over, so teambattle/result and its pages, then the top
 		EngineLoop.SetTouches(new Touch { position = new Vector2(500, 300), phase = TouchPhase.Began });
 		Host.RunFrames(1);
 		EngineLoop.SetTouches();
-		Shown<PerforMatchBattleResultManager>();
+		Host.Shown<PerforMatchBattleResultManager>(30);
 		Assert.Contains("battleId=1&", Play.Query("teambattle/result"));
 		for (int i = 0; i < 2; i++)
 		{
