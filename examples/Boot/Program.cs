@@ -1,7 +1,8 @@
 // The start: the host's part of running the game, which Unity does from its scene files. It sets the
 // engine stand-in's folders, registers each scene name to a builder of its root object and manager,
 // builds the first scene (Boot), and then stands in for the touch screen with commands read from
-// standard input: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen, quit. Frames run only during a wait, in real time.
+// standard input: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen,
+// pause, resume, relaunch, quit. Frames run only during a wait, in real time.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -33,15 +34,7 @@ namespace BootHost
 
 		public static int Main(string[] args)
 		{
-			string root = FindRoot();
-			string device = Path.Combine(root, "examples", "Boot", "out");
-			Folder("UNITY_PERSISTENT_DATA_PATH", Path.Combine(device, "persistent"), p => EngineLoop.PersistentDataPath = p);
-			Folder("UNITY_EXTERNAL_STORAGE_PATH", Path.Combine(device, "external"), p => EngineLoop.ExternalStoragePath = p);
-			Folder("UNITY_STREAMING_ASSETS_PATH", Path.Combine(root, "data", "StreamingAssets"), p => EngineLoop.StreamingAssetsPath = p);
-			Folder("UNITY_RESOURCES_PATH", Path.Combine(root, "data", "Resources"), p => EngineLoop.ResourcesPath = p);
-
-			RegisterScenes();
-			BuildBoot();
+			Launch();
 
 			string line;
 			while ((line = Console.ReadLine()) != null)
@@ -62,11 +55,28 @@ namespace BootHost
 					case "touch": Touch(arg); break;
 					case "wait": Wait(arg); break;
 					case "screen": Screen(); break;
+					case "pause": EngineLoop.ApplicationPause(true); break;
+					case "resume": EngineLoop.ApplicationPause(false); break;
+					case "relaunch": EngineLoop.Reset(); Launch(); break;
 					case "quit": return 0;
-					default: Console.WriteLine("commands: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen, quit"); break;
+					default: Console.WriteLine("commands: tap NAME [N], press NAME [N], drag NAME [N] X Y, type NAME TEXT, touch X Y, wait SECONDS, screen, pause, resume, relaunch, quit"); break;
 				}
 			}
 			return 0;
+		}
+
+		// The app started on the device: its folders, its scenes, the first scene built.
+		static void Launch()
+		{
+			string root = FindRoot();
+			string device = Path.Combine(root, "examples", "Boot", "out");
+			Folder("UNITY_PERSISTENT_DATA_PATH", Path.Combine(device, "persistent"), p => EngineLoop.PersistentDataPath = p);
+			Folder("UNITY_EXTERNAL_STORAGE_PATH", Path.Combine(device, "external"), p => EngineLoop.ExternalStoragePath = p);
+			Folder("UNITY_STREAMING_ASSETS_PATH", Path.Combine(root, "data", "StreamingAssets"), p => EngineLoop.StreamingAssetsPath = p);
+			Folder("UNITY_RESOURCES_PATH", Path.Combine(root, "data", "Resources"), p => EngineLoop.ResourcesPath = p);
+
+			RegisterScenes();
+			BuildBoot();
 		}
 
 		// Every scene name (Scene, SubScene and LiveStageMain) to the builder of its root and manager.
@@ -137,12 +147,13 @@ namespace BootHost
 		}
 
 		// The first scene: under DontDestroyObjects the services that find themselves in it (the rest make
-		// themselves when first asked for); then the Boot manager.
+		// themselves when first asked for) and the alerts' setter; then the Boot manager.
 		public static void BuildBoot()
 		{
 			var keep = new GameObject("DontDestroyObjects");
 			foreach (var service in new[] { typeof(SoundManager), typeof(InputBlocker), typeof(TouchSwipeEffect), typeof(BackgroundManager),
-				typeof(Returner), typeof(TitleDisplayManager), typeof(TutorialPointerManager), typeof(ResourceManager), typeof(SceneManager) })
+				typeof(Returner), typeof(TitleDisplayManager), typeof(TutorialPointerManager), typeof(ResourceManager), typeof(SceneManager),
+				typeof(LocalNotificationSetter) })
 			{
 				var go = new GameObject(service.Name);
 				go.SetActive(false);

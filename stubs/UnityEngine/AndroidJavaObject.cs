@@ -1,7 +1,7 @@
 // Stand-in for Unity's AndroidJavaObject: answers the few Java calls the game makes. Environment.
 // getExternalStorageDirectory() gives a java.io.File on EngineLoop.ExternalStoragePath (toString/getPath/
-// getAbsolutePath give the folder); UnityPlayer.currentActivity gives an activity object; any other call does
-// nothing and gives the type's default.
+// getAbsolutePath give the folder); UnityPlayer.currentActivity gives an activity object; a static call with no
+// result is logged; any other call does nothing and gives the type's default.
 using System;
 
 namespace UnityEngine
@@ -35,7 +35,10 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void CallStatic(string methodName, params object[] args) { }
+		public void CallStatic(string methodName, params object[] args)
+		{
+			Debug.Log("[Android] " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+		}
 
 		public T Get<T>(string fieldName) { return default(T); }
 

@@ -570,7 +570,7 @@ public class J16_WebViewTest
 public class J17_NotificationTest
 {
 	[Fact]
-	public void PauseSchedulesAnAlertPerGaugeNotFullAndEnableCancels()
+	public void PauseSchedulesAnAlertPerGaugeNotFullAndResumeCancels()
 	{
 		Host.Login();
 		var player = SingletonBase<Player>.Instance;
@@ -578,21 +578,17 @@ public class J17_NotificationTest
 			"{\"stamina\":5,\"charisma\":0,\"staminaRecoveryTime\":" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ",\"charismaRecoveryTime\":0}"));
 		Assert.True(player.GetRestRecoveryTime(GaugeManager.Type.Stamina) > 0);
 		Assert.Equal(0, player.GetRestRecoveryTime(GaugeManager.Type.Charisma));
-		// off Android the notification manager says what it was asked instead of calling the plugin
-		EngineLoop.Platform = RuntimePlatform.LinuxPlayer;
+		// the boot scene's setter hands the alerts to the device's plugin, which logs each call
 		Host.ClearLog();
-		new GameObject("tframeNotifier").AddComponent<LocalNotificationSetter>();
-		Func<string, int> count = what => Host.Log().Split('\n').Count(l => l.Contains("Cannot " + what + " localnotification"));
-		Assert.Equal(1, count("cancel"));
+		Func<string, int> count = what => Host.Log().Split('\n').Count(l => l.Contains("LocalNotification." + what + "("));
 		EngineLoop.ApplicationPause(true);
-		Assert.Equal(1, count("register"));
+		Assert.Equal(1, count("setNotification"));
 		player.Option.Notification.Stamina = false;
 		EngineLoop.ApplicationPause(true);
-		Assert.Equal(1, count("register"));
+		Assert.Equal(1, count("setNotification"));
 		EngineLoop.ApplicationPause(false);
-		Assert.Equal(2, count("cancel"));
+		Assert.Equal(1, count("cancelAllNotification"));
 		player.Option.Notification.Stamina = true;
-		EngineLoop.Platform = RuntimePlatform.Android;
 		Assert.Empty(Host.Exceptions());
 	}
 }
