@@ -1,6 +1,7 @@
-// Stand-in for the MobileAppTracking SDK (MATSDK): nothing is sent; each call is recorded in MATBinding.Calls.
+// Stand-in for the MobileAppTracking SDK (MATSDK): nothing is sent; each call is recorded in MATBinding.Calls and logged.
 using System.Collections.Generic;
 using System.Globalization;
+using UnityEngine;
 
 namespace MATSDK
 {
@@ -21,20 +22,26 @@ namespace MATSDK
 		// One entry per call: the method name, then its arguments as text.
 		public static readonly List<string[]> Calls = new List<string[]>();
 
+		static void Record(string[] call)
+		{
+			Calls.Add(call);
+			Debug.Log("[MAT] " + string.Join(" ", call));
+		}
+
 		public static void Init(string advertiserId, string conversionKey)
 		{
-			Calls.Add(new[] { "Init", advertiserId, conversionKey });
+			Record(new[] { "Init", advertiserId, conversionKey });
 		}
 
 		public static void MeasureSession()
 		{
-			Calls.Add(new[] { "MeasureSession" });
+			Record(new[] { "MeasureSession" });
 		}
 
 		public static void MeasureEvent(MATEvent tuneEvent)
 		{
 			var revenue = tuneEvent.revenue.HasValue ? tuneEvent.revenue.Value.ToString("R", CultureInfo.InvariantCulture) : null;
-			Calls.Add(new[] { "MeasureEvent", tuneEvent.name, revenue, tuneEvent.currencyCode });
+			Record(new[] { "MeasureEvent", tuneEvent.name, revenue, tuneEvent.currencyCode });
 		}
 	}
 }
