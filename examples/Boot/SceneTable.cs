@@ -550,7 +550,7 @@ namespace BootHost
 				Set(phase, "manager", c);
 				Set(phase, "battlePlayer", player);
 				Set(phase, "battleEnemy", enemy);
-				typeof(EngineLoop).GetMethod("FillPlaceholders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { phase });
+				EngineLoop.FillPlaceholders(phase);
 			}
 			Set(c, "battlePhaseList", phases);
 		}

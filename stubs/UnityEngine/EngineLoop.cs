@@ -276,7 +276,8 @@ namespace UnityEngine
 		// child object named after the field (with that component), a Sprite or Texture a blank, a null array or list
 		// an empty one (or the table's length of blanks), a null string an empty one, a null [Serializable] class (a
 		// UnityEvent) a new one. Engine types take part only with [SerializeField]; placeholders stop four levels deep.
-		private static void FillPlaceholders(MonoBehaviour mb)
+		// The host's table calls it for a part that stays inactive while the code reads its fields.
+		public static void FillPlaceholders(MonoBehaviour mb)
 		{
 			var owner = mb.owner;
 			if (owner.placeholderDepth >= 4) return;
