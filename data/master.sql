@@ -388,6 +388,7 @@ CREATE TABLE m_scout ("scout_id" INTEGER, "city_id" INTEGER, "area_id" INTEGER, 
 INSERT INTO m_scout VALUES (1, 1, 1, 'City 1', 'Area 1', 'Spot 1', 5, 10, 20, 1.0, 100, 200, 1.0, 5, 1, 1, 0, 0, 0, 1);
 INSERT INTO m_scout VALUES (1000, 1, 1, 'City 1', 'Area 1', 'Spot 1000', 5, 10, 20, 1.0, 100, 200, 1.0, 5, 1, 1, 0, 0, 0, 1);
 INSERT INTO m_scout VALUES (10001, 1, 2, 'City 1', 'Area 2', 'Spot 10001', 5, 10, 20, 1.0, 100, 200, 1.0, 5, 1, 1, 0, 0, 0, 1);
+INSERT INTO m_scout VALUES (3, 3, 1, 'City 3', 'Area 1', 'Spot 3', 5, 10, 20, 1.0, 100, 200, 1.0, 5, 1, 1, 0, 0, 0, 1);
 
 CREATE TABLE m_scout_anime_line ("id" INTEGER, "name" TEXT, "bottom_y" INTEGER, "scale" REAL, "is_midair" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_anime_line VALUES (1, 'Line 1', 0, 1.0, 0, 0, 0, 0);
@@ -421,6 +422,7 @@ INSERT INTO m_scout_episode VALUES (1, '1', 'Episode 1', 0, 0, 0);
 CREATE TABLE m_scout_map_icon ("city_id" INTEGER, "city_name" TEXT, "scout_kind" INTEGER, "coordinate_x" INTEGER, "coordinate_y" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_map_icon VALUES (1, 'City 1', 1, 0, 0, 0);
 INSERT INTO m_scout_map_icon VALUES (2, 'City 2', 4, 0, 0, 0);
+INSERT INTO m_scout_map_icon VALUES (3, 'City 3', 1, 0, 0, 0);
 
 CREATE TABLE m_scout_message ("scout_message_id" INTEGER, "scout_id" INTEGER, "message" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_message VALUES (1, 1, 'Scout message 1', 0, 0, 0);
@@ -429,6 +431,7 @@ CREATE TABLE m_scout_scenario ("scout_scenario_id" INTEGER, "scenario_number" TE
 INSERT INTO m_scout_scenario VALUES (1, '1-1', 'Scenario 1', 1, 1, 1, 1, 1, 0, 0, 0);
 INSERT INTO m_scout_scenario VALUES (2, '1-2', 'Scenario 2', 1, 1, 1, 1, 2, 0, 0, 0);
 INSERT INTO m_scout_scenario VALUES (3, '1-3', 'Scenario 3', 1, 1, 1, 1, 3, 0, 0, 0);
+INSERT INTO m_scout_scenario VALUES (4, '2-1', 'Scenario 4', 2, 2, 3, 1, 1, 0, 0, 0);
 
 CREATE TABLE m_scout_setting ("city_id" INTEGER, "area_id" INTEGER, "bg_image_name" TEXT, "bgm_sound_name" TEXT, "anime_pict_max_count" INTEGER, "anime_pict_repop_rate" REAL, "anime_line_ids" TEXT, "anime_pict_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_setting VALUES (1, 1, 'bg_scout_001', 'bgm_scout_001', 1, 1.0, '1', '1', 0, 0, 0);

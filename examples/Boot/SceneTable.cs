@@ -78,6 +78,9 @@ namespace BootHost
 			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
 			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
 
+			// The story-clear share (J18): My Page's raid icon
+			{ "MyPageManager.bossIcon", (Action<Component>)Blinker },
+
 			// Lives, calibration, PvP, team battle
 			{ "LiveStageSubSceneBase.songTypeSprites", 6 },
 			{ "LiveStageSubSceneBase.songDifficultySprites", 6 },

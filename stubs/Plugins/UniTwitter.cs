@@ -1,4 +1,4 @@
-// Stand-in for the UniTwitter share-sheet plugin: no sheet opens; each share is recorded in UniTwitter.Calls.
+// Stand-in for the UniTwitter share-sheet plugin: no sheet opens; each share is recorded in UniTwitter.Calls and logged.
 using System.Collections.Generic;
 
 public static class UniTwitter
@@ -9,5 +9,6 @@ public static class UniTwitter
 	public static void Share(string message, string imagePath)
 	{
 		Calls.Add(new[] { "Share", message, imagePath });
+		UnityEngine.Debug.Log("[UniTwitter] Share " + message + " " + imagePath);
 	}
 }

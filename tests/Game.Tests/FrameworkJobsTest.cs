@@ -628,6 +628,38 @@ public class J18_TrackingTest
 	}
 }
 
+public class J18_ShareTest
+{
+	[Fact]
+	public void AnEventScoutBossWonOffersTheClearedEpisodesShareOnTheNormalMapsNewCity()
+	{
+		Host.Login();
+		SaveManager.DeleteKey("city3");
+		UniTwitter.Calls.Clear();
+		void tap(string name)
+		{
+			Assert.True(Host.RunUntil(() => BootHost.Program.Named(name) != null && Host.Loaded()), name + Host.Log());
+			Host.RunFrames(30);
+			BootHost.Program.Tap(name);
+		}
+		// My Page's raid icon, the event scout's map (no normal map yet), its spot, the boss and its battle
+		foreach (var name in new[] { "bossIcon/button", "tab0/button", "CommandButton(Clone) 1", "cityBase(Clone)/button", "Content/0", "Content/0 2", "nextButton", "CommandButton(Clone) 2" })
+		{
+			tap(name);
+		}
+		Assert.True(Host.RunUntil(() => { J27_BattleTest.Touch(); return Object.FindObjectOfType<BattleResultManager>() != null; }, 60), Host.Log());
+		// the won boss's story leads to the normal map, whose unseen city 3 (episode 2) offers episode 1's share
+		tap("CommandButton(Clone)");
+		Story.Play(() => Object.FindObjectOfType<MapManager>() != null || !Host.Loaded());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && Object.FindObjectOfType<SimplePopup>() != null && GameObject.Find("button1") != null), Host.Log());
+		Assert.Contains("ScenarioClearTwitterConfirm 1", Object.FindObjectOfType<SimplePopup>().GetComponentsInChildren<Text>().Select(t => t.text));
+		tap("button1");
+		Assert.StartsWith("ScenarioClearTwitterMessage 1 Episode 1 PlayerId ", UniTwitter.Calls.Single()[1]);
+		MapManager.CheckTwitterShare = false;
+		Assert.Empty(Host.Exceptions());
+	}
+}
+
 public class J19_DebugPanelTest
 {
 	[Fact]

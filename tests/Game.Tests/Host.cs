@@ -28,6 +28,8 @@ public static class Host
 
 	static Host()
 	{
+		// a new device: a folder left by an earlier run under the same process id holds its master copy and settings
+		if (Directory.Exists(device)) Directory.Delete(device, true);
 		var assets = Path.Combine(device, "StreamingAssets");
 		Directory.CreateDirectory(assets);
 		foreach (var file in Directory.GetFiles(Path.Combine(Root, "data", "StreamingAssets")))

@@ -264,14 +264,15 @@ public class J24_MapTest
 	public void RegionWrapsAndCitiesAreClassified()
 	{
 		Host.Login();
+		SaveManager.DeleteKey("city3");
 		BootHost.Program.Tap("scout");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MapManager>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(10);
 		var map = Object.FindObjectOfType<MapManager>();
 		Assert.True(Play.Sent("scout/select"));
-		// My Page asks for region -1: with one region it wraps to 0, whose city shows as the next one
+		// My Page asks for region -1: with one region it wraps to 0, whose city 1 shows as the next one, city 3 (unseen) as new
 		Assert.Equal(0, ((MapLoadParameter)Host.Get(map, "param")).Region);
-		Assert.Equal(new[] { label(CityType.Next) }, labels());
+		Assert.Equal(new[] { label(CityType.Next), label(CityType.NewWithAnime) }, labels());
 		Play.Clean();
 
 		// the city opens its areas, an area its spots (a spot's tap, at the end, starts the scout)
