@@ -405,6 +405,11 @@ INSERT INTO m_scout_drop VALUES (1, 2, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1, 3, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1, 4, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1, 5, 1, 1, 2, 1, 3, 0, 0, 0, 0);
+INSERT INTO m_scout_drop VALUES (3, 1, 1, 1, 2, 1, 3, 0, 0, 0, 0);
+INSERT INTO m_scout_drop VALUES (3, 2, 1, 1, 2, 1, 3, 0, 0, 0, 0);
+INSERT INTO m_scout_drop VALUES (3, 3, 1, 1, 2, 1, 3, 0, 0, 0, 0);
+INSERT INTO m_scout_drop VALUES (3, 4, 1, 1, 2, 1, 3, 0, 0, 0, 0);
+INSERT INTO m_scout_drop VALUES (3, 5, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1000, 1, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1000, 2, 1, 1, 2, 1, 3, 0, 0, 0, 0);
 INSERT INTO m_scout_drop VALUES (1000, 3, 1, 1, 2, 1, 3, 0, 0, 0, 0);
@@ -436,6 +441,7 @@ INSERT INTO m_scout_scenario VALUES (4, '2-1', 'Scenario 4', 2, 2, 3, 1, 1, 0, 0
 CREATE TABLE m_scout_setting ("city_id" INTEGER, "area_id" INTEGER, "bg_image_name" TEXT, "bgm_sound_name" TEXT, "anime_pict_max_count" INTEGER, "anime_pict_repop_rate" REAL, "anime_line_ids" TEXT, "anime_pict_ids" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_scout_setting VALUES (1, 1, 'bg_scout_001', 'bgm_scout_001', 1, 1.0, '1', '1', 0, 0, 0);
 INSERT INTO m_scout_setting VALUES (1, 2, 'bg_scout_001', 'bgm_scout_001', 1, 1.0, '1', '1', 0, 0, 0);
+INSERT INTO m_scout_setting VALUES (3, 1, 'bg_scout_001', 'bgm_scout_001', 1, 1.0, '1', '1', 0, 0, 0);
 
 CREATE TABLE m_set_item ("set_item_id" INTEGER, "set_item_name" TEXT, "description" TEXT, "price" INTEGER, "banner_image_path" TEXT, "menu_image_path" TEXT, "url" TEXT, "condition_type" INTEGER, "condition1" INTEGER, "condition2" INTEGER, "limit_num" INTEGER, "start_time" INTEGER, "end_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_set_item VALUES (1, 'Set 1', 'Set 1', 10, '', '', '', 0, 0, 0, 1, 0, 2000000000, 0);
