@@ -477,8 +477,9 @@ public class ScoutAnimationOrderManager : MonoBehaviour
 		SoundManager.Instance.PlaySE(SE.ScoutNoise, false);
 	}
 
+	// In the tutorial the level up goes on to the status allocation screen.
 	public void PlayLevelUpAnimation()
 	{
-		levelUpAnim.Play();
+		levelUpAnim.Play(SingletonBase<TutorialManager>.Instance.InTutorial);
 	}
 }

@@ -286,6 +286,9 @@ namespace BootHost
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
 			{ "AdvControlButtonManager.spriteStateSets", 3 },
+			// The scout tutorial and the status allocation (J20)
+			{ "ScoutAnimationOrderManager", (Action<Component>)(c => ScoutTutorial(c)) },
+			{ "StatusAllocationManager", (Action<Component>)(c => StatusTutorial(c)) },
 
 		};
 
@@ -574,6 +577,32 @@ namespace BootHost
 				type = type.BaseType;
 			}
 			return type.GetField(field, All);
+		}
+
+		// The scout's one tutorial hook, on the scout button (its arrow's first target), pointing next at the scout's next
+		// button; both sit apart (not for the fever's blank presentation).
+		static void ScoutTutorial(Component anim)
+		{
+			var scout = anim.GetComponents<ScoutManager>().FirstOrDefault();
+			if (scout == null) return;
+			var screen = (Component)Get(scout, "scoutScreen");
+			var button = screen.transform.Find("scoutButton");
+			button.localPosition = new Vector3(0, -250, 0);
+			var hook = button.gameObject.AddComponent<ScoutTutorialManager>();
+			Link(scout, "scoutTutorialManager", hook);
+			Link(screen, "scoutTutorialManager", hook);
+			var next = (GameObject)Get(anim, "nextButton");
+			Set(hook, "nextButton", next);
+			next.transform.localPosition = new Vector3(200, -400, 0);
+		}
+
+		// The status allocation's arrow points at the stamina panel's allocate-all button; it and the decide button sit apart.
+		static void StatusTutorial(Component c)
+		{
+			var all = (Component)Get((Component)Get((Component)Get(c, "statusAllocatePanel"), "staminaAllocatePanel"), "allocateAllButton");
+			all.transform.localPosition = new Vector3(150, -200, 0);
+			Set((Component)Get(c, "statusAllocationTutorial"), "allocateAllButton", all.gameObject);
+			((Component)Get(c, "buttonGroupManager")).transform.localPosition = new Vector3(0, -450, 0);
 		}
 
 		public static object Find(string key)

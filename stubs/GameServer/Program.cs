@@ -85,6 +85,9 @@ namespace GameServer
 		{
 			string key = SigKey(api, form);
 			string file = Path.Combine(root, api + ".json");
+			// In the tutorial a step's own file (<api>.<step>.json) answers where there is one.
+			string stepFile = Path.Combine(root, api + "." + tutorialId + ".json");
+			if (tutorialFlg && File.Exists(stepFile)) file = stepFile;
 			JsonObject data = null;
 			if (api.Length > 0 && !api.Contains("..") && !api.StartsWith("_") && File.Exists(file))
 				data = (JsonObject)JsonNode.Parse(File.ReadAllText(file));
