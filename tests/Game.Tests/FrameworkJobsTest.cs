@@ -669,6 +669,14 @@ public class J20_TutorialTest : IDisposable
 		Story.Tap(name, then);
 	}
 
+	// A scout check answered from check.json in STEP: its other user's panel, tapped away.
+	static void Check(long step)
+	{
+		Next("scoutButton", () => GameObject.Find("otherUserManager") != null);
+		Assert.Equal(step, TutorialManager.Instance.TutorialId);
+		Story.Tap("otherUserManager", () => GameObject.Find("otherUserManager") == null);
+	}
+
 	static bool Pointer()
 	{
 		return EngineLoop.LiveObjects().SelectMany(g => g.GetComponents<TutorialPointerManager>()).Any(p => ((Component)typeof(TutorialPointerManager).GetField("tween", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(p)).gameObject.activeInHierarchy);
@@ -693,14 +701,27 @@ public class J20_TutorialTest : IDisposable
 		Assert.True(Pointer());
 		Next("Content/0", () => BootHost.Program.Named("Content/0 2") != null);
 		Next("Content/0 2", () => On<ScoutManager>() && TutorialManager.Instance.kind == TutorialKind.ScoutStart);
-		// each scout/check answers in its step and moves the step on
-		for (int step = 7; step <= 9; step++)
-		{
-			Next("scoutButton", () => GameObject.Find("otherUserManager") != null);
-			Assert.Equal(step, TutorialManager.Instance.TutorialId);
-			Story.Tap("otherUserManager", () => GameObject.Find("otherUserManager") == null);
-		}
-		Next("nextButton", () => On<PreBossManager>() && TutorialManager.Instance.kind == TutorialKind.BattlePre);
+		// each scout/check answers in its step and moves the step on; some steps have their own answers: an item (9),
+		// the spot cleared (10, 18: the next button leads on), an action icon (12), a level up (13) that leads to the
+		// status allocation (14, 15) and back to the second spot
+		var tm = TutorialManager.Instance;
+		Check(7);
+		Check(8);
+		Next("scoutButton", () => tm.TutorialId == 9);
+		Next("scoutButton", () => tm.TutorialId == 10);
+		Next("nextButton", () => tm.kind == TutorialKind.ScoutCheckFirst);
+		Check(11);
+		Next("scoutButton", () => tm.kind == TutorialKind.ScoutActionIcon);
+		Next("ActionIcon(Clone)", () => Play.Sent("scout/icon") && !InputBlocker.Instance.IsBlocking);
+		Next("scoutButton", () => On<StatusAllocationManager>());
+		Next("allocateAllButton", () => BootHost.Program.Named("CommandButton(Clone)") != null);
+		Assert.True(Pointer());
+		Next("CommandButton(Clone)", () => GameObject.Find("button1") != null);
+		Story.Tap("button1", () => On<ScoutManager>() && tm.kind == TutorialKind.ScoutFinishStatusAllocation);
+		Check(16);
+		Check(17);
+		Next("scoutButton", () => tm.TutorialId == 18);
+		Next("nextButton", () => On<PreBossManager>() && tm.kind == TutorialKind.BattlePre);
 		Next("CommandButton(Clone)", () => BootHost.Program.Named("0/button") != null);
 		Next("0/button", () => On<UnitEditManager>());
 		Assert.True(Pointer());
