@@ -694,10 +694,14 @@ public class J20_TutorialTest : IDisposable
 		Frame.EndTutorialState();
 	}
 
-	// The step's story played to its end, then a tap on NAME (the control the tutorial leads to).
+	// The step's story played to its end, then a tap on NAME (the control the tutorial leads to). A story may begin a
+	// moment after the control shows: it is looked for again half a second later.
 	static void Next(string name, Func<bool> then)
 	{
-		Story.Play(() => GameObject.Find("screenButton") == null && BootHost.Program.Named(name) != null);
+		Func<bool> ready = () => GameObject.Find("screenButton") == null && BootHost.Program.Named(name) != null;
+		Story.Play(ready);
+		Host.RunFrames(15);
+		Story.Play(ready);
 		Story.Tap(name, then);
 	}
 
@@ -730,7 +734,7 @@ public class J20_TutorialTest : IDisposable
 		Next("decideButton", () => GameObject.Find("button1") != null);
 		Story.Tap("button1", () => TutorialManager.Instance.kind == TutorialKind.SelectType);
 		Next("cityBase(Clone)/button", () => BootHost.Program.Named("Content/0") != null);
-		Assert.True(Pointer());
+		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Next("Content/0", () => BootHost.Program.Named("Content/0 2") != null);
 		Next("Content/0 2", () => On<ScoutManager>() && TutorialManager.Instance.kind == TutorialKind.ScoutStart);
 		// each scout/check answers in its step and moves the step on; some steps have their own answers: an item (9),
@@ -747,7 +751,7 @@ public class J20_TutorialTest : IDisposable
 		Next("ActionIcon(Clone)", () => Play.Sent("scout/icon") && !InputBlocker.Instance.IsBlocking);
 		Next("scoutButton", () => On<StatusAllocationManager>());
 		Next("allocateAllButton", () => BootHost.Program.Named("CommandButton(Clone)") != null);
-		Assert.True(Pointer());
+		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Next("CommandButton(Clone)", () => GameObject.Find("button1") != null);
 		Story.Tap("button1", () => On<ScoutManager>() && tm.kind == TutorialKind.ScoutFinishStatusAllocation);
 		Check(16);
@@ -756,7 +760,7 @@ public class J20_TutorialTest : IDisposable
 		Next("nextButton", () => On<PreBossManager>() && tm.kind == TutorialKind.BattlePre);
 		Next("CommandButton(Clone)", () => BootHost.Program.Named("0/button") != null);
 		Next("0/button", () => On<UnitEditManager>());
-		Assert.True(Pointer());
+		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Next("CommandButton(Clone)", () => GameObject.Find("screenButton") == null);
 		Next("CommandButton(Clone)", () => On<PreBossManager>() && TutorialManager.Instance.kind == TutorialKind.BattlePre2);
 		Next("CommandButton(Clone)", () => On<BattleManager>());
@@ -773,7 +777,7 @@ public class J20_TutorialTest : IDisposable
 		Host.RunFrames(30);
 		Story.Tap("startButton", () => On<GachaManager>() && GameObject.Find("screenButton") != null);
 		Next("buttonGroupBase(Clone)/buttonBase(Clone)", () => GameObject.Find("button1") != null);
-		Assert.True(Pointer());
+		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Story.Tap("button1", () => On<EventResultManager>());
 		Story.Play(() => On<MyPageManager>());
 		Assert.True(Play.Sent("tutorial/end") && Play.Sent("login"));

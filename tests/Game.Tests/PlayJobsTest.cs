@@ -469,7 +469,7 @@ public class J28_BattleResultTest
 	static (int buttons, bool myPage) show(IResBattleResult res, BattleManager.Type type)
 	{
 		SceneManager.Instance.LoadSubScene(SubScene.BattleResult, new BattleLoadParameter(res, type), false, true);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
+		Assert.True(Host.RunUntil(() => Host.Loaded() && Object.FindObjectOfType<BattleResultManager>() != null), Host.Log());
 		Host.RunFrames(10);
 		Play.Clean();
 		var result = Object.FindObjectOfType<BattleResultManager>();
