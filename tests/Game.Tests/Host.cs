@@ -143,10 +143,11 @@ public static class Host
 		return Object.FindObjectOfType<MyPageManager>();
 	}
 
-	/// <summary>No scene load is pending: SceneManager has run its load-complete actions.</summary>
+	/// <summary>No scene load is pending (SceneManager has run its load-complete actions) and no request is awaited.</summary>
 	public static bool Loaded()
 	{
-		return typeof(SceneManager).GetField("onLoadComplete", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SceneManager.Instance) == null;
+		return typeof(SceneManager).GetField("onLoadComplete", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SceneManager.Instance) == null
+			&& (int)Get(ConnectingManager.Instance, "activateCount") == 0;
 	}
 
 	/// <summary>Steps frames at 30 a second until the condition holds, giving requests time between frames.</summary>
