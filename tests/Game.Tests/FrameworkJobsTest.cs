@@ -54,11 +54,6 @@ static class Frame
 		EngineLoop.RegisterScene(scene, () => new GameObject(scene).AddComponent<T>());
 	}
 
-	public static T Field<T>(object owner, string name)
-	{
-		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-	}
-
 	public static NetworkModel.Tutorial Tutorial(bool flg, long id)
 	{
 		return Donuts.Datas.Json.Parse<NetworkModel.Tutorial>("{\"tutorialFlg\":" + (flg ? "true" : "false") + ",\"tutorialId\":" + id + "}");

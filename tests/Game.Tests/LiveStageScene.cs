@@ -1,43 +1,14 @@
 // The live stage (LiveStageMain, made through the start's table): its manager's parts, the wait for play to begin,
 // and taps on the two halves of the screen at a song time.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Donuts.Network;
 using UnityEngine;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Xunit;
 
 static class LiveStageScene
 {
-	/// <summary>The popup prefabs a one- or two-button SimplePopup is built from.</summary>
-	public static void Popups()
-	{
-		Prefab("Popup/Base", ("Background", new[] { typeof(Image), typeof(Button) }));
-		Prefab("Popup/Simple", ("CloseArea", new[] { typeof(Button) }), ("CloseButton", new[] { typeof(Button) }));
-		Prefab("Popup/Parts/TopInfoPanel", ("Text", new[] { typeof(Text) }), ("HintButton", new[] { typeof(Button) }));
-		var buttons = Prefab("Popup/Parts/Button", ("OK", new[] { typeof(CanvasButton) }), ("Second", new[] { typeof(CanvasButton) }));
-		foreach (Transform b in buttons.transform)
-			Prefab(null, ("Image", new[] { typeof(Image) })).transform.GetChild(0).SetParent(b, false);
-	}
-
-	static GameObject Prefab(string path, params (string name, Type[] with)[] children)
-	{
-		var root = new GameObject(path ?? "part");
-		root.AddComponent<RectTransform>();
-		foreach (var (name, with) in children)
-		{
-			var child = new GameObject(name);
-			child.AddComponent<RectTransform>();
-			foreach (var t in with) child.AddComponent(t);
-			child.transform.SetParent(root.transform, false);
-		}
-		if (path != null) EngineLoop.RegisterAsset("Prefabs/" + path, root);
-		return root;
-	}
-
 	public static LiveStageManager Manager { get { return Object.FindObjectOfType<LiveStageManager>(); } }
 
 	public static T Part<T>(string field)

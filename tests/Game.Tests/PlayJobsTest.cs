@@ -1,5 +1,5 @@
 // Tests for jobs J21-J31 (title to live start): each runs the job's scene through SceneManager against the
-// server stand-in; parts a scene file would hold (set in the inspector) are built here before the manager wakes.
+// server stand-in; what the scene files would hold comes from the start's table.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -13,105 +13,7 @@ using Object = UnityEngine.Object;
 
 static class Play
 {
-	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
 	public static Player Player { get { return SingletonBase<Player>.Instance; } }
-
-	// A scene built as its file would be: the root, its manager, then the given wiring, then woken.
-	public static void Scene<T>(string scene, Action<T> wire, Action<T> woken = null) where T : Component
-	{
-		EngineLoop.RegisterScene(scene, () =>
-		{
-			var go = new GameObject(scene);
-			go.SetActive(false);
-			var manager = go.AddComponent<T>();
-			wire(manager);
-			go.SetActive(true);
-			Digits(go);
-			if (woken != null) woken(manager);
-		});
-	}
-
-	// The scene's digit strings with their glyphs (blank: no art ships), as the inspector sets them.
-	public static void Digits(GameObject root)
-	{
-		foreach (var digits in root.GetComponentsInChildren<ImageString>(true))
-		{
-			Host.Set(digits, "sprites", Blanks(10));
-			Host.Set(digits, "customSprites", "/ :+-%.".Select(c => new CharSpritePair { Key = c, Sprite = Blanks(1)[0] }).ToArray());
-			Host.Call(digits, "Awake");
-		}
-	}
-
-	// A child part of the given type put in the owner's field.
-	public static T Part<T>(Component owner, string name) where T : Component
-	{
-		var go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		go.transform.SetParent(owner.transform, false);
-		var part = go.GetComponent<T>() ?? go.AddComponent<T>();
-		if (name != null) Host.Set(owner, name, part);
-		return part;
-	}
-
-	public static T[] Parts<T>(Component owner, string name, int count) where T : Component
-	{
-		var parts = Enumerable.Range(0, count).Select(i => Part<T>(owner, null)).ToArray();
-		Host.Set(owner, name, parts);
-		return parts;
-	}
-
-	// What the scene file gives a part that wakes late: a child for each empty part field, and lists and
-	// arrays of parts with the given length.
-	public static void Fill(Component owner, int count)
-	{
-		for (var t = owner.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-		{
-			foreach (var f in t.GetFields(Any | BindingFlags.DeclaredOnly).Where(f => f.IsDefined(typeof(SerializeField), false) && f.GetValue(owner) == null))
-			{
-				var ft = f.FieldType;
-				var item = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
-				if (!typeof(Component).IsAssignableFrom(item) || item.IsAbstract) continue;
-				Func<Component> part = () =>
-				{
-					var go = new GameObject(f.Name);
-					go.AddComponent<RectTransform>();
-					go.transform.SetParent(owner.transform, false);
-					return go.GetComponent(item) ?? go.AddComponent(item);
-				};
-				if (ft == item) f.SetValue(owner, part());
-				else
-				{
-					var array = Array.CreateInstance(item, count);
-					for (int i = 0; i < count; i++) array.SetValue(part(), i);
-					f.SetValue(owner, ft.IsArray ? array : Activator.CreateInstance(ft, array));
-				}
-			}
-		}
-	}
-
-	// A list prefab (List/NAME): the list root with its scroll list on a child, whose node base carries the node.
-	public static void List<U, N>(string name) where U : Component where N : Component
-	{
-		var list = new GameObject(name);
-		list.AddComponent<RectTransform>();
-		list.AddComponent<ListScrollRect>();
-		var content = new GameObject("Content");
-		content.AddComponent<RectTransform>();
-		content.transform.SetParent(list.transform, false);
-		var scroll = content.AddComponent<U>();
-		var node = new GameObject("Node");
-		node.transform.SetParent(list.transform, false);
-		node.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
-		node.AddComponent<N>();
-		Host.Set(scroll, "nodeBase", node.GetComponent<RectTransform>());
-		EngineLoop.RegisterAsset("Prefabs/List/" + name, list);
-	}
-
-	public static Sprite[] Blanks(int count)
-	{
-		return Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero)).ToArray();
-	}
 
 	public static T Load<T>(Scene scene, ISceneLoadParameter parameter = null) where T : Component
 	{

@@ -9,28 +9,6 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-static class Parts
-{
-	public static T Add<T>(string name, Transform parent = null) where T : Component
-	{
-		var go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		if (parent != null) go.transform.SetParent(parent, false);
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
-	}
-
-	/// <summary>A prefab the game instantiates by path, with its component and serialized parts.</summary>
-	public static void Prefab<T>(string path, Action<T> wire) where T : Component
-	{
-		var go = new GameObject(path);
-		go.SetActive(false);
-		go.AddComponent<RectTransform>();
-		wire(go.AddComponent<T>());
-		go.SetActive(true);
-		EngineLoop.RegisterAsset("Prefabs/" + path, go);
-	}
-}
-
 public class J36_TeamBattleTest
 {
 	// Through the start's table: the entry keeps teambattle/main in the session and, the event open and entered,
