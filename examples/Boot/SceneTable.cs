@@ -90,10 +90,12 @@ namespace BootHost
 			{ "ChartNode.icons", 3 },
 			{ "ChartNode", (Action<Component>)(c => { Set(c, "iconSprites", Rows(c, "iconSprites", "Rank", 4, 8)); ((ChartNode)c).Button.onClick.AddListener(((ChartNode)c).OnTap); }) },
 			{ "GuestScrollList", Node(typeof(GuestListNode)) },
+			{ "GuestListNode", (Action<Component>)(c => LongPress(((Component)Get(c, "self")).gameObject, ((GuestListNode)c).OnLongTap)) },
 			{ "SongSelectInfo.typeSprites", 6 },
 			{ "SongSelectInfo.stars", 5 },
 			{ "LiveStageUnitSelectManager.unitSprites", 10 },
-			{ "LiveStageUnitSelectManager", (Action<Component>)(c => ((Button)Get(c, "start")).onClick.AddListener(((LiveStageUnitSelectManager)c).OnTapStart)) },
+			{ "LiveStageUnitSelectManager", (Action<Component>)(c => { ((Button)Get(c, "start")).onClick.AddListener(((LiveStageUnitSelectManager)c).OnTapStart);
+				LongPress(Child(c, "guest"), ((LiveStageUnitSelectManager)c).OnGuestLongTap); }) },
 			{ "UnitNode.icons", 9 },
 			{ "LiveStageIcon.frameSprites", 12 },
 			{ "LiveStageIcon.frameOnSprites", 12 },
@@ -140,6 +142,7 @@ namespace BootHost
 			{ "PvpUnitSelectManager.unitSprites", 10 },
 			{ "PvpUnitSelectManager.leaderPortraits", 3 },
 			{ "PvpPreLiveHololliumPanel.hololliumButtons", 5 },
+			{ "PvpPreLiveHololliumPanel.hololliumButtons[]", (Action<Component>)(c => ((Button)c).interactable = false) },
 			{ "PvpPreLiveHololliumPanel.hololliumScripts", 5 },
 			{ "PvpPreLiveHololliumPanel.scoreUpSprites", 5 },
 			{ "PvpPrePanel.showAnimations", 1 },
@@ -147,6 +150,7 @@ namespace BootHost
 			{ "PvpResultManager.tapToNext", (Action<Component>)(c => TapPanel(c, c.transform.parent.GetComponent<PvpResultManager>().OnTapNext)) },
 			{ "PvpResultEvent.rankSprites", 10 },
 			{ "PvpResultEvent.rewards", 3 },
+			{ "PvpResultScore.enemyPanel", (Action<Component>)(c => Set(c, "type", PvpResultPanel.Type.Enemy)) },
 			{ "PvpPreLiveManager.enemyPanel", (Action<Component>)(c => Set(c, "type", Enum.Parse(c.GetType().GetField("type", All).FieldType, "Enemy"))) },
 			{ "PvpPreLiveReadyPanel.words", 2 },
 			{ "PvpTopManager.levelSelectImages", 3 },
@@ -168,6 +172,7 @@ namespace BootHost
 			{ "AttackSelectNode.iconFrameColors", 4 },
 			{ "AttackSelectNode.rankNums", 4 },
 			{ "PerforMatchTopMenu.panelButtons", 4 },
+			{ "PerforMatchTopMenuAnimation.backGrounds", 2 },
 			{ "Prefabs/List/AttackLog", List(typeof(AttackLogScrollList), typeof(AttackLogNode)) },
 			{ "Prefabs/List/TeamBattleItem", List(typeof(ItemScrollList), typeof(TeamBattleItemNode)) },
 			{ "PerforMatchTopMenu", (Action<Component>)(c => { Panels(c, "panels", typeof(PerforMatchStatusPanel), typeof(PerforMatchItemPanel), typeof(PerforMatchLogPanel), typeof(PerforMatchRankPanel));
@@ -472,6 +477,14 @@ namespace BootHost
 					press.OnLongTap.AddListener(() => c.gameObject.SendMessage("OnLongTap"));
 				};
 			}
+		}
+
+		// A long-tap controller on the object (the inspector's), calling the given method.
+		static void LongPress(GameObject on, UnityAction call)
+		{
+			var press = on.GetComponents<LongTapController>().FirstOrDefault() ?? on.AddComponent<LongTapController>();
+			press.OnLongTap = new UnityEvent();
+			press.OnLongTap.AddListener(call);
 		}
 
 		// The parts of [Serializable] groups (fields of the component) that the scene file holds: a child for each

@@ -134,8 +134,10 @@ public class J35_PvpLiveTest
 		Host.Shown<PvpPreLiveManager>(10);
 		Assert.Contains("unitId=1&", Play.Query("livepvp/preparation"));
 		Assert.Equal(1L, Jobs.Player.GetSession<long>(SessionKey.PvpSessionId, 0));
+		BootHost.Program.Tap("hololliumButtons1");   // 1 star held: only star 1 takes a tap
 		BootHost.Program.Tap("readyPanel/button");
 		LiveStageScene.WaitStart();
+		Assert.Contains("useNumEventStar=1&", Play.Query("livepvp/start"));
 		Assert.Equal(LiveType.Pvp, LiveStageScene.Manager.Type);
 		var score = LiveStageScene.Part<ScoreManager>("scoreManager");
 		LiveStageScene.TapAt(2f, 0f, true);
@@ -143,6 +145,7 @@ public class J35_PvpLiveTest
 		Host.Shown<PvpResultManager>(10);
 		Assert.True(Host.RunUntil(() => Play.Sent("livepvp/result")), Host.Log());
 		foreach (var sent in new[] { "SessionId=1&", "score=" + score.NowScore + "&" }) Assert.Contains(sent, Play.Query("livepvp/result"));
+		Assert.True(Host.RunUntil(() => Jobs.Texts("userName").Contains("Name")), Host.Log());
 		for (int i = 0; i < 2; i++)
 		{
 			Assert.True(Host.RunUntil(() => GameObject.Find("tapToNextPanel") != null), Host.Log());

@@ -589,13 +589,20 @@ public class J31_LiveSelectTest
 		Host.Login();
 		BootHost.Program.Tap("liveStage");
 		Assert.True(Shown<SongSelectManager>() && Host.RunUntil(() => GameObject.Find("nodeBase(Clone)") != null), Host.Log());
+		BootHost.Program.Tap("difficultyButtons1/button");
+		Host.RunFrames(60);
 		BootHost.Program.Tap("nodeBase(Clone)/Button");
 		Assert.True(Shown<GuestSelectManager>() && Host.RunUntil(() => GameObject.Find("0/self") != null), Host.Log());
-		Assert.Equal("m001_1", Play.Player.GetSession<Chart>(SessionKey.LiveStageChart).chartName);
-		BootHost.Program.Tap("0/self");
+		Assert.Equal("m001_2", Play.Player.GetSession<Chart>(SessionKey.LiveStageChart).chartName);
+		// a long press opens the guest's skill popup (its release also chooses the guest)
+		BootHost.Program.Press("0/self");
+		Assert.NotNull(Object.FindObjectOfType<LiveSkillPopup>());
 		Assert.True(Shown<LiveStageUnitSelectManager>(), Host.Log());
 		var guest = Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest);
-		foreach (var sent in new[] { "musicId=1&", "difficulty=1&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
+		foreach (var sent in new[] { "musicId=1&", "difficulty=2&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveSkillPopup>() == null, 5), Host.Log());
+		BootHost.Program.Press("guest");
+		Assert.NotNull(Object.FindObjectOfType<LiveSkillPopup>());
 
 		// the second unit has no tension: its start button refuses
 		Assert.True(Host.RunUntil(() => Play.Player.GetSession<UserUnit>(SessionKey.LiveStageUnit) != null, 5), Host.Log());

@@ -45,6 +45,14 @@ public class J36_TeamBattleTest
 		Assert.Equal((4L, 1L), (main.eventStatus, main.teamBattleUserStatus.team));
 		BootHost.Program.Tap("PerforMatchEntry/startButton");
 		Host.Shown<PerforMatchTopManager>(30);
+		foreach (var panel in new[] { "panelButtons1", "panelButtons2", "panelButtons3" })   // the menu's panels open
+		{
+			BootHost.Program.Tap("menuButton");
+			Host.RunFrames(30);
+			BootHost.Program.Tap(panel);
+			Host.RunFrames(60);
+		}
+		Assert.Empty(Host.Exceptions());
 		BootHost.Program.Tap("PerforMatchTop/nextButton");
 		Host.Shown<PerforMatchAttackSelectManager>(30);
 		Assert.True(Host.RunUntil(() => GameObject.Find("AttackSelect/0") != null), Host.Log());
