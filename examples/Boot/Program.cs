@@ -175,16 +175,18 @@ namespace BootHost
 			}
 		}
 
-		// A finger held on the named object for a second where the pointer is, then lifted: a long press.
+		// A finger held on the named object for a second where the pointer is, then lifted: a long press. A popup
+		// that the hold opened (new objects that take a tap) covers the object, so the release is no click on it.
 		public static void Press(string arg)
 		{
 			var go = Named(arg);
 			if (go != null)
 			{
 				Vector2 at = Input.mousePosition;
+				var before = Tappable().Select(t => t.Value).ToList();
 				EngineLoop.PointerDown(go, at);
 				Wait("1");
-				EngineLoop.PointerUp(go, at);
+				EngineLoop.PointerUp(Tappable().All(t => before.Contains(t.Value)) ? go : null, at);
 				Console.WriteLine("[Boot] press " + arg);
 			}
 		}

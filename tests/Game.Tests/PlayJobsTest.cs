@@ -496,13 +496,15 @@ public class J31_LiveSelectTest
 		BootHost.Program.Tap("nodeBase(Clone)/Button");
 		Assert.True(Shown<GuestSelectManager>() && Host.RunUntil(() => GameObject.Find("0/self") != null), Host.Log());
 		Assert.Equal("m001_2", Play.Player.GetSession<Chart>(SessionKey.LiveStageChart).chartName);
-		// a long press opens the guest's skill popup (its release also chooses the guest)
+		// a long press opens the guest's skill popup, which takes the release; a tap then chooses the guest
 		BootHost.Program.Press("0/self");
 		Assert.NotNull(Object.FindObjectOfType<LiveSkillPopup>());
+		BootHost.Program.Tap("LiveSkillPopup/Close");
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveSkillPopup>() == null, 5), Host.Log());
+		BootHost.Program.Tap("0/self");
 		Assert.True(Shown<LiveStageUnitSelectManager>(), Host.Log());
 		var guest = Play.Player.GetSession<Guest>(SessionKey.LiveStageGuest);
 		foreach (var sent in new[] { "musicId=1&", "difficulty=2&", "guestUserId=" + guest.userId + "&" }) Assert.Contains(sent, Play.Query("live/unit"));
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<LiveSkillPopup>() == null, 5), Host.Log());
 		BootHost.Program.Press("guest");
 		Assert.NotNull(Object.FindObjectOfType<LiveSkillPopup>());
 
