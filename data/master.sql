@@ -308,6 +308,7 @@ INSERT INTO m_item VALUES (22, 'Dance lesson A(S)', 'Dance lesson A', 999, 22, 2
 INSERT INTO m_item VALUES (23, 'Dance lesson B(S)', 'Dance lesson B', 999, 23, 2, 3, 0, 30, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (24, 'Dance lesson C(S)', 'Dance lesson C', 999, 24, 2, 3, 0, 50, 0, 0, 0, 0);
 INSERT INTO m_item VALUES (25, 'Dance lesson D(S)', 'Dance lesson D', 999, 25, 2, 3, 0, 100, 0, 0, 0, 0);
+INSERT INTO m_item VALUES (29, 'Item 29', 'Item 29', 999, 29, 0, 0, 0, 0, 0, 0, 0, 0);
 
 INSERT INTO m_item VALUES (41, 'Item 41', 'Item 41', 999, 41, 0, 0, 0, 0, 0, 0, 0, 0);
 

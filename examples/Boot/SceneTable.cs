@@ -73,6 +73,7 @@ namespace BootHost
 			{ "RaidBattleNode.levelPositionList", 2 },
 			{ "Prefabs/List/CollectSet", List(typeof(CollectSetScrollList), typeof(CollectSetNode)) },
 			{ "CollectItemsPanel.itemInfoList", 3 },
+			{ "StatusGauges.charismaGauge", (Action<Component>)(c => Set(c, "type", GaugeManager.Type.Charisma)) },
 			{ "UserBattleEnemySelectManager", (Action<Component>)(c => ((Component)Get(c, "statusGauges")).name = "UserStatusGauges") },
 			{ "Prefabs/List/CollectEnemy", List(typeof(CollectEnemyScrollList), typeof(CollectEnemyNode)) },
 			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
@@ -257,6 +258,7 @@ namespace BootHost
 			{ "ItemProduceResultPotentialGauge.ssSkillGetMark", 3 },
 			{ "ItemProduceResultPotentialGauge.ssLightHalf", 3 },
 			{ "ItemProduceResultPotentialGauge.ssLightMax", 3 },
+			{ "BannerNode.pickupImage", (Action<Component>)(c => ((Image)c).enabled = false) },
 			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
 
 			// The menu's screens
@@ -502,12 +504,18 @@ namespace BootHost
 			};
 		}
 
-		// The edit screen's image of a dragged card: one for all nine slots, aimed at them, telling the common part.
+		// The edit screen's image of a dragged card: one for all nine slots, aimed at them, telling the common part. The
+		// slots sit apart: the three groups side by side in the upper half, each group's three cards in a row.
 		static void Dragging(Component manager)
 		{
 			var image = Child(manager, "draggingImage", typeof(DraggingImage)).GetComponent<DraggingImage>();
 			var slots = ((Component)Get(manager, "info")).GetComponentsInChildren<UnitEditCardBase>(true);
 			foreach (var slot in slots) Link(slot, "draggingImage", image);
+			for (int i = 0; i < slots.Length; i++)
+			{
+				slots[i].transform.localPosition = new Vector3(110 * (i % 3 - 1), 0, 0);
+				slots[i].transform.parent.localPosition = new Vector3(330 * (i / 3 - 1), 120, 0);
+			}
 			Field(image, "targets").SetValue(image, slots);
 			Link(image, "manager", (Component)Get(manager, "common"));
 		}

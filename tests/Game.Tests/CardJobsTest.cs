@@ -53,6 +53,15 @@ static class Jobs
 		return EngineLoop.LiveObjects().Where(g => g.name == name && g.activeInHierarchy).SelectMany(g => g.GetComponents<UnityEngine.UI.Text>()).Select(t => t.text).Where(t => t != "").ToArray();
 	}
 
+	/// <summary>The lesson hub opened at its first banner, then banner N's screen: a side banner's first tap centres it, the second opens it.</summary>
+	public static void Banner(int n)
+	{
+		Player.SetSession(SessionKey.ProduceLesson, 0);
+		Tap("produceLesson");
+		Tap("nodeBase(Clone)/Button " + n);
+		if (n > 1) Tap("nodeBase(Clone)/Button " + n);
+	}
+
 	public static bool Loaded(SubScene scene)
 	{
 		return Host.RunUntil(() => GameObject.Find(scene.ToString()) != null);
@@ -67,8 +76,7 @@ public class J39_GroupLessonTest
 	public void LessonSendsBaseAndPartnersRemovesPartnersAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Tap("produceLesson");
-		Jobs.Tap("nodeBase(Clone)/Button 1");
+		Jobs.Banner(1);
 		Jobs.Tap("idolPanel/button");
 		Jobs.Tap("Card/0");   // the picked card: card 1
 		Jobs.Tap("partnersPanel/button");
@@ -108,8 +116,7 @@ public class J40_SpecialLessonTest
 	public void LessonConsumesPartnerUpdatesBaseAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Tap("produceLesson");
-		Jobs.Tap("nodeBase(Clone)/Button 2");
+		Jobs.Banner(2);
 		Jobs.Tap("idolPanel/button");
 		Jobs.Tap("Card/3");
 		Jobs.Tap("Card/3");   // card 12 (card id 2)
@@ -138,8 +145,7 @@ public class J41_ItemProduceTest
 	public void ProduceWritesPotentialAndItemCountAndOpensResult()
 	{
 		Host.Login();
-		Jobs.Tap("produceLesson");
-		Jobs.Tap("nodeBase(Clone)/Button 3");
+		Jobs.Banner(3);
 		Jobs.Tap("Card/0");   // card 5, the only one above rarity 1 with potential
 		Assert.Equal(new[] { "Dance lesson A", "5" }, new[] { Jobs.Texts("itemKindText")[0], Jobs.Texts("itemNum")[0] });
 		Jobs.Tap("items0/button");
@@ -165,8 +171,7 @@ public class J42_SellCardsTest
 	public void SellRemovesCardsAndTakesServerStatus()
 	{
 		Host.Login();
-		Jobs.Tap("produceLesson");
-		Jobs.Tap("nodeBase(Clone)/Button 4");
+		Jobs.Banner(4);
 		for (int i = 0; i < 8; i++) Jobs.Tap("Card/" + i);
 		Assert.Equal(new[] { "8/100", "3/30", "330" }, Jobs.Texts("value"));
 		Jobs.Tap("CommandButton(Clone) 3");
@@ -238,8 +243,7 @@ public class J44_CardDetailTest
 	public void DetailFromTheListShowsTheCardChangesItsTypeAndLocksIt()
 	{
 		Host.Login();
-		Jobs.Tap("produceLesson");
-		Jobs.Tap("nodeBase(Clone)/Button 4");
+		Jobs.Banner(4);
 		BootHost.Program.Press("Card/1");   // card 11
 		Host.RunFrames(40);
 		Assert.Equal(new[] { "Vocalist", "0/100", "Skill 1", "Live skill 1" }, new[] { "type", "intimate", "memberSkillName", "LiveMemberSkillName" }.Select(n => Jobs.Texts(n).Last()));

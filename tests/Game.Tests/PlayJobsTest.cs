@@ -522,6 +522,12 @@ public class J29_RaidTest
 		BootHost.Program.Tap("CommandButton(Clone) 1");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<PreBossManager>() != null && Host.Loaded()), Host.Log());
 		Host.RunFrames(20);
+		// the charisma gauge shows charisma (the answer's 30), the time left the answer's seconds (3600); the item button names item 29
+		Assert.Equal(new[] { GaugeManager.Type.Stamina, GaugeManager.Type.Charisma }, Object.FindObjectOfType<StatusGauges>().GetComponentsInChildren<GaugeManager>().Select(g => (GaugeManager.Type)Host.Get(g, "type")));
+		Assert.InRange(TimeSpan.Parse(Jobs.Texts("timeText")[0]).TotalSeconds, 3500, 3600);
+		Jobs.Tap("CommandButton(Clone) 2");
+		Assert.Equal(MessageManager.GetMessage(MessageID.RaidNoItem, "Item 29"), Jobs.Texts("Text").Last());
+		Jobs.Tap("button2");
 		BootHost.Program.Tap("CommandButton(Clone) 3");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null), Host.Log());
 		Assert.Contains("raidBattleItemUse=0", Play.Query("raid/battle/result"));

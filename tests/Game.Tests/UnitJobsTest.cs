@@ -113,11 +113,16 @@ public class J37_UnitTest
 		Jobs.Tap("button1");
 		Jobs.Tap("CommandButton(Clone) 1");   // auto edit: the strongest cards within charisma 20
 		Assert.Equal(("540", "460", "20/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
+		EngineLoop.MoveMouse(Vector2.zero);
+		BootHost.Program.DragTo("Card/0 238 440");   // from the list up into group 1's second slot: card 11 for card 4
+		Host.RunFrames(10);
+		Assert.Equal(("500", "440", "20/20"), (Jobs.Texts("hp")[0], Jobs.Texts("atk")[0], Jobs.Texts("cp")[0]));
 
 		// decide sends unit/edit; the reply replaces the unit and drops lesson picks that use its cards
 		Jobs.Player.SetSession(SessionKey.SpecialLessonBase, 3L);
 		Jobs.Tap("CommandButton(Clone) 3");
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UnitSelectManager>() != null), Host.Log());
+		Assert.Contains("position=%5b0%2c5%2c11%2c3%2c2%2c0", Play.Query("unit/edit"));
 		Assert.Equal(new long[] { 5, 4, 3, 2 }, Jobs.Player.UserUnitList.First(u => u.userUnitId == 1).ActiveList.Select(c => c.userCardId));
 		Assert.Equal(0L, Jobs.Player.GetSession(SessionKey.SpecialLessonBase, 0L));
 		Assert.Empty(Host.Exceptions());
@@ -168,7 +173,9 @@ public class J38_LessonHubTest
 		Assert.Equal(2, Jobs.Player.GetSession(SessionKey.ProduceLesson, 0));
 		Assert.Empty(Host.Exceptions());
 
-		Jobs.Tap("nodeBase(Clone)/Button 3");
-		Assert.True(Jobs.Loaded(SubScene.ItemProduceCardSelect), Host.Log());
+		Jobs.Tap("nodeBase(Clone)/Button 4");   // a side banner: the first tap centres it, the second opens its screen
+		Assert.Equal((3, MessageManager.GetMessage(MessageID.ProduceLessonMessageSell)), (carousel.PickupIndex, Jobs.Texts("messageText")[0]));
+		Jobs.Tap("nodeBase(Clone)/Button 4");
+		Assert.True(Jobs.Loaded(SubScene.Sell), Host.Log());
 	}
 }
