@@ -240,9 +240,9 @@ INSERT INTO m_card_type VALUES (10, 'Trickster', 'Trickster', 1, 0, 0, 0);
 INSERT INTO m_card_type VALUES (11, 'NoType', 'NoType', 1, 0, 0, 0);
 
 CREATE TABLE m_character ("character_id" INTEGER, "character_name" TEXT, "chara_normal_image_id" INTEGER, "chara_costume_image_id" INTEGER, "nickname" TEXT, "sort_name" TEXT, "age" INTEGER, "height" INTEGER, "weight" INTEGER, "bust" INTEGER, "waist" INTEGER, "hips" INTEGER, "cup" TEXT, "birth_month" INTEGER, "birthday" INTEGER, "constellation" INTEGER, "blood_type" INTEGER, "special_ability" TEXT, "favorite" TEXT, "affiliation" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
-INSERT INTO m_character VALUES (1, 'Character 1', 1, 1, 'Character 1', 'Character 1', 17, 160, 45, 80, 60, 80, 'B', 1, 1, 1, 1, '', '', '', 0, 0, 0);
-INSERT INTO m_character VALUES (2, 'Character 2', 2, 2, 'Character 2', 'Character 2', 17, 160, 45, 80, 60, 80, 'B', 1, 2, 1, 1, '', '', '', 0, 0, 0);
-INSERT INTO m_character VALUES (3, 'Character 3', 3, 3, 'Character 3', 'Character 3', 17, 160, 45, 80, 60, 80, 'B', 1, 3, 1, 1, '', '', '', 0, 0, 0);
+INSERT INTO m_character VALUES (1, 'Character 1', 1, 1, 'Character 1', 'あいり', 17, 160, 45, 80, 60, 80, 'B', 1, 1, 1, 1, '', '', '', 0, 0, 0);
+INSERT INTO m_character VALUES (2, 'Character 2', 2, 2, 'Character 2', 'かえで', 17, 160, 45, 80, 60, 80, 'B', 1, 2, 1, 1, '', '', '', 0, 0, 0);
+INSERT INTO m_character VALUES (3, 'Character 3', 3, 3, 'Character 3', 'かりん', 17, 160, 45, 80, 60, 80, 'B', 1, 3, 1, 1, '', '', '', 0, 0, 0);
 
 CREATE TABLE m_character_mail ("character_mail_id" INTEGER, "character_id" INTEGER, "mail_no" INTEGER, "mail_name" TEXT, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 INSERT INTO m_character_mail VALUES (1, 1, 1, 'Mail 1', 0, 0, 0);

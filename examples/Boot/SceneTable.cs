@@ -28,6 +28,7 @@ namespace BootHost
 			{ "ImageString", (Action<Component>)(c => Set(c, "customSprites", "/ ".Select(k => new CharSpritePair { Key = k, Sprite = Blank(k.ToString()) }).ToArray())) },
 			{ "MyPageStatus.coin", (Action<Component>)(c => c.gameObject.AddComponent<Button>()) },
 			{ "MyPageStatus.charismaGauge", (Action<Component>)(c => Set(c, "type", GaugeManager.Type.Charisma)) },
+			{ "GaugeManager", (Action<Component>)(c => ((Button)Get(c, "buttonParent")).onClick.AddListener(((GaugeManager)c).SetStatusShortagePopup)) },
 			{ "MyPageMenu.buttons", 15 },
 			{ "PopupLoginBonus.iconList", 7 },
 			{ "Prefabs/Popup/Parts/Inherit", Children("input", 2, true, typeof(InputFieldEvent)) },
@@ -257,7 +258,8 @@ namespace BootHost
 			{ "ItemProduceResultPotentialGauge.ssSkillGetMark", 3 },
 			{ "ItemProduceResultPotentialGauge.ssLightHalf", 3 },
 			{ "ItemProduceResultPotentialGauge.ssLightMax", 3 },
-			{ "ComboBox", (Action<Component>)(c => Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray())) },
+			{ "ComboBox", (Action<Component>)(c => { Set(c, "sprites", Enum.GetNames(typeof(ComboType)).Select(Blank).ToArray()); ((Button)Get(c, "button")).onClick.AddListener(((ComboBox)c).OnClick); }) },
+			{ "SortPopupManager.nodeBase", (Action<Component>)(c => Child(c, "label", typeof(Text))) },
 
 			// The menu's screens
 			{ "GachaManager", (Action<Component>)(c => Template(c, "listBase", typeof(GachaMenuNode))) },

@@ -74,6 +74,13 @@ namespace GameServer
 			foreach (var kv in QueryHelpers.ParseQuery(body)) form[kv.Key] = kv.Value.ToString();
 
 			string api = ctx.Request.Path.Value.Trim('/');
+			// A file's own path (a voice pack, voice/<name>.acb) answers with the file as it is.
+			string raw = Path.Combine(root, api);
+			if (Path.HasExtension(api) && !api.Contains("..") && File.Exists(raw)) {
+				Console.WriteLine(ctx.Request.Method + " " + ctx.Request.Host + "/" + api + " -> file");
+				await ctx.Response.SendFileAsync(raw);
+				return;
+			}
 			string text;
 			lock (gate) text = Answer(api, form);
 			Console.WriteLine(ctx.Request.Method + " " + ctx.Request.Host + "/" + api + (text.Contains("\"error\":") ? " -> error" : " -> ok"));
@@ -95,9 +102,9 @@ namespace GameServer
 				return Respond(key, Error((long)conf["unknownErrorCode"], "unknown API: " + api), null);
 
 			JsonNode step;
-			if (data.TryGetPropertyValue("_tutorialStart", out step) && !tutorialDone) {
-				tutorialFlg = true;
-				tutorialId = (long)step;
+			if (data.TryGetPropertyValue("_tutorialStart", out step)) {
+				tutorialFlg = !tutorialDone;
+				tutorialId = tutorialDone ? 0 : (long)step;
 			}
 			// Steps move on in the order the client plays them (tutorialOrder), never back.
 			if (data.TryGetPropertyValue("_tutorial", out step) && tutorialFlg) {

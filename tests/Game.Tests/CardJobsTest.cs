@@ -290,6 +290,11 @@ public class J45_ItemsTest
 	public void TabsListOwnedItemsAndAStaminaItemFillsTheGauge()
 	{
 		Host.Login();
+		// below a full gauge, the gauge's button opens the recovery items
+		Host.Set(Jobs.Player.UserStatus, "stamina", 10L);
+		Assert.True(Host.RunUntil(() => GameObject.Find("buttonParent") != null), Host.Log());
+		Taps.Tap("staminaGauge/buttonParent", () => Taps.Shows("Item 1"));
+		Taps.Tap("CloseButton");
 		Taps.Tap("menu");
 		Taps.Tap("buttons0", () => Taps.Shows("Item 2"));
 		Taps.Tap("tab1/button", () => Taps.Shows("Item 4"));

@@ -300,8 +300,8 @@ public class J12_DownloadTest
 		Assert.False(voice.IsDownloaded());
 		SceneManager.Instance.LoadSubScene(SubScene.Download, new DownloadLoadParameter(voice));
 		Assert.True(Host.RunUntil(voice.IsDownloaded, 10), Host.Log());
-		// the server stand-in answers any file path with a text naming it
-		Assert.Contains("voice/voice_legend_001.acb", File.ReadAllText(voice.GetLocalFileName()));
+		// the file the server stand-in serves at that path
+		Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "responses", "voice", "voice_legend_001.acb")), File.ReadAllText(voice.GetLocalFileName()));
 		Assert.Empty(Host.Exceptions());
 		File.Delete(voice.GetLocalFileName());
 	}
@@ -534,6 +534,18 @@ public class J16_WebViewTest
 		Assert.False(view.Visible);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Host.Exceptions());
+	}
+
+	[Fact]
+	public void GachaBannersDetailPageHasTheCodesQueryOnly()
+	{
+		Host.Login();
+		Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
+		Taps.Tap("menuButton", () => Taps.Shows("Friend point draw."));
+		Taps.Tap("buttonBase(Clone) 2", () => Object.FindObjectOfType<WebViewObject>().Url.Contains("gacha/detail"));
+		var url = Object.FindObjectOfType<WebViewObject>().Url;
+		Assert.StartsWith("http://api.app.example/gacha/detail?", url);
+		Assert.Equal(1, url.Count(c => c == '?'));
 	}
 
 	[Fact]

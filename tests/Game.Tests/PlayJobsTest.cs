@@ -234,6 +234,9 @@ public class J23_MyPageTest
 
 		// the session's news page and the login bonus popup came first, each closed by its tap (Host.Login)
 		Assert.True(Play.Player.GetSession<bool>(SessionKey.FirstWebviewDisplayed));
+		// the character's voices (mypage's types 2 and 3): one on a tap, one after 15 s on the page
+		Taps.Tap("chara/tapButton", () => Taps.Shows("Tapped!"));
+		Assert.True(Host.RunUntil(() => Taps.Shows("Still there?")), Host.Log());
 		BootHost.Program.Tap("news");
 		Assert.True(Host.RunUntil(() => GameObject.Find("information0") != null), Host.Log());
 		BootHost.Program.Tap("CloseButton");

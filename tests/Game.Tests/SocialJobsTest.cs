@@ -170,6 +170,12 @@ public class J53_LibraryTest
 		Host.Login();
 		Taps.Tap("menu");
 		Taps.Tap("buttons8", () => Taps.Shows("2/3") && Taps.Shows("Character 1\nLibraryAge 17"));
+		// the name filter's choices; か keeps the two characters read with it
+		Taps.Tap("filter/button", () => Taps.Shows("か"));
+		Taps.Tap("mainList/nodeBase(Clone) 2", () => Taps.Shows("Character 2\nLibraryAge 17"));
+		Assert.Equal(2, EngineLoop.LiveObjects().Count(go => go.activeSelf && go.name == "nodeBase(Clone)" && go.GetComponents<LibraryNode>().Any()));
+		Taps.Tap("filter/button", () => Taps.Shows("全て"));
+		Taps.Tap("topList/nodeBase(Clone)", () => Taps.Shows("Character 1\nLibraryAge 17"));
 		Host.ClearLog();
 		Taps.Tap("CommandButton(Clone)", () => Taps.Shows("LibraryThreeSize 80 60 80"));
 		Assert.Contains("library/detail?blt=1&characterId=1&", Host.Log());
@@ -186,6 +192,7 @@ public class J54_StoryRecollectionTest
 		Taps.Tap("menu");
 		Taps.Tap("buttons9", () => Taps.Shows("Episode 1"));
 		Taps.Tap("Content/0", () => Taps.Shows("Scenario 3"));
+		Assert.Equal(3, EngineLoop.LiveObjects().Count(go => go.activeInHierarchy && go.GetComponents<EpisodeNode>().Any()));
 		Taps.Tap("Content/0 1", () => Taps.Shows("Line 1\n"));
 		// a tap while a line still types finishes it; the next turns the page
 		Assert.True(Host.RunUntil(() => { BootHost.Program.Tap("screenButton"); Host.RunFrames(15); return Taps.Shows("Line 2\n"); }), Host.Log());
