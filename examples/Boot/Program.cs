@@ -263,8 +263,14 @@ namespace BootHost
 				.Where(go => go.activeInHierarchy && go.GetComponents<MonoBehaviour>().Any(h => h.isActiveAndEnabled
 					&& (h is UnityEngine.EventSystems.IPointerClickHandler || h is UnityEngine.EventSystems.IPointerDownHandler)
 					&& !(h is Selectable && !((Selectable)h).IsInteractable())))
-				.Select(go => new KeyValuePair<string, GameObject>((go.transform.parent != null ? go.transform.parent.name + "/" : "") + go.name, go))
+				.Select(go => new KeyValuePair<string, GameObject>(Key(go), go))
 				.ToList();
+		}
+
+		// An object as "parent/name".
+		static string Key(GameObject go)
+		{
+			return (go.transform.parent != null ? go.transform.parent.name + "/" : "") + go.name;
 		}
 
 		// Steps frames at the game's frame rate for that many seconds, each frame in its real time (the
@@ -292,8 +298,8 @@ namespace BootHost
 			}
 		}
 
-		// What is on screen: every active Text and the characters every active ImageString draws, with their
-		// object's name; then the objects that take a tap, numbered where a name repeats.
+		// What is on screen: every active Text and the characters every active ImageString draws, with their object's
+		// name, and every active Slider's value ("parent/name"); then the objects that take a tap, numbered where a name repeats.
 		static void Screen()
 		{
 			foreach (var go in EngineLoop.LiveObjects())
@@ -311,6 +317,13 @@ namespace BootHost
 					if (digits.isActiveAndEnabled && drawn.Length > 0)
 					{
 						Console.WriteLine("  " + go.name + ": " + drawn);
+					}
+				}
+				foreach (var slider in go.GetComponents<Slider>())
+				{
+					if (slider.isActiveAndEnabled)
+					{
+						Console.WriteLine("  " + Key(go) + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
 					}
 				}
 			}

@@ -275,12 +275,12 @@ namespace UnityEngine
 		// Scenes and prefabs are not here: a null serialized field of a GameObject or component type gets a blank
 		// child object named after the field (with that component), a Sprite or Texture a blank, a null array or list
 		// an empty one (or the table's length of blanks), a null string an empty one, a null [Serializable] class (a
-		// UnityEvent) a new one. Engine types take part only with [SerializeField]; placeholders stop four levels deep.
-		// The host's table calls it for a part that stays inactive while the code reads its fields.
+		// UnityEvent) a new one. Engine types take part only with [SerializeField]; at any depth, but no blank object is made
+		// for a field below one made for the same field (a cycle). The host's table calls it for a part that stays inactive
+		// while the code reads its fields.
 		public static void FillPlaceholders(MonoBehaviour mb)
 		{
 			var owner = mb.owner;
-			if (owner.placeholderDepth >= 4) return;
 			for (var t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 			{
 				bool engine = t.Assembly == typeof(Object).Assembly;
@@ -296,7 +296,7 @@ namespace UnityEngine
 					{
 						var element = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
 						var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-						for (int i = 0; i < (entry is int ? (int)entry : 0); i++) list.Add(Blank(owner, f.Name + i, element, Consult(t.Name + "." + f.Name + "[]")));
+						for (int i = 0; i < (entry is int ? (int)entry : 0); i++) list.Add(Blank(owner, f.Name + i, element, Consult(t.Name + "." + f.Name + "[]"), t.Name + "." + f.Name));
 						if (ft.IsArray)
 						{
 							var array = Array.CreateInstance(element, list.Count);
@@ -305,23 +305,25 @@ namespace UnityEngine
 						}
 						else f.SetValue(mb, list);
 					}
-					else f.SetValue(mb, Blank(owner, f.Name, ft, entry));
+					else f.SetValue(mb, Blank(owner, f.Name, ft, entry, t.Name + "." + f.Name));
 				}
 			}
 		}
 
 		// A blank value of a type: a child object named so (with the component, of the table's class where given, and
 		// the table's content made before it wakes), a blank Sprite or Texture, a new [Serializable] class, or the type's default.
-		private static object Blank(GameObject owner, string name, Type type, object entry)
+		private static object Blank(GameObject owner, string name, Type type, object entry, string field)
 		{
 			var concrete = entry as Type ?? type;
 			if (type == typeof(Sprite) || type == typeof(Texture) || type == typeof(Texture2D)) return Resources.Placeholder(name, type);
 			if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(concrete) && !concrete.IsAbstract))
 			{
+				for (var t = owner.transform; t != null; t = t.parentValue)
+					if (t.gameObject.placeholderFor == field) return null;
 				var go = new GameObject(name);
 				go.blank = true;
 				go.activeSelfValue = false;
-				go.placeholderDepth = owner.placeholderDepth + 1;
+				go.placeholderFor = field;
 				go.AddComponent(typeof(RectTransform));
 				go.transform.SetParent(owner.transform, false);
 				var part = type == typeof(GameObject) ? (object)go : go.AddComponent(concrete);
@@ -501,7 +503,7 @@ namespace UnityEngine
 			var src = t.gameObject;
 			var g = new GameObject(src.name, false);
 			g.activeSelfValue = parentCopy != null && src.activeSelfValue;
-			g.placeholderDepth = src.placeholderDepth;
+			g.placeholderFor = src.placeholderFor;
 			g.blank = src.blank;
 			if (t is RectTransform) g.AddComponent(typeof(RectTransform));
 			if (parentCopy != null)

@@ -11,7 +11,7 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		internal bool dontDestroyOnLoad;
 		internal bool asset;          // a loaded asset (prefab): not in the scene until instantiated
-		internal int placeholderDepth;
+		internal string placeholderFor; // the "Class.field" a blank was made for
 		internal bool blank;          // made for an absent scene or prefab part: answers for the children and components asked of it
 
 		public GameObject(string name) : this(name, false) { }

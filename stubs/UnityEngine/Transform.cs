@@ -115,7 +115,6 @@ namespace UnityEngine
 				{
 					var go = new GameObject(part, t.gameObject.asset);
 					go.blank = true;
-					go.placeholderDepth = t.gameObject.placeholderDepth + 1;
 					go.AddComponent(typeof(RectTransform));
 					go.transform.parentValue = t;
 					t.children.Add(go.transform);

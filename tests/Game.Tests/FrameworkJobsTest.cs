@@ -96,8 +96,8 @@ public class J09_OptionTest
 		GameObject.Find(name).GetComponents<UnitButton>().First().OnClick();
 	}
 
-	// The Option screen through the start's table: the tabs open; a text speed chosen and decided sends option/result,
-	// is saved and goes back.
+	// The Option screen through the start's table: the tabs open; a text speed chosen (and a volume dragged) and decided
+	// sends option/result, is saved and goes back.
 	[Fact]
 	public void TabsOpenAndADecidedSettingIsSentAndSaved()
 	{
@@ -105,6 +105,7 @@ public class J09_OptionTest
 		Host.Open<OptionManager>(SubScene.Option);
 		BootHost.Program.Tap("tab1/button");
 		Assert.NotNull(GameObject.Find("movie/buttons0"));
+		BootHost.Program.DragTo("bgm/slider 543 300");
 		BootHost.Program.Tap("tab2/button");
 		Click("calibration/plus");
 		BootHost.Program.Tap("tab3/button");
@@ -115,6 +116,7 @@ public class J09_OptionTest
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<MyPageManager>() != null), Host.Log());
 		Assert.Contains("raidRequest=0&", Host.Log());
 		Assert.Equal(((int)Option.TextSpeed.Slow, 1), (Option.Load().Game.TextSpeed, Option.Load().LiveStage.Calibration));
+		Assert.Equal(0.25, Option.Load().Sound.BgmVolume, 2);
 		Assert.Equal((int)Option.TextSpeed.Slow, SingletonBase<Player>.Instance.Option.Game.TextSpeed);
 		Assert.Empty(Host.Exceptions());
 		SaveManager.DeleteKey("option");

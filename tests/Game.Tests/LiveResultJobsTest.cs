@@ -115,8 +115,9 @@ public class J34_CalibrationTest
 public class J35_PvpLiveTest
 {
 	// Through the start's table: the top from livepvp/main, a difficulty (livepvp/unit), the unit select with its time
-	// limit, matching (livepvp/preparation), the versus screen (livepvp/start), the live, then PvpResult sends
-	// livepvp/result with the session id and its next steps lead to the live result.
+	// limit, matching (livepvp/preparation), the versus screen (a star charged: its animation ends and releases the
+	// input; livepvp/start), the live, then PvpResult sends livepvp/result with the session id and its next steps lead
+	// to the live result.
 	[Fact]
 	public void TopDifficultyUnitMatchVersusLiveAndResult()
 	{
@@ -134,6 +135,10 @@ public class J35_PvpLiveTest
 		Host.Shown<PvpPreLiveManager>(10);
 		Assert.Contains("unitId=1&", Play.Query("livepvp/preparation"));
 		Assert.Equal(1L, Jobs.Player.GetSession<long>(SessionKey.PvpSessionId, 0));
+		BootHost.Program.Tap("chargeButton");
+		BootHost.Program.Tap("fullButton");
+		Assert.True(InputBlocker.Instance.IsBlocking);
+		Assert.True(Host.RunUntil(() => !InputBlocker.Instance.IsBlocking, 5f), Host.Log());
 		BootHost.Program.Tap("readyPanel/button");
 		LiveStageScene.WaitStart();
 		Assert.Equal(LiveType.Pvp, LiveStageScene.Manager.Type);

@@ -1,4 +1,5 @@
-// Stand-in for CRI ADX2's CriAtomSource: plays cues silently with a real clock that runs on the engine's frames (unscaled time).
+// Stand-in for CRI ADX2's CriAtomSource: plays cues silently with a real clock that runs on the engine's frames (unscaled time);
+// each cue started is logged with the source's object name ("[CriAtom] bgm Play bgm_003").
 using UnityEngine;
 
 public class CriAtomSource : MonoBehaviour
@@ -23,6 +24,7 @@ public class CriAtomSource : MonoBehaviour
 	public void Play(string cueName)
 	{
 		PlayingCue = cueName;
+		Debug.Log("[CriAtom] " + name + " Play " + cueName);
 		lengthMs = CriAtom.CueLength(cueName);
 		elapsedMs = 0;
 		status = Status.Playing;
