@@ -289,9 +289,10 @@ namespace BootHost
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
 			{ "AdvControlButtonManager.spriteStateSets", 3 },
-			// The scout tutorial and the status allocation (J20)
+			// The scout tutorial, the status allocation and the boss preparation's unit frame (J20)
 			{ "ScoutAnimationOrderManager", (Action<Component>)(c => ScoutTutorial(c)) },
 			{ "StatusAllocationManager", (Action<Component>)(c => StatusTutorial(c)) },
+			{ "PreBossManager.tutorialManager", (Action<Component>)(c => Link(c, "selectUnitButton", ((Component)Get((Component)Get(c.transform.parent.GetComponent<PreBossManager>(), "unitChangeFrame"), "button")).GetComponent<Button>())) },
 
 		};
 

@@ -758,6 +758,10 @@ public class J20_TutorialTest : IDisposable
 		Check(17);
 		Next("scoutButton", () => tm.TutorialId == 18);
 		Next("nextButton", () => On<PreBossManager>() && tm.kind == TutorialKind.BattlePre);
+		// the unit frame stays locked: its tap does nothing
+		Next("unitChangeFrame/button", () => true);
+		Host.RunFrames(60);
+		Assert.Empty(Host.Exceptions());
 		Next("CommandButton(Clone)", () => BootHost.Program.Named("0/button") != null);
 		Next("0/button", () => On<UnitEditManager>());
 		Assert.True(Host.RunUntil(Pointer), Host.Log());
