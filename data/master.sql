@@ -289,6 +289,7 @@ CREATE TABLE m_gacha ("gacha_id" INTEGER, "gacha_name" TEXT, "description" TEXT,
 INSERT INTO m_gacha VALUES (1, 'Gacha 1', 'Gacha 1', 1, 0, 0, 2000000000, 1, 0, 250, 0, 0, 1, 0, 0, 0, 0);
 INSERT INTO m_gacha VALUES (2, 'Gacha 2', 'Gacha 2', 2, 0, 0, 2000000000, 2, 0, 0, 200, 0, 1, 0, 0, 0, 0);
 INSERT INTO m_gacha VALUES (3, 'Gacha 3', 'Gacha 3', 3, 0, 0, 2000000000, 3, 3, 0, 0, 1, 1, 0, 0, 0, 0);
+INSERT INTO m_gacha VALUES (4, 'Tutorial Gacha', 'Tutorial Gacha', 1, 0, 0, 2000000000, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0);
 
 CREATE TABLE m_image_parts_def ("id" INTEGER, "textureID" INTEGER, "x" INTEGER, "y" INTEGER, "width" INTEGER, "height" INTEGER, "create_time" INTEGER, "update_time" INTEGER, "delete_flg" INTEGER);
 -- one blank part per sprite id 0..1999 (SpriteID values), all on atlas 0; no art ships

@@ -783,6 +783,7 @@ public class J20_TutorialTest : IDisposable
 		Next("buttonGroupBase(Clone)/buttonBase(Clone)", () => GameObject.Find("button1") != null);
 		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Story.Tap("button1", () => On<EventResultManager>());
+		Assert.Contains("gachaId=4", Play.Query("gacha/result"));
 		Story.Play(() => On<MyPageManager>());
 		Assert.True(Play.Sent("tutorial/end") && Play.Sent("login"));
 		Assert.False(TutorialManager.Instance.InTutorial);
