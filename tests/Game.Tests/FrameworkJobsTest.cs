@@ -767,6 +767,10 @@ public class J20_TutorialTest : IDisposable
 		Check(17);
 		Next("scoutButton", () => tm.TutorialId == 18);
 		Next("nextButton", () => On<PreBossManager>() && tm.kind == TutorialKind.BattlePre);
+		// the unit frame stays locked: its tap does nothing
+		Next("unitChangeFrame/button", () => true);
+		Host.RunFrames(60);
+		Assert.Empty(Host.Exceptions());
 		Next("CommandButton(Clone)", () => BootHost.Program.Named("0/button") != null);
 		Next("0/button", () => On<UnitEditManager>());
 		Assert.True(Host.RunUntil(Pointer), Host.Log());
@@ -788,6 +792,7 @@ public class J20_TutorialTest : IDisposable
 		Next("buttonGroupBase(Clone)/buttonBase(Clone)", () => GameObject.Find("button1") != null);
 		Assert.True(Host.RunUntil(Pointer), Host.Log());
 		Story.Tap("button1", () => On<EventResultManager>());
+		Assert.Contains("gachaId=4", Play.Query("gacha/result"));
 		Story.Play(() => On<MyPageManager>());
 		Assert.True(Play.Sent("tutorial/end") && Play.Sent("login"));
 		Assert.False(TutorialManager.Instance.InTutorial);
