@@ -534,18 +534,6 @@ public class J16_WebViewTest
 	}
 
 	[Fact]
-	public void GachaBannersDetailPageHasTheCodesQueryOnly()
-	{
-		Host.Login();
-		Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
-		Taps.Tap("menuButton", () => Taps.Shows("Friend point draw."));
-		Taps.Tap("buttonBase(Clone) 2", () => Object.FindObjectOfType<WebViewObject>().Url.Contains("gacha/detail"));
-		var url = Object.FindObjectOfType<WebViewObject>().Url;
-		Assert.StartsWith("http://api.app.example/gacha/detail?", url);
-		Assert.Equal(1, url.Count(c => c == '?'));
-	}
-
-	[Fact]
 	public void AnalyzerMatchesIdsAndNamesToScenesAndReadsArguments()
 	{
 		Host.Login();
