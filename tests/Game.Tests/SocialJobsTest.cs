@@ -124,6 +124,7 @@ public class J52_StatPointsTest
 		Taps.Tap("button1", () => Jobs.Player.UserStatus.maxStamina == 22);
 		Assert.Contains("charisma=1&", Host.Log());
 		Assert.Contains("stamina=2&", Host.Log());
+		Host.Wait(1);   // a player's pause: the profile's images load before the next screen's load clears their cache
 
 		Taps.Tap("CommandButton(Clone) 2", () => Taps.Shows("Good luck today"));
 		Taps.Tap("Content/0");
