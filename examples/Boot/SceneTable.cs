@@ -474,22 +474,17 @@ namespace BootHost
 		{
 			get
 			{
-				return c =>
-				{
-					var press = c.GetComponents<LongTapController>().FirstOrDefault() ?? c.gameObject.AddComponent<LongTapController>();
-					Link(c, "longTapController", press);
-					press.OnLongTap = new UnityEvent();
-					press.OnLongTap.AddListener(() => c.gameObject.SendMessage("OnLongTap"));
-				};
+				return c => Link(c, "longTapController", LongPress(c.gameObject, () => c.gameObject.SendMessage("OnLongTap")));
 			}
 		}
 
 		// A long-tap controller on the object (the inspector's), calling the given method.
-		static void LongPress(GameObject on, UnityAction call)
+		static LongTapController LongPress(GameObject on, UnityAction call)
 		{
 			var press = on.GetComponents<LongTapController>().FirstOrDefault() ?? on.AddComponent<LongTapController>();
 			press.OnLongTap = new UnityEvent();
 			press.OnLongTap.AddListener(call);
+			return press;
 		}
 
 		// The parts of [Serializable] groups (fields of the component) that the scene file holds: a child for each
