@@ -98,9 +98,13 @@ public class AdvChara : MonoBehaviour
 				}
 			}, 1f);
 		}
-		else
+		else if (hasFace)
 		{
 			LoadFace(bodyFileName, faceFileName);
+		}
+		else
+		{
+			OnLoadFinish(bodyFileName, faceFileName, false);
 		}
 	}
 
