@@ -42,6 +42,7 @@ public class AdvPlayer : MonoBehaviour
     string originalBgm;
     bool isPlayOriginalBgm;
     SkipType skipType;
+    bool isTitleHandlerAdded;
     /// <summary>
     /// In fast-forward these effects still play in full; any other effect is skipped straight to
     /// the movie phase.
@@ -555,7 +556,14 @@ public class AdvPlayer : MonoBehaviour
         playVoice();
         playSE();
         playItem();
+        bool hasMovie = currentPage.Movie != null;
         playMovie();
+
+        if (hasMovie)
+        {
+            return;
+        }
+
         playMusic();
 
         // Title takes priority over subtitle. Either one delays the frame phase until its
@@ -732,17 +740,21 @@ public class AdvPlayer : MonoBehaviour
         InputBlocker.Instance.Block();
         buttonControl.Toggle(false);
 
-        // This handler is added on every title and never removed, so earlier handlers also run on
-        // later title ends and read whatever the current page is then.
-        performer.OnTitleAnimationFinished += () =>
+        // This handler is added once and never removed, so it runs on every later title end and
+        // reads whatever the current page is then.
+        if (!isTitleHandlerAdded)
         {
-            if (currentPage.Voice == null)
+            isTitleHandlerAdded = true;
+            performer.OnTitleAnimationFinished += () =>
             {
-                performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
-                currentPage.SetWaitFrame(TitleWaitFrame);
-                playWaitFrame();
-            }
-        };
+                if (currentPage.Voice == null)
+                {
+                    performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
+                    currentPage.SetWaitFrame(TitleWaitFrame);
+                    playWaitFrame();
+                }
+            };
+        }
 
         performer.Title(currentPage.Title);
     }
@@ -761,15 +773,19 @@ public class AdvPlayer : MonoBehaviour
         InputBlocker.Instance.Block();
         buttonControl.Toggle(false);
 
-        performer.OnTitleAnimationFinished += () =>
+        if (!isTitleHandlerAdded)
         {
-            if (currentPage.Voice == null)
+            isTitleHandlerAdded = true;
+            performer.OnTitleAnimationFinished += () =>
             {
-                performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
-                currentPage.SetWaitFrame(TitleWaitFrame);
-                playWaitFrame();
-            }
-        };
+                if (currentPage.Voice == null)
+                {
+                    performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
+                    currentPage.SetWaitFrame(TitleWaitFrame);
+                    playWaitFrame();
+                }
+            };
+        }
 
         performer.SubTitle(currentPage.SubTitle);
     }
