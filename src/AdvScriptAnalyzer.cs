@@ -29,9 +29,8 @@ public class AdvScriptAnalyzer
         // is loaded.
         text = text.Replace("PLAYER", userName);
         cursor = 0;
-        // Lines are split on '\n' only, so "\r\n" text leaves a '\r' on each line and breaks the
-        // empty-line and 」 checks.
-        lines = text.Split(new char[] { '\n' });
+        // "\r\n" line ends are read as '\n', so the empty-line and 」 checks see no '\r'.
+        lines = text.Replace("\r\n", "\n").Split(new char[] { '\n' });
         this.voiceData = voiceData;
     }
 
@@ -72,7 +71,7 @@ public class AdvScriptAnalyzer
                     // and the cursor ends past the closing line.
                     page.Text += lines[cursor].Trim(new char[] { '「', '」' }) + "\n";
                 }
-                while (!lines[cursor++].EndsWith("」"));
+                while (!lines[cursor++].EndsWith("」") && cursor < lines.Length);
 
                 break;
             }
