@@ -34,7 +34,7 @@ public class AreaListPopup : BasePopUp<AreaListPopup>
 		if (voiceMaster != null && !TutorialManager.Instance.InTutorial)
 		{
 			voiceButton.transform.SetPositionX(Returner.Instance.BackButtonPosition.x);
-			voiceButton.onClick.AddListener(() => voiceMaster.ShowConfirmPopup(onVoiceStateChange));
+			voiceButton.onClick.AddListener(() => { if (voiceMaster != null) voiceMaster.ShowConfirmPopup(onVoiceStateChange); });
 			voiceButton.AddTapSE();
 			onVoiceStateChange();
 		}
@@ -145,6 +145,9 @@ public class AreaListPopup : BasePopUp<AreaListPopup>
 	{
 		voiceMaster = data.VoiceMaster;
 		hasVoiceIcon = data.Icon;
-		onVoiceStateChange();
+		if (voiceMaster != null)
+		{
+			onVoiceStateChange();
+		}
 	}
 }
