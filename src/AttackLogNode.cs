@@ -60,9 +60,8 @@ public class AttackLogNode : ListNodeBase<AttackLogListData, AttackLogListManage
     public override void ChangeData(int dataId, IListData iData)
     {
         Data = (AttackLogListData)iData;
-        // Selectability follows the stored selection flag, so after a rebind only entries already
-        // selected stay tappable; this overrides the true set in Start.
-        IsSelectable = Data.IsSelected;
+        // Every entry stays tappable after a rebind, matching the true set in Start.
+        IsSelectable = true;
 
         // 実際にノード自身に埋め込みたいデータを取得してくる
         TeamBattleAttackLog attackLog = Data.Data;
