@@ -36,6 +36,8 @@ public class BattleLogNode : ListNodeBase<BattleLogListData, BattleLogListManage
     [SerializeField]
     private Sprite loseImage;
 
+    private int bindCount;
+
     #endregion SerializeField
 
     #region Overrideメソッド
@@ -54,11 +56,12 @@ public class BattleLogNode : ListNodeBase<BattleLogListData, BattleLogListManage
         Data = (BattleLogListData)iData;
         IsSelectable = Data.IsSelected;
 
-        // Face loads asynchronously; a late callback from an earlier binding can still set this
-        // node's texture after it is rebound.
+        // Face loads asynchronously; a late callback from an earlier binding is ignored once
+        // this node is rebound.
+        var binding = ++bindCount;
         var fileName = CardMaster.GetOrDefault(Data.History.profileCardId).GetCardFaceFileName();
         SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(fileName,
-            t => { faceImage.texture = t; });
+            t => { if (binding == bindCount) faceImage.texture = t; });
 
         resultImage.sprite = Data.DidWin ? this.winImage : this.loseImage;
         userName.text = Data.History.userName;
