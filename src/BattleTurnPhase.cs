@@ -12,6 +12,8 @@ public class BattleTurnPhase : BattlePhase
 	private SsSprite ssChangeTeam = null;
 
 	private List<NetworkModel.Turn> turnList;
+
+	private TaskQueue changeTeamQueue;
 	
 	public override void Initialize(TaskQueue queue)
 	{
@@ -71,11 +73,19 @@ public class BattleTurnPhase : BattlePhase
 			battleEnemy.ChangeTeam(turn);
 			// The queue only continues when the change-team animation ends, so that animation has
 			// to be playing.
-			ssChangeTeam.AnimationFinished += _ => queue.Next();
+			changeTeamQueue = queue;
+			ssChangeTeam.AnimationFinished += onChangeTeamFinished;
+			GameUtility.Replay(ssChangeTeam);
 		} else
 		{
 			queue.Next();
 		}
+	}
+
+	private void onChangeTeamFinished(SsSprite sprite)
+	{
+		ssChangeTeam.AnimationFinished -= onChangeTeamFinished;
+		changeTeamQueue.Next();
 	}
 
 	/// <summary>終了後の後処理。</summary>
