@@ -8,12 +8,12 @@ public class ButtonWithEvent : Button
     public Vector3 PressedPosition { get; private set; }
 
     /// <summary>
-    /// Replaces the base click handling and records where the press started, in world space, before
-    /// the listeners run.
+    /// Records where the press started, in world space, before the base click handling runs
+    /// the listeners.
     /// </summary>
     public override void OnPointerClick(PointerEventData eventData)
     {
         PressedPosition = GameUtility.ConvertScreenPosToWorldPos(eventData.pressPosition);
-        onClick.Invoke();
+        base.OnPointerClick(eventData);
     }
 }
