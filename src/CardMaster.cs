@@ -317,7 +317,13 @@ public class CardMaster : MasterBase<CardMaster> {
 
 	public void PlayVoice(CharacterVoiceType voiceType, System.Action callback = null) {
 		var currentVoice = GetCharacterVoiceMaster(voiceType);
-		// Throws NullReferenceException when this character has no voice of the given type.
+		// When this character has no voice of the given type, only the callback is invoked.
+		if(currentVoice == null) {
+			if(callback != null) {
+				callback();
+			}
+			return;
+		}
 		currentVoice.PlayVoice(callback);
 	}
 }
