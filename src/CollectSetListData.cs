@@ -18,7 +18,7 @@ public class CollectSetListData : IListData
 			this.CollectionSetCompCount = collectSetData.completeCount;
 			this.UserCollectionItems = collectSetData.userCollectionItemList;
 			this.CollectionSetMaster = global::CollectionSetMaster.GetByPK(CollectionSetId);
-			this.CollectionItemMasterList = CollectionItemMaster.GetByPK(CollectionSetId).CollectionItemMasterList;
+			this.CollectionItemMasterList = CollectionItemMaster.FindAll(m => m.CollectionSetId == CollectionSetId);
 		}
 		else
 		{
