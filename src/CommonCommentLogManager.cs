@@ -161,9 +161,8 @@ public class CommonCommentLogManager : SubSceneBase {
 		);
 
 		request.OnSuccess += _ => {
-			// Only the one picked-up greeting is removed locally, while the request sends the
-			// whole id list.
-			greetingDataList.Remove(listManager.PickupedData);
+			// Every greeting whose id was sent in the request is removed locally.
+			greetingDataList.RemoveAll(data => commentHistoryIdList.Contains(data.CommentHistoryId));
 			listManager.UpdateData((int) Type.Greeting, greetingDataList);
 
 			onDeleteComplete(Type.Greeting);
