@@ -68,11 +68,13 @@ public class CreditScroller : MonoBehaviour, IEndDragHandler, IPointerDownHandle
 
     public void OnPointerUp(PointerEventData eventData)
     {
+        StopAllCoroutines();
         StartCoroutine(checkElastic());
     }
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        StopAllCoroutines();
         StartCoroutine(checkElastic());
     }
 
