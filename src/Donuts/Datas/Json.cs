@@ -47,6 +47,8 @@ namespace Donuts.Datas
 		}
 
 		private static object toDictionary( object obj ) {
+			if( obj == null )
+				return null;
 			var t = obj.GetType();
 			if( t.IsPrimitive || t == typeof(string) )
 				return obj;
