@@ -129,6 +129,14 @@ public class DownloadManager : SubSceneBase
 			var savePath = basePath + name;
 			using (var www = ApiClient.Instance.CreateWWW(path)) {
 				yield return www;
+				if (!string.IsNullOrEmpty(www.error)) {
+					// 失敗したファイルは保存せず、リビジョンも更新せずに中断する
+					SaveManager.Save();
+					SleepTimeManager.Instance.SystemSetting();
+					InputBlocker.Instance.ForceRelease();
+					SceneManager.Instance.Back();
+					yield break;
+				}
 				progressSize += www.size;
 				File.WriteAllBytes(savePath, www.bytes);
 			}
