@@ -42,19 +42,23 @@ public class InputNameManager : MonoBehaviour
 			decisionButton.IsEnabled = str.Length > 0;
 		}).AddTo(disposables);
 
-		decisionButton.ButtonTapped += () => {
-			BasePopUp<SimplePopup>.CreateInstance(popup => {
-				popup.AddTitle();
-				popup.AddTopInformation(MessageID.TutorialSetNameConfirm, inputField.text);
-				popup.AddBottomInformation(MessageID.TutorialSetNameWarning);
-				// The field is read again when Yes is tapped, so the name sent is the one on
-				// screen at that moment, not the one shown when the popup opened.
-				popup.AddButton(CanvasButton.Type.Yes, () => resisterName(inputField.text),
-				                CanvasButton.Type.No);
-			});
-		};
+		decisionButton.ButtonTapped -= onDecisionTapped;
+		decisionButton.ButtonTapped += onDecisionTapped;
 
 		BackgroundManager.Instance.SetBackground(Background.WhiteOnly);
+	}
+
+	private void onDecisionTapped()
+	{
+		BasePopUp<SimplePopup>.CreateInstance(popup => {
+			popup.AddTitle();
+			popup.AddTopInformation(MessageID.TutorialSetNameConfirm, inputField.text);
+			popup.AddBottomInformation(MessageID.TutorialSetNameWarning);
+			// The field is read again when Yes is tapped, so the name sent is the one on
+			// screen at that moment, not the one shown when the popup opened.
+			popup.AddButton(CanvasButton.Type.Yes, () => resisterName(inputField.text),
+			                CanvasButton.Type.No);
+		});
 	}
 
 	public void Hide()
