@@ -127,13 +127,18 @@ public class ItemProduceResultManager : AnimationSubSceneBase
         {
             // Skill gain waits for the type-change animation when one is playing, otherwise it
             // starts when the gauge finishes.
+            var gaugeFinished = false;
             ssTypeChange.AnimationFinished += s =>
             {
-                playGetSkill(targetIndex);
+                if (gaugeFinished)
+                {
+                    playGetSkill(targetIndex);
+                }
             };
 
             gauge.Target.AnimationFinished += s =>
             {
+                gaugeFinished = true;
                 // タイプ成長がまだ再生中でない
                 if (!ssTypeChange.gameObject.activeSelf || !ssTypeChange.IsPlaying())
                 {
