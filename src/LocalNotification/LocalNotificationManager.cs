@@ -9,8 +9,8 @@ namespace LocalNotification
         static INotificationManager _manager;
 
         /// <summary>
-        /// Lazily creates the Android implementation on first use, and every static call goes
-        /// through it whatever the platform.
+        /// Lazily creates the implementation for the current platform on first use, and every
+        /// static call goes through it.
         /// </summary>
         private static INotificationManager manager
         {
@@ -18,7 +18,18 @@ namespace LocalNotification
             {
                 if (_manager == null)
                 {
-                    _manager = new AndroidNotificationManager();
+                    if (Application.isEditor)
+                    {
+                        _manager = new EditorNotificationManager();
+                    }
+                    else if (Application.platform == RuntimePlatform.IPhonePlayer)
+                    {
+                        _manager = new IOSNotificationManager();
+                    }
+                    else
+                    {
+                        _manager = new AndroidNotificationManager();
+                    }
                 }
                 return _manager;
             }

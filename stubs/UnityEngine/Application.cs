@@ -6,6 +6,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return EngineLoop.PersistentDataPath; } }
 		public static string streamingAssetsPath { get { return EngineLoop.StreamingAssetsPath; } }
 		public static RuntimePlatform platform { get { return EngineLoop.Platform; } }
+		public static bool isEditor { get { return platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.LinuxEditor; } }
 		public static int targetFrameRate { get; set; } = 30;
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return EngineLoop.LoadScene(levelName); }
