@@ -115,6 +115,10 @@ public static class MasterConnector {
 		// being cleared below.
 		loadAbortFlag = true;
 
+		// The worker may be part-way through a table; let it finish and exit before the caches are
+		// cleared, so it cannot store old rows afterwards.
+		loadThread.Join();
+
 		// Card and item lists are read only when logged in. Before login there are no user objects
 		// holding master data.
 		if (Player.Instance.IsLoggedIn)
