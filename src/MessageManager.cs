@@ -34,7 +34,7 @@ public class MessageManager
 	// フレンドを解除する確認メッセージを表示する
 	public const string FriendReleaseConfirm = @"フレンドを解除しますか？";
 	// フレンドを解除が完了メッセージを表示する
-	public const string FriendReleaseComplete = @"フレンドを解除しますか？";
+	public const string FriendReleaseComplete = @"フレンドを解除しました。";
 
 	// レイドボスに挑戦する前にフレンドが0人の場合のアラート表示
 	public const string RaidNoFriendError = @"フレンドがいないため、応援要請が
