@@ -42,12 +42,11 @@ public class PerforMatchBattleSpyConey : MonoBehaviour
 		mainRes = res;
 		this.battleId = battleId;
 
-		// FirstOrDefault returns null when the player has no such item, and the next line then
-		// dereferences it.
-		var item = mainRes.teamBattleUserStatus.userItemList.FirstOrDefault(i => i.itemId == SpyConeyId);
+		// The item's master is looked up by its id, so a player without the item sees a count of zero.
+		var master = ItemMaster.GetByPK(SpyConeyId);
 
 		// 残機の表示を初期化
-		itemNum = item.Master.GetPlayerItemIdNum();
+		itemNum = master.GetPlayerItemIdNum();
 		numText.SetText(itemNum);
 		blackFrameText.Initialize(ImageString.Type.MyPageInformation);
 		// The frame text shows the count padded to two digits, e.g. 3 becomes "03".
@@ -64,7 +63,7 @@ public class PerforMatchBattleSpyConey : MonoBehaviour
 					BasePopUp<SimplePopup>.CreateInstance(
 					(p) =>
 					{
-						p.AddTopInformation(item.Master.ItemName + "を使用します。\nよろしいですか？",
+						p.AddTopInformation(master.ItemName + "を使用します。\nよろしいですか？",
 							HelpID.None);
 						p.AddButton(
 							CanvasButton.Type.Yes,
@@ -80,7 +79,7 @@ public class PerforMatchBattleSpyConey : MonoBehaviour
 				// 残りがない場合
 				else
 				{
-					SimplePopup.OkMessageWindow(item.Master.ItemName + "がありません。" , null);
+					SimplePopup.OkMessageWindow(master.ItemName + "がありません。" , null);
 				}
 			}
 		);
