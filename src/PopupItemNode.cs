@@ -92,7 +92,8 @@ public class PopupItemNode : ListNodeBase<PopupItemListData, PopupItemListManage
 
 		var type = CanvasButton.Type.Use;
 		// With none held and no active shop entry the button is disabled but keeps the Use label;
-		// it is never re-enabled here.
+		// otherwise it is enabled again here.
+		this.button.Enable();
 		if (this.Data.CurItemNum <= 0)
 		{
 			var shopItemMasters = MasterBase<ShopItemMaster>.FindAll(m => m.ShopItemId == this.Data.Master.ItemId && m.DeleteFlg == 0);
