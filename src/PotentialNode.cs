@@ -53,6 +53,10 @@ public class PotentialNode : ListNodeBase<PotentialListData, PotentialListManage
 	public override void ChangeData(int dataId, IListData listData)
 	{
 		this.IsSelectable = false;
+		if (this.Data != null)
+		{
+			this.typeChangeButton.ButtonTapped -= this.Data.TypeChangeCallback;
+		}
 		this.Data = (PotentialListData)listData;
 
 		this.leaderSkillName.text = this.Data.LeaderSkillName;
@@ -76,8 +80,8 @@ public class PotentialNode : ListNodeBase<PotentialListData, PotentialListManage
 		this.UpdateData();
 
 		this.typeChangeButton.SetType(CanvasButton.Type.TypeChange);
-		// Adds the callback on every ChangeData without removing the earlier one, so a reused node
-		// can hold several handlers.
+		// The callback of the earlier data is removed above, so a reused node holds a single
+		// handler.
 		this.typeChangeButton.ButtonTapped += this.Data.TypeChangeCallback;
 	}
 
