@@ -192,6 +192,8 @@ public class PvpTopManager : SubSceneBase
     void showTop()
     {
         topBase.SetActive(true);
+        startButton.image.CrossFadeAlpha(1, ShowDuration, false);
+        eventChara.CrossFadeAlpha(1, ShowDuration, false);
         pvpTopTimer.gameObject.SetActive(true);
     }
 
