@@ -292,7 +292,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager> {
 		// that is also empty, the callback still gets the empty result.
 		if (www.bytes.Length == 0) {
 			Debug.Log("NotFound ServerData: " + fileName);
-			www = new WWW(Application.streamingAssetsPath + "/" + fileName);
+			www = new WWW((Application.streamingAssetsPath.Contains("://") ? "" : "file://") + Application.streamingAssetsPath + "/" + fileName);
 			yield return www;
 			if (www.bytes.Length == 0) {
 				Debug.LogError("NotFound BundleData: " + fileName);
