@@ -75,9 +75,13 @@ public class ScoutTutorialManager : TutorialActionBase<ScoutTutorialManager>
 			}
 		};
 
-		// This plays the current step's story for any kind, with no check on the step.
+		// This plays the current step's story only during the action-icon step.
 		ActionItemGet = () => {
-			manager.PlayADV();
+			switch (manager.kind) {
+			case TutorialKind.ScoutActionIcon:
+				manager.PlayADV();
+				break;
+			}
 		};
 
 		SpotClear = () => {
