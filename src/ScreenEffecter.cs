@@ -26,6 +26,7 @@ public class ScreenEffecter : MonoBehaviour
 
     private RawImage screenImage;
     private Transform shakeTransform;
+    private Vector3 shakeStartPosition;
 
     /// <summary>エフェクトが終わったときに実行される処理</summary>
     public event Action Callback;
@@ -103,6 +104,7 @@ public class ScreenEffecter : MonoBehaviour
 
     private IEnumerator shake(Transform transform, int frameCount)
     {
+        this.shakeStartPosition = transform.localPosition;
         for (int i = 0; i < frameCount; i++)
         {
             // Each frame offsets left by 0 to 20 units and up by 0 to 20 units, so the screen
@@ -112,9 +114,8 @@ public class ScreenEffecter : MonoBehaviour
             transform.SetLocalPosition(shakeX, shakeY);
             yield return null;
         }
-        // This resets the world position rather than the local one, so a transform whose parent is
-        // not at the origin will not return to its starting local place.
-        transform.position = Vector3.zero;
+        // This restores the local position the transform had before the shake began.
+        transform.localPosition = this.shakeStartPosition;
     }
 
     /// <summary>
@@ -342,7 +343,7 @@ public class ScreenEffecter : MonoBehaviour
 
         if (this.shakeTransform != null)
         {
-            this.shakeTransform.position = Vector3.zero;
+            this.shakeTransform.localPosition = this.shakeStartPosition;
             this.shakeTransform = null;
         }
     }
