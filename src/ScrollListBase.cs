@@ -397,7 +397,7 @@ public class
             px0 -= NodeScale * pickupId;
             px1 = canScroll ? NodeScale * this.maxData - this.maskSize.x : 0;
         }
-        var pos0 = Mathf.Clamp(px0, 0, px1);
+        var pos0 = Mathf.Clamp(px0, -px1, 0);
         var pos1 = Mathf.Clamp(py0, 0, py1);
         RectTrans.anchoredPosition = new Vector2(pos0, pos1);
     }
@@ -592,16 +592,16 @@ public class
 
     private IEnumerator moveTo(Vector2 delta)
     {
-        // Moves the world position, so the result also passes through ScrollRect's normal scroll
+        // Moves the anchored position, so the result also passes through ScrollRect's normal scroll
         // handling.
-        var from = (Vector2)this.transform.position;
+        var from = this.RectTrans.anchoredPosition;
         var to = from + delta;
 
         this.isMoving = true;
         return GameUtility.Easing(0.4f,
             v =>
             {
-                this.transform.position = Vector2.Lerp(from, to, v);
+                this.RectTrans.anchoredPosition = Vector2.Lerp(from, to, v);
             },
             () =>
             {
