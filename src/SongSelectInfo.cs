@@ -23,8 +23,8 @@ public class SongSelectInfo : MonoBehaviour
 		cost.text = chart.resourceNum.ToString();
 		for (int i = 0; i < stars.Length; ++i)
 		{
-			// Uses <=, so one more star lights up than difficultyStar, e.g. 2 lights three stars.
-			stars[i].sprite = i <= chart.difficultyStar ? starSpriteOn : starSprite;
+			// Uses <, so exactly difficultyStar stars light up, e.g. 2 lights two stars.
+			stars[i].sprite = i < chart.difficultyStar ? starSpriteOn : starSprite;
 		}
 		chart.PlayBGM();
 	}
