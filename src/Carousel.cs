@@ -78,6 +78,11 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		}
 
 		this.Nodes = nodes;
+		if (len == 0)
+		{
+			this.PickupNode = null;
+			return;
+		}
 		this.PickupNode = nodes [pickupIndex];
 		this.PickupNode.Pickup ();
 

@@ -153,6 +153,14 @@ public class SongSelectManager : LiveStageSubSceneBase
 		// The centred index is read before any fading starts, so the rebuilt list keeps the same
 		// position.
 		int pickupId = carousel.Nodes.FirstIndexOf(n => ((ChartNode)n).IsPickuped);
+		if (carousel.Nodes.Length == 0)
+		{
+			var emptyTask = new TaskQueue();
+			createNodes(emptyTask, pickupId, true);
+			emptyTask.Enqueue(() => InputBlocker.Instance.Release());
+			emptyTask.Start();
+			return;
+		}
 		for (int i = 0; i < carousel.Nodes.Length; ++i)
 		{
 			var node = (ChartNode)carousel.Nodes[i];
