@@ -54,9 +54,10 @@ public class SpotNode : ListNodeBase<SpotListData, SpotListManager, SpotScrollLi
         progress.text = area.progress + "%";
         scout.text = area.Master.StaminaCost.ToString();
         // Each slot loads its own texture, so the three images can fill in separate order.
-        Data.Items[0].GetTexture(tex => item1.texture = tex);
-        Data.Items[1].GetTexture(tex => item2.texture = tex);
-        Data.Items[2].GetTexture(tex => item3.texture = tex);
+        var data = Data;
+        data.Items[0].GetTexture(tex => { if (ReferenceEquals(Data, data)) item1.texture = tex; });
+        data.Items[1].GetTexture(tex => { if (ReferenceEquals(Data, data)) item2.texture = tex; });
+        data.Items[2].GetTexture(tex => { if (ReferenceEquals(Data, data)) item3.texture = tex; });
 
     }
 }
