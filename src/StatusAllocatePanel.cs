@@ -28,8 +28,8 @@ public class StatusAllocatePanel : MonoBehaviour
 		// Frame sprites load through the shared task queue, so they are ready before the scene
 		// starts.
 		task.EnqueueLoadSprite (SpriteID.StatusPointFrame, s=>statusFrame.sprite = s);
-		task.EnqueueLoadSprite (SpriteID.CharismaAllocateFrame, s=>staminaFrame.sprite = s);
-		task.EnqueueLoadSprite (SpriteID.StaminaAllocateFrame, s=>charismaFrame.sprite = s);
+		task.EnqueueLoadSprite (SpriteID.StaminaAllocateFrame, s=>staminaFrame.sprite = s);
+		task.EnqueueLoadSprite (SpriteID.CharismaAllocateFrame, s=>charismaFrame.sprite = s);
 
 		staminaAllocatePanel.SetModel (model);
 		staminaAllocatePanel.InitializeButtonAction (
