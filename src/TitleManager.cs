@@ -278,6 +278,10 @@ public class TitleManager : MainSceneBase
                 SaveManager.ClearForNewData();
                 saveID(res.tpid, res.eud, res.ivs);
             };
+            compRequest.OnError += (e) =>
+            {
+                setUUID();
+            };
             StartCoroutine(compRequest.Connect());
         };
         request.OnError += (e) =>
