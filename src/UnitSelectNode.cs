@@ -61,6 +61,8 @@ public class UnitSelectNode : ListNode
     [SerializeField]
     private Sprite selectedSprite;
 
+    private Texture[] emptyCardTextures;
+
     /// <summary>
     /// 更新
     /// </summary>
@@ -84,17 +86,28 @@ public class UnitSelectNode : ListNode
         else
         {
             frame.sprite = normalSprite;
+            selected.gameObject.SetActive(false);
         }
-        // Only the three slots of row 1 are shown, and empty slots keep their previous texture.
+        // Only the three slots of row 1 are shown, and empty slots get back the texture they
+        // started with.
+        if (emptyCardTextures == null)
+        {
+            emptyCardTextures = cardImages.Select(c => c.texture).ToArray();
+        }
         for (int i = 0; i < 3; i++)
         {
             var card = data.GetCardFromPosition(1,i + 1);
+            var img = cardImages[i];
             if(card != null)
             {
-                var img = cardImages[i];
                 ResourceManager.Instance.LoadTexture(card.UserCard.Master.GetCardFileName(),tex => img.texture = tex);
             }
+            else
+            {
+                img.texture = emptyCardTextures[i];
+            }
         }
+        button.Enable();
         if (listManager.ListType == UnitSelectListManager.Type.Select)
         {
             button.SetType(CanvasButton.Type.Grouping);
@@ -123,8 +136,8 @@ public class UnitSelectNode : ListNode
                 button.Disable();
             }
         }
-        // The handler is added on every ChangeData call, so a reused row can fire OnTap more than
-        // once.
+        // The handler of an earlier ChangeData is cleared, so a reused row calls OnTap once.
+        button.ClearCallback();
         button.ButtonTapped += delegate
             {
                 listManager.OnTap(data);
