@@ -28,7 +28,7 @@ public class UserBattleEnemySelectManager : SubSceneBase
 
   #endregion
 
-  private List<NetworkModel.Enemy> enemyList = new List<NetworkModel.Enemy>();
+  private List<NetworkModel.Enemy> enemyList = null;
   private UserBattleEnemySelectLoadParameter param;
 
   protected override Title title
