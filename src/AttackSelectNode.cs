@@ -118,7 +118,8 @@ public class AttackSelectNode : ListNodeBase<AttackSelectListData, AttackSelectL
         rivalLose.SetText(Data.LoseNum);
 
         // アイコンのテクスチャを更新
-        SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(CardMaster.GetCardFaceFileName(p.leaderFaceId), t2d => icon.texture = t2d);
+        var data = Data;
+        SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(CardMaster.GetCardFaceFileName(p.leaderFaceId), t2d => { if (ReferenceEquals(Data, data)) icon.texture = t2d; });
 
         // 親クラスの処理を呼ぶ
         base.ChangeData(dataId, iData);

@@ -49,7 +49,8 @@ public class CollectEnemyNode : ListNodeBase<CollectEnemyListData, CollectEnemyL
 		// GetOrDefault is used so a missing profile card still gives a master to ask for a face
 		// file name.
 		var cardFileName = CardMaster.GetOrDefault(Data.ProfileCardId).GetCardFaceFileName();
-		SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(cardFileName, s => { cardFaceImage.texture = s; });
+		var data = Data;
+		SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(cardFileName, s => { if (ReferenceEquals(Data, data)) cardFaceImage.texture = s; });
 
 		name.text = Data.UserName;
 		level.text = Data.Level.ToString();

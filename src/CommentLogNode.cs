@@ -86,7 +86,8 @@ public class CommentLogNode : ListNodeBase<CommentLogListData, CommentLogListMan
         Data = (CommentLogListData)iData;
         // GetOrDefault is used so that an unknown profile card ID still yields a face file name.
         string faceFileName = CardMaster.GetOrDefault(Data.ProfileCardId).GetCardFaceFileName();
-        ResourceManager.Instance.LoadTexture(faceFileName, (tex) => { faceImage.texture = tex; });
+        var data = Data;
+        ResourceManager.Instance.LoadTexture(faceFileName, (tex) => { if (ReferenceEquals(Data, data)) faceImage.texture = tex; });
 
         name.text = Data.UserName;
         text.text = Data.Text;

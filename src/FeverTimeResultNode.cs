@@ -34,7 +34,8 @@ public class FeverTimeResultNode : ListNodeBase<FeverTimeResultListData, FeverTi
     public override void ChangeData(int dataId, IListData iData)
     {
         Data = (FeverTimeResultListData)iData;
-        ResourceManager.Instance.LoadTexture(Data.ImagePath, (tex) => { iconImage.texture = tex; });
+        var data = Data;
+        ResourceManager.Instance.LoadTexture(Data.ImagePath, (tex) => { if (ReferenceEquals(Data, data)) iconImage.texture = tex; });
         iconName.text = Data.IconName;
         getNumber.text = Data.GetNumber.ToString();
         // DataId is set here directly because this override does not call the base ChangeData.

@@ -99,7 +99,8 @@ public class FriendNode : ListNodeBase<FriendListData, FriendListManager, Friend
     public override void ChangeData(int dataId, IListData iData)
     {
         Data = (FriendListData)iData;
-        ResourceManager.Instance.LoadTexture(Data.Master.GetCardFaceFileName(), (tex) => { idolImae.texture = tex; });
+        var data = Data;
+        ResourceManager.Instance.LoadTexture(Data.Master.GetCardFaceFileName(), (tex) => { if (ReferenceEquals(Data, data)) idolImae.texture = tex; });
 
         var friend = Data.Data;
         userName.text = friend.userName;

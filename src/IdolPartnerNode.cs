@@ -77,8 +77,9 @@ public class IdolPartnerNode : ListNodeBase<IdolPartnerListData, IdolPartnerList
 
 		this.expGauge.transform.SetLocalScaleX(this.Data.Card.GetExpProgress());
 
+		var data = this.Data;
 		SingletonMonoBehaviour<ResourceManager>.Instance
-			.LoadTexture(this.Data.Card.Master.GetCardFileName(), t => this.card.texture = t);
+			.LoadTexture(this.Data.Card.Master.GetCardFileName(), t => { if (ReferenceEquals(this.Data, data)) this.card.texture = t; });
 
 		base.ChangeData(dataId, iData);
 	}

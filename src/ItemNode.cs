@@ -63,9 +63,10 @@ public class ItemNode : ListNodeBase<PopupItemListData, ItemListManager, ItemScr
 	{
 		this.Data = (PopupItemListData)iData;
 
+		var data = this.Data;
 		SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(
 			this.Data.Master.GetItemFileName(),
-			t => this.itemImage.texture = t);
+			t => { if (ReferenceEquals(this.Data, data)) this.itemImage.texture = t; });
 
 		this.itemName.text = this.Data.Master.ItemName;
 		this.itemDescription.text = this.Data.Master.Description;

@@ -53,8 +53,9 @@ public class LegendNode : ListNodeBase<LegendListData, LegendListManager, Legend
 
 		var data = this.Data.Data;
 		var iconPath = CardMaster.GetCardFaceFileName(data.BossMaster.BossId);
+		var listData = this.Data;
 		SingletonMonoBehaviour<ResourceManager>.Instance
-			.LoadTexture(iconPath, tex => this.icon.texture = tex);
+			.LoadTexture(iconPath, tex => { if (ReferenceEquals(this.Data, listData)) this.icon.texture = tex; });
 		this.charaName.text = data.BossPartyMaster.PartyName;
 		this.level.text = data.level.ToString();
 		this.winCount.text = data.win.ToString();

@@ -58,8 +58,9 @@ public class RaidBattleNode : ListNodeBase<RaidBattleListData, RaidBattleListMan
 
 		// The face texture arrives through a callback, so the old image can show briefly after a
 		// rebind.
+		var data = Data;
 		SingletonMonoBehaviour<ResourceManager>.Instance.LoadTexture(CardMaster.GetCardFaceFileName(Data.BossLeaderId), 
-			(Texture2D texture) => { cardImage.texture = texture;	},
+			(Texture2D texture) => { if (ReferenceEquals(Data, data)) cardImage.texture = texture;	},
 			1.0f);
 
 		gauge.sprite = listManager.GaugeImage;

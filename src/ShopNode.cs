@@ -168,7 +168,8 @@ public class ShopNode : ListNodeBase<ShopListData,ShopListManager,ShopScrollList
         {
             button.SetType(CanvasButton.Type.SelectQuantity);
         }
-        ResourceManager.Instance.LoadTexture(itemmaster.GetItemFileName(),t => itemImage.texture = t);
+        var data = Data;
+        ResourceManager.Instance.LoadTexture(itemmaster.GetItemFileName(),t => { if (ReferenceEquals(Data, data)) itemImage.texture = t; });
         itemName.text = name;
         this.price.text = string.Format("{0}コイン",price);
         info.text = description;

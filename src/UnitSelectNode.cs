@@ -63,6 +63,8 @@ public class UnitSelectNode : ListNode
 
     private Texture[] emptyCardTextures;
 
+    private IListData currentData;
+
     /// <summary>
     /// 更新
     /// </summary>
@@ -71,6 +73,7 @@ public class UnitSelectNode : ListNode
     public override void ChangeData(int dataId, IListData iData)
     {
         var data = ((UnitSelectListData)iData).Data;
+        currentData = iData;
         unitName.text = data.unitName;
         hp.text = data.GetTotalHP().ToString();
         atk.text = data.GetTotalAtk().ToString();
@@ -100,7 +103,7 @@ public class UnitSelectNode : ListNode
             var img = cardImages[i];
             if(card != null)
             {
-                ResourceManager.Instance.LoadTexture(card.UserCard.Master.GetCardFileName(),tex => img.texture = tex);
+                ResourceManager.Instance.LoadTexture(card.UserCard.Master.GetCardFileName(),tex => { if (ReferenceEquals(currentData, iData)) img.texture = tex; });
             }
             else
             {
