@@ -80,13 +80,17 @@ public class ItemNode : ListNodeBase<PopupItemListData, ItemListManager, ItemScr
 		{
 			case ItemCategory.Recovery:
 				// Recovery items with none left offer a shop purchase, disabled when no shop entry
-				// exists; this branch never re-enables the button, unlike EventItem.
+				// exists, as EventItem does.
 				if (this.Data.CurItemNum <= 0)
 				{
 					this.button.SetType(CanvasButton.Type.PurchaseInShop);
 					if (!shopItemMasters.Any())
 					{
 						this.button.Disable();
+					}
+					else
+					{
+						this.button.Enable();
 					}
 				}
 				else
