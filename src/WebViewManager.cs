@@ -24,7 +24,7 @@ public class WebViewManager : SingletonMonoBehaviour<WebViewManager>
         // An existing copy is kept and never refreshed.
         if (File.Exists(to)) return;
 
-        var www = new WWW(from);
+        var www = new WWW((from.Contains("://") ? "" : "file://") + from);
 
         // Busy-waits on the main thread until the read ends, blocking the frame.
         do
