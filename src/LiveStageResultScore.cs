@@ -47,8 +47,8 @@ public class LiveStageResultScore : LiveStageResultPart
 		if (data.ScoreManager.NowRank >= ScoreRank.S)
 			voiceType = CharacterVoiceType.LiveStageResultS;
 		var voiceMaster = data.Leader.Master.GetCharacterVoiceMaster(voiceType);
-		message.text = voiceMaster.Message;
-		if (!TutorialManager.Instance.InTutorial)
+		message.text = voiceMaster != null ? voiceMaster.Message : string.Empty;
+		if (!TutorialManager.Instance.InTutorial && voiceMaster != null)
 		{
 			// In the tutorial the message is shown but the voice is not played.
 			messageTween.OnShowFinish.AddListener(() => voiceMaster.PlayVoice(null));
