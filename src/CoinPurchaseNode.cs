@@ -46,6 +46,7 @@ public class CoinPurchaseNode : ListNodeBase<CoinPurchaseListData, CoinPurchaseL
         });
 
         // 購入ボタン
+        this.purchase.ClearCallback();
         this.purchase.ButtonTapped += () => {
             GetComponentInParent<CoinPurchaseManager>().StartPurchase(this.ProductId);
         };
