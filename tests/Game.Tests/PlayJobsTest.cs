@@ -344,6 +344,25 @@ public class J27_BattleTest
 	}
 
 	[Fact]
+	public void TeamsChangeBeforeTheThirdTurnAndTheTurnsPlayOn()
+	{
+		Host.Login();
+		var res = Jobs.Send<ResScoutBossBattleResult>(new StringParam<long>("scoutId", 1), new StringParam<long>("scoutKind", 1));
+		// the answer's turn three times over, numbered 1 to 3
+		Host.Set(res.Battle, "turn", Enumerable.Range(1, 3).Select(n =>
+		{
+			var turn = Host.Call(res.Battle.turn[0], "MemberwiseClone");
+			Host.Set(turn, "turnNum", (long)n);
+			return (Turn)turn;
+		}).ToArray());
+		SceneManager.Instance.LoadScene(Scene.Battle, new BattleLoadParameter(res, BattleManager.Type.Scenario));
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<BattleManager>() != null && Host.Loaded()), Host.Log());
+		var battle = Object.FindObjectOfType<BattleManager>();
+		Assert.True(Host.RunUntil(() => Host.Get(battle, "currentPhase") is BattleEndPhase, 30), "" + Host.Get(battle, "currentPhase"));
+		Play.Clean();
+	}
+
+	[Fact]
 	public void ATapSkipsToTheCollectedItemWhichWithTheEndWaitsForItsOwnTap()
 	{
 		var battle = start();
@@ -485,6 +504,18 @@ public class J30_UserBattleTest
 		tapThen<BattleLogManager>("CommandButton(Clone) 1");
 		Assert.True(Play.Sent("stage/battle/history"));
 		Play.Clean();
+	}
+
+	[Fact]
+	public void AFailedFirstOpponentRequestAbortsTheLoad()
+	{
+		Host.Login();
+		Host.StopServer();
+		// the collect set list's entry 0, with no item: the opponents come from the server, which is down
+		SceneManager.Instance.LoadSubScene(SubScene.UserBattleEnemySelect, new UserBattleEnemySelectLoadParameter(0, null, 0));
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UserBattleEnemySelectManager>() != null), Host.Log());
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<UserBattleEnemySelectManager>() == null && Host.Loaded()), Host.Log());
+		Assert.NotNull(Object.FindObjectOfType<MyPageManager>());
 	}
 }
 
