@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 # Writes data/StreamingAssets/config_signature.json: for each live-stage JSON file that
 # ConfigSignature.EnqueueLoadJson checks, the HMAC-SHA1 of its UTF-8 text with the key in
-# src/ConfigSignature.cs, as lowercase hex (DECISIONS.md item 3). Rerun after editing those files.
+# src/ConfigSignature.cs, as lowercase hex. Rerun after editing those files.
 import hashlib, hmac, json, os, re
 
 root = os.path.join(os.path.dirname(os.path.abspath(__file__)), "..")

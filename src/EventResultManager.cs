@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Donuts;
 
 /// <summary>
-/// Result of a draw, for both EventResult and LastSupply (DECISIONS 10): the drawn cards of its
+/// Result of a draw, for both EventResult and LastSupply: the drawn cards of its
 /// GachaResultLoadParameter with their names and new marks, and the server's message. Back goes
 /// to the gacha at the banner drawn from. In the tutorial the result leads to its end.
 /// </summary>

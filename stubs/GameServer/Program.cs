@@ -1,5 +1,5 @@
 // Stand-in for the game's server: answers each API path of the client from responses/<api path>.json,
-// in the shape ResponseTop<T>.Parse reads, signed as ResponseTop.IsValidResponse checks (DECISIONS 3).
+// in the shape ResponseTop<T>.Parse reads, signed as ResponseTop.IsValidResponse checks.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Markers for outside namespaces the code only imports (DECISIONS 9): one internal type each, since an empty namespace is not seen from another assembly.
+// Markers for outside namespaces the code only imports: one internal type each, since an empty namespace is not seen from another assembly.
 namespace P31RestKit { internal static class NamespaceMarker { } }
 namespace P31.RestKit { internal static class NamespaceMarker { } }
 namespace Jigbox { internal static class NamespaceMarker { } }

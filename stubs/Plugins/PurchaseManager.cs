@@ -1,4 +1,4 @@
-// Stand-in for the store billing plugin (PurchaseManager), DECISIONS 6: answers unpaid. Payments are supported, the product list is
+// Stand-in for the store billing plugin (PurchaseManager): answers unpaid. Payments are supported, the product list is
 // the one asked for, every purchase fails; only a test's ApproveNextPurchase makes the next one succeed. Answers come on the next frame.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the SQLiteUnityKit SqliteDatabase wrapper (with its DataTable and DataRow), over Microsoft.Data.Sqlite.
-// DECISIONS 8: INTEGER -> int, REAL -> float, TEXT -> string, BLOB -> byte[], NULL -> null.
+// INTEGER -> int, REAL -> float, TEXT -> string, BLOB -> byte[], NULL -> null.
 using System;
 using System.Collections.Generic;
 using System.IO;

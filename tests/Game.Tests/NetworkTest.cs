@@ -1,5 +1,5 @@
 // Jobs J2 (inspection check) and J3 (request building, signing, response handling), run through ApiClient and
-// Request against the server stand-in; the signing and parsing rules (DECISIONS 1-3) checked on their own.
+// Request against the server stand-in; the signing and parsing rules checked on their own.
 using System;
 using System.Collections.Generic;
 using System.IO;

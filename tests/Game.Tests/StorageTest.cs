@@ -111,7 +111,7 @@ public class J06_SaveDataTest
 		Assert.Empty(new OldDataFile(path));
 		File.Delete(path);
 
-		// the server's encrypted UUID (TripleDES, DECISIONS 3) is decrypted, kept, read back and deleted
+		// the server's encrypted UUID (TripleDES) is decrypted, kept, read back and deleted
 		var service = "tcore-" + Guid.NewGuid().ToString("N");
 		var fresh = new SaveData(service);
 		Assert.Equal(0, fresh.UserID);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Donuts.Network
 {
-	// DECISIONS 2: the map goes as JSON object text ({"41":2}), escaped in Param(), raw in Signature().
+	// The map goes as JSON object text ({"41":2}), escaped in Param(), raw in Signature().
 	public class DictParam<TKey, TValue> : IParamElement
 	{
 		public string Key { get; private set; }

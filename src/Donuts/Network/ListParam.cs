@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Donuts.Network
 {
-	// DECISIONS 2: the values go as JSON array text ("[1,2]"), escaped in Param(), raw in Signature().
+	// The values go as JSON array text ("[1,2]"), escaped in Param(), raw in Signature().
 	public class ListParam<T> : IParamElement
 	{
 		public string Key { get; private set; }

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace Donuts.Network
 {
-	// DECISIONS 3: HMAC-SHA1 as lowercase hex; TripleDES-CBC/PKCS7 with Base64 iv and data,
+	// HMAC-SHA1 as lowercase hex; TripleDES-CBC/PKCS7 with Base64 iv and data,
 	// the key's UTF-8 bytes cut or zero-padded to 24 bytes.
 	public static class NetworkUtil
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Donuts.Network
 {
-	// DECISIONS 1: a POST form of every element's pairs; parse, signature, API error, tutorial state,
+	// A POST form of every element's pairs; parse, signature, API error, tutorial state,
 	// indicator, then OnSuccess or OnError; a newer resource revision loads the Download scene after.
 	// A response without its model key gives the handlers a fresh, empty model.
 	public class Request<T> where T : BaseResponse
