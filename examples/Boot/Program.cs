@@ -235,10 +235,10 @@ namespace BootHost
 			}
 			var finger = new Touch { position = new Vector2(x, y), phase = TouchPhase.Began, tapCount = 1 };
 			EngineLoop.SetTouches(finger);
-			EngineLoop.Step(1f / 30f);
+			EngineLoop.Step(1f / Boot.DefaultFps);
 			finger.phase = TouchPhase.Ended;
 			EngineLoop.SetTouches(finger);
-			EngineLoop.Step(1f / 30f);
+			EngineLoop.Step(1f / Boot.DefaultFps);
 		}
 
 		public static GameObject Named(string arg)
@@ -289,7 +289,7 @@ namespace BootHost
 			double due = 0;
 			while (due < seconds)
 			{
-				int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
+				int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : Boot.DefaultFps;
 				EngineLoop.Step(1f / rate);
 				due += 1.0 / rate;
 				var ahead = due - clock.Elapsed.TotalSeconds;
