@@ -80,7 +80,7 @@ namespace BootHost
 			{ "Prefabs/List/BattleLog", List(typeof(BattleLogScrollList), typeof(BattleLogNode)) },
 			{ "Prefabs/List/PopupItem", List(typeof(PopupItemScrollList), typeof(PopupItemNode)) },
 
-			// The story-clear share (J18): My Page's raid icon
+			// The story-clear share: My Page's raid icon
 			{ "MyPageManager.bossIcon", (Action<Component>)Blinker },
 
 			// Lives, calibration, PvP, team battle
@@ -298,7 +298,7 @@ namespace BootHost
 			{ "SelectTypeManager.typeSprites", 6 },
 			{ "SelectTypeWindow.typeUnits", 6 },
 			{ "AdvControlButtonManager.spriteStateSets", 3 },
-			// The scout tutorial, the status allocation and the boss preparation's unit frame (J20)
+			// The scout tutorial, the status allocation and the boss preparation's unit frame
 			{ "ScoutAnimationOrderManager", (Action<Component>)(c => ScoutTutorial(c)) },
 			{ "StatusAllocationManager", (Action<Component>)(c => StatusTutorial(c)) },
 			{ "PreBossManager.tutorialManager", (Action<Component>)(c => Link(c, "selectUnitButton", ((Component)Get((Component)Get(c.transform.parent.GetComponent<PreBossManager>(), "unitChangeFrame"), "button")).GetComponent<Button>())) },
