@@ -65,10 +65,10 @@ public class PerforMatchBattler : MonoBehaviour
     /// Card positions start at 1 and follow list order, and the bonus lookups in setTypeEffect rely
     /// on this.
     /// </summary>
-    public void Initialize(TaskQueue queue, List<PerforMatchBattleAnimationCard> cardIdList, bool isPlasyer, TeamBattleTypeEffectBase[] typeEffects, int teamType)
+    public void Initialize(TaskQueue queue, List<PerforMatchBattleAnimationCard> cardList, bool isPlasyer, TeamBattleTypeEffectBase[] typeEffects, int teamType)
     {
 
-        CardList = cardIdList;
+        CardList = cardList;
 
         for (int i = 0; i < CardList.Count; i++)
         {

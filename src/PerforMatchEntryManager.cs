@@ -134,28 +134,28 @@ public class PerforMatchEntryManager : PerforMatchSubSceneBase
                 (t) => startButton.ChangeSpriteState(t));
 
         //タイマーセットアップ
-        long serverUnixTime;
+        long remainingTime;
 
         //エントリー中のとき
         if (curEventType == EventType.EntryTimeEntered || curEventType == EventType.EntryTimeNoEntry)
         {
             // During entry time the countdown runs to the battle start and is not clamped, so a
             // negative value passes on to UpdateTimer.
-            serverUnixTime = info.battleStartTime - Donuts.Common.Utility.GetUnixTime();
+            remainingTime = info.battleStartTime - Donuts.Common.Utility.GetUnixTime();
         }
         else
         {
-            serverUnixTime = info.endTime - Donuts.Common.Utility.GetUnixTime();
+            remainingTime = info.endTime - Donuts.Common.Utility.GetUnixTime();
             // After opening, a past end time is clamped so the timer shows zero rather than a
             // negative count.
-            if (serverUnixTime <= 0)
+            if (remainingTime <= 0)
             {
-                serverUnixTime = 0;
+                remainingTime = 0;
             }
         }
         initTask.EnqueueLoadTexture("pvp_live_1_time.png", (t) => timerImage.texture = t);
         timer.Initialize(ImageString.Type.PvpTopTimer);
-        StartCoroutine(GameUtility.UpdateTimer(serverUnixTime, timer.UpdateImageString));
+        StartCoroutine(GameUtility.UpdateTimer(remainingTime, timer.UpdateImageString));
 
         //開始
         startTask(() => StartCoroutine(buttonFade()));

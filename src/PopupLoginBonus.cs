@@ -173,14 +173,14 @@ public class PopupLoginBonus : MonoBehaviour
     /// アイコンデータのセット
     /// </summary>
     /// <param name="master">セットするデータ</param>
-    void setIconData(LoginBonusDetailMaster master, TaskQueue task, int count)
+    void setIconData(LoginBonusDetailMaster master, TaskQueue task, int index)
     {
         task.Enqueue(() =>
         {
             // 完了まで帰ってこない予定
             ((RewardType) master.RewardType).GetIconAndName(t => {
                 // Days before loginCount count as already obtained; today itself does not.
-                iconList[count].Initialize(master.BonusDay, loginBonus.loginCount > master.BonusDay, t);
+                iconList[index].Initialize(master.BonusDay, loginBonus.loginCount > master.BonusDay, t);
                 task.Next();
             }, master.RewardId);
         });

@@ -12,10 +12,10 @@ public class PreBossRaidCharaPosition
 	public class Loader
 	{
 		[JsonField]
-		public Loader2 SRaidBattleReady { get; private set; }
+		public RaidBattleReady SRaidBattleReady { get; private set; }
 	}
 
-	public class Loader2
+	public class RaidBattleReady
 	{
 		[JsonField]
 		public PreBossRaidCharaPosition[] members { get; private set; }

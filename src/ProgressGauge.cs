@@ -68,10 +68,10 @@ public class ProgressGauge : MonoBehaviour
 
         // 画像のゲージ開始値設定
         // MAXプログレスだけど、ゲージ開始値はプログレス通りに設定
-        var FMaxProgress = Mathf.Clamp((float)this.nowProgress, 0, (float)MaxProgress);
+        var clampedProgress = Mathf.Clamp((float)this.nowProgress, 0, (float)MaxProgress);
 
         // ゲージ開始値
-        this.gauge.transform.SetLocalScaleX(FMaxProgress / MaxProgress);
+        this.gauge.transform.SetLocalScaleX(clampedProgress / MaxProgress);
     }
 
     /// <summary>

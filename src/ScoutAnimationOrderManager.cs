@@ -360,7 +360,7 @@ public class ScoutAnimationOrderManager : MonoBehaviour
 			new StringParam<long>("slotNo", feverTime.SlotNo)
 		);
 
-		req.OnError += (res) =>
+		req.OnError += (error) =>
 		{
 			finishSlot();
 		};

@@ -304,22 +304,22 @@ public class ScoutManager : MainSceneBase
 
 		// The default error handler is replaced so error 1501 can close the scene from its popup.
 		req.OnError -= req.DefaultError;
-		req.OnError += (res) =>
+		req.OnError += (error) =>
 		{
-			if (res.errorCode == ScoutIDError)
+			if (error.errorCode == ScoutIDError)
 			{
 				// Input is released before the popup so the OK button can be pressed.
 				InputBlocker.Instance.Release();
 				BasePopUp<SimplePopup>.CreateInstance(
 				(popup) =>
 				{
-					popup.AddTopInformation(res.errorMessage);
+					popup.AddTopInformation(error.errorMessage);
 					popup.AddButton(CanvasButton.Type.OK, exitScout, CanvasButton.Type.None, null);
 				},
 				PopUpAlphaType.Light);
 			}
 			else {
-				SimplePopup.OkMessageWindow(res.errorMessage, null);
+				SimplePopup.OkMessageWindow(error.errorMessage, null);
 			}
 		};
 

@@ -33,7 +33,7 @@ public class ScoutScreen : MonoBehaviour, IPointerClickHandler
 	//レベルが足らない場合のエラーコード
 	private const int LevelShortageError = 1504;
 
-	private const string testNonSlotIcon = "{\"useStamina\":15,\"addProgress\":100,\"getExp\":60,\"getMoney\":656,\"scoutClearFlg\":false,\"levelUpFlg\":false,\"userStatus\":{\"level\":31,\"stamina\":908,\"charisma\":999,\"maxStamina\":999,\"maxCharisma\":999,\"staminaRecoveryTime\":1438326574,\"charismaRecoveryTime\":1438075057,\"money\":269064,\"cardNum\":49,\"maxFriendNum\":17,\"exp\":52290,\"nextLvExp\":3988},\"actionIcon\":{\"iconType\":2},\"raidBattle\":{\"raidRequest\":0}}";
+	private const string testSlotIcon = "{\"useStamina\":15,\"addProgress\":100,\"getExp\":60,\"getMoney\":656,\"scoutClearFlg\":false,\"levelUpFlg\":false,\"userStatus\":{\"level\":31,\"stamina\":908,\"charisma\":999,\"maxStamina\":999,\"maxCharisma\":999,\"staminaRecoveryTime\":1438326574,\"charismaRecoveryTime\":1438075057,\"money\":269064,\"cardNum\":49,\"maxFriendNum\":17,\"exp\":52290,\"nextLvExp\":3988},\"actionIcon\":{\"iconType\":2},\"raidBattle\":{\"raidRequest\":0}}";
 
 	private ScoutManager scoutManager;
 
@@ -189,7 +189,7 @@ public class ScoutScreen : MonoBehaviour, IPointerClickHandler
 		// Debug path: uses a fixed response instead of a request, with no error handling and no
 		// state save.
 		if(scoutManager.DebugSlotIcon){
-			json = testNonSlotIcon;
+			json = testSlotIcon;
 			debugRes = Json.Parse<NetworkModel.ResScoutCheck>(json);
 			isLoop = false;
 			animOrderManager.SetExpGoldAnim(debugRes);
@@ -206,9 +206,9 @@ public class ScoutScreen : MonoBehaviour, IPointerClickHandler
 		// The default error handler is replaced so each error code gets its own popup and the
 		// walkers resume when it closes.
 		req.OnError -= req.DefaultError;
-		req.OnError += (res) =>
+		req.OnError += (error) =>
 		{
-			if(res.errorCode == CardMaxError)
+			if(error.errorCode == CardMaxError)
 			{
 				BasePopUp<SimplePopup>.CreateInstance(
 				(popup) =>
@@ -230,12 +230,12 @@ public class ScoutScreen : MonoBehaviour, IPointerClickHandler
 				},
 				PopUpAlphaType.Light);
 			}
-			else if (res.errorCode == StaminaShortageError)
+			else if (error.errorCode == StaminaShortageError)
 			{
 				BasePopUp<SimplePopup>.CreateInstance(
 				(popup) =>
 				{
-					popup.AddTopInformation(res.errorMessage.ToRed(RedType.OnlyLast), HelpID.Stamina);
+					popup.AddTopInformation(error.errorMessage.ToRed(RedType.OnlyLast), HelpID.Stamina);
 					popup.AddItemList(ItemEffectType.Stamina);
 					popup.OnClose += scoutWalkerManager.StartMoveWalkers;
 				},
@@ -243,7 +243,7 @@ public class ScoutScreen : MonoBehaviour, IPointerClickHandler
 			}
 			else
 			{
-				SimplePopup.OkMessageWindow(res.errorMessage, scoutWalkerManager.StartMoveWalkers);
+				SimplePopup.OkMessageWindow(error.errorMessage, scoutWalkerManager.StartMoveWalkers);
 			}
 
 			// Ending the loop on error as well lets the animation finish and release input.

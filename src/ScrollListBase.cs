@@ -691,21 +691,21 @@ public class
     /// <summary>
     /// ノードを更新する
     /// </summary>
-    /// <param name="nodeCount"></param>
+    /// <param name="dataIndex"></param>
     /// <param name="obj"></param>
-    public virtual void OnUpdateNode(int nodeCount, GameObject obj)
+    public virtual void OnUpdateNode(int dataIndex, GameObject obj)
     {
         obj.SetActive(true);
         var node = obj.GetComponentInChildren<ListNode>();
         // DataId is set even for out-of-range indices so later lookups by DataId still match
         // position.
-        node.DataId = nodeCount;
-        if (nodeCount < 0 || nodeCount >= this.maxData)
+        node.DataId = dataIndex;
+        if (dataIndex < 0 || dataIndex >= this.maxData)
         {
             obj.SetActive(false);
             return;
         }
-        node.ChangeData(nodeCount, this.listData[nodeCount]);
+        node.ChangeData(dataIndex, this.listData[dataIndex]);
     }
 
     /// <summary>

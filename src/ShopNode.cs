@@ -174,9 +174,9 @@ public class ShopNode : ListNodeBase<ShopListData,ShopListManager,ShopScrollList
         this.price.text = string.Format("{0}コイン",price);
         info.text = description;
         // An item the player does not own counts as 0, shown for example as "0/99".
-        NetworkModel.UserItem num = Player.Instance.UserItemList.FirstOrDefault(x => x.itemId == itemmaster.ItemId);
-        long curnum = num != null ? num.itemNum : 0;
-        number.text = string.Format("{0}/{1}", curnum, itemmaster.MaxNum); 
+        NetworkModel.UserItem userItem = Player.Instance.UserItemList.FirstOrDefault(x => x.itemId == itemmaster.ItemId);
+        long itemNum = userItem != null ? userItem.itemNum : 0;
+        number.text = string.Format("{0}/{1}", itemNum, itemmaster.MaxNum); 
         base.ChangeData(dataId, iData);
     }
 }

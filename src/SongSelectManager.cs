@@ -88,9 +88,9 @@ public class SongSelectManager : LiveStageSubSceneBase
 			categoryButton.AddTapSE();
 
 			// This saved value is the carousel index of the centred node, as written in OnDestroy.
-			int chartId = SaveManager.GetInt(SongSaveKey, 0);
+			int pickupId = SaveManager.GetInt(SongSaveKey, 0);
 
-			createNodes(initTask, chartId, false);
+			createNodes(initTask, pickupId, false);
 
 			startTask(() => 
 			{

@@ -111,12 +111,12 @@ public class TeamBattleItemListManager : ItemListManager
             item_data.SetCurrentItemNumber(res.userItemList.itemNum);
             this.UpdateItemList();
             SimplePopup.OkMessageWindow(res.userItemList.Master.ItemName + "を\n使用しました。", null);
-            ItemEffectType type2 = (ItemEffectType)res.userItemList.Master.EffectType;
+            ItemEffectType effectType = (ItemEffectType)res.userItemList.Master.EffectType;
             // The sound and gauge update run only for the two effect types; a score-up item also
             // needs the server to report the score-up active.
-            if (type2 != ItemEffectType.DancerPotentialUp)
+            if (effectType != ItemEffectType.DancerPotentialUp)
             {
-                if (type2 == ItemEffectType.ModelPotentialUp)
+                if (effectType == ItemEffectType.ModelPotentialUp)
                 {
                     if (res.teamBattleItemStatus.isScoreUp)
                     {

@@ -47,9 +47,9 @@ public class UnitSelectListManager : ListManagerBase<UnitSelectListData, UnitSel
         {
             if (data[i].Data.defenseUnitFlg)
             {
-                var unitIndex = data[i];
+                var defenseUnit = data[i];
                 data.RemoveAt(i);
-                data.Insert(DefensePosition, unitIndex);
+                data.Insert(DefensePosition, defenseUnit);
             }
         }
         MakeList(data, delegate

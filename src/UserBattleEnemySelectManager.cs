@@ -122,8 +122,8 @@ public class UserBattleEnemySelectManager : SubSceneBase
           // value is stored as the pickup id.
           var pickupedUserId = collectEnemyListManager.PickupedData.UserId;
           var enemyData = enemyList.FirstOrDefault(e => e.userId == pickupedUserId);
-          var id = enemyList.IndexOf(enemyData);
-          saveState(id);
+          var pickupId = enemyList.IndexOf(enemyData);
+          saveState(pickupId);
         };
         button.SetUnitEdit();
       },
@@ -184,11 +184,11 @@ public class UserBattleEnemySelectManager : SubSceneBase
     startTask();
   }
 
-  private void saveState(int id)
+  private void saveState(int pickupId)
   {
     // Stores the fetched list and the pick so returning to this screen skips the request and
     // restores the selection.
-    var loadParameter = new UserBattleEnemySelectLoadParameter(param.CollectItemId, enemyList, id);
+    var loadParameter = new UserBattleEnemySelectLoadParameter(param.CollectItemId, enemyList, pickupId);
 
     SingletonMonoBehaviour<SceneManager>.Instance.ChangeBackParameter(loadParameter);
   }
