@@ -41,20 +41,14 @@ public class OrderInLayerSetter : MonoBehaviour
             GetComponent<Canvas>().sortingOrder = value;
         }
 
-        var dic = countList;
-        var key = orderInLayer;
-        var item = countList[orderInLayer];
         // The count goes up after assignment so the first object gets the base value itself.
-        dic[key] = item + 1;
+        countList[orderInLayer] += 1;
     }
 
     private void OnDestroy()
     {
-        var dic = countList;
-        var key = orderInLayer;
-        var item = countList[orderInLayer];
         // This decrement lowers the count but does not renumber objects still alive, so two of
         // them may later share an order.
-        dic[key] = item - 1;
+        countList[orderInLayer] -= 1;
     }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using NW = global::NetworkModel;
 using ReqType = Donuts.Network.IParamElement;
-using ResType = NetworkModel.ResTeamBattleItem;
 using System;
 /// <summary>
 /// 適応アイテム（何尻軍）を発動させるためのGameObjectです
@@ -97,7 +96,7 @@ public class PerforMatchBattleSpyConey : MonoBehaviour
 		});
 		request.OnSuccess += (res) =>
 		{
-			this.res = (ResType)res;
+			this.res = res;
 			// アイテムを減らす
 			SingletonBase<Player>.Instance.AddItems(res.userItemList);
 

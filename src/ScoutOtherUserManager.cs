@@ -139,10 +139,9 @@ public class ScoutOtherUserManager : MonoBehaviour,IPointerClickHandler {
         otherUserName.gameObject.SetActive(true);
         otherUserComment.gameObject.SetActive(true);
 
-        string passedText = currentText;
-        for (int i = 0; i < passedText.Length; i++)
+        for (int i = 0; i < currentText.Length; i++)
         {
-            var word = passedText[i];
+            var word = currentText[i];
             // Appends to the existing text; setDisappear clears it so the next comment starts
             // empty.
             frame.text += word.ToString();

@@ -153,7 +153,7 @@ public class ScoutSpotStatus : MonoBehaviour
 	/// </summary>
 	private void initDropItemTexture(int dropType, int dropId, int num)
 	{
-		if (dropType == (int)ItemType.CARD)
+		if (dropType == ItemType.CARD)
 		{
 			// Loading is asynchronous, so the texture appears only when the callback runs, and a
 			// later SetData can be overwritten by an earlier load that finishes late.
@@ -163,7 +163,7 @@ public class ScoutSpotStatus : MonoBehaviour
 				dropImage[num].texture = cardFaceMaterial;
 			});
 		}
-		else if (dropType == (int)ItemType.COLLECTION)
+		else if (dropType == ItemType.COLLECTION)
 		{
 			// The id is zero-padded to four digits, so id 7 loads "collect_0007.jpg".
 			ResourceManager.Instance.LoadTexture("collect_" + dropId.ToString("D4") + ".jpg", (tex) =>
@@ -227,7 +227,7 @@ public class ScoutSpotStatus : MonoBehaviour
 		if (model.drop != null)
 		{
 			DropItem = model.drop;
-			if (DropItem.dropType == (int)ItemType.CARD)
+			if (DropItem.dropType == ItemType.CARD)
 			{
 				// Only card drops add a user card to the player; collection drops change nothing
 				// here.
@@ -267,10 +267,10 @@ public class ScoutSpotStatus : MonoBehaviour
 			// texture the slot held.
 			switch (DropItem.dropType)
 			{
-				case (int)ItemType.CARD:
+				case ItemType.CARD:
 					dropImage[num].texture = texture;
 					break;
-				case (int)ItemType.COLLECTION:
+				case ItemType.COLLECTION:
 					dropImage[num].texture = texture;
 					break;
 			}

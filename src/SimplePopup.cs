@@ -462,7 +462,7 @@ public class SimplePopup : BasePopUp<SimplePopup>
 
         // Hours and minutes left until full recovery, and the minutes per recovery step, fill the
         // message in that order.
-        var effectType = (ItemEffectType)(isStamina ? ItemEffectType.Stamina : ItemEffectType.Charisma);
+        var effectType = isStamina ? ItemEffectType.Stamina : ItemEffectType.Charisma;
         var restSpan = TimeSpan.FromSeconds(player.GetRestRecoveryTime(type));
         var hours = restSpan.Hours;
         var minutes = restSpan.Minutes;

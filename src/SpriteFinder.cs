@@ -22,7 +22,7 @@ public class SpriteFinder : MonoBehaviour
     private void Start()
     {
         // Lists every sprite name from MessageBar up to id 1116 for searching.
-        for (var i = SpriteID.MessageBar; (int) i < 1117; i++)
+        for (var i = SpriteID.MessageBar; i < SpriteID.None; i++)
         {
             spriteIds.Add(i.ToString());
         }

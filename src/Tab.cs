@@ -26,9 +26,8 @@ public class Tab : MonoBehaviour
     {
         this.manager = manager;
         button.image.sprite = normalSprite;
-        var tmpSelectedSprite = selectedSprite;
         // Only the selected sprite is set; the other states keep the image sprite.
-        button.ChangeSpriteState(null, tmpSelectedSprite);
+        button.ChangeSpriteState(null, selectedSprite);
         button.onClick.AddListener(Select);
         // Each tab disables itself on select, so the selected tab cannot be pressed again.
         AddDelegate(toggleTabState);

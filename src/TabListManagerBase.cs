@@ -77,8 +77,7 @@ public class TabListManagerBase<T, U> : ListManagerBase<T, U>
     public void MakeList(Action callback, int defaultIndex = 0, int pickupId = 0)
     {
         this.setSprites(defaultIndex);
-        var newPickup = pickupId;
-        this.MakeList(dataList[defaultIndex], callback, position.x, position.y, -1, -1, newPickup);
+        this.MakeList(dataList[defaultIndex], callback, position.x, position.y, -1, -1, pickupId);
     }
 
     public void LinkToTab(TabManager tabManager)
