@@ -25,7 +25,7 @@ public class PerforMatchOpenIcon : AdditiveBlinkerBase
   public void SetBlink(long openEventType)
   {
     // Only event type 4 shows this icon unless IsAlwaysShow overrides it.
-    gameObject.SetActive(openEventType == 4);
+    gameObject.SetActive(openEventType == (long)OpenEventType.PerforMatch);
 
     if (IsAlwaysShow)
     {

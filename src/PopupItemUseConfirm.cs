@@ -53,8 +53,8 @@ public class PopupItemUseConfirm : MonoBehaviour
         // 使用前後のアイテム
         itemBeforeAfter.SetData(PopupPartBeforeAfter.Type.Num, itemNum, itemNum -1);
 
-        // Effect type 1 means a stamina (SP) item; every other type is treated as charisma (CP).
-        if (1 == master.EffectType)
+        // A stamina (SP) item; every other type is treated as charisma (CP).
+        if ((int)ItemEffectType.Stamina == master.EffectType)
         {
             // SPの使用前後
             setGauge(PopupPartBeforeAfter.Type.SP, player.GetCurrentStamina(), gaugeParam, player.UserStatus.maxStamina, spGauge);

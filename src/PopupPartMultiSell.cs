@@ -32,6 +32,6 @@ public class PopupPartMultiSell : MonoBehaviour
         int money = (int)Player.Instance.UserStatus.money;
         // The total after the sale is capped at 999999999 so the display never shows more than
         // that.
-        gold.SetData(PopupPartBeforeAfter.Type.Gold, money, Mathf.Min(money + sellGold, 999999999));
+        gold.SetData(PopupPartBeforeAfter.Type.Gold, money, Mathf.Min(money + sellGold, Player.MaxGold));
     }
 }

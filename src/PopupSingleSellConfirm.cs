@@ -24,6 +24,6 @@ public class PopupSingleSellConfirm : MonoBehaviour
         sellPriceText.text = sellPrice.ToString("#,0");
 
         // コインの前と後を描画
-        beforeAfter.SetData(PopupPartBeforeAfter.Type.Gold, playerGold, Mathf.Min(playerGold + sellPrice, 999999999));
+        beforeAfter.SetData(PopupPartBeforeAfter.Type.Gold, playerGold, Mathf.Min(playerGold + sellPrice, Player.MaxGold));
     }
 }

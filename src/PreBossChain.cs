@@ -31,12 +31,12 @@ public class PreBossChain : MonoBehaviour {
 		// Images i = 0 and 1 take consecutive sprite IDs, giving the two alternating frames;
 		// chains must have as many entries as numbers.
 		for(var i = 0; i < numbers.Length; i++) {
-			numbers[i].Initialize((SpriteID)(346 + i), (SpriteID)(348 + i));
+			numbers[i].Initialize(SpriteID.PreBossBattleRaidChainNumber0 + i, SpriteID.PreBossBattleRaidChainNumber1 + i);
 			numbers[i].Width = ChainWidth;
 			numbers[i].SetText(info.chainNum);
 			// The element is copied into a local so the lambda does not capture the loop variable.
 			var chainImage = chains[i];
-			task.EnqueueLoadSprite((SpriteID)(344+i), s => chainImage.sprite = s);
+			task.EnqueueLoadSprite(SpriteID.PreBossBattleRaidChain + i, s => chainImage.sprite = s);
 		}
 		effect.Initialize(SpriteID.PreBossBattleRaidChainEffectNumber0, SpriteID.None);
 		effect.Width = EffectWidth;

@@ -42,9 +42,9 @@ public class ProduceLessonManager : SubSceneBase
 
         Func<int, System.Action> updateAction = id => () =>
         {
-            // Each banner shows message 212 plus its index, so the order of banners must match the
-            // message IDs.
-            msgBar.UpdateText((MessageID)(212 + id));
+            // Each banner shows the group lesson's message plus its index, so the order of banners
+            // must match the message IDs.
+            msgBar.UpdateText(MessageID.ProduceLessonMessageGroupLesson + id);
         };
 
         // Restores the banner index saved in the session; the flag passed in may clear it after it

@@ -21,7 +21,7 @@ public class PvpOpenIcon : AdditiveBlinkerBase
   public void SetBlink(long openEventType)
   {
     // Only event type 1 shows this icon.
-    gameObject.SetActive(openEventType == 1);
+    gameObject.SetActive(openEventType == (long)OpenEventType.PvP);
     startBlink(0.5f, 1f);
   }
 }

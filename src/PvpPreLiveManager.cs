@@ -102,8 +102,8 @@ public class PvpPreLiveManager : SubSceneBase
 
 		startTask(() =>
 		{
-			// rivalType 2 is the rare boss, which alone changes the BGM.
-			if (data.rivalPvpEventStatus.rivalType == 2)
+			// The rare boss alone changes the BGM.
+			if (data.rivalPvpEventStatus.rivalType == (long)RivalType.RareBoss)
 			{
 				SoundManager.Instance.PlayBGM(BgmID.PvPRareBoss);
 			}

@@ -86,7 +86,7 @@ public class PvpPrePanel : MonoBehaviour
 		var status = data as RivalPvpEventStatus;
 		
 		// 対戦相手がユーザーなら通常処理を挟む
-		if (status.rivalType == 0)
+		if (status.rivalType == (long)RivalType.User)
 		{
 			rank.SetText(status.eventRanking);
 		}
@@ -97,7 +97,7 @@ public class PvpPrePanel : MonoBehaviour
 			noRank.enabled = true;
 
 			// レアボスなら名前、画像を変更する
-			if (status.rivalType == 2)
+			if (status.rivalType == (long)RivalType.RareBoss)
 			{
 				// rareBossSprites must have at least as many entries as rareBossImages.
 				for (var i = 0; i < rareBossImages.Length; i++)

@@ -27,10 +27,10 @@ public class PvpTopHololliumPanel : PvpChargerBase
         timer.OnCountdown += onTimerCountdown;
         timer.Initialize(recoveryTime, recoverySeconds);
 
-        // 38 and 37 are item ids sent to charge and shown in the confirm popup; the full button
-        // uses 38, the mini button 37.
-        fullButton.onClick.AddListener(() => charge(38, master => CreateConfirmPopup(master.ItemName, 38)));
-        miniButton.onClick.AddListener(() => charge(37, master => CreateConfirmPopup(master.ItemName, 37)));
+        // The item ids are sent to charge and shown in the confirm popup; the full button uses
+        // ItemFullId, the mini button ItemMiniId.
+        fullButton.onClick.AddListener(() => charge(ItemFullId, master => CreateConfirmPopup(master.ItemName, ItemFullId)));
+        miniButton.onClick.AddListener(() => charge(ItemMiniId, master => CreateConfirmPopup(master.ItemName, ItemMiniId)));
         onUseItem += res =>
         {
             var time = res.userPvpEventStarRecoveryStatus.eventStarRecoveryTime;

@@ -57,11 +57,10 @@ public class PvpVoltageCard : MonoBehaviour
 		Rank.Initialize(ImageString.Type.LiveStageScore48);
 		StraightWins.Initialize(ImageString.Type.PvpResultPink);
 
-		// First throws unless the status holds one entry each for types 1, 2 and 3; the code reads
-		// them as win, lose and draw.
-		var winResult = status.matchResultInfo.First(r => r.matchResultType == 1);
-		var loseResult = status.matchResultInfo.First(r => r.matchResultType == 2);
-		var drawResult = status.matchResultInfo.First(r => r.matchResultType == 3);
+		// First throws unless the status holds one entry each for win, lose and draw.
+		var winResult = status.matchResultInfo.First(r => r.matchResultType == (long)MatchResult.Win);
+		var loseResult = status.matchResultInfo.First(r => r.matchResultType == (long)MatchResult.Lose);
+		var drawResult = status.matchResultInfo.First(r => r.matchResultType == (long)MatchResult.Draw);
 
 		// The enum values are indexes into imageStrings, so the inspector order of that array must
 		// follow ImageStringType.

@@ -26,7 +26,7 @@ public class PvpVoltagePanel : MonoBehaviour
 		rank.sprite = rankSprites[status.ratingClass];
 		
 		// 自分か、ユーザーの対戦相手の場合のみカードを表示できるようにする
-		if (!isRival || (status as RivalPvpEventStatus).rivalType == 0)
+		if (!isRival || (status as RivalPvpEventStatus).rivalType == (long)RivalType.User)
 		{
 			button.onClick.AddListener(card.Show);
 			panelRank.sprite = rankSprites[status.ratingClass];

@@ -26,7 +26,7 @@ public class ScenarioLegendListData : ScenarioListData
 		Number = "EX EPISODE." + legendMaster.LegendId.ToString("D3");
 		Title = legendMaster.LegendName;
 		Ruby = string.Empty;
-		const int voiceScenarioKind = 3;
+		const int voiceScenarioKind = (int)VoiceDownloadMaster.VoiceType.Legend;
 		VoiceMaster = VoiceDownloadMaster.GetByPK(voiceScenarioKind, id);
 	}
 

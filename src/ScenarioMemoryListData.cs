@@ -19,7 +19,7 @@ public class ScenarioMemoryListData : ScenarioListData
 		Number = "MEMORY." + id.ToString("D3");
 		Title = memoryScenarioMaster.ScenarioName;
 		Ruby = string.Empty;
-		const int voiceScenarioKind = 2;
+		const int voiceScenarioKind = (int)VoiceDownloadMaster.VoiceType.Memory;
 		VoiceMaster = VoiceDownloadMaster.GetByPK(voiceScenarioKind, id);
     }
 

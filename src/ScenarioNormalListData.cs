@@ -24,7 +24,7 @@ public class ScenarioNormalListData : ScenarioListData
 		Title = episodeMaster.EpisodeName;
 		Ruby = string.Empty;
 
-		const int voiceScenarioKind = 1;
+		const int voiceScenarioKind = (int)VoiceDownloadMaster.VoiceType.Scout;
 		// Voice data is looked up by Id minus one, e.g. Id 3 uses entry 2.
 		VoiceMaster = VoiceDownloadMaster.GetByPK(voiceScenarioKind, (id-1));
 	}

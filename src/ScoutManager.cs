@@ -144,7 +144,7 @@ public class ScoutManager : MainSceneBase
 
 		// The opening story plays only for kind 1, when the flag is set and the tutorial is not
 		// running; the scene starts only after the story finishes.
-		if(scoutParam.ScenarioFlg && ScoutKindNum == 1 && !SingletonBase<TutorialManager>.Instance.InTutorial)
+		if(scoutParam.ScenarioFlg && ScoutKindNum == (long)ScoutKind.Normal && !SingletonBase<TutorialManager>.Instance.InTutorial)
 		{
 			string fileName = Master.GetScenarioFileName(ScoutScenarioType.Opening);
 			AdvPlayer.CreateInstance(fileName, (player) =>
@@ -197,7 +197,7 @@ public class ScoutManager : MainSceneBase
 		SoundManager.Instance.PlaySE(SE.ScoutNoise, false);
 		
 		// Kind 3 is the only kind that shows the blinking boss icon; every other kind hides it.
-		if (ScoutKindNum == 3) 	{
+		if (ScoutKindNum == (long)ScoutKind.Event) 	{
 				bossAppearIcon.SetBlink(resMain.raidBattle);
 		}
 		else {
@@ -248,10 +248,10 @@ public class ScoutManager : MainSceneBase
 	/// </summary>
 	private void loadMaster()
 	{
-		if(ScoutKindNum == 1) {
+		if(ScoutKindNum == (long)ScoutKind.Normal) {
 				Master = ScoutMaster.GetByPK(ScoutId);
 		}
-		else if(ScoutKindNum == 3) {			
+		else if(ScoutKindNum == (long)ScoutKind.Event) {			
 				Master = ScoutMaster.GetRaid(ScoutId);
 		}
 	}
@@ -421,7 +421,7 @@ public class ScoutManager : MainSceneBase
 		var scenarioMaster = MasterBase<ScoutScenarioMaster>.Find(
 				m => m.CityId == Master.CityId
 				&& m.AreaId == Master.AreaId
-				&& m.ScenarioType == 2
+				&& m.ScenarioType == (int)ScoutScenarioType.PreBattle
 		); 
 
 		if(res.scenarioFlg
@@ -475,7 +475,7 @@ public class ScoutManager : MainSceneBase
 		SessionKey key = SessionKey.ScoutCheckLast;
 		// Raid spots are stored under their own session key so they do not overwrite the last
 		// normal spot.
-		if (ScoutKindNum == 3) {
+		if (ScoutKindNum == (long)ScoutKind.Event) {
 				key = SessionKey.ScoutCheckLastRaid;
 		}
 		SingletonBase<Player>.Instance.SetSession(key, param);

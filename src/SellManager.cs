@@ -51,8 +51,8 @@ public class SellManager : SubSceneBase
             status.transform.SetParent(transform, false);
 
             status.AddItem(StatusItem.Type.Members, Player.Instance.UserCardList.Length, Player.Instance.UserStatus.maxCardNum);
-            // The sell screen caps selection at 30, the same value as MaxSelectNumber.
-            status.AddItem(StatusItem.Type.SelectedIdol, 0, 30);
+            // The sell screen caps selection at MaxSelectNumber.
+            status.AddItem(StatusItem.Type.SelectedIdol, 0, ProduceLessonManager.MaxSelectNumber);
             status.AddItem(StatusItem.Type.TotalSellG);
         });
 
@@ -146,12 +146,12 @@ public class SellManager : SubSceneBase
     {
         var selected = cardList.GetSelectedData();
 
-        // Selling more than 30 cards only shows an error and sends nothing.
-        if (selected.Count > 30)
+        // Selling more than MaxSelectNumber cards only shows an error and sends nothing.
+        if (selected.Count > ProduceLessonManager.MaxSelectNumber)
         {
             BasePopUp<SimplePopup>.CreateInstance(popup =>
             {
-                popup.AddTopInformation(MessageID.SellErrorCardOver, 30);
+                popup.AddTopInformation(MessageID.SellErrorCardOver, ProduceLessonManager.MaxSelectNumber);
                 popup.AddButton(CanvasButton.Type.Yes);
             }, PopUpAlphaType.Light);
 
@@ -165,7 +165,7 @@ public class SellManager : SubSceneBase
         var containsRare = selected.Any(c => c.Card.Master.Rarity >= Rarity.Platinum);
         // The over-limit warning appears when the total would pass 999,999,999; the sale still
         // goes ahead.
-        var isMax = afterG > 999999999;
+        var isMax = afterG > Player.MaxGold;
 
         BasePopUp<SimplePopup>.CreateInstance(popup =>
         {

@@ -67,7 +67,7 @@ public class SongSelectManager : LiveStageSubSceneBase
 			}
 
 			// The saved value is kept within 1 to 3, so the default of 0 becomes 1.
-			currentDifficulty = (Difficulty)Mathf.Clamp(SaveManager.GetInt(DifficultySaveKey, 0), 1, 3);
+			currentDifficulty = (Difficulty)Mathf.Clamp(SaveManager.GetInt(DifficultySaveKey, 0), (int)Difficulty.easy, (int)Difficulty.hard);
 			if (TutorialManager.Instance.InTutorial)
 			{
 				currentDifficulty = Difficulty.easy;
@@ -78,9 +78,9 @@ public class SongSelectManager : LiveStageSubSceneBase
 			// Difficulties start at 1, so the button index is difficulty minus 1.
 			difficultyButtons[(int)currentDifficulty - 1].SetSelected(true);
 				
-			currentCategory = (ChartCategory)SaveManager.GetInt(CategorySaveKey, 1);
+			currentCategory = (ChartCategory)SaveManager.GetInt(CategorySaveKey, (int)ChartCategory.Normal);
 			// If every chart is Normal, the category toggle is hidden and Normal is forced.
-			if (data.chartList.All(c => c.category == 1))
+			if (data.chartList.All(c => c.category == (int)ChartCategory.Normal))
 			{
 				currentCategory = ChartCategory.Normal;
 				categoryButton.gameObject.SetActive(false);
@@ -128,7 +128,7 @@ public class SongSelectManager : LiveStageSubSceneBase
 		title.SetNativeSize();
 
 		var nodes = data.chartList.Where(c => (c.difficulty == (int)currentDifficulty) && 
-			(isNormal ? c.category == 1 : c.category != 1)).
+			(isNormal ? c.category == (int)ChartCategory.Normal : c.category != (int)ChartCategory.Normal)).
 		Select(c => {
 			var node = Instantiate(nodeBase);
 			node.Initialize(info.UpdateInfo, decide);

@@ -24,7 +24,7 @@ public class SpotListData : IListData
             {
                 this.noItemTexture = noItemTexture;
             }
-            else if (dropType == 1)
+            else if (dropType == ItemType.CARD)
             {
                 this.fileName = CardMaster.GetCardFaceFileName((long)dropId);
             }

@@ -44,7 +44,7 @@ public class TeamBattleItemNode : ItemNode
             var param2 = new ShopLoadParameter(TabLocation.Third);
             SceneManager.Instance.LoadSubScene(SubScene.Shop, param2);
         }
-        else if (Data.Master.EffectType == 4)
+        else if (Data.Master.EffectType == (int)ItemEffectType.SpyConey)
         {
             SimplePopup.OkMessageWindow(Data.Master.ItemName + "はバトル中のみ呼ぶ事ができます。", null);
         }

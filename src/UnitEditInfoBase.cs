@@ -31,7 +31,7 @@ public class UnitEditInfoBase : MonoBehaviour {
     /// <summary>ユニットの内容をセットする.</summary>
     public void Initialize(UserUnitBase unit) {
         for (int i = 0; i < GroupCount; i++) {
-            var cards = new UserCard[3];
+            var cards = new UserCard[PositionCount];
 
             for (int pos = 0; pos < PositionCount; pos++) {
                 // Unit positions are 1-based while arrays are 0-based; empty positions stay null.
@@ -57,7 +57,7 @@ public class UnitEditInfoBase : MonoBehaviour {
         // Flat list order is group-major: index = group * 3 + pos, so index 4 is group 1, position
         // 1. Missing tail entries leave slots empty.
         for (int group = 0; group < GroupCount; group++) {
-            var cards = new UserCard[3];
+            var cards = new UserCard[PositionCount];
 
             for (int pos = 0; pos < PositionCount; pos++) {
                 int index = (group * PositionCount) + pos;
@@ -77,7 +77,7 @@ public class UnitEditInfoBase : MonoBehaviour {
 
         // Always returns nine entries, with null for empty slots.
         for (int i = 0; i < GroupCount; i++) {
-            for (int n = 0; n < 3; n++) {
+            for (int n = 0; n < PositionCount; n++) {
                 result.Add(groups[i].Cards[n].Data);
             }
         }

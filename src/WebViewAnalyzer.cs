@@ -90,7 +90,7 @@ public class WebViewAnalyzer : MonoBehaviour
             if (sub == SubScene.SongSelect)
             {
                 //WebViewに付いてるのがLiveTurnかLiveEventしかないのでカテゴリー指定する
-                SaveManager.SetInt("SongSelectCategory", 1);
+                SaveManager.SetInt(SongSelectManager.CategorySaveKey, (int)ChartCategory.Normal);
             }
 
             if (sub == SubScene.Map)
@@ -160,7 +160,7 @@ public class WebViewAnalyzer : MonoBehaviour
             {
                 // Category 3 is stored here, unlike the 1 stored when SongSelect arrives without
                 // arguments.
-                SaveManager.SetInt("SongSelectCategory", 3);
+                SaveManager.SetInt(SongSelectManager.CategorySaveKey, (int)ChartCategory.Event);
                 manager.LoadSubScene(SubScene.SongSelect, null, false, false);
                 break;
             }
