@@ -112,9 +112,9 @@ public class AdvControlButtonManager : MonoBehaviour
     private void changeSpriteState()
     {
         // Needs one entry per MenuButtonState, in WindowOpen, MenuOpen, AllClose order.
-        SpriteStateSet f = spriteStateSets[(int)MenuButtonCurrentState];
-        menuButton.image.sprite = f.NormalSprite;
-        menuButton.ChangeSpriteState(f.PressedSprite);
+        SpriteStateSet spriteSet = spriteStateSets[(int)MenuButtonCurrentState];
+        menuButton.image.sprite = spriteSet.NormalSprite;
+        menuButton.ChangeSpriteState(spriteSet.PressedSprite);
     }
 
     /// <summary>

@@ -218,17 +218,17 @@ public class CommandButton : UnitButton
 			);
 			// Drops the default error handler so that only the popups below are shown.
 			request.OnError -= request.DefaultError;
-			request.OnError += (res) =>
+			request.OnError += (error) =>
 			{
 				// Error code 3312 gets the fixed "no friends" message; any other error shows the
 				// server's message.
-				if (res.errorCode == 3312)
+				if (error.errorCode == 3312)
 				{
 					SimplePopup.OkMessageWindow("フレンドがいないため、応援要請が\n送れません。フレンドと協力して\nライバルアイドルに挑みましょう。");
 				}
 				else
 				{
-					SimplePopup.OkMessageWindow(res.errorMessage);
+					SimplePopup.OkMessageWindow(error.errorMessage);
 				}
 			};
 			request.OnSuccess += (res) =>
@@ -372,7 +372,7 @@ public class CommandButton : UnitButton
 			new StringParam<long>("enemyId", userId),
 			new StringParam<long>("collectionItemId", collectionItemId)
 		);
-		request.OnError += (res) =>
+		request.OnError += (error) =>
 		{
 			statusGauges.StartUpdate();
 		};

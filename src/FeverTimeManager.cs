@@ -409,7 +409,7 @@ public class FeverTimeManager : MonoBehaviour
         this.feverTimer.SetTimeCount(countTime);
 
         var request = SingletonBase<ApiClient>.Instance.MakeRequest<ResFeverTimeStart>(new StringParam<long>("scoutId", this.scoutManager.ScoutId), new StringParam<long>("scoutKind", this.scoutManager.ScoutKindNum), new StringParam<long>("eventId", this.scoutManager.EventId));
-        request.OnError += (Error res) => {
+        request.OnError += (Error error) => {
             BasePopUp<SimplePopup>.CreateInstance(
                 popup =>
                 {

@@ -106,12 +106,12 @@ public class GachaMenuNode : GachaLikeMenuNodeBase
 			popup.AddTitle();
 			
 			string message    = MessageManager.GetMessage(MessageID.GachaConfirm, gachaMaster.GachaName);
-			string warmingMsg = (manager as GachaManager).CautionMessage;
+			string cautionMsg = (manager as GachaManager).CautionMessage;
 			
 			// A zero total is a free draw, so there is no cost line and no before/after area.
 			if(point == 0)
 			{
-				popup.AddTopInformation(message + warmingMsg);
+				popup.AddTopInformation(message + cautionMsg);
 			}
 			else
 			{
@@ -120,7 +120,7 @@ public class GachaMenuNode : GachaLikeMenuNodeBase
 					"\n" + MessageManager.GetMessage((MessageID)((int)paymentType - (int)PaymentType.Coin + (int)MessageID.GachaCostCoin), point):
 					"\n" + MessageManager.GetMessage(MessageID.GachaCostTargetTicket, ItemMaster.GetByPK(data.ticketItemId).ItemName, point);
 					
-				popup.AddTopInformation(message + warmingMsg);
+				popup.AddTopInformation(message + cautionMsg);
 						
 				// The payment type name must exist in PopupPartBeforeAfter.Type, and ResourceNum
 				// must hold this type, which createButtons adds only for non-coin types.

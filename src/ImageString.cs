@@ -173,8 +173,8 @@ public class ImageString : MonoBehaviour
 				defaultX = transform.localPosition.x;
 			}
 
-			var colie = (align == Align.Center) ? 0.5f : 1.0f;
-			var scaleX = colie * transform.localScale.x;
+			var alignRate = (align == Align.Center) ? 0.5f : 1.0f;
+			var scaleX = alignRate * transform.localScale.x;
 			// For example, right alignment with 3 characters, Width 20 and scale 1 shifts the
 			// string left by 40.
 			transform.SetLocalPositionX(defaultX.Value - (text.Length - 1) * Width * scaleX);

@@ -39,7 +39,7 @@ public class ItemProduceItemSelectPanel : MonoBehaviour
         {
             if ((CardType)e != CardType.NoType)
             {
-                var tmp = (CardType)e;
+                var cardType = (CardType)e;
                 List<Texture> typeItemTextures = new List<Texture>();
                 List<long> typeItemIds = new List<long>();
                 // Each type maps to a block of four ids, wrapping every five types. Type 1 gives 0
@@ -50,8 +50,8 @@ public class ItemProduceItemSelectPanel : MonoBehaviour
                 {
                     // Queued after that type's four loads, so the lists are full when stored. Each
                     // non-NoType value must be unique or Add throws.
-                    typeItemIdDict.Add(tmp, typeItemIds);
-                    typeItemImageDict.Add(tmp, typeItemTextures);
+                    typeItemIdDict.Add(cardType, typeItemIds);
+                    typeItemImageDict.Add(cardType, typeItemTextures);
 
                     initTask.Next();
                 });

@@ -74,9 +74,8 @@ public class LiveStageUnitSelectManager : LiveStageSubSceneBase
 			carousel.Initialize(res.unitList.Select(u =>
 			{
 				// Each node's callback reports its own unit to onPickupChange.
-				LiveStageUnit unit = u;
 				UnitNode c = Instantiate(nodeBase);
-				c.Initialize(u, chart.Type, () => onPickupChange(unit));
+				c.Initialize(u, chart.Type, () => onPickupChange(u));
 				return c;
 			}).ToArray(), firstPickupNum, false);
 

@@ -147,9 +147,9 @@ public class MyPageManager : MainSceneBase
         Player.Instance.SetSession(SessionKey.FirstWebviewDisplayed, true);
         WebViewManager.Instance.Open(
             WebViewID.News,
-            (isScneto, onRecieveAction) =>
+            (isSceneTo, onRecieveAction) =>
             {
-                if (isScneto) {
+                if (isSceneTo) {
                     // Here the news page's follow-up action becomes the bonus callback and runs
                     // after the bonus popup closes; otherwise it runs first.
                     loginBonus.SetCallBack(onRecieveAction);

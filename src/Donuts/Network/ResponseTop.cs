@@ -67,20 +67,20 @@ namespace Donuts.Network
 
 		public static ResponseTop<T> Parse(string response)
 		{
-			Dictionary<string, object> strs = (Dictionary<string, object>)Json.Parse(response);
-			ResponseTop<T> responseTop = (ResponseTop<T>)Json.Parse(typeof(ResponseTop<T>), strs);
+			Dictionary<string, object> json = (Dictionary<string, object>)Json.Parse(response);
+			ResponseTop<T> responseTop = (ResponseTop<T>)Json.Parse(typeof(ResponseTop<T>), json);
 			// Keep the raw key-value map, because IsValidResponse rebuilds the signed text from
 			// it.
-			responseTop.dic = strs;
+			responseTop.dic = json;
 			Utility.SetUnixTime(responseTop.ts);
 			string name = typeof(T).Name;
 			// The model key is the type name without its first three characters, with the fourth
 			// lowercased: "ResLoginData" gives "loginData". Names shorter than four characters
 			// throw.
 			name = string.Concat(new object[] { char.ToLower(name[3]), name.Substring(4) });
-			if (strs.ContainsKey(name))
+			if (json.ContainsKey(name))
 			{
-				responseTop.Model = Json.Parse<T>((IDictionary)strs[name]);
+				responseTop.Model = Json.Parse<T>((IDictionary)json[name]);
 			}
 			return responseTop;
 		}
@@ -89,7 +89,7 @@ namespace Donuts.Network
 		{
 			// Removes sig so it is not signed over itself. Parse must have run first.
 			dic.Remove("sig");
-			List<string> nums = new List<string>();
+			List<string> pairs = new List<string>();
 			foreach (KeyValuePair<string, object> keyValuePair in dic.OrderBy<KeyValuePair<string, object>, string>((KeyValuePair<string, object> e) => e.Key))
 			{
 				Type type = keyValuePair.Value.GetType();
@@ -103,9 +103,9 @@ namespace Donuts.Network
 				{
 					str = Json.Stringify((IDictionary)keyValuePair.Value);
 				}
-				nums.Add(string.Format("{0}={1}", keyValuePair.Key, str));
+				pairs.Add(string.Format("{0}={1}", keyValuePair.Key, str));
 			}
-			return sig == NetworkUtil.MakeSignature(sigKey, Regex.Unescape(string.Join("&", nums.ToArray())).Replace("\n", "\\n").Replace("/", "\\/"));
+			return sig == NetworkUtil.MakeSignature(sigKey, Regex.Unescape(string.Join("&", pairs.ToArray())).Replace("\n", "\\n").Replace("/", "\\/"));
 		}
 	}
 }
