@@ -36,8 +36,7 @@ public class Boot : MainSceneBase
         // and returns, so the setup below runs only once that check is marked done.
         if (!ApiClient.Instance.InspectionChecked)
         {
-            Action action = Awake;
-            ApiClient.Instance.InspectionCheck(action);
+            ApiClient.Instance.InspectionCheck(Awake);
             return;
         }
 

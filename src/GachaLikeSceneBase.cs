@@ -120,14 +120,12 @@ public abstract class GachaLikeSceneBase : SubSceneBase {
 
         if (disabledSuffix != null) {
             loadSprite(path + disabledSuffix, (s) => {
-                var spriteStateDisabled = s;
-                button.ChangeSpriteState(disabledSprite: spriteStateDisabled);
+                button.ChangeSpriteState(disabledSprite: s);
             });
         }
 
         loadSprite(path + "_on", (s) => {
-            var spriteStateDisabled = s;
-            button.ChangeSpriteState(highlightedSprite: spriteStateDisabled);
+            button.ChangeSpriteState(highlightedSprite: s);
 
             if (callback != null) {
                 callback(button);

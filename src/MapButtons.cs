@@ -51,7 +51,7 @@ public class MapButtons : MonoBehaviour {
 		if (multiRegion) {
 			// Region switching moves to the next region index (Region + 1); from an event map it
 			// passes -1 instead.
-			var region = param.Kind != ScoutKind.Event? ((int)param.Region) + 1 : -1;
+			var region = param.Kind != ScoutKind.Event? param.Region + 1 : -1;
 			showButton (moveAreaButton, ScoutKind.Normal, region);
 		}
 	}
