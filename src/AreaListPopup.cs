@@ -94,7 +94,7 @@ public class AreaListPopup : BasePopUp<AreaListPopup>
 			// ボイスダウンロードに必要なID情報の取得（city）
 			var epId = MasterBase<ScoutScenarioMaster>.Find(m => m.CityId == city.cityId).EpisodeId - 1;
 			
-			voiceMaster = VoiceDownloadMaster.GetByPK(1, epId);
+			voiceMaster = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Scout, epId);
 		}
 
 		if (voiceMaster != null)

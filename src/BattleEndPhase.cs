@@ -25,8 +25,8 @@ public class BattleEndPhase : BattlePhase
 
 	public override void Play()
 	{
-		// winOrLose 1 means the player won; any other value shows the lose screen.
-		if (manager.Param.response.Battle.Result.winOrLose == 1)
+		// Win means the player won; any other value shows the lose screen.
+		if (manager.Param.response.Battle.Result.winOrLose == (int)BattleResultManager.WinOrLose.Win)
 		{
 			ssBattleEndWin.gameObject.SetActive(true);
 			ssBattleEndWin.AddFrameEvent((int)EventFrame.WinLoopEnd, () => ssBattleEndWin.AnimFrame = (int)EventFrame.WinLoopStart);

@@ -308,8 +308,8 @@ public class CardMaster : MasterBase<CardMaster> {
 	/// </summary>
 	public bool HasPotentialTab() {
 		bool flag = true;
-		// A card type of 11 never shows the potential tab.
-		flag &= (CardTypeId != 11);
+		// A card of NoType never shows the potential tab.
+		flag &= (CardTypeId != (int)CardType.NoType);
 		// A card with no leader skill has no potential tab.
 		flag &= (LeaderSkillId != 0); // リーダースキル無しではない
 		return flag;

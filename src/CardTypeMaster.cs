@@ -34,9 +34,9 @@ public LiveCardType LiveCardType
 {
   get
   {
-    // Id 11 maps to notype. Other ids wrap into 1..5, so 1 and 6 both give 1, and 7 gives
+    // NoType maps to notype. Other ids wrap into 1..5, so 1 and 6 both give 1, and 7 gives
     // (7-1)%5+1 = 2.
-    return CardTypeId == 11
+    return CardTypeId == (int)CardType.NoType
       ? LiveCardType.notype
       : (LiveCardType) ((CardTypeId - 1) % TypeGroupNum + 1);
   }

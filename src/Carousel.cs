@@ -165,7 +165,7 @@ public class Carousel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		StartCoroutine (moveToCenter (MoveTime));
 	}
 
-	private IEnumerator moveToCenter(float moveTime = 0.5f)
+	private IEnumerator moveToCenter(float moveTime = MoveTime)
 	{
 		yield return null;
 		// 中心に移動

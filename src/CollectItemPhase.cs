@@ -35,7 +35,7 @@ public class CollectItemPhase : BattlePhase
 	public override void Play()
 	{
 		bool isUserBattle = manager.Param.type == BattleManager.Type.User;
-		bool didWin = manager.Battle.Result.winOrLose == 1;
+		bool didWin = manager.Battle.Result.winOrLose == (int)BattleResultManager.WinOrLose.Win;
 
 		// 常闘以外・敗北の場合はなにもしない
 		if (!isUserBattle || !didWin)

@@ -21,7 +21,7 @@ public class EpisodeIntimateListData : ScenarioListData
 		Title = master.IntimateTitle;
 		// Uses the Id as a card key, so the event Id must also be a card Id.
 		Ruby = CardMaster.GetByPK(Id).CardName;
-		const int voiceScenarioKind = 5;
+		const int voiceScenarioKind = (int)VoiceDownloadMaster.VoiceType.Intimate;
 		VoiceMaster = VoiceDownloadMaster.GetByPK(voiceScenarioKind, Id);
 
 		// Id padded to five digits, e.g. 42 gives card_chara_00042.png.

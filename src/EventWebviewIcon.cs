@@ -14,10 +14,10 @@ public class EventWebviewIcon : MonoBehaviour
 
   public void SetUrl(long openEventType, string url, TaskQueue task)
   {
-    // Only event type 5 shows this icon. Each call with type 5 adds another click listener.
-    gameObject.SetActive(openEventType == 5);
+    // Only EventWebview shows this icon. Each call with it adds another click listener.
+    gameObject.SetActive(openEventType == (long)OpenEventType.EventWebview);
 
-    if (openEventType == 5)
+    if (openEventType == (long)OpenEventType.EventWebview)
     {
       task.EnqueueLoadTexture("event_webview_banner.png", tex => image.texture = tex);
 

@@ -312,7 +312,7 @@ public class FriendManager : SubSceneBase
 		{
 			resFriendList = res;
 			friendListManager.Reload(FriendListType.FriendTop, resFriendList.friendList.Select(p => new FriendListData(p, FriendListType.FriendTop)).ToList());
-			buttonGroupManager.SwitchGroup(0);
+			buttonGroupManager.SwitchGroup((int)TabLocation.First);
 			updateSceneDatas(FriendListType.FriendTop, resFriendList);
 			currentTabLocation = TabLocation.First;
 		};
@@ -329,7 +329,7 @@ public class FriendManager : SubSceneBase
 		{
 			resRequest = res;
 			friendListManager.Reload(FriendListType.RequestSituation, resRequest.requestList.Select(p => new FriendListData(p, FriendListType.RequestSituation)).ToList());
-			buttonGroupManager.SwitchGroup(1);
+			buttonGroupManager.SwitchGroup((int)TabLocation.Second);
 			updateSceneDatas(FriendListType.RequestSituation, resRequest);
 			currentTabLocation = TabLocation.Second;
 		};
@@ -344,7 +344,7 @@ public class FriendManager : SubSceneBase
 		{
 			resNotice = res;
 			friendListManager.Reload(FriendListType.Notice, resNotice.noticeList.Select(p => new FriendListData(p, FriendListType.Notice)).ToList());
-			buttonGroupManager.SwitchGroup(2);
+			buttonGroupManager.SwitchGroup((int)TabLocation.Third);
 			updateSceneDatas(FriendListType.Notice, resNotice);
 			currentTabLocation = TabLocation.Third;
 		};

@@ -159,8 +159,8 @@ public class GroupLessonManager : GroupLessonBase
                 return;
 		}
 
-        // Partners of rarity 3 or higher need a yes before continuing; no just closes the popup.
-        if(partners.Any(p => (int)p.Master.Rarity >= 3))
+        // Partners of rarity Silver or higher need a yes before continuing; no just closes the popup.
+        if(partners.Any(p => p.Master.Rarity >= Rarity.Silver))
         {
             // レア選手入ってますが
             BasePopUp<SimplePopup>.CreateInstance(

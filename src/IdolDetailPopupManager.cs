@@ -13,7 +13,7 @@ public class IdolDetailPopupManager : MonoBehaviour {
 	/// <summary>
 	/// Money cap used to warn that selling would reach the maximum.
 	/// </summary>
-	private const long MaxMoney = 999999999L;
+	private const long MaxMoney = Player.MaxGold;
 	[SerializeField]
 	private TabManager tabManager;
 	public TabManager Tabs { get { return tabManager; } }

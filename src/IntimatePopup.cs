@@ -54,8 +54,8 @@ public class IntimatePopup : BasePopUp<IntimatePopup>
 		{
 			ConnectingManager.Instance.Activate();
 			InputBlocker.Instance.Block();
-			// The voice download is looked up with the fixed first key 5 and this card's face id.
-			var vmaster = VoiceDownloadMaster.GetByPK(5, faceId);
+			// The voice download is looked up with the Intimate kind and this card's face id.
+			var vmaster = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Intimate, faceId);
 			vmaster.DownloadVoice(this, () =>
 								   {
 									   ConnectingManager.Instance.Deactivate();

@@ -80,13 +80,13 @@ public class ItemProduceCardSelectManager : SubSceneBase
 
     bool haveCardType(UserCard c)
     {
-        return c.Master.CardTypeId != 11; // いるかどうかは疑問だけど一応チェック
+        return c.Master.CardTypeId != (int)CardType.NoType; // いるかどうかは疑問だけど一応チェック
     }
 
     bool isOverBS(UserCard c)
     {
-        // Rarity 1 is excluded.
-        return c.Master.RarityId > 1;
+        // Bronze is excluded.
+        return c.Master.RarityId > (int)Rarity.Bronze;
     }
 
     bool haveLeaderSkill(UserCard c)

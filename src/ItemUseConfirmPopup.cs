@@ -26,13 +26,13 @@ public class ItemUseConfirmPopup : MonoBehaviour {
     private bool isStamina;
 
     /// <summary>
-    /// isStamina must be set before the gauge properties are read. Effect type 1 means stamina and
-    /// any other value is treated as charisma.
+    /// isStamina must be set before the gauge properties are read. Any effect type other than
+    /// Stamina is treated as charisma.
     /// </summary>
     public void CreateInstance(PopupItemListData d, Action onCorresponded, Action onFullGauge = null)
     {
         data = d;
-        isStamina = data.Master.EffectType == 1;
+        isStamina = data.Master.EffectType == (int)ItemEffectType.Stamina;
 
         BasePopUp<SimplePopup>.CreateInstance(delegate(SimplePopup popup)
         {

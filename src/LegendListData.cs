@@ -10,9 +10,9 @@ public class LegendListData : IListData
 	public LegendListData(NetworkModel.UserLegend data)
     {
 		this.Data = data;
-		// The first argument 3 is passed as given to the voice master lookup; the result may be
-		// null, which LegendNode checks.
-		this.VoiceMaster = VoiceDownloadMaster.GetByPK(3, data.legendId);
+		// The voice master is looked up with the Legend kind; the result may be null, which
+		// LegendNode checks.
+		this.VoiceMaster = VoiceDownloadMaster.GetByPK((int)VoiceDownloadMaster.VoiceType.Legend, data.legendId);
     }
 
 	#endregion

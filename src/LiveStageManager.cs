@@ -405,7 +405,7 @@ public class LiveStageManager : MonoBehaviour
   public void MoveScene( SubScene scene, ISceneLoadParameter param = null )
   {
     // Lower the FPS to make page transitions smoother.
-    Application.targetFrameRate = 30;
+    Application.targetFrameRate = Boot.DefaultFps;
     Time.timeScale = 1f;
 
     fader.WhiteOut( () =>

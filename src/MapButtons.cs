@@ -42,7 +42,7 @@ public class MapButtons : MonoBehaviour {
 			legendButton.image.color = Color.gray;
 		}
 
-		if (data.cityList.Any((NetworkModel.City c) => c.scoutKind == 3)) {
+		if (data.cityList.Any((NetworkModel.City c) => c.scoutKind == (int)ScoutKind.Event)) {
 			// The event button flips between views: from an event map it leads back to Normal,
 			// otherwise to Event.
 			var kind = param.Kind != ScoutKind.Event ? ScoutKind.Event : ScoutKind.Normal;

@@ -205,9 +205,9 @@ public class MapManager : SubSceneBase
         foreach (var city in cities)
         {
             CityType cityType = CityType.Next;
-            // Kind 3 marks a limited event city; it is labelled as such whatever its progress and
-            // also gets a remaining-time display below.
-            if (city.scoutKind == 3)
+            // The Event kind marks a limited event city; it is labelled as such whatever its progress
+            // and also gets a remaining-time display below.
+            if (city.scoutKind == (int)ScoutKind.Event)
             {
                 cityType = CityType.SpecialEvent;
             }
@@ -260,7 +260,7 @@ public class MapManager : SubSceneBase
                 cityUnit.OnAnimationFinished += onNewAnimationFinished;
             }
 
-            if (city.scoutKind == 3)
+            if (city.scoutKind == (int)ScoutKind.Event)
             {
                 cityUnit.SetRemainingTime(initTask, city.limitTime);
             }
@@ -294,7 +294,7 @@ public class MapManager : SubSceneBase
         var request = makeSceneRequest<NetworkModel.ResLegendStageMain>( );
         request.OnSuccess += (res) =>
         {
-            foreach (var city in MasterBase<ScoutMapIconMaster>.FindAll(m => m.ScoutKind == 4))
+            foreach (var city in MasterBase<ScoutMapIconMaster>.FindAll(m => m.ScoutKind == (int)ScoutKind.Legend))
             {
                 var cityLegends = res.userLegendList.Where(l => l.Master.CityId == city.CityId).ToArray();
                 if (cityLegends.Any())

@@ -78,9 +78,9 @@ public class MyPageMenu : MonoBehaviour
     /// </summary>
     public void Show()
     {
-        // The 100002 button shows only when the session holds an invite banner path.
+        // The invite button shows only when the session holds an invite banner path.
         bool isInviteSucceeded = Player.Instance.GetSession<string>(SessionKey.InviteBannerPath) != null;
-        int index = actions.FirstIndexOf(a => a == 100002);
+        int index = actions.FirstIndexOf(a => a == (int)WebViewID.Invite);
         buttons[index].gameObject.SetActive(isInviteSucceeded);
         moveTo(0);
     }

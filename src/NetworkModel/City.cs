@@ -85,11 +85,11 @@ namespace NetworkModel
         /// </summary>
         public int Region
         {
-            // Cities whose scoutKind is not 1 have no region and return -1.
+            // Cities whose scoutKind is not Normal have no region and return -1.
             get
             {
-                // Only scoutKind 1 cities are numbered by region.
-                if (scoutKind != 1)
+                // Only Normal cities are numbered by region.
+                if (scoutKind != (int)ScoutKind.Normal)
                     return -1;
 
                 // Integer division starting from id 1. For example, id 40 gives 0 and id 41 gives
