@@ -42,7 +42,6 @@ public class AdvPlayer : MonoBehaviour
     string originalBgm;
     bool isPlayOriginalBgm;
     SkipType skipType;
-    bool isTitleHandlerAdded;
     /// <summary>
     /// In fast-forward these effects still play in full; any other effect is skipped straight to
     /// the movie phase.
@@ -106,6 +105,17 @@ public class AdvPlayer : MonoBehaviour
         // between a choice and a timed wait.
         performer.OnTextCloseAnimationFinished += playWaitPhase;
         performer.OnTextUpdate += playWaitPhase;
+
+        // A title or subtitle end waits on the page then current, unless that page has a voice.
+        performer.OnTitleAnimationFinished += () =>
+        {
+            if (currentPage.Voice == null)
+            {
+                performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
+                currentPage.SetWaitFrame(TitleWaitFrame);
+                playWaitFrame();
+            }
+        };
 
         changeMode(Mode.Standby);
         buttonControl.SkipButton.onClick.AddListener(skipButtonCallback);
@@ -740,22 +750,6 @@ public class AdvPlayer : MonoBehaviour
         InputBlocker.Instance.Block();
         buttonControl.Toggle(false);
 
-        // This handler is added once and never removed, so it runs on every later title end and
-        // reads whatever the current page is then.
-        if (!isTitleHandlerAdded)
-        {
-            isTitleHandlerAdded = true;
-            performer.OnTitleAnimationFinished += () =>
-            {
-                if (currentPage.Voice == null)
-                {
-                    performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
-                    currentPage.SetWaitFrame(TitleWaitFrame);
-                    playWaitFrame();
-                }
-            };
-        }
-
         performer.Title(currentPage.Title);
     }
 
@@ -772,20 +766,6 @@ public class AdvPlayer : MonoBehaviour
         changeMode(Mode.InTransition);
         InputBlocker.Instance.Block();
         buttonControl.Toggle(false);
-
-        if (!isTitleHandlerAdded)
-        {
-            isTitleHandlerAdded = true;
-            performer.OnTitleAnimationFinished += () =>
-            {
-                if (currentPage.Voice == null)
-                {
-                    performer.WaitForFrame(TitleWaitFrame, InputBlocker.Instance.Release);
-                    currentPage.SetWaitFrame(TitleWaitFrame);
-                    playWaitFrame();
-                }
-            };
-        }
 
         performer.SubTitle(currentPage.SubTitle);
     }
