@@ -46,9 +46,9 @@ public class GachaMenuNode : GachaLikeMenuNodeBase
 			});
 		}
 		
-		// Type starts as Ticket and ends up as the last non-coin payment type among the details.
-		// It picks the status texture below.
-		Type = PaymentType.Ticket;
+		// Type starts as Coin, whose balance is always held, and ends up as the last non-coin
+		// payment type among the details. It picks the status texture below.
+		Type = PaymentType.Coin;
 		
 		foreach(GachaDetail detail in data.gachaDetails)
 		{

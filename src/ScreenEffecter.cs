@@ -77,12 +77,9 @@ public class ScreenEffecter : MonoBehaviour
 
         // The image is shown at full alpha and faded from 1 to 0 over the duration, so the colour
         // flashes on and then clears.
-        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f, 0f, duration, this);
+        // The callback fires when the fade ends, and is then cleared so it runs once.
+        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f, 0f, duration, this, this.onFinish);
         this.screenImage.canvasRenderer.FadeAlpha(config);
-
-        // The callback fires right after the fade starts, not when it ends, and is then cleared so
-        // it runs once.
-        this.onFinish();
     }
 
     /// <summary>
@@ -98,7 +95,7 @@ public class ScreenEffecter : MonoBehaviour
         this.StartCoroutine(this.shake(this.shakeTransform, frameCount));
         this.Hide();
 
-        // Like Flash, the callback runs at once while the shake is still going on frame by frame.
+        // The callback runs at once while the shake is still going on frame by frame.
         this.onFinish();
     }
 
@@ -139,14 +136,12 @@ public class ScreenEffecter : MonoBehaviour
         fadeImage.texture = image.texture;
         fadeImage.SetNativeSize();
 
-        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f, 0f, FadeDuration, fadeImage);
+        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f, 0f, FadeDuration, fadeImage, this.onFinish);
         fadeImage.canvasRenderer.FadeAlpha(config);
 
         // The new texture is set at once; the crossfade only comes from the overlay fading from 1
         // to 0.
         image.texture = texture;
-
-        this.onFinish();
     }
 
     /// <summary>
@@ -264,10 +259,8 @@ public class ScreenEffecter : MonoBehaviour
 
         // Alpha goes from 1-alpha to alpha: 1 gives a fade from 0 to 1 (covering), and 0 gives a
         // fade from 1 to 0 (revealing).
-        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f - alpha, alpha, duration, this);
+        CanvasRendererFadeConfig config = new CanvasRendererFadeConfig(1f - alpha, alpha, duration, this, this.onFinish);
         this.screenImage.canvasRenderer.FadeAlpha(config);
-
-        this.onFinish();
     }
 
     /// <summary>

@@ -1,7 +1,9 @@
 // Jobs J46-J49: shop, coin purchase, gacha and present box, run through the game's own request and Player code.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Donuts.Network;
 using NetworkModel;
 using UnityEngine;
@@ -113,6 +115,27 @@ public class J48_GachaTest
 		Assert.Equal(50, Jobs.Player.UserStatus.coin);
 
 		Taps.Tap("backButton", () => Taps.Shows("Friend point draw."));
+	}
+
+	// A gacha list in which no banner takes tickets opens on a banner paid only in coins, with the coins held.
+	[Fact]
+	public void BannerPaidOnlyInCoinsShowsTheCoinsHeld()
+	{
+		var file = Path.Combine(AppContext.BaseDirectory, "responses", "gacha", "main.json");
+		var given = File.ReadAllText(file);
+		var answer = JsonNode.Parse(given);
+		answer["gachaMain"]["gachaList"][0]["gachaDetails"].AsArray().RemoveAt(2);
+		File.WriteAllText(file, answer.ToJsonString());
+		try
+		{
+			Host.Login();
+			Taps.Tap("gacha", () => Taps.Shows("Idol draw: one card for 50 coins."));
+			Assert.Equal("100", GameObject.Find("statusNumber").GetComponent<Text>().text);
+		}
+		finally
+		{
+			File.WriteAllText(file, given);
+		}
 	}
 }
 
